@@ -1,0 +1,20 @@
+namespace AuditManager
+{
+    public enum eAuditType
+    {
+        DairyWalkThrough = 1,
+        EvreroAudit = 2
+    }
+
+    public enum eAuditItemState
+    {
+        Live = 1,
+        Depracated = 2
+    }
+
+    public enum eAuditEntityType
+    {
+        Animal = 1,
+        Herd = 2
+    }
+}

@@ -1,0 +1,8 @@
+namespace DatabaseInteraction
+{
+    public enum eSqlStringType
+    {
+        Insert = 1,
+        Update = 2
+    }
+}

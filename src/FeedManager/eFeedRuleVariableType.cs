@@ -1,0 +1,11 @@
+namespace FeedManager
+{
+    public enum eFeedRuleVariableType
+    {
+        AveMilkYield = 1,
+        DaysCalved = 2,
+        YieldOverBase = 3,
+        AnimalAbsolute = 4,
+        AnimalVariation = 5,
+    }
+}

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using DatabaseInteraction;
+
+
+namespace IDManagement
+{
+    /// <summary>
+    /// List types that support EnterpriseListItems
+    /// </summary>
+    public enum eListType
+    {
+        CompanyType = 1,
+        AnimalColours = 2,
+        AnimalBreeds = 3,
+        MilkBuyers = 4,
+        MilkRecorders = 5,
+        NIMarkets = 6,
+        NIAbattoirs = 7,
+        ApplicationMethods = 8,
+        InterestAreas = 9,
+        MedicineTypes = 10,
+        TradeItemTypes = 11,
+        Countries = 12,
+        Counties = 13,
+        NIDisposalMethods = 14,
+        MessageInterestAreas = 15,
+        ReasonsForCull = 16,
+        TORROVELBreedCodes = 17,
+        SheepBreeds = 18,
+        SheepCategories = 19,
+        FertilityDiagnosis = 20,
+        FertilityTreatments = 21,
+        SoilTypes = 22,
+        NvzActionPrograms = 23,
+        CropTypes = 24,
+        FieldActivities = 25,
+        FieldIncorporations = 26,
+        SprayTypes = 27,
+        VetActivities = 28,
+        CropClassifications = 29,
+        FarmManures = 30,
+        CostTypes = 31,
+        NIMartSheepCategories = 32,
+        NISheepTagColours = 33,
+        NIExportCountries = 34,
+        SheepMedicineTypes = 35,
+        SheepReasonsForCull = 36,
+        CheckersWesternCape = 37,
+        GoatBreeds = 38,
+        NICarcassDeductions = 39,
+        AbattoirDestinations = 40,
+        AbattoirCuts = 41,
+        SheepCongenitalDefects = 42,
+        BreedCodes = 43,
+        HeatCodes = 44,
+        DoNotBreedReasons = 45,
+        OvarianStates = 46,
+        NoteTypes = 47,
+        UterianConditions = 48,
+        CogentLocationList = 49,
+        CogentBinCodeList = 50,
+        CogentSemenClassification = 51,
+        PastureType = 52,
+        PastureLength = 53,
+        Lesion = 54,
+        LamenessCause = 55,
+        TreatmentType = 56,
+        TreatmentCategory = 57,
+        FlockSheepCategory = 58,
+        States = 59,
+        PigBreeds = 60,
+    }
+}

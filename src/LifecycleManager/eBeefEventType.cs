@@ -1,0 +1,8 @@
+namespace LifecycleManager
+{
+    public enum eBeefEventType
+    {
+        Price = 1,
+        Weigh = 2
+    }
+}

@@ -1,0 +1,8 @@
+namespace LifecycleManager
+{
+    public enum eEventState
+    {
+        Due = 1,
+        Done = 2
+    }
+}

@@ -1,0 +1,10 @@
+namespace LifecycleManager
+{
+    public enum eNotificationMethod
+    {
+        None = 1,
+        Email = 2,
+        SMS = 3,
+        Fax = 4
+    }
+}

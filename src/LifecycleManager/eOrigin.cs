@@ -1,0 +1,8 @@
+namespace LifecycleManager
+{
+    public enum eOrigin
+    {
+        FromBirth = 0,
+        BoughtIn = 1
+    }
+}

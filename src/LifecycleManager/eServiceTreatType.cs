@@ -1,0 +1,8 @@
+namespace LifecycleManager
+{
+    public enum eServiceTreatType
+    {
+        Natural = 1,
+        Straw = 2
+    }
+}

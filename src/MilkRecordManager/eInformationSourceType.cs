@@ -1,0 +1,11 @@
+namespace MilkRecordManager
+{
+    public enum eInformationSourceType
+    {
+        Manual = 0,
+        TORROVEL = 1,
+        CIS = 2,
+        US_DHIA = 3,
+        QMMS = 4
+    }
+}

@@ -1,0 +1,34 @@
+namespace SyriFen
+{
+    [System.Serializable]
+    [System.CodeDom.Compiler.GeneratedCode("System.Xml", "4.0.30319.34234")]
+    [System.Diagnostics.DebuggerStepThrough]
+    [System.ComponentModel.DesignerCategory("code")]
+    [System.Xml.Serialization.XmlType(Namespace = "http://www.TORROVEL.co.uk/Public/XMLschemas/TORROVEL/1/CDFDataFile")]
+    public class ConditionScoreEventsType : System.ComponentModel.INotifyPropertyChanged
+    {
+        private ConditionScoreEventType[] conditionScoreEventField;
+
+        [System.Xml.Serialization.XmlElement("ConditionScoreEvent", Form = System.Xml.Schema.XmlSchemaForm.Unqualified, Order = 0)]
+        public ConditionScoreEventType[] ConditionScoreEvent
+        {
+            get { return this.conditionScoreEventField; }
+            set
+            {
+                this.conditionScoreEventField = value;
+                this.RaisePropertyChanged("ConditionScoreEvent");
+            }
+        }
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        protected void RaisePropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if (propertyChanged != null)
+            {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+namespace UIControls
+{
+    public enum eCurrentArea
+    {
+        MembersOrganiser,
+        HerdManager,
+        HerdAphis,
+        HerdVet,
+        HerdQa,
+        MilkBcm,
+        MembersVillageHall,
+        MembersMarketSquare,
+        HerdFeed,
+        Pedigree,
+        BeefManager,
+        HerdBcms,
+        MilkRecords,
+        VetAnalysis,
+        FieldRecords,
+        FieldStock,
+        BeefContractManager,
+        BeefCostings,
+        ManureMovement,
+        MilkYieldManagement,
+        SheepMartManager,
+        DataImport,
+        Accounts,
+        PastureMonitor,
+        RuleReports,
+        ProductionValue
+    }
+}

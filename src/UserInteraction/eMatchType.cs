@@ -1,0 +1,8 @@
+namespace UserInteraction
+{
+    public enum eMatchType
+    {
+        Exact = 1,
+        Like = 2
+    }
+}

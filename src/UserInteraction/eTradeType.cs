@@ -1,0 +1,8 @@
+namespace UserInteraction
+{
+    public enum eTradeType
+    {
+        Sale = 1,
+        Want = 2
+    }
+}

@@ -1,0 +1,8 @@
+namespace UserManager
+{
+    public enum eContactType
+    {
+        User = 1,
+        Enterprise = 2
+    }
+}

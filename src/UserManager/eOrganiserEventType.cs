@@ -1,0 +1,8 @@
+namespace UserManager
+{
+    public enum eOrganiserEventType
+    {
+        Appointment = 1,
+        ToDo = 2
+    }
+}

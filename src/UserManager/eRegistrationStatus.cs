@@ -1,0 +1,11 @@
+namespace UserManager
+{
+    public enum eRegistrationStatus
+    {
+        Requested = 1,
+        Accepted = 2,
+        Rejected = 3,
+        Suspended = 4,
+        PreRegistered = 5
+    }
+}

@@ -1,0 +1,8 @@
+namespace Utilities
+{
+    public enum eLinkDirection
+    {
+        InComing = 1,
+        OutGoing = 2
+    }
+}

@@ -1,0 +1,8 @@
+namespace ValueChainManager
+{
+    public enum eUnitType
+    {
+        PerLbDead = 1,
+        PerPiece = 2
+    }
+}
