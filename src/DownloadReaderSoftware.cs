@@ -2,7 +2,6 @@ using System;
 using System.ServiceModel;
 using System.Data;
 using Utilities;
-using JaldeZo;
 using System.IO.Ports;
 using System.Web;
 using System.IO;
