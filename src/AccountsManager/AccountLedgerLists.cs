@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections;
 using DatabaseInteraction;
-using FarmManager;
 using EnterpriseManager;
 using IDManagement;
 

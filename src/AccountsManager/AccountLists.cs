@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using DatabaseInteraction;
-using FarmManager;
 using EnterpriseManager;
 using IDManagement;
 

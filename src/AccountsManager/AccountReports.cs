@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using FarmManager;
 using EnterpriseManager;
 using DatabaseInteraction;
 using AnimalManager;

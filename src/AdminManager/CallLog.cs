@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using IDManagement;
 using DatabaseInteraction;
-using FarmManager;
 using EnterpriseManager;
 using Utilities;
 

@@ -7,7 +7,6 @@ using EnterpriseManager;
 using UserManager;
 using AnimalManager;
 using LifecycleManager;
-using VetinaryManager;
 using IDManagement;
 
 namespace AdminManager

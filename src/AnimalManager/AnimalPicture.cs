@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Utilities;
-using ImageHandling;
 using DatabaseInteraction;
 
 namespace AnimalManager

@@ -393,7 +393,7 @@ namespace AnimalManager
                 questionTable.AddCell(aCell);
                 doc.Add(questionTable);
 
-                doc.Add(Chunk.NEXTPAGE);
+                doc.Add(Chunk.Nextpage);
             }
             doc.Close();
             writer.Close();

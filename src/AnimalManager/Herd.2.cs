@@ -142,7 +142,7 @@ namespace AnimalManager
                 doc.Add(t1);
 
                 //We need to add a page
-                doc.Add(iTextSharp.text.Chunk.NEXTPAGE);
+                doc.Add(iTextSharp.text.Chunk.Nextpage);
             }
             // step 5: we close the document
             doc.Close();
@@ -189,7 +189,7 @@ namespace AnimalManager
             iTextSharp.text.Cell c1;
 
             c1 = new iTextSharp.text.Cell(new iTextSharp.text.Phrase(String.Format("Invoice Detail Report Printed:" + DateTime.Now.ToString("d", pDateFormat) + "\nPO Number {0}\n", poNumber), iTextSharp.text.FontFactory.GetFont("Helvetica", 12f, 1)));
-            c1.BackgroundColor = new iTextSharp.text.Color(192, 192, 192);
+            c1.BackgroundColor = new iTextSharp.text.BaseColor(192, 192, 192);
             c1.Colspan = 7;
             c1.HorizontalAlignment = 1;
             c1.Border = 0;
@@ -305,7 +305,7 @@ namespace AnimalManager
             doc.Add(t1);
 
             //We need to add a page
-            doc.Add(iTextSharp.text.Chunk.NEXTPAGE);
+            doc.Add(iTextSharp.text.Chunk.Nextpage);
             
             // step 5: we close the document
             doc.Close();
@@ -378,7 +378,7 @@ namespace AnimalManager
                 c1 = new iTextSharp.text.Cell(new iTextSharp.text.Phrase("Invoice Detail Report Printed:" + 
                                                 DateTime.Now.ToString() + " No: " + pReference + "\n\n",
                                                 iTextSharp.text.FontFactory.GetFont("Helvetica", 11f, 1)));
-                c1.BackgroundColor = new iTextSharp.text.Color(192, 192, 192);
+                c1.BackgroundColor = new iTextSharp.text.BaseColor(192, 192, 192);
                 c1.Colspan = 6;
             }
             c1.HorizontalAlignment = 1;

@@ -2,12 +2,9 @@ using System;
 using System.Data;
 using System.Collections;
 using System.ServiceModel;
-using ElriMex.WebUtils;
-using ElriMex.WebUtils.BBBluetooth;
 using DatabaseInteraction;
 using Utilities;
 using IDManagement;
-using GeneticEvaluation;
 
 namespace AnimalManager
 {

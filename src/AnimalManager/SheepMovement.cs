@@ -723,7 +723,7 @@ namespace AnimalManager
             cel.HorizontalAlignment = 1;
             cel.Colspan = 4;
             cel.Border = 0;
-            cel.BackgroundColor = new iTextSharp.text.Color(192, 192, 192);
+            cel.BackgroundColor = new iTextSharp.text.BaseColor(192, 192, 192);
 
             dataTable.AddCell(cel);
 
@@ -820,7 +820,7 @@ namespace AnimalManager
             {
                 Table tab = addCPRMove((long)dv[i]["MovementID"], pEnterpriseID, pHerdID);
                 document.Add(tab);
-                document.Add(Chunk.NEXTPAGE);
+                document.Add(Chunk.Nextpage);
             }
             // Step 5: Close the document
             document.Close();
@@ -868,7 +868,7 @@ namespace AnimalManager
             cel.HorizontalAlignment = 1;
             cel.Colspan = 4;
             cel.Border = 0;
-            cel.BackgroundColor = new iTextSharp.text.Color(192, 192, 192);
+            cel.BackgroundColor = new iTextSharp.text.BaseColor(192, 192, 192);
 
             dataTable.AddCell(cel);
 
@@ -932,7 +932,7 @@ namespace AnimalManager
                     }
                 }
                 document.Add(dataTable);
-                document.Add(Chunk.NEXTPAGE);
+                document.Add(Chunk.Nextpage);
             }
             // Step 5: Close the document
             document.Close();

@@ -1057,7 +1057,7 @@ namespace EnterpriseManager
             myTitleCell.HorizontalAlignment = Element.ALIGN_CENTER;
             myTitleCell.Colspan = 11;
             myTitleCell.Border = 0;
-            myTitleCell.BackgroundColor = new Color(192, 192, 192);
+            myTitleCell.BackgroundColor = new BaseColor(192, 192, 192);
             pageTable.AddCell(myTitleCell);
             myTitleCell = new Cell(new Phrase(txtSeller_Info, FontFactory.GetFont(FontFactory.HELVETICA, 12, Font.BOLD)));
             myTitleCell.Colspan = 5;
@@ -1252,7 +1252,7 @@ namespace EnterpriseManager
             myTitleCell.HorizontalAlignment = Element.ALIGN_CENTER;
             myTitleCell.Colspan = 8;
             myTitleCell.Border = 0;
-            myTitleCell.BackgroundColor = new Color(192, 192, 192);
+            myTitleCell.BackgroundColor = new BaseColor(192, 192, 192);
             pageTable.AddCell(myTitleCell);
             myTitleCell = new Cell(new Phrase(txtSeller_Info, FontFactory.GetFont(FontFactory.HELVETICA, 12, Font.BOLD)));
             myTitleCell.Colspan = 4;

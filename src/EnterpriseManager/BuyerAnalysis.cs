@@ -1,4 +1,3 @@
-using Configuration;
 using DatabaseInteraction;
 using IDManagement;
 using System;

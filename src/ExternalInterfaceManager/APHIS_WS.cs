@@ -1142,9 +1142,9 @@ namespace ExternalInterfaceManager
 				int[] tableWidths = {1, 2, 1,1,1,1,1};// percentages
 				animalInfo.SetWidths(tableWidths);
 
-				Cell tableHead = new Cell(new Phrase("Part 1 - Details of Cattle",FontFactory.GetFont( "Helvetica",fontSize +2,Font.BOLD,Color.WHITE)));
+				Cell tableHead = new Cell(new Phrase("Part 1 - Details of Cattle",FontFactory.GetFont( "Helvetica",fontSize +2,Font.BOLD,BaseColor.White)));
 				tableHead.Colspan = 7;
-				tableHead.BackgroundColor = Color.BLACK;
+				tableHead.BackgroundColor = BaseColor.Black;
 				animalInfo.AddCell(tableHead);
 
 				tableHead = new Cell(new Phrase("Lot/Kill No",FontFactory.GetFont( "Helvetica",fontSize,Font.BOLD)));
@@ -1203,9 +1203,9 @@ namespace ExternalInterfaceManager
 				Table moveInfo = new Table(2);
 				moveInfo.Padding = 2;
 				moveInfo.Spacing = 1;
-				tableHead = new Cell(new Phrase("Part 2 - Movement Details",FontFactory.GetFont( "Helvetica",fontSize +2,Font.BOLD,Color.WHITE)));
+				tableHead = new Cell(new Phrase("Part 2 - Movement Details",FontFactory.GetFont( "Helvetica",fontSize +2,Font.BOLD,BaseColor.White)));
 				tableHead.Colspan = 2;
-				tableHead.BackgroundColor = Color.BLACK;
+				tableHead.BackgroundColor = BaseColor.Black;
 				moveInfo.AddCell(tableHead);
 				//left header
 				tableHead = new Cell(new Phrase("From Premises of:" + herdNo,FontFactory.GetFont( "Helvetica",fontSize)));
@@ -1239,9 +1239,9 @@ namespace ExternalInterfaceManager
 				notfInfoLeft.Padding = 4;
 				notfInfoLeft.Spacing = 2;
 
-				tableHead = new Cell(new Phrase("Part 3 - Notification Details",FontFactory.GetFont( "Helvetica",fontSize +2,Font.BOLD,Color.WHITE)));
+				tableHead = new Cell(new Phrase("Part 3 - Notification Details",FontFactory.GetFont( "Helvetica",fontSize +2,Font.BOLD,BaseColor.White)));
 				tableHead.Colspan = 2;
-				tableHead.BackgroundColor = Color.BLACK;
+				tableHead.BackgroundColor = BaseColor.Black;
 				notfInfoLeft.AddCell(tableHead);
 
 
@@ -1279,7 +1279,7 @@ namespace ExternalInterfaceManager
 				footer.AddCell(blankCell);
 				document.Add(footer);
 				
-				document.Add( Chunk.NEXTPAGE );
+				document.Add( Chunk.Nextpage );
 
                 document.Add(datatable);
 				Table headerLeft2 = new Table(1);

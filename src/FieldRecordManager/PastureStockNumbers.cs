@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 using DatabaseInteraction;
 using Utilities;
-using AuxFarmInterfaceManager;
 
 namespace FieldRecordManager
 {

@@ -14,7 +14,6 @@ using System.Xml.Xsl;
 using DatabaseInteraction;
 using AdminManager;
 using EnterpriseManager;
-using FormsManager;
 using IDManagement;
 using UserManager;
 using Utilities;

@@ -5,7 +5,6 @@ using System.Collections;
 using AnimalManager;
 using DatabaseInteraction;
 using IDManagement;
-using MiscFunctions;
 using Utilities;
 
 namespace LifecycleManager

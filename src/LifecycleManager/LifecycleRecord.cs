@@ -3,11 +3,9 @@ using System.Collections;
 using System.Data;
 using System.Xml.Serialization;
 
-using KeyedCollections;
 
 using Utilities;
 using DatabaseInteraction;
-using DatabaseTransferGui;
 
 namespace LifecycleManager
 {

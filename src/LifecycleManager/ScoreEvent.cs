@@ -5,7 +5,6 @@ using IDManagement;
 using DatabaseInteraction;
 using Utilities;
 using AnimalManager;
-using MiscFunctions;
 
 namespace LifecycleManager
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Data;
 using System.Xml.Serialization;
 
-using KeyedCollections;
 
 using Utilities;
 using DatabaseInteraction;

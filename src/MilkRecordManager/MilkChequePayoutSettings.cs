@@ -4,9 +4,7 @@ using System.Data.SqlClient;
 using System.Collections;
 
 using MilkRecordManager;
-using MilkFileTypes;
 using DatabaseInteraction;
-using AnimalInformationManager;
 using LifecycleManager;
 using Utilities;
 

@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
-using Dart.Gui;
 using Utilities;
 using DatabaseInteraction;
-using DairyPlan;
 using AnimalManager;
 
 
