@@ -14,6 +14,14 @@ namespace AdminManager
         New = 1,
         InProgress = 2,
         Complete = 3,
-        Rejected = 4
+        Rejected = 4,
+        OPEN = 1,
+        ACTIVE = 2
+    }
+
+    public enum eBatchState
+    {
+        eBatchRunning = 1,
+        eBatchStop = 2
     }
 }

@@ -23,6 +23,25 @@ namespace AnimalManager
 	/// </summary>
 	public class Animal
 	{
+		/// <summary>Animal.State, numbered as eAnimalState</summary>
+		public enum eStates
+		{
+			Current = 1
+		}
+
+		/// <summary>Animal.State as a kill or sale leaves it, numbered as eAnimalState (Inherd 1, Sold 3)</summary>
+		public enum eLifecycleStatusType
+		{
+			Alive = 1,
+			Behold = 3
+		}
+
+		/// <summary>Animal.Sex of an adult male, numbered as eAnimalSex.Bull</summary>
+		public enum eChildAdultType
+		{
+			Adult = 1
+		}
+
 		private long internalHerdID;
 		private long internalAnimalID;
 		private long holsteinUKID;
@@ -1203,7 +1222,7 @@ namespace AnimalManager
 			nationalID = pNationalID;
 			state = (int) eAnimalState.Inherd;
 			importState = (int) eImportState.ExpressAdd;
-			herdEntryType = (int) eHerdEntryType.Born;
+			herdEntryType = (int) eAnimalHerdEntryType.Birth;
 			paternityType = (int) pServiceTreatType;
 			breedSocietyInfoID = pBreedSocietyInfoID;
 			freezeBrand = pFreezeBrand;
@@ -1343,7 +1362,7 @@ namespace AnimalManager
 			purchasedFrom = pPurchasedFrom;
 			state = (int) eAnimalState.Inherd;
 			importState = (int) eImportState.ExpressAdd;
-			herdEntryType = (int) eHerdEntryType.Purchased;
+			herdEntryType = (int) eAnimalHerdEntryType.Purchase;
 
 			sireName = pSireName;
 			sireNationalID = pSireNationalID;

@@ -11,6 +11,7 @@ namespace AnimalManager
         Finishing = 7,
         CalfRearing = 8,
         Pig = 9,
+        Bovine = 10,
     }
 
     public enum eAnimalState
@@ -19,6 +20,18 @@ namespace AnimalManager
         Dead = 2,
         Sold = 3,
         Moved = 4,
+        Live = 1,
+        Alive = 1,
+        ALIVE = 1,
+        Deceased = 2,
+        DONE = 2,
+        MovedOff = 4,
+        ExitedByMove = 4,
+        Gone = 4,
+        Lost = 5,
+        NeverInStock = 6,
+        BornNotBought = 7,
+        StillBorn = 8,
     }
 
     public enum eAnimalHerdEntryType
@@ -42,6 +55,11 @@ namespace AnimalManager
         Served = 3,
         Pregnant = 4,
         DriedOff = 5,
+        Unset = 0,
+        Calved = 6,
+        Active = 7,
+        Weaned = 8,
+        NeverCalved = 0,
     }
 
     public enum eCalvingPatterns
@@ -56,6 +74,7 @@ namespace AnimalManager
         Bull = 1,
         Male = 2,
         Female = 3,
+        Castrated = 4,
     }
 
     public enum eSiblingInfo
@@ -82,7 +101,8 @@ namespace AnimalManager
         Unknown = 0,
         Left = 1,
         Right = 2,
-        Both = 3
+        Both = 3,
+        LeftSide_Visual_EID = 4
 
     }
 
@@ -153,7 +173,8 @@ namespace AnimalManager
          Resolved = 1,
          ImportModified = 2,
          UserModified = 3,
-         Ghost = 4
+         Ghost = 4,
+         ExpressAdd = 5
      }
 
      public enum eSheepMovementType
@@ -294,4 +315,59 @@ namespace AnimalManager
         U_Veal = 22,
     }
 
+    /// <summary>
+    /// State of a breeding lifecycle record, numbered as LifecycleManager.eEventState (Due 1, Done 2)
+    /// </summary>
+    public enum eBreedingEventState
+    {
+        Due = 1,
+        Completed = 2,
+        bsSucessful = 2
+    }
+
+    /// <summary>
+    /// Breeding event types, numbered as LifecycleManager.eBreedingEventType (Birth 1)
+    /// </summary>
+    public enum eBreedingEvent
+    {
+        eevCalve = 1
+    }
+
+    /// <summary>
+    /// CurrentBreedingStage: the lactation number plus one, so 1 for an animal that has not given birth
+    /// </summary>
+    public enum eBreedingStage
+    {
+        None = 0,
+        Calf = 1,
+        Lamb = 1,
+        Heifer = 1,
+        HEAT = 1
+    }
+
+    public enum eAnimalMarkForCullType
+    {
+        Cull = 1
+    }
+
+    /// <summary>
+    /// Tag errors APHIS answers with
+    /// </summary>
+    public enum eAphisTagStatus
+    {
+        TP_Number = 1
+    }
+
+    /// <summary>
+    /// A lifecycle record that stands, numbered as LifecycleManager.eEventState.Done
+    /// </summary>
+    public enum eRecordState
+    {
+        Current = 2
+    }
+
+    public enum eSheepCategory
+    {
+        Lamb = 1
+    }
 }

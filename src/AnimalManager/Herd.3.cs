@@ -299,7 +299,7 @@ namespace AnimalManager
 			}
 
 			//Then the database can be updated
-			IDManagement.IDManager IDMan = new AnimalManager.IDManagement.IDManager("HerdID");
+			IDManagement.IDManager IDMan = new IDManagement.IDManager("HerdID");
 			internalHerdID = IDMan.CurrentID;
 			enterpriseID = pEnterpriseID;
 
@@ -357,7 +357,7 @@ namespace AnimalManager
 			}
 
 			//Then the database can be updated
-			IDManagement.IDManager IDMan = new AnimalManager.IDManagement.IDManager("HerdID");
+			IDManagement.IDManager IDMan = new IDManagement.IDManager("HerdID");
 			internalHerdID = IDMan.CurrentID;
 			enterpriseID = pEnterpriseID;
 
@@ -394,7 +394,7 @@ namespace AnimalManager
 			int pVWP = hbi.VoluntaryWaitingPeriod;
 			int pMBP = hbi.MustBreedByPeriod;
 
-			LifecycleManager.VetAnalysisReports vetRep = new AnimalManager.LifecycleManager.VetAnalysisReports(internalHerdID);
+			LifecycleManager.VetAnalysisReports vetRep = new LifecycleManager.VetAnalysisReports(internalHerdID);
 			string errorMessage = "";
 			DataTable pYearRoundTable = vetRep.PeriodYearRoundFertilityAnalysis(pRefDate.AddDays(-378),
 				pRefDate,21 , LifecycleManager.ePregRateMode.CowsOnly, out errorMessage);
@@ -725,7 +725,7 @@ namespace AnimalManager
 			string strRange3 = pRange3 + "-" + pRange4 + " mths";
 			string strRange4 = ">" + pRange4 + " mths";
 			string whereClause2 = string.Format(@" AND Animal.Superceded = '0' AND " +
-				"BreedingEvent.EventType = '{0}' AND LifecycleRecord.State = {1} AND LifecycleRecord.DoneDate <= '{2}'", (int) DataManager.eBreedingEventType.CalvedIndoors,
+				"BreedingEvent.EventType = '{0}' AND LifecycleRecord.State = {1} AND LifecycleRecord.DoneDate <= '{2}'", (int) LifecycleManager.eBreedingEventType.Birth,
 				2, pRefDate.ToString(Utilities.SystemConstants.CULTURE));
 			
 			string tempStrGetHerds = "(" + "InternalHerdID = " + internalHerdID + " ";
@@ -753,7 +753,7 @@ namespace AnimalManager
 
 			da.LoadDoubleJoinDatabaseTable("InternalAnimalID", "LifecycleEventID", 
 				"LifecycleRecord.Type", 
-				(int) DataManager.eLifecycleEventType.BreedingEvent, "Animal",
+				(int) LifecycleManager.eLifecycleEventType.BreedingEvent, "Animal",
 				"LifeCycleRecord", "BreedingEvent", 
 				whereClause2 , "InternalAnimalID", "FreezeBrand", "NationalID");
 

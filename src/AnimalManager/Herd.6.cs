@@ -97,7 +97,7 @@ namespace AnimalManager
                     {
                         Herd pAnimal = new Herd((long)internalHerdID);
 
-                        if ((Utilities.eAnimalType)pAnimal.ViewHerd()["HerdType"] == Utilities.eAnimalType.Sheep)
+                        if ((AnimalManager.eAnimalType)pAnimal.ViewHerd()["HerdType"] == AnimalManager.eAnimalType.Sheep)
                         {
                             breedsList = new IDManagement.ListManager("SheepBreeds");
                         }
@@ -383,7 +383,7 @@ namespace AnimalManager
                                                 if (long.Parse(events[lifeCycleEventIndex]["ChildInternalAnimalID"].ToString().Trim()) > 0)
                                                 {
                                                     Animal child = new Animal(long.Parse(events[lifeCycleEventIndex]["ChildInternalAnimalID"].ToString().Trim()));
-                                                    string insert = string.Format(" Calf, {0},{1},{2} ", child.NationalID, breedsList.GetAphisBcmsName(child.Breed.ToString()), (Utilities.eAnimalSex)child.Sex);
+                                                    string insert = string.Format(" Calf, {0},{1},{2} ", child.NationalID, breedsList.GetAphisBcmsName(child.Breed.ToString()), (AnimalManager.eAnimalSex)child.Sex);
                                                     breedElement += insert;
                                                 }
                                             }

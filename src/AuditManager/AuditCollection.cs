@@ -58,7 +58,7 @@ namespace AuditManager
 		{
 			userID = pUserID;
 			DatabaseInteraction.DataAccess dao = new DatabaseInteraction.DataAccess();
-			string lWhere = string.Format("EntityType = {0} and State = {1}",entityType,(int)eAuditItemStates.Current);
+			string lWhere = string.Format("EntityType = {0} and State = {1}",entityType,(int)eAuditItemState.Live);
 			dao.LoadDatabaseTable("AuditType",(int)pAuditType, lWhere, "AuditItem");
 			DataTable lDt = dao.ds.Tables[0];
 			formatForDisplay(ref lDt);

@@ -3,7 +3,8 @@ namespace AuditManager
     public enum eAuditType
     {
         DairyWalkThrough = 1,
-        EvreroAudit = 2
+        EvreroAudit = 2,
+        none = 0
     }
 
     public enum eAuditItemState
@@ -15,6 +16,7 @@ namespace AuditManager
     public enum eAuditEntityType
     {
         Animal = 1,
-        Herd = 2
+        Herd = 2,
+        none = 0
     }
 }

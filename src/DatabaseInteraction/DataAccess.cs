@@ -1439,6 +1439,19 @@ namespace DatabaseInteraction
 		}
 
 		public void LoadDoubleOuterJoinDatabaseTable(string pJoin1Column, string pJoin2Column, string pQueryColumnName, long pColumnNumericValue,
+		  string pDatabaseTable1, string pDatabaseTable2, string pDatabaseTable3, string pAddWhereString, string[] pColList)
+		{
+			string pSpecificColumns = "";
+			for (int index = 0; index < pColList.Length; index++){
+				pSpecificColumns = pSpecificColumns + pDatabaseTable1 + "." + pColList[index] + ",";
+			}
+			string queryString = string.Format("SELECT {8} {5}.*, {6}.* FROM ({4} LEFT OUTER JOIN {5} ON {4}.{0} = {5}.{0}) LEFT OUTER JOIN {6} ON {5}.{1} = {6}.{1} WHERE {2} = '{3}' {7}",
+					pJoin1Column, pJoin2Column, pQueryColumnName, pColumnNumericValue, pDatabaseTable1, pDatabaseTable2,
+					pDatabaseTable3, pAddWhereString, pSpecificColumns);
+			runQuery(queryString);
+		}
+
+		public void LoadDoubleOuterJoinDatabaseTable(string pJoin1Column, string pJoin2Column, string pQueryColumnName, long pColumnNumericValue,
 		  string pDatabaseTable1, string pDatabaseTable2, string pDatabaseTable3, string pAddWhereString, string pData1, string pData2,
 		  string pData3, string pData4)
 		{

@@ -624,7 +624,7 @@ namespace EnterpriseManager
 
                     FarmEnterprise newCompanyHerd = new FarmEnterprise(newCompany.EnterpriseID);
 
-                    newCompanyHerd.AddHerd(herdNumber, "Beef", false, "4", "", "", eGovRegType.APHIS, true);
+                    newCompanyHerd.AddHerd(herdNumber, "Beef", false, "4", "", "", eGovRegType.APHIS, true, "");
 
                     cmd.AddEnterprise(newCompany.EnterpriseID, "");
                     inUseHerdList = cmd.ListInUseHerds();

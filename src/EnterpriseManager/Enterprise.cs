@@ -11,6 +11,12 @@ namespace EnterpriseManager
 {
 	public class Enterprise
 	{
+		/// <summary>Herd.BeefEnterpriseType, numbered as AnimalManager.eBeefEnterpriseType (BeefFinishing 4: after weaning)</summary>
+		public enum eBeefEnterpriseType
+		{
+			Post = 4
+		}
+
 		private long enterpriseID;								
 		private string vatNumber;
 		private string companyName;

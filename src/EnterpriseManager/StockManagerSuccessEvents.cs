@@ -41,6 +41,7 @@ namespace EnterpriseManager
         CalfSupplier = 21,
         CalfBuyer = 22,
         ValueChainOwner = 23,
+        eInformationPackage = 24,
     }
 
     public enum eContactType
@@ -76,5 +77,22 @@ namespace EnterpriseManager
         tags = 9,
         sachets = 10,
         magnets = 11,
+    }
+
+    /// <summary>
+    /// Third-party customer types
+    /// </summary>
+    public enum eCompanyType
+    {
+        CalfExporter = 1
+    }
+
+    /// <summary>
+    /// Abattoir deductions: the types below SlaughterFeeNet, and IAPS, come off the gross price
+    /// </summary>
+    public enum eDeductionType
+    {
+        SlaughterFeeNet = 10,
+        IAPS = 11
     }
 }

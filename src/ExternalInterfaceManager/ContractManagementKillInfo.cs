@@ -240,7 +240,7 @@ namespace ExternalInterfaceManager
                                 {
                                     int animalSex = animal.Sex;
                                     myKillPercentage = 1.82;
-                                    if (animalSex == (int)eSex.Female)
+                                    if (animalSex == (int)eAnimalSex.Female)
                                     {
                                         myKillPercentage = 1.85;
                                     }

@@ -1086,7 +1086,7 @@ namespace ExternalInterfaceManager
             string including =
                 string.Format
                 (@"AND ExternalRegistration.Registered = '{0}' AND Animal.Superceded = '0' AND Animal.State = '{1}'",
-                this.registered, (int)eState.Live);
+                this.registered, (int)LifecycleManager.eState.Live);
 
             DataAccess Da = new DataAccess();
 

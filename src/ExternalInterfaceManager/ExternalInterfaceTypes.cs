@@ -95,7 +95,8 @@ namespace ExternalInterfaceManager
     public enum eAphisRegMethod
     {
         ScreenScrape = 0,
-        XmlFile = 1
+        XmlFile = 1,
+        Browser = 2
     }
 
     public enum eTagType
@@ -138,7 +139,8 @@ namespace ExternalInterfaceManager
         BallyJamesDuff_ROI = 5,
         Quavemex_abattoir = 6,
         Dawn_abattoir = 7,
-        ROI_NI_Market = 8
+        ROI_NI_Market = 8,
+        Woodhead_abattoir = 9
     }
 
     public enum eBCMSCheckType
@@ -176,5 +178,24 @@ namespace ExternalInterfaceManager
     public enum eBeefProcessorType
     { 
         ABP = 1
+    }
+
+    /// <summary>
+    /// Calf sex, numbered as AnimalManager.eAnimalSex
+    /// </summary>
+    public enum eGender
+    {
+        Male = 2,
+        Castrate = 4
+    }
+
+    public enum ePaternityType
+    {
+        Artificial = 1
+    }
+
+    public enum eColour
+    {
+        BritishFriesian = 1
     }
 }

@@ -846,7 +846,7 @@ namespace ExternalInterfaceManager
                                     try
                                     {
                                         VetinaryTreatment vetTeatment = new VetinaryTreatment(animalID, ms_id, heatDate, personName, heatDate,
-                                                                                                    userError.ToString(), SMS_NOTES);
+                                                                                                    userError.ToString(), SMS_NOTES, "", 0, 0);
                                         vetTeatment.AddToDatabase();
                                         resolved = 1;
 

@@ -941,7 +941,7 @@ namespace ExternalInterfaceManager
 					int scanLambs = 0;
 					string scanResult = "";
 
-					if ((int)dr["BreedingState"] == (int)AnimalBreedingState.Weaned)
+					if ((int)dr["BreedingState"] == (int)eAnimalBreedingState.Weaned)
 					{
 						DataView dv = new DataView(dtBreeding);
 						dv.RowFilter = string.Format("InternalAnimalID = {0}", dr["InternalAnimalID"].ToString().Trim());

@@ -595,7 +595,7 @@ namespace ExternalInterfaceManager
 				if (param[0].Trim() == TorrovelDataStream.C1 && param[4].Trim() == "0"  | pIncludeLeftAnimals) 
 				{
 					//animal object
-					row = table.BelvaTor();
+					row = table.NewRow();
 					row[0] = param[5].Trim();		// fb
 					if (row["fb"].ToString().Trim() == "0000")
 					{
@@ -662,7 +662,7 @@ namespace ExternalInterfaceManager
 				string[] param = input.Split(",".ToCharArray()); 
 				if (param[0].Trim() == TorrovelDataStream.C1 && param[4].Trim() == "0") 
 				{
-					row = pEvalTable.BelvaTor();
+					row = pEvalTable.NewRow();
 					row[0] = param[5].Trim();		// fb
 					if (row["fb"].ToString().Trim() == "0000")
 					{
@@ -1019,7 +1019,7 @@ namespace ExternalInterfaceManager
 				string[] param = input.Split(",".ToCharArray()); 
 				if (param[0].Trim() == TorrovelDataStream.B1) 
 				{
-					DataRow row = table.BelvaTor();
+					DataRow row = table.NewRow();
 					row["SireName"] = param[3].Trim();
 					row["Prefix"] = param[4].Trim();
 					row["HBN"] = param[2].Trim();

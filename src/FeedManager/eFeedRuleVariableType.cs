@@ -7,5 +7,8 @@ namespace FeedManager
         YieldOverBase = 3,
         AnimalAbsolute = 4,
         AnimalVariation = 5,
+        MilkYield = 1,
+        DaysInMilk = 2,
+        AnimalID = 4,
     }
 }

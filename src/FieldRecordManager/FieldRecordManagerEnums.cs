@@ -20,6 +20,7 @@ namespace FieldRecordManager
         CwtBagsPerAcre = 3,
         LitresPerAcre = 4,
         LitresPerHectare = 5,
+        DRY = 6,
     }
 
     public enum eApplicationStockUnitType
@@ -27,6 +28,7 @@ namespace FieldRecordManager
         Tonnes = 1,
         Gallons = 2,
         Litres = 3,
+        FLUID = 4,
     }
 
     public enum eSizeUnitType
@@ -44,6 +46,7 @@ namespace FieldRecordManager
         Lime = 5,
         FarmOrganicManure = 6,
         PastureWalk = 7,
+        Slurry = 8,
     }
 
     public enum eNutrientMovementType
@@ -75,5 +78,12 @@ namespace FieldRecordManager
         NitrogenFertiliser = 1,
         ChemicalPhosphorous = 2,
         LivestockManure = 3
+    }
+
+    public enum eApplicationRateUnitType
+    {
+        FLUIDGALLONSPERACRE = 1,
+        KGPERACRE = 2,
+        TONNESPERACRE = 3
     }
 }

@@ -560,9 +560,9 @@ using System.Web.Mail;
             }
             else
             {
-               DatabaseInteraction.DataAccess da = new DatabaseInteraction.DataAccess();
-               da.LoadDatabaseTable("EnterpriseID",enterpriseID,"Herd");
-               herds = new DataView(da.ds.Tables[0]);
+               DatabaseInteraction.DataAccess herdDa = new DatabaseInteraction.DataAccess();
+               herdDa.LoadDatabaseTable("EnterpriseID",enterpriseID,"Herd");
+               herds = new DataView(herdDa.ds.Tables[0]);
             }
             for(int j = 0;j < herds.Count;j++)
             {

@@ -61,7 +61,7 @@ namespace LifecycleManager
                 idManager = new IDManagement.IDManager("LifecycleEventID");
                 lifecycleEventID = idManager.CurrentID;
 
-                type = eLifeCycleEventType.YieldEvent;
+                type = (int)eLifeCycleEventType.YieldEvent;
                 dueDate = pDoneDateTime;
                 state = LifecycleManager.eLifeCycleState.Closed;
             }

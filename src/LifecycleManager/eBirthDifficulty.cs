@@ -8,6 +8,7 @@ namespace LifecycleManager
         Difficult = 3,
         VetAssistance = 4,
         Ceasarian = 5,
-        StillBorn = 6
+        StillBorn = 6,
+        Superb = 0
     }
 }

@@ -12,6 +12,7 @@ namespace LifecycleManager
         Abortion = 8,
         FertilityTreatment = 9,
         DoNotBreed = 10,
-        PostNatalCheck = 11
+        PostNatalCheck = 11,
+        Note = 12
     }
 }

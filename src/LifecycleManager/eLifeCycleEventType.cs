@@ -8,6 +8,8 @@ namespace LifecycleManager
         Note = 4,
         Score = 5,
         Yield = 6,
-        StockTake = 7
+        StockTake = 7,
+        treatment = 1,
+        YieldEvent = 6
     }
 }

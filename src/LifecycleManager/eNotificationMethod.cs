@@ -5,6 +5,7 @@ namespace LifecycleManager
         None = 1,
         Email = 2,
         SMS = 3,
-        Fax = 4
+        Fax = 4,
+        NONE = 1
     }
 }

@@ -17,6 +17,7 @@ namespace LifecycleManager
         LF_LH_RH = 12,
         RF_LH_RH = 13,
         LF_RF_RH = 14,
-        All = 15
+        All = 15,
+        NONE = 0
     }
 }

@@ -316,7 +316,7 @@ namespace MilkRecordManager
                             dryOffDate = pStartDate;
                         }
                     }
-                    if (d[i]["BreedingState"].ToString().Trim() == ((int)BreedingInfoThis4.BreedingEventState.NeverCalved).ToString() ||
+                    if (d[i]["BreedingState"].ToString().Trim() == ((int)AnimalManager.eAnimalBreedingState.NeverCalved).ToString() ||
                         (int)d[i]["Lactation"] == 0 || (int)d[i]["IsMilking"] == 0)
                     {
                         if (d[i]["BirthDue"] != null && d[i]["BirthDue"].ToString().Trim() != "")

@@ -6,6 +6,7 @@ namespace MilkRecordManager
     public enum eMilkContractType
     {
         BasePlusSolidsBonus = 1,
-        Solids = 2
+        Solids = 2,
+        VolumePlusSolids = 3
     }
 }

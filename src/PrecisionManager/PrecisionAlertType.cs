@@ -10,6 +10,7 @@ namespace PrecisionManager
     {
         New = 1,
         Notified = 2,
-        Clear = 3
+        Clear = 3,
+        Unhandled = 1
     }
 }

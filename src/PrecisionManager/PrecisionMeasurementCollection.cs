@@ -291,7 +291,7 @@ namespace PrecisionManager
         }
         
         //  Get the live animals measurements that live in this herd after the lower limit of analysis
-        String whereClause = String.Format(" and A.Superceded = 0 and A.State = {3} and B.Type = {0} and B.TimeStamp >= '{1}' and B.TimeStamp <= '{2}'", 1, newFrom.ToString(SystemConstants.CULTURE), pTo.ToString(SystemConstants.CULTURE), (int)eAnimalState.ALIVE);
+        String whereClause = String.Format(" and A.Superceded = 0 and A.State = {3} and B.Type = {0} and B.TimeStamp >= '{1}' and B.TimeStamp <= '{2}'", 1, newFrom.ToString(SystemConstants.CULTURE), pTo.ToString(SystemConstants.CULTURE), (int)AnimalManager.eAnimalState.ALIVE);
         da.LoadJoinDatabaseTable("InternalAnimalID", "A.InternalHerdID", (long)internalHerdID, "Animal", "PrecisionMeasurement", whereClause);
 
         // Build the 24 hour of day median table 

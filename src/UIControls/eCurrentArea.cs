@@ -27,6 +27,26 @@ namespace UIControls
         Accounts,
         PastureMonitor,
         RuleReports,
-        ProductionValue
+        ProductionValue,
+        Analysis,
+        BillingManager,
+        BreedCycleManagement,
+        CheckersSummary,
+        ChooseAreaForParlour,
+        Directory,
+        Farm,
+        Feed,
+        HerdVeterinary,
+        Medical,
+        MessageBoard,
+        NIAccounting,
+        Navigation,
+        NoPlugIn,
+        PlugIn,
+        QualityAssurance,
+        ResourcePlanner,
+        Sales,
+        VetClinic,
+        Weather
     }
 }

@@ -213,7 +213,7 @@ namespace UserManager
 			description = pDescription;
 			location = pLocation;
 			notes = pNotes;
-			type = (int)eEventType.Appointment;
+			type = (int)eOrganiserEventType.Appointment;
 
 			startDateTime = Conversion.StringToDate(pDate + " " + pStartTime);
 			endDateTime = Conversion.StringToDate(pDate + " " + pEndTime);
@@ -236,7 +236,7 @@ namespace UserManager
 			internalUserID = pInternalUserID;
 			description = pDescription;
 			notes = pNotes;
-			type = (int)eEventType.ToDo;
+			type = (int)eOrganiserEventType.ToDo;
 
 			startDateTime = Conversion.StringToDate(pDate);
 
@@ -278,7 +278,7 @@ namespace UserManager
 			location = pLocation;
 			notes = pNotes;
 
-			if (type != (int)eEventType.Appointment)
+			if (type != (int)eOrganiserEventType.Appointment)
 			{
 				Exception ex = new Exception();
 				string txt = string.Format("Wrong type is loaded for event ID {0}", organiserEventID);
@@ -322,7 +322,7 @@ namespace UserManager
 				done = 0;
 			}
 
-			if (type != (int)eEventType.ToDo)
+			if (type != (int)eOrganiserEventType.ToDo)
 			{
 				Exception ex = new Exception();
 				string txt = string.Format("Wrong type is loaded for event ID {0}", organiserEventID);

@@ -3,6 +3,7 @@ namespace UserManager
     public enum eContactType
     {
         User = 1,
-        Enterprise = 2
+        Enterprise = 2,
+        Residential = 3
     }
 }

@@ -6,6 +6,9 @@ namespace UserManager
         Accepted = 2,
         Rejected = 3,
         Suspended = 4,
-        PreRegistered = 5
+        PreRegistered = 5,
+        Submitted = 1,
+        Approved = 2,
+        eStatusActive = 2
     }
 }

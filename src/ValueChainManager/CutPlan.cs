@@ -1,10 +1,8 @@
 using System;
 using System.Data;
 using Utilities;
-using ReportGeneration;
 using IDManagement;
 using BatchInventoryManagement;
-using EnterpriseManagement;
 using ProductManagement;
 using ProductionProcessManagement;
 using DatabaseInteraction;

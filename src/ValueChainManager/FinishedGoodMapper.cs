@@ -4,10 +4,8 @@ using System.Collections;
 using System.Data;
 
 using Utilities;
-using ReportGeneration;
 using IDManagement;
 using BatchInventoryManagement;
-using EnterpriseManagement;
 using ProductManagement;
 using ProductionProcessManagement;
 using DatabaseInteraction;

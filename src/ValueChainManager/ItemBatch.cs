@@ -1,10 +1,8 @@
 using System;
 
-using ReportGeneration;
 using IDManagement;
 using Utilities;
 using BatchInventoryManagement;
-using EnterpriseManagement;
 using ProductManagement;
 using DatabaseInteraction;
 

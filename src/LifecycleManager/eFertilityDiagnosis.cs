@@ -1,0 +1,7 @@
+namespace LifecycleManager
+{
+    public enum eFertilityDiagnosis
+    {
+        Review = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace LifecycleManager
+{
+    public enum eMultiHerdCountry
+    {
+        Yes = 1
+    }
+}

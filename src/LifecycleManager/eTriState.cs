@@ -1,0 +1,7 @@
+namespace LifecycleManager
+{
+    public enum eTriState
+    {
+        TRUE = 1
+    }
+}

@@ -1,0 +1,8 @@
+namespace LifecycleManager
+{
+    public enum eYesNo
+    {
+        No = 0,
+        Yes = 1
+    }
+}

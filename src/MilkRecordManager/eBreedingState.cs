@@ -1,0 +1,10 @@
+namespace MilkRecordManager
+{
+    /// <summary>
+    /// Milking cows, numbered as AnimalManager.eAnimalBreedingState.Calved
+    /// </summary>
+    public enum eBreedingState
+    {
+        Milking = 6
+    }
+}

@@ -1,0 +1,7 @@
+namespace MilkRecordManager
+{
+    public enum eSystemState
+    {
+        Current = 1
+    }
+}

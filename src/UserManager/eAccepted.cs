@@ -1,0 +1,8 @@
+namespace UserManager
+{
+    public enum eAccepted
+    {
+        No = 0,
+        Yes = 1
+    }
+}
