@@ -1239,7 +1239,7 @@ namespace AnimalManager
 		{
 		
 			Herd thisHerd								=	new Herd(internalHerdID);
-			DataTable herdData							=	thisHerd.ListCowsOnBCM().Tables[0];
+			DataTable herdData							=	thisHerd.ListCowsOnBcm(DateTime.Today);
 			herdData.Columns.Add("SireText",typeof(string));
 			herdData.Columns.Add("MGS",typeof(string));
 			herdData.Columns.Add("MGGS",typeof(string));
@@ -1288,7 +1288,7 @@ namespace AnimalManager
 					MRData = stream.BuildEarTagFreezeBrandList(true);
 				}
 
-				herdData = thisHerd.ListCowsOnBCM();
+				herdData = thisHerd.ListCowsOnBcm(DateTime.Today).DataSet;
 			}
 			DataTable retTable = herdData.Tables[0];
 

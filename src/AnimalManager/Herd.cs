@@ -326,7 +326,7 @@ namespace AnimalManager
             }
 
             Herd h = new Herd(this.internalHerdID);
-            DataTable dt = h.ListCowsOnBCM().Tables[0];
+            DataTable dt = h.ListCowsOnBcm(DateTime.Today);
             ArrayList changedBreedEvents = new ArrayList();
             ArrayList addedBreedEvents = new ArrayList();
             ArrayList updatedAnimal = new ArrayList();

@@ -660,7 +660,7 @@ namespace ExternalInterfaceManager
 
 			Herd herd = new Herd(internalHerdID);
 
-			DataTable j = herd.ListCowsOnBCM().Tables[0];
+			DataTable j = herd.ListCowsOnBcm(DateTime.Today);
 
 			for(int i=0; i < j.Rows.Count; i++)
 			{

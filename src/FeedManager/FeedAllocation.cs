@@ -31,7 +31,7 @@ namespace FeedManager
             }
 
             AnimalManager.Herd h = new AnimalManager.Herd(internalHerdID);
-            dtcows = h.ListCowsOnBCM().Tables[0];
+            dtcows = h.ListCowsOnBcm(DateTime.Today);
             
 
             dc = new DataColumn("FeedAmount", typeof(double));

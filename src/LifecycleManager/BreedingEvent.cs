@@ -13,6 +13,12 @@ namespace LifecycleManager
 {
 	public class BreedingEvent : LifecycleRecord
 	{
+		/// <summary>BreedingEvent.EventType, numbered as eBreedingEventType (AIService 4)</summary>
+		public enum eEvent
+		{
+			INSEMINATION = 4
+		}
+
 		private long breedingEventID;
 		private int eventType;  
 		private int birthDifficulty;

@@ -1967,7 +1967,7 @@ namespace LifecycleManager
         {
             AnimalManager.Herd herd = new AnimalManager.Herd(pHerdID);
             string s;
-            DataTable dtRet = herd.ListCowsOnBCM().Tables[0];
+            DataTable dtRet = herd.ListCowsOnBcm(DateTime.Today);
 
             dtRet.Columns.Add("BreedingStageText", typeof(string));
             dtRet.Columns.Add("BreedStatusText", typeof(string));
