@@ -53,16 +53,25 @@ namespace DatabaseInteraction
 		/// </summary>
 		public DataAccess()
 		{
-			connectionString = "server='db.example'; database='ExampleDatabase';uid='sa';pwd='<password>'";
+			connectionString = setting("server='db.example'; database='ExampleDatabase';uid='sa';pwd='<password>'");
 			sqlConnect = new SqlConnection(connectionString);
 			ds = new DataSet();
 		}
 
 		public DataAccess(string pTimeout)
 		{
-			connectionString = "server='db.example'; database='ExampleDatabase';uid='sa';pwd='<password>';Connect Timeout=" + pTimeout;
+			connectionString = setting("server='db.example'; database='ExampleDatabase';uid='sa';pwd='<password>'") + ";Connect Timeout=" + pTimeout;
 			sqlConnect = new SqlConnection(connectionString);
 			ds = new DataSet();
+		}
+
+		/// <summary>
+		/// The connection string "JaldeZo" of the host program's configuration file, else the one given
+		/// </summary>
+		private static string setting(string pDefault)
+		{
+			System.Configuration.ConnectionStringSettings configured = System.Configuration.ConfigurationManager.ConnectionStrings["JaldeZo"];
+			return configured == null ? pDefault : configured.ConnectionString;
 		}
 
 		/// <summary>

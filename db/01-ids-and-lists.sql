@@ -1,0 +1,64 @@
+-- IDs: one row, a column for each ID that IDManagement.IDManager hands out (the last one given)
+CREATE TABLE [FreeIDTable] (
+    [AARequestID] bigint NOT NULL DEFAULT 0,
+    [AccountLedgerID] bigint NOT NULL DEFAULT 0,
+    [AllocatedCostID] bigint NOT NULL DEFAULT 0,
+    [AnimalID] bigint NOT NULL DEFAULT 0,
+    [AphisWriteID] bigint NOT NULL DEFAULT 0,
+    [ApplicationStockID] bigint NOT NULL DEFAULT 0,
+    [BeefEventID] bigint NOT NULL DEFAULT 0,
+    [BreedSocietyInfoID] bigint NOT NULL DEFAULT 0,
+    [BreedingEventID] bigint NOT NULL DEFAULT 0,
+    [BuyerAnalysisID] bigint NOT NULL DEFAULT 0,
+    [CutPlanID] bigint NOT NULL DEFAULT 0,
+    [EnterpriseID] bigint NOT NULL DEFAULT 0,
+    [ExternalRegistrationID] bigint NOT NULL DEFAULT 0,
+    [FeedRecordID] bigint NOT NULL DEFAULT 0,
+    [FeedRuleID] bigint NOT NULL DEFAULT 0,
+    [GovWriteID] bigint NOT NULL DEFAULT 0,
+    [HerdID] bigint NOT NULL DEFAULT 0,
+    [InternalFieldID] bigint NOT NULL DEFAULT 0,
+    [InternalUserID] bigint NOT NULL DEFAULT 0,
+    [LifecycleEventID] bigint NOT NULL DEFAULT 0,
+    [LogID] bigint NOT NULL DEFAULT 0,
+    [LotID] bigint NOT NULL DEFAULT 0,
+    [MedicalStockID] bigint NOT NULL DEFAULT 0,
+    [MessageID] bigint NOT NULL DEFAULT 0,
+    [NewsItemID] bigint NOT NULL DEFAULT 0,
+    [NutrientMovementID] bigint NOT NULL DEFAULT 0,
+    [OrganiserEventID] bigint NOT NULL DEFAULT 0,
+    [PurchaseAnalysisID] bigint NOT NULL DEFAULT 0,
+    [ScoreEventID] bigint NOT NULL DEFAULT 0,
+    [SheepMovementID] bigint NOT NULL DEFAULT 0,
+    [SireStockID] bigint NOT NULL DEFAULT 0,
+    [SmsID] bigint NOT NULL DEFAULT 0,
+    [SoilAnalysisID] bigint NOT NULL DEFAULT 0,
+    [TORROVELEventID] bigint NOT NULL DEFAULT 0,
+    [TaskID] bigint NOT NULL DEFAULT 0,
+    [VetinaryTreatmentID] bigint NOT NULL DEFAULT 0,
+    [XmlFileID] bigint NOT NULL DEFAULT 0,
+    [YieldEventID] bigint NOT NULL DEFAULT 0
+)
+GO
+INSERT INTO [FreeIDTable] ([AARequestID]) VALUES (0)
+GO
+
+-- The lists IDManagement.ListManager reads: ListType is an IDManagement.eListType
+CREATE TABLE [ListTable] (
+    [ListType] int NOT NULL,
+    [TypeID] int NOT NULL,
+    [TypeName] nvarchar(100) NOT NULL,
+    [AphisTypeName] nvarchar(100) NULL,
+    [BcmsTypeName] nvarchar(100) NULL,
+    [MartTypeName] nvarchar(100) NULL,
+    [TorrovelTypeName] nvarchar(100) NULL,
+    PRIMARY KEY ([ListType], [TypeID])
+)
+GO
+
+INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [BcmsTypeName]) VALUES
+    (1, 1, 'Farmer', NULL, NULL), (1, 2, 'Abattoir', NULL, NULL), (1, 3, 'Consultant', NULL, NULL),
+    (2, 1, 'Black', 'BLK', 'BLACK'), (2, 2, 'Black and White', 'BW', 'BLACK/WHITE'), (2, 3, 'Red', 'RED', 'RED'),
+    (3, 1, 'Holstein', 'HOL', 'HOL'), (3, 2, 'Limousin', 'LIM', 'LIM'), (3, 3, 'Charolais', 'CHA', 'CH'), (3, 4, 'Aberdeen Angus', 'AA', 'AA'),
+    (12, 1, 'United Kingdom', NULL, NULL), (12, 2, 'Ireland', NULL, NULL), (12, 3, 'USA', NULL, NULL)
+GO

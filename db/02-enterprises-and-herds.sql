@@ -1,0 +1,34 @@
+-- Herds (AnimalManager.Herd: WriteHerdToDatabase writes, LoadFromDatabase reads every property)
+CREATE TABLE [Herd] (
+    [InternalHerdID] bigint NOT NULL PRIMARY KEY,
+    [EnterpriseID] bigint NOT NULL,
+    [MinistryHerdNumber] nvarchar(50) NULL,
+    [ClientRefNo] nvarchar(50) NULL,
+    [FriendlyName] nvarchar(100) NULL,
+    [BTDeviceName] nvarchar(100) NULL,
+    [BTWeigherDeviceName] nvarchar(100) NULL,
+    [BTWeigherDeviceType] int NULL,
+    [BTReaderDeviceType] int NULL,
+    [GovUsername] nvarchar(100) NULL,
+    [GovPassword] nvarchar(100) NULL,
+    [GovGatewayUsername] nvarchar(100) NULL,
+    [GovGatewayPassword] nvarchar(100) NULL,
+    [BcmsLocID] nvarchar(50) NULL,
+    [Ppsn] nvarchar(50) NULL,
+    [Vat] nvarchar(50) NULL,
+    [Cro] nvarchar(50) NULL,
+    [Pac] nvarchar(50) NULL,
+    [HerdType] int NOT NULL,
+    [GovType] int NULL,
+    [Capacity] int NULL
+)
+GO
+
+-- The plug-ins (paid packages) an enterprise has taken (UserManager.UserPlugIn); PlugInID is a UserManager.ePlugIns
+CREATE TABLE [UserPlugIns] (
+    [EnterpriseID] bigint NOT NULL,
+    [PlugInID] int NOT NULL,
+    [StartDate] datetime NULL,
+    [EndDate] datetime NULL
+)
+GO
