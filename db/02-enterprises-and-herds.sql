@@ -32,3 +32,34 @@ CREATE TABLE [UserPlugIns] (
     [EndDate] datetime NULL
 )
 GO
+
+-- Businesses (EnterpriseManager.Enterprise)
+CREATE TABLE [Enterprise] (
+    [EnterpriseID] bigint NOT NULL PRIMARY KEY,
+    [ThirdPartyAccountNo] nvarchar(50) NULL,
+    [ThirdPartyCustomerType] int NULL,
+    [VatNumber] nvarchar(50) NULL,
+    [CompanyName] nvarchar(200) NULL,
+    [CompanyType] int NULL,
+    [OtherCompanyType] nvarchar(100) NULL,
+    [Keywords] nvarchar(max) NULL,
+    [ProductInfo] nvarchar(max) NULL,
+    [DateAdded] datetime NULL,
+    [DirectoryStatus] int NULL,
+    [Package] int NULL,
+    [MainPictureType] nvarchar(50) NULL,
+    [MainPictureSize] int NULL,
+    [OwnedByEnterpriseID] bigint NULL,
+    [ThumbPictureType] nvarchar(50) NULL,
+    [ThumbPictureSize] int NULL,
+    [AddedByUserID] bigint NULL
+)
+GO
+
+-- The users of each business (EnterpriseManager.Enterprise)
+CREATE TABLE [EnterpriseUserMapper] (
+    [InternalUserID] bigint NOT NULL,
+    [Owner] int NOT NULL,
+    [EnterpriseID] bigint NOT NULL
+)
+GO

@@ -71,7 +71,7 @@ class ListenAndTransfer
             {
 
 
-                if ((indexOfSpecial = line.IndexOf((char)3)) > 0)
+                if ((indexOfSpecial = line.IndexOf((char)3)) >= 0)
                 {
                     IDs += line.Substring(0,indexOfSpecial);
                     break;
@@ -81,7 +81,7 @@ class ListenAndTransfer
             }
             else //haven't started yet
             {
-                if ((indexOfSpecial = line.IndexOf((char)2)) > 0)
+                if ((indexOfSpecial = line.IndexOf((char)2)) >= 0)
                 {
                     started = true;
                     IDs = line.Replace(((char)2).ToString(), "");

@@ -149,6 +149,7 @@ class SyncWithCogentNavision
                                 ((CogentBull)cogentBulls[k]).AddToDatabaseTransaction(da);
                          }
                          da.CommitTransaction();
+                         cogentBulls.Clear();
 
                          
 

@@ -350,7 +350,7 @@ using System.Threading;
                 exeToCallUp = parlourDirectory + FW_AL_EXE;
                 fileToSend = parlourDirectory + FW_AL_OUT;
                 fileToRecieve = parlourDirectory + FW_AL_IN;
-                argumentsEXE = String.Format("-f {2}\\{0} -o {2}\\isoOut.txt -l {2}\\isoLog.txt", FW_AL_IN, fileToSend, parlourDirectory);
+                argumentsEXE = String.Format("-f {2}\\{0} -o {2}\\IsoOut.txt -l {2}\\isoLog.txt", FW_AL_IN, fileToSend, parlourDirectory);
                 newdllsAreNeeded = false;
             }
             else if (parlourType.ToUpper() == "WESTFALIA")

@@ -6,14 +6,15 @@ using IDManagement;
 using UserManager;
 using Xunit;
 
-// The tests share one database through the SQL Server stand-in: one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+// Test classes run side by side; those that share the database stand in the collection "database", one at a time.
+[assembly: CollectionBehavior(MaxParallelThreads = 4)]
 
 namespace JaldeZo.Tests
 {
     /// <summary>
     /// The data layer through the SQL Server stand-in (stubs/sqlserver, started by .ci/run), as the library uses it.
     /// </summary>
+    [Collection("database")]
     public class DatabaseTests
     {
         private static long newHerd(string pHerdNumber)
