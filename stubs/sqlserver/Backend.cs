@@ -341,7 +341,7 @@ namespace SqlServerStandIn
     /// <summary>Writes a PostgreSQL result set as COLMETADATA and ROW tokens.</summary>
     static class Results
     {
-        enum Kind { Int, Long, Bit, Float, Decimal, DateTime, Text, Binary, Guid }
+        enum Kind { Int, Short, Long, Bit, Float, Decimal, DateTime, Text, Binary, Guid }
 
         public static long Write(NpgsqlDataReader pReader, TokenWriter pOut)
         {
@@ -357,9 +357,13 @@ namespace SqlServerStandIn
                 Type type = pReader.GetFieldType(i);
                 pOut.UInt(0);
                 pOut.UShort(0x0001 | 0x0008);
-                if (type == typeof(int) || type == typeof(short) || type == typeof(byte))
+                if (type == typeof(int) || type == typeof(byte))
                 {
                     kinds[i] = Kind.Int; pOut.Byte(0x26); pOut.Byte(4);
+                }
+                else if (type == typeof(short))
+                {
+                    kinds[i] = Kind.Short; pOut.Byte(0x26); pOut.Byte(2);
                 }
                 else if (type == typeof(long))
                 {
@@ -420,6 +424,9 @@ namespace SqlServerStandIn
                 case Kind.Int:
                     if (pValue == null) { pOut.Byte(0); return; }
                     pOut.Byte(4); pOut.Int(Convert.ToInt32(pValue)); return;
+                case Kind.Short:
+                    if (pValue == null) { pOut.Byte(0); return; }
+                    pOut.Byte(2); pOut.Bytes(BitConverter.GetBytes((short)pValue)); return;
                 case Kind.Long:
                     if (pValue == null) { pOut.Byte(0); return; }
                     pOut.Byte(8); pOut.Long((long)pValue); return;

@@ -1,0 +1,177 @@
+-- Animals (AnimalManager.Animal: writeToDatabase writes these columns, LoadFromDatabase reads every property)
+CREATE TABLE [Animal] (
+    [InternalAnimalID] bigint NULL,
+    [InternalHerdID] bigint NULL,
+    [MovementInID] bigint NULL,
+    [MovementOutID] bigint NULL,
+    [NationalID] nvarchar(max) NULL,
+    [OldNationalID] nvarchar(max) NULL,
+    [FreezeBrand] nvarchar(max) NULL,
+    [CompositeBreedString] nvarchar(max) NULL,
+    [CurrentBreedingWorth] int NULL,
+    [DateOfBirth] datetime NULL,
+    [JoinDate] datetime NULL,
+    [Sex] int NULL,
+    [Colour] int NULL,
+    [Breed] int NULL,
+    [Buyer] nvarchar(max) NULL,
+    [BuyerID] bigint NULL,
+    [AnalysisGroup] int NULL,
+    [State] int NULL,
+    [LotNumber] nvarchar(max) NULL,
+    [DamNationalID] nvarchar(max) NULL,
+    [FosterDamNationalID] nvarchar(max) NULL,
+    [ETDam] nvarchar(max) NULL,
+    [SireNationalID] nvarchar(max) NULL,
+    [SireName] nvarchar(max) NULL,
+    [HerdEntryType] int NULL,
+    [ElectronicID] bigint NULL,
+    [HolsteinUKID] bigint NULL,
+    [ReplacementTag] int NULL,
+    [Name] nvarchar(max) NULL,
+    [CongenitalDefect] int NULL,
+    [LambingEase] int NULL,
+    [VigourScore] int NULL,
+    [InturnedEyelids] int NULL,
+    [SizeScore] int NULL,
+    [SiblingInfo] int NULL,
+    [IsCross] int NULL,
+    [Prefix] nvarchar(max) NULL,
+    [LactationNo] int NULL,
+    [DateOfLastUpdate] datetime NULL,
+    [HerdBookNumber] nvarchar(max) NULL,
+    [CreationDate] datetime NULL,
+    [Pedigree] bit NULL,
+    [PurchasedFrom] nvarchar(max) NULL,
+    [UsedForBreeding] int NULL,
+    [Superceded] int NULL,
+    [ReasonForChange] nvarchar(max) NULL,
+    [ReasonForCull] int NULL,
+    [SheepCategory] int NULL,
+    [SheepMark] nvarchar(max) NULL,
+    [DateOfMovement] datetime NULL,
+    [DestructionDetails] nvarchar(max) NULL,
+    [EarOfTagging] int NULL,
+    [PaternityType] int NULL,
+    [BreedingState] int NULL,
+    [CurrentBreedingStage] int NULL,
+    [MarketPersonBought] nvarchar(max) NULL,
+    [SRGrade] nvarchar(max) NULL,
+    [TORROVELBreedCode] int NULL,
+    [ReadyToMove] int NULL,
+    [MarkedForCull] int NULL,
+    [DateMarkedForCull] datetime NULL,
+    [TwinInfo] nvarchar(max) NULL,
+    [Location] nvarchar(max) NULL,
+    [Batch] nvarchar(max) NULL,
+    [Grade] int NULL,
+    [AbbStatus] nvarchar(max) NULL,
+    [SireStockID] bigint NULL,
+    [ConceptionDate] datetime NULL,
+    [SerialNumber] int NULL,
+    [ManagementElectronicID] bigint NULL,
+    [Fqas] nvarchar(max) NULL,
+    [PtaEvaluationDate] datetime NULL,
+    [PtaMilk] float NULL,
+    [PtaEvalGroup] int NULL,
+    [PtaFat] float NULL,
+    [PtaProtein] float NULL,
+    [PtaFatPercent] float NULL,
+    [PtaProteinPercent] float NULL,
+    [PtaReliability] int NULL,
+    [CountryOfOrigin] int NULL,
+    [NoOfFarmMoves] int NULL,
+    [PrevHerdJoinDate] datetime NULL,
+    [LifeTimeFQA] nvarchar(max) NULL,
+    [DamBreed] int NULL,
+    [SireBreed] int NULL,
+    [SupplierEnterpriseID] bigint NULL,
+    [BuyerEnterpriseID] bigint NULL,
+    [SchemeID] int NULL,
+    [LastProgenyDate] datetime NULL,
+    [NFCID] bigint NULL,
+    [ImportState] int NULL,
+    [Group] int NULL,
+    [SlaughterPremium] nvarchar(max) NULL
+)
+GO
+
+-- A herd's breeding settings (AnimalManager.HerdBreedingInfo)
+CREATE TABLE [HerdBreedingInfo] (
+    [InternalHerdID] bigint NULL,
+    [NotificationType] int NULL,
+    [VoluntaryWaitingPeriod] int NULL,
+    [CalvingPattern] int NULL,
+    [NotificationFrequency] int NULL,
+    [RepeatsNotification] int NULL,
+    [ReadyNotification] int NULL,
+    [SixtyNotification] int NULL,
+    [FortyTwoNotification] int NULL,
+    [ThreeServiceNotification] int NULL,
+    [MissedNotification] int NULL,
+    [InVWPNotification] int NULL,
+    [ScannableNotification] int NULL,
+    [NegativePDNotification] int NULL,
+    [DryOffNotification] int NULL,
+    [BirthNotification] int NULL,
+    [LastNotificationDate] datetime NULL,
+    [PlannedCalvingStartDate] datetime NULL,
+    [MustBreedByPeriod] int NULL,
+    [ScanDays] int NULL,
+    [DaysToDry] int NULL,
+    [TargetPregnantPercent] int NULL,
+    [TargetPregnantPerWeek] int NULL,
+    [TargetPregnancyRate] int NULL,
+    [TargetHeatDetectRate] int NULL,
+    [TargetPastVWPNoHeatPercent] int NULL,
+    [TargetAveDIM] int NULL,
+    [TargetPastSDNotServedPercent] int NULL,
+    [DraftOnActivity] int NULL,
+    [HeiferBreedingAge] int NULL,
+    [HeiferMustBreedBy] int NULL,
+    [BreedingStartDate] datetime NULL
+)
+GO
+
+-- A herd's beef settings (AnimalManager.HerdBeefInfo)
+CREATE TABLE [HerdBeefInfo] (
+    [InternalHerdID] bigint NULL,
+    [BeefEnterpriseType] int NULL
+)
+GO
+
+-- The names a herd gives its numbered groups (AnimalManager.GroupUI)
+CREATE TABLE [GroupName] (
+    [InternalHerdID] bigint NOT NULL,
+    [ID] int NOT NULL,
+    [Name] nvarchar(100) NULL
+)
+GO
+
+-- Registrations queued for the government databases (ExternalInterfaceManager.GovWrite: BCMS; AphisWrite: APHIS)
+CREATE TABLE [GovWrite] (
+    [WriteID] bigint NULL,
+    [WriteType] int NULL,
+    [InternalAnimalID] bigint NULL,
+    [RequestedDate] datetime NULL,
+    [LastWritten] datetime NULL,
+    [Reply] nvarchar(max) NULL,
+    [PassportReceived] int NULL,
+    [Warning] nvarchar(max) NULL,
+    [Written] int NULL,
+    [GovDatabase] int NULL
+)
+GO
+
+CREATE TABLE [AphisWrite] (
+    [AphisWriteID] bigint NULL,
+    [UpdateType] int NULL,
+    [InternalAnimalID] bigint NULL,
+    [RequestedDate] datetime NULL,
+    [LastAphisWrite] datetime NULL,
+    [AphisReply] nvarchar(max) NULL,
+    [AphisWarning] nvarchar(max) NULL,
+    [AphisWritten] int NULL,
+    [LifecycleEventID] bigint NULL
+)
+GO
