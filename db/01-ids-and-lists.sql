@@ -57,8 +57,8 @@ CREATE TABLE [ListTable] (
 GO
 
 INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [BcmsTypeName]) VALUES
-    (1, 1, 'Farmer', NULL, NULL), (1, 2, 'Abattoir', NULL, NULL), (1, 3, 'Consultant', NULL, NULL),
+    (1, 0, 'Not specified', NULL, NULL), (1, 1, 'Farmer', NULL, NULL), (1, 2, 'Abattoir', NULL, NULL), (1, 3, 'Consultant', NULL, NULL),
     (2, 1, 'Black', 'BLK', 'BLACK'), (2, 2, 'Black and White', 'BW', 'BLACK/WHITE'), (2, 3, 'Red', 'RED', 'RED'),
     (3, 1, 'Holstein', 'HOL', 'HOL'), (3, 2, 'Limousin', 'LIM', 'LIM'), (3, 3, 'Charolais', 'CHA', 'CH'), (3, 4, 'Aberdeen Angus', 'AA', 'AA'),
-    (12, 1, 'United Kingdom', NULL, NULL), (12, 2, 'Ireland', NULL, NULL), (12, 3, 'USA', NULL, NULL)
+    (12, 196, 'United Kingdom', NULL, NULL), (12, 94, 'Ireland', NULL, NULL), (12, 197, 'USA', NULL, NULL)
 GO

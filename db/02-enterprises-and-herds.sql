@@ -63,3 +63,27 @@ CREATE TABLE [EnterpriseUserMapper] (
     [EnterpriseID] bigint NOT NULL
 )
 GO
+
+-- Addresses of businesses and users (UserManager.ContactDetails)
+CREATE TABLE [ContactDetails] (
+    [InternalUserID] bigint NULL,
+    [EnterpriseID] bigint NULL,
+    [ContactType] int NULL,
+    [AddressLine1] nvarchar(max) NULL,
+    [AddressLine2] nvarchar(max) NULL,
+    [Town] nvarchar(max) NULL,
+    [County] int NULL,
+    [Postcode] nvarchar(max) NULL,
+    [Country] int NULL,
+    [TelephoneNo] nvarchar(max) NULL,
+    [MobileNumber] nvarchar(max) NULL,
+    [FaxNo] nvarchar(max) NULL,
+    [WebSite] nvarchar(max) NULL,
+    [ContactName] nvarchar(max) NULL,
+    [Longitude] float NULL,
+    [Latitude] float NULL,
+    [StateID] int NULL,
+    [CountyString] nvarchar(max) NULL,
+    [EmailAddress] nvarchar(max) NULL
+)
+GO

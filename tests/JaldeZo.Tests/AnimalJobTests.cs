@@ -15,9 +15,13 @@ namespace JaldeZo.Tests
     [Collection("database")]
     public class AnimalJobTests
     {
+        /// <summary>A business made as the site adds one (Enterprise.SetQuickValues, AddToDatabase).</summary>
         private static long enterprise()
         {
-            return new IDManager("EnterpriseID").CurrentID;
+            Enterprise business = new Enterprise();
+            business.SetQuickValues("Hill Farm", "1 Lane", "Drumquin", "Omagh", "BT78 1AA", "028 1234", 0, "HerdManager");
+            business.AddToDatabase();
+            return business.EnterpriseID;
         }
 
         /// <summary>A herd made as a business adds one (FarmEnterprise.AddHerd).</summary>
@@ -126,6 +130,43 @@ namespace JaldeZo.Tests
             Assert.Equal(new[] { "UK 1 00023" }, h.ListSoldAnimals().Tables[0].Rows.Cast<DataRow>().Select(r => r["NationalID"].ToString().Trim()));
             Assert.Equal("UK 1 00023", h.ListDeadAnimals(new DateTime(2024, 10, 1), new DateTime(2024, 10, 31)).Rows.Cast<DataRow>().Single()["NationalID"].ToString().Trim());
             Assert.Equal(3, h.ListAllHerd().Tables[0].Rows.Count);
+        }
+
+        /// <summary>The text a PDF page draws, as iTextSharp reads its content back.</summary>
+        public static string PageText(string pFile, int pPage)
+        {
+            iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(pFile);
+            string content = System.Text.Encoding.GetEncoding(1252).GetString(reader.GetPageContent(pPage));
+            reader.Close();
+            return string.Concat(System.Text.RegularExpressions.Regex.Matches(content, @"\(((?:[^()\\]|\\.)*)\)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
+        }
+
+        [Fact]
+        public void PurchaseInvoiceIsWrittenAsAPdfPerBuyer()
+        {
+            long herdID = herd("Dairy");
+            DateTime day = new DateTime(2024, 11, 5);
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            cow(herdID, "UK 1 00031", new DateTime(2022, 1, 1)).Move(eDisposalType.Sale, "Mart One", "05/11/2024", da, false, 0, false);
+            cow(herdID, "UK 1 00032", new DateTime(2022, 2, 1)).Move(eDisposalType.Sale, "Mart One", "05/11/2024", da, false, 0, false);
+            cow(herdID, "UK 1 00033", new DateTime(2022, 3, 1)).Move(eDisposalType.Sale, "J Smith", "05/11/2024", da, false, 0, false);
+            da.CommitTransaction();
+
+            Herd h = new Herd(herdID);
+            h.LoadFromDatabase();
+            string file = h.PrintAnimalPurchaseInvoice(day, "", false);
+            Assert.True(System.IO.File.Exists(file), file);
+            iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(file);
+            Assert.True(reader.NumberOfPages >= 2);
+            reader.Close();
+            string all = PageText(file, 1) + PageText(file, 2);
+            Assert.Contains("UK 1 00031", all);
+            Assert.Contains("UK 1 00033", all);
+            Assert.Contains("Mart One", all);
+
+            // no animals moved that day: no invoice
+            Assert.Equal("", h.PrintAnimalPurchaseInvoice(day.AddDays(1), "", false));
         }
     }
 }

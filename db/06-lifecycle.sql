@@ -1,0 +1,121 @@
+-- Events of an animal's life: one LifeCycleRecord each (Type: LifecycleManager.eLifeCycleEventType), with the row of its kind
+
+CREATE TABLE [LifeCycleRecord] (
+    [InternalAnimalID] bigint NULL,
+    [LifecycleEventID] bigint NULL,
+    [EventID] bigint NULL,
+    [Type] int NULL,
+    [DateOfLastUpdate] datetime NULL,
+    [DueDate] datetime NULL,
+    [DoneDate] datetime NULL,
+    [DateOfResults] datetime NULL,
+    [Notes] nvarchar(max) NULL,
+    [Superceded] int NULL,
+    [NoteType] int NULL,
+    [ReasonForChange] nvarchar(max) NULL,
+    [PreEventRemindersSent] int NULL,
+    [PostEventRemindersSent] int NULL,
+    [DoneBy] nvarchar(max) NULL,
+    [State] int NULL
+)
+GO
+
+CREATE TABLE [BeefEvent] (
+    [BeefEventID] bigint NULL,
+    [EventType] int NULL,
+    [Price] float NULL,
+    [LifecycleEventID] bigint NULL,
+    [Weight] float NULL
+)
+GO
+
+CREATE TABLE [BreedingEvent] (
+    [BreedingEventID] bigint NULL,
+    [EventType] int NULL,
+    [BirthDifficulty] int NULL,
+    [AfterBirthDelivered] int NULL,
+    [APHISNotified] int NULL,
+    [KeepForBreeding] int NULL,
+    [RelatedVetTreatmentID] bigint NULL,
+    [NameBullPresent] nvarchar(max) NULL,
+    [EarTagBullPresent] nvarchar(max) NULL,
+    [AIAutoInformed] int NULL,
+    [ScanType] nvarchar(max) NULL,
+    [PregnancyResult] int NULL,
+    [WeeksPregnant] int NULL,
+    [DaysPregnant] int NULL,
+    [NumInUtero] int NULL,
+    [ServiceTreatType] int NULL,
+    [NameOfService] nvarchar(max) NULL,
+    [ObservedBy] nvarchar(max) NULL,
+    [StrawsUsed] float NULL,
+    [SireStockID] bigint NULL,
+    [DoNotBreedReason] int NULL,
+    [SemenCharge] int NULL,
+    [InseminationCharge] int NULL,
+    [ServiceLocation] int NULL,
+    [SmsReported] int NULL,
+    [HeatCode] int NULL,
+    [BreedCode] int NULL,
+    [OvarianState] int NULL,
+    [UterianCondition] int NULL,
+    [UterineGrade] int NULL,
+    [FertilityDiagnosis] int NULL,
+    [FertilityTreatment] int NULL,
+    [LifecycleEventID] bigint NULL,
+    [BreedingStage] int NULL,
+    [DocilityScore] int NULL,
+    [Malrepresentation] bit NULL,
+    [ChildInternalAnimalID] bigint NULL
+)
+GO
+
+CREATE TABLE [VetinaryTreatment] (
+    [VetinaryEventID] bigint NULL,
+    [LifecycleEventID] bigint NULL,
+    [MedicalStockID] bigint NULL,
+    [Name] nvarchar(max) NULL,
+    [Supplier] nvarchar(max) NULL,
+    [Units] int NULL,
+    [Activity] int NULL,
+    [BatchNumber] nvarchar(max) NULL,
+    [CaseName] nvarchar(max) NULL,
+    [CaseOpen] int NULL,
+    [FollowUp] nvarchar(max) NULL,
+    [DateTreatmentFinished] datetime NULL,
+    [DateWithdrawalMeat] datetime NULL,
+    [DateWithdrawalMilk] datetime NULL,
+    [DateWithdrawalOrganic] datetime NULL,
+    [TreatmentCategoryID] int NULL,
+    [HealthCode] nvarchar(max) NULL,
+    [UdderQuarter] int NULL,
+    [DateWithdrawalOther] datetime NULL,
+    [QuantityOfMedicine] float NULL,
+    [ApplicationMethod] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [YieldEvent] (
+    [YieldEventID] bigint NULL,
+    [Yield] float NULL,
+    [CummulativeYield] float NULL,
+    [LifecycleEventID] bigint NULL
+)
+GO
+
+CREATE TABLE [ScoreEvent] (
+    [ScoreEventID] bigint NULL,
+    [EventType] int NULL,
+    [ScoreValue] float NULL,
+    [LifecycleEventID] bigint NULL,
+    [InternalFieldID] bigint NULL,
+    [NoofSheep] int NULL,
+    [FootOvergrown] bit NULL,
+    [LesionID] int NULL,
+    [LamenessinDays] int NULL,
+    [Latitude] nvarchar(max) NULL,
+    [Longtitude] nvarchar(max) NULL,
+    [Images] nvarchar(max) NULL
+)
+GO
+
