@@ -1,0 +1,121 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Linq;
+using AnimalManager;
+using DatabaseInteraction;
+using EnterpriseManager;
+using IDManagement;
+using Xunit;
+
+namespace JaldeZo.Tests
+{
+    /// <summary>
+    /// AnimalManager's herd reports and lists on herds made through the library.
+    /// </summary>
+    [Collection("database")]
+    public class HerdReportTests
+    {
+        private static long herd(string pType)
+        {
+            Enterprise business = new Enterprise();
+            business.SetQuickValues("Glen Farm", "2 Road", "", "Omagh", "BT78 2BB", "028 5678", 0, "HerdManager");
+            business.AddToDatabase();
+            return new FarmEnterprise(business.EnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), pType, false, "4", "u", "p", eGovRegType.APHIS, false, "");
+        }
+
+        private static Animal sheep(long pHerdID, string pTag, string pSex, string pCategory, DateTime pBorn, DateTime pJoined)
+        {
+            Animal a = new Animal();
+            a.SetSheepValues(pSex, pCategory, "1", pHerdID, pBorn, pJoined, "", pTag, "", 0);
+            a.AddToDatabase();
+            return a;
+        }
+
+        private static long flock()
+        {
+            long herdID = herd("Sheep");
+            sheep(herdID, "UK0123456 00001", "Female", "Ewe", new DateTime(2020, 3, 1), new DateTime(2021, 5, 1));
+            sheep(herdID, "UK0123456 00002", "Male", "Ram", new DateTime(2019, 3, 1), new DateTime(2021, 5, 1));
+            sheep(herdID, "UK0123456 00003", "Male", "Lamb", new DateTime(2024, 3, 10), new DateTime(2024, 3, 10));
+            Animal dead = sheep(herdID, "UK0123456 00004", "Female", "Ewe", new DateTime(2018, 3, 1), new DateTime(2021, 5, 1));
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            dead.Move(eDisposalType.Death, "Knackery", "20/06/2024", da, false, 0, false);
+            da.CommitTransaction();
+            return herdID;
+        }
+
+        [Fact]
+        public void FlockRegisterCountsTheFlockItsBirthsAndDeaths()
+        {
+            Herd h = new Herd(flock());
+            int ewes, rams, lambs, goats, births, moveOn, moveOff, deaths;
+            DataTable moves, deathTable, birthTable;
+            h.BuildFlockRegister(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), out ewes, out rams, out lambs, out goats,
+                out births, out moveOn, out moveOff, out deaths, out moves, out deathTable, out birthTable);
+            Assert.Equal(2, ewes);
+            Assert.Equal(1, rams);
+            Assert.Equal(1, lambs);
+            Assert.Equal(0, goats);
+            Assert.Equal(1, births);
+            Assert.Equal(1, deaths);
+            Assert.Equal("UK0123456 00004", deathTable.Rows.Cast<DataRow>().Single()["Identification"]);
+            Assert.Equal("Knackery", deathTable.Rows[0]["DestructionDetails"]);
+            Assert.Equal(4, birthTable.Rows.Count);
+            Assert.Empty(moves.Rows);
+        }
+
+        [Fact]
+        public void SheepStatusCountsTheFlockOnTheDay()
+        {
+            Herd h = new Herd(flock());
+            int rams, ramLambs, eweLambs, eweLambsKept, ewes, ewesForCull;
+            h.BuildSheepCurrentStatusReport(new DateTime(2024, 7, 1), out rams, out ramLambs, out eweLambs, out eweLambsKept, out ewes, out ewesForCull);
+            Assert.Equal(1, rams);
+            Assert.Equal(1, ramLambs);
+            Assert.Equal(0, eweLambs);
+            // the ewe that died in June is no longer in the flock in July
+            Assert.Equal(1, ewes);
+        }
+
+        [Fact]
+        public void QACompareSplitsTheAnimalsOfTwoHerds()
+        {
+            long herdID = herd("Dairy");
+            ListManager breeds = new ListManager("AnimalBreeds");
+            int holstein = breeds.GetItemID("Holstein");
+            Func<string, DateTime, Animal> cow = (tag, born) => new Animal("", tag, (int)eAnimalSex.Female, 1, holstein, herdID, born, born, "");
+            cow("UK 1 00041", new DateTime(2020, 1, 1)).AddToDatabase();
+            cow("UK 1 00042", new DateTime(2020, 2, 1)).AddToDatabase();
+            cow("UK 1 00043", new DateTime(2020, 3, 1)).AddToDatabase();
+
+            Herd ours = new Herd(herdID);
+            ours.LoadHerdAnimalsFromDatabase();
+            Herd theirs = new Herd(herdID);
+            theirs.AddToHerd(cow("UK 1 00041", new DateTime(2020, 1, 1)));
+            theirs.AddToHerd(cow("UK 1 00043", new DateTime(2020, 3, 9)));
+            theirs.AddToHerd(cow("UK 1 00044", new DateTime(2020, 4, 1)));
+
+            ArrayList theirsOnly, oursOnly, theirDiffs, ourDiffs;
+            ours.QACompare(theirs, out theirsOnly, out oursOnly, out theirDiffs, out ourDiffs);
+            Assert.Equal(new[] { "UK 1 00044" }, theirsOnly.Cast<Animal>().Select(a => a.NationalID));
+            Assert.Equal(new[] { "UK 1 00042" }, oursOnly.Cast<Animal>().Select(a => a.NationalID));
+            Assert.Equal(new[] { "UK 1 00043" }, ourDiffs.Cast<Animal>().Select(a => a.NationalID));
+            Assert.Equal(new DateTime(2020, 3, 9), theirDiffs.Cast<Animal>().Single().DateOfBirth);
+        }
+
+        [Fact]
+        public void FastListGivesEachBreedingAnimalOnce()
+        {
+            long herdID = herd("Dairy");
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal a = new Animal("", "UK 1 00051", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2019, 1, 1), new DateTime(2019, 1, 1), "");
+            a.UsedForBreeding = 1;
+            a.AddToDatabase();
+
+            DataTable list = new Herd(herdID).CattleFastListAnimalsWithBreedingDetails();
+            Assert.Equal("UK 1 00051", list.Rows.Cast<DataRow>().Single()["NationalID"].ToString().Trim());
+        }
+    }
+}
