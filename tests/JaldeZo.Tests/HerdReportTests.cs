@@ -117,5 +117,32 @@ namespace JaldeZo.Tests
             DataTable list = new Herd(herdID).CattleFastListAnimalsWithBreedingDetails();
             Assert.Equal("UK 1 00051", list.Rows.Cast<DataRow>().Single()["NationalID"].ToString().Trim());
         }
+
+        [Fact]
+        public void GrassFedAffidavitListsTheAnimalsOfTheAggregatorsHerds()
+        {
+            long herdID = herd("Dairy");
+            Herd h = new Herd(herdID);
+            h.LoadFromDatabase();
+            Enterprise aggregator = new Enterprise();
+            aggregator.SetQuickValues("Grass Beef Co", "Mill Road", "", "Dungannon", "BT70 1AA", "028 9999", 0, "HerdManager");
+            aggregator.AddToDatabase();
+            new AdminManager.Consultant(aggregator.EnterpriseID).AddEnterprise(h.EnterpriseID, "GB1");
+
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal steer = new Animal("", "UK 1 00061", (int)eAnimalSex.Male, 1, holstein, herdID, new DateTime(2022, 4, 1), new DateTime(2022, 4, 1), "");
+            steer.AddToDatabase();
+
+            ComplianceManagement compliance = new ComplianceManagement(h.EnterpriseID, herdID);
+            // the farmer's answers, as the page fills them in
+            foreach (DataRow question in compliance.AffidavitQuestions.Rows) question["Yes?"] = 1;
+            string file = compliance.BuildGrassFedAffadavitByList("77", new[] { steer.InternalAnimalID.ToString() }, new DateTime(2024, 9, 1),
+                "Abattoir One", aggregator.EnterpriseID, "Retailer Ltd", "A Farmer");
+            Assert.True(System.IO.File.Exists(file), file);
+            string text = AnimalJobTests.PageText(file, 1);
+            Assert.Contains("Grass Beef Co Finished Animal Affidavit", text);
+            Assert.Contains("UK 1 00061", text);
+            Assert.Contains("Retailer Ltd", text);
+        }
     }
 }

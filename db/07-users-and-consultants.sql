@@ -1,0 +1,62 @@
+-- Users (UserManager.User), their roles and interest areas, and the log of their log-ins
+CREATE TABLE [User] (
+    [InternalUserID] bigint NULL,
+    [Title] int NULL,
+    [FirstName] nvarchar(max) NULL,
+    [SecondName] nvarchar(max) NULL,
+    [DateOfBirth] datetime NULL,
+    [Occupation] nvarchar(max) NULL,
+    [Username] nvarchar(100) NULL,
+    [Password] nvarchar(max) NULL,
+    [MothersMaiden] nvarchar(max) NULL,
+    [ReqRegistrationDate] datetime NULL,
+    [RegistrationStatus] int NULL,
+    [AcceptedConditions] int NULL,
+    [CultureString] nvarchar(max) NULL,
+    [ReceiveEmail] int NULL,
+    [NotificationMethod] int NULL,
+    [NotificationAdvance] int NULL
+)
+GO
+
+CREATE TABLE [AccessLog] (
+    [UserName] nvarchar(100) NULL,
+    [AccessDate] datetime NULL,
+    [Allowed] int NULL
+)
+GO
+
+CREATE TABLE [Roles] (
+    [InternalUserID] bigint NOT NULL,
+    [RoleID] int NOT NULL
+)
+GO
+
+CREATE TABLE [UserToInterestArea] (
+    [InternalUserID] bigint NOT NULL,
+    [InterestArea] int NOT NULL
+)
+GO
+
+-- The businesses a consultant (or aggregator) looks after (AdminManager.Consultant)
+CREATE TABLE [ConsultantMapper] (
+    [EnterpriseID] bigint NOT NULL,
+    [ConsultantEnterpriseID] bigint NOT NULL,
+    [InUse] int NULL,
+    [ManagementCode] nvarchar(50) NULL,
+    [Hidden] int NOT NULL DEFAULT 0
+)
+GO
+
+-- Planned finishing and transfer of beef animals (AnimalManager.AnimalPrediction)
+CREATE TABLE [AnimalPrediction] (
+    [InternalAnimalID] bigint NULL,
+    [DateOfPrediction] datetime NULL,
+    [TargetFinishWeight] float NULL,
+    [PlannedTransferDate] datetime NULL,
+    [PlannedTransferTo] nvarchar(max) NULL,
+    [TargetFinishDate] datetime NULL,
+    [ConfirmedFinishDate] datetime NULL,
+    [PlannedDestiny] int NULL
+)
+GO
