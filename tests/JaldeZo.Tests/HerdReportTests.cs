@@ -144,5 +144,54 @@ namespace JaldeZo.Tests
             Assert.Contains("UK 1 00061", text);
             Assert.Contains("Retailer Ltd", text);
         }
+
+        [Fact]
+        public void LocationTraceFollowsAnAnimalThroughTheHerdsItWasIn()
+        {
+            Enterprise consultant = new Enterprise();
+            consultant.SetQuickValues("Vet Group", "Main St", "", "Omagh", "BT78 3CC", "028 1111", 0, "HerdManager");
+            consultant.AddToDatabase();
+            long breederHerd = herd("Dairy");
+            long finisherHerd = herd("Dairy");
+            Herd breeder = new Herd(breederHerd);
+            breeder.LoadFromDatabase();
+            Herd finisher = new Herd(finisherHerd);
+            finisher.LoadFromDatabase();
+            new AdminManager.Consultant(consultant.EnterpriseID).AddEnterprise(breeder.EnterpriseID, "B1");
+            new AdminManager.Consultant(consultant.EnterpriseID).AddEnterprise(finisher.EnterpriseID, "F1");
+
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal born = new Animal("", "UK 1 00071", (int)eAnimalSex.Male, 1, holstein, breederHerd, new DateTime(2023, 2, 1), new DateTime(2023, 2, 1), "");
+            born.AddToDatabase();
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            born.Move(eDisposalType.Sale, "Glen Farm", "01/09/2023", da, false, 0, false);
+            da.CommitTransaction();
+            new Animal("", "UK 1 00071", (int)eAnimalSex.Male, 1, holstein, finisherHerd, new DateTime(2023, 2, 1), new DateTime(2023, 9, 1), "").AddToDatabase();
+
+            string origin;
+            string trace = Animal.RunLocationTraceDetail("UK 1 00071", consultant.EnterpriseID, out origin);
+            Assert.Equal("Glen Farm", origin);
+            Assert.Contains("Exited " + new DateTime(2023, 9, 1).ToShortDateString() + " to Glen Farm", trace);
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(trace, "Owner Glen Farm").Count);
+
+            // an animal no herd of the consultant holds
+            Assert.Equal("No Animals found", Animal.RunLocationTraceDetail("UK 1 09999", consultant.EnterpriseID, out origin));
+        }
+
+        [Fact]
+        public void MortalityReportCountsEweDeathsByMonth()
+        {
+            Herd h = new Herd(flock());
+            double lambsUnderAMonth, lambsOverAMonth;
+            DataTable eweDeaths;
+            int lambs;
+            h.BuildAnimalMortalityReport(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), out lambsUnderAMonth, out lambsOverAMonth, out eweDeaths, out lambs);
+            Assert.Equal(1, (int)eweDeaths.Rows.Find("6")["Ewe Deaths"]);
+            Assert.Equal(1, (int)eweDeaths.Rows.Find("Total")["Ewe Deaths"]);
+            Assert.Equal(0, (int)eweDeaths.Rows.Find("7")["Ewe Deaths"]);
+            Assert.Equal(1, lambs);
+            Assert.Equal(0, lambsUnderAMonth);
+        }
     }
 }
