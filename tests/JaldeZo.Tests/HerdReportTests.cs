@@ -193,5 +193,24 @@ namespace JaldeZo.Tests
             Assert.Equal(1, lambs);
             Assert.Equal(0, lambsUnderAMonth);
         }
+
+        [Fact]
+        public void SucklerStatusCountsCowsBullsAndYoungstockByAge()
+        {
+            long herdID = herd("Suckler");
+            int limousin = new ListManager("AnimalBreeds").GetItemID("Limousin");
+            Func<string, int, DateTime, Animal> animal = (tag, sex, born) => new Animal("", tag, sex, 1, limousin, herdID, born, born, "");
+            Animal cow = animal("UK 1 00081", (int)eAnimalSex.Female, new DateTime(2018, 4, 1));
+            cow.UsedForBreeding = 1;
+            cow.AddToDatabase();
+            animal("UK 1 00082", (int)eAnimalSex.Bull, new DateTime(2019, 4, 1)).AddToDatabase();
+            animal("UK 1 00083", (int)eAnimalSex.Male, new DateTime(2024, 3, 1)).AddToDatabase();
+            animal("UK 1 00084", (int)eAnimalSex.Female, new DateTime(2023, 3, 1)).AddToDatabase();
+            animal("UK 1 00085", (int)eAnimalSex.Male, new DateTime(2022, 3, 1)).AddToDatabase();
+
+            int cows, other, bulls, thisYear, lastYear, twoYear;
+            new Herd(herdID).BuildSuckerCurrentStatusReport(new DateTime(2024, 8, 1), out cows, out other, out bulls, out thisYear, out lastYear, out twoYear);
+            Assert.Equal(new[] { 1, 1, 1, 1, 1, 0 }, new[] { cows, bulls, thisYear, lastYear, twoYear, other });
+        }
     }
 }
