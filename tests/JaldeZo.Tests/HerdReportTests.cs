@@ -212,5 +212,25 @@ namespace JaldeZo.Tests
             new Herd(herdID).BuildSuckerCurrentStatusReport(new DateTime(2024, 8, 1), out cows, out other, out bulls, out thisYear, out lastYear, out twoYear);
             Assert.Equal(new[] { 1, 1, 1, 1, 1, 0 }, new[] { cows, bulls, thisYear, lastYear, twoYear, other });
         }
+
+        [Fact]
+        public void CalvingIndexIsTheAverageDaysBetweenCalvings()
+        {
+            long herdID = herd("Dairy");
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal cow = new Animal("", "UK 1 00091", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2019, 1, 1), new DateTime(2019, 1, 1), "");
+            cow.UsedForBreeding = 1;
+            cow.AddToDatabase();
+            foreach (string day in new[] { "01/03/2022", "11/03/2023", "01/04/2024" })
+            {
+                LifecycleManager.BreedingEvent calving = new LifecycleManager.BreedingEvent(LifecycleManager.eBreedingEventType.Birth);
+                calving.AddHistoricBirthEvent(cow.InternalAnimalID, day, "Farmer", "", false);
+                calving.AddToDatabase();
+            }
+
+            Animal loaded = new Animal(cow.InternalAnimalID);
+            // 375 and 387 days apart
+            Assert.Equal(381, loaded.GetCalvingIndex());
+        }
     }
 }
