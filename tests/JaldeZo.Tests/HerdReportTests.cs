@@ -231,6 +231,15 @@ namespace JaldeZo.Tests
             Animal loaded = new Animal(cow.InternalAnimalID);
             // 375 and 387 days apart
             Assert.Equal(381, loaded.GetCalvingIndex());
+
+            // one of her three calves died at 30 days: the mortality rate counts it against the calvings
+            Animal calf = new Animal("UK 1 00091", "UK 1 00092", (int)eAnimalSex.Male, 1, holstein, herdID, new DateTime(2023, 3, 11), new DateTime(2023, 3, 11), "");
+            calf.AddToDatabase();
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            calf.Move(eDisposalType.Death, "Knackery", "10/04/2023", da, false, 0, false);
+            da.CommitTransaction();
+            Assert.Equal(33, loaded.GetMortalityRate());
         }
     }
 }
