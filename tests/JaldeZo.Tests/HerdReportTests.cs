@@ -241,5 +241,29 @@ namespace JaldeZo.Tests
             da.CommitTransaction();
             Assert.Equal(33, loaded.GetMortalityRate());
         }
+
+        [Fact]
+        public void StockingDensityCountsAnimalsBySexAgeAndLactation()
+        {
+            long herdID = herd("Dairy");
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal cow = new Animal("", "UK 1 00101", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2019, 1, 1), new DateTime(2019, 1, 1), "");
+            cow.AddToDatabase();
+            LifecycleManager.BreedingEvent calving = new LifecycleManager.BreedingEvent(LifecycleManager.eBreedingEventType.Birth);
+            calving.AddHistoricBirthEvent(cow.InternalAnimalID, "01/03/2024", "Farmer", "", false);
+            calving.AddToDatabase();
+            new Animal("UK 1 00101", "UK 1 00102", (int)eAnimalSex.Male, 1, holstein, herdID, new DateTime(2024, 3, 1), new DateTime(2024, 3, 1), "").AddToDatabase();
+            new Animal("", "UK 1 00103", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2023, 6, 1), new DateTime(2023, 6, 1), "").AddToDatabase();
+
+            DataView density = new Herd(herdID).CalculateStockingDensity(new DateTime(2024, 7, 1), 6, 12, 12, 24,
+                new ArrayList { (int)eAnimalSex.Female, (int)eAnimalSex.Male });
+            Func<string, string, int> count = (type, range) => (int)density.Table.Rows.Find(type)[range];
+            Assert.Equal(1, count("Female", ">24 mths"));
+            Assert.Equal(1, count("Female", "12-24 mths"));
+            Assert.Equal(1, count("Male", "0-6 mths"));
+            Assert.Equal(1, count("Lactating Female", ">24 mths"));
+            Assert.Equal(0, count("Lactating Female", "12-24 mths"));
+            Assert.Equal(1, count("Non Lactating Female", "12-24 mths"));
+        }
     }
 }
