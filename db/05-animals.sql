@@ -230,3 +230,12 @@ CREATE TABLE [SheepMovement] (
     [MoveDate] datetime NULL
 )
 GO
+
+-- What the mobile app shows of a cow's milk recordings (MilkRecordManager.MilkRecordsStaticView)
+CREATE TABLE [MilkRecordsStaticView] (
+    [InternalAnimalID] bigint NULL,
+    [DateOfLastUpdate] datetime NULL,
+    [MobileCurrentLactView] nvarchar(max) NULL,
+    [MobilePreviousLactView] nvarchar(max) NULL
+)
+GO

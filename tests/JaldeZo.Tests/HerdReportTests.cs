@@ -265,5 +265,49 @@ namespace JaldeZo.Tests
             Assert.Equal(0, count("Lactating Female", "12-24 mths"));
             Assert.Equal(1, count("Non Lactating Female", "12-24 mths"));
         }
+
+        [Fact]
+        public void StockTakeReportListsEachAnimalsCountsByDate()
+        {
+            long herdID = herd("Dairy");
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal a = new Animal("", "UK 1 00111", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2020, 1, 1), new DateTime(2020, 1, 1), "");
+            a.AddToDatabase();
+            Animal b = new Animal("", "UK 1 00112", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2020, 2, 1), new DateTime(2020, 2, 1), "");
+            b.AddToDatabase();
+            LifecycleManager.eLifeCycleEventType stockTake = LifecycleManager.eLifeCycleEventType.StockTake;
+            new LifecycleManager.LifecycleRecord(a.InternalAnimalID, new DateTime(2024, 5, 1), stockTake, "Farmer", "shed 1").AddToDatabase();
+            new LifecycleManager.LifecycleRecord(b.InternalAnimalID, new DateTime(2024, 5, 1), stockTake, "Farmer", "shed 2").AddToDatabase();
+            new LifecycleManager.LifecycleRecord(a.InternalAnimalID, new DateTime(2024, 6, 1), stockTake, "Farmer", "field").AddToDatabase();
+            // the same count twice is kept once
+            new LifecycleManager.LifecycleRecord(a.InternalAnimalID, new DateTime(2024, 6, 1), stockTake, "Farmer", "field").AddToDatabase();
+
+            string summary;
+            DataTable report = new Herd(herdID).StockTakeResultsReport(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), stockTake, out summary);
+            Assert.Contains("2 animals recorded on " + new DateTime(2024, 5, 1).ToShortDateString(), summary);
+            Assert.Contains("1 animals recorded on " + new DateTime(2024, 6, 1).ToShortDateString(), summary);
+            DataRow first = report.Rows.Cast<DataRow>().Single(r => r["NationalID"].ToString() == "UK 1 00111");
+            Assert.Equal("shed 1", first["Notes 1"]);
+            Assert.Equal("field", first["Notes 2"]);
+            Assert.Equal(2, report.Rows.Count);
+        }
+
+        [Fact]
+        public void FastListWithMilkDetailsCarriesTheCowsMilkView()
+        {
+            long herdID = herd("Dairy");
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal a = new Animal("", "UK 1 00121", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2019, 1, 1), new DateTime(2019, 1, 1), "");
+            a.UsedForBreeding = 1;
+            a.AddToDatabase();
+            MilkRecordManager.MilkRecordsStaticView view = new MilkRecordManager.MilkRecordsStaticView(a.InternalAnimalID);
+            view.SetValues("31.5 kg <today>", "8200 kg");
+            view.AddToDatabase();
+
+            DataTable list = new Herd(herdID).CattleFastListAnimalsWithBreedingMilkDetails(false);
+            DataRow row = list.Rows.Cast<DataRow>().Single();
+            Assert.Equal("UK 1 00121", row["NationalID"].ToString().Trim());
+            Assert.Equal("31.5 kg &lt;today&gt;", row["MobileCurrentLactView"].ToString().Trim());
+        }
     }
 }
