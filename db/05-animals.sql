@@ -239,3 +239,19 @@ CREATE TABLE [MilkRecordsStaticView] (
     [MobilePreviousLactView] nvarchar(max) NULL
 )
 GO
+
+-- LIC's bull list and the international ids of its bulls (family trees and genetics of AnimalManager)
+CREATE TABLE [LicBulls] (
+    [Animal Key] nvarchar(50) NULL,
+    [AB code] nvarchar(50) NULL,
+    [Name of Sire] nvarchar(100) NULL,
+    [Name of Dam] nvarchar(100) NULL,
+    [AB Code of Sire] nvarchar(50) NULL
+)
+GO
+
+CREATE TABLE [LicInternationalIDs] (
+    [Animal Key] nvarchar(50) NULL,
+    [International ID] nvarchar(50) NULL
+)
+GO

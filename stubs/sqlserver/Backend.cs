@@ -39,7 +39,7 @@ namespace SqlServerStandIn
 
         public static void LearnNames(string pSql)
         {
-            foreach (Match m in Regex.Matches(stripLiterals(pSql), @"\b[A-Za-z_][A-Za-z0-9_]*\b"))
+            foreach (Match m in Regex.Matches(stripLiterals(pSql), @"(?<=\[)[A-Za-z_][A-Za-z0-9_ ]*(?=\])|\b[A-Za-z_][A-Za-z0-9_]*\b"))
             {
                 if (m.Value.Any(char.IsUpper))
                 {
@@ -79,7 +79,8 @@ namespace SqlServerStandIn
         {
             string sql = outsideLiterals(pSql, part =>
             {
-                part = Regex.Replace(part, @"\[([^\]]+)\]", m => RESERVED.Contains(m.Groups[1].Value) ? "\"" + m.Groups[1].Value.ToLowerInvariant() + "\"" : m.Groups[1].Value);
+                part = Regex.Replace(part, @"\[([^\]]+)\]", m => RESERVED.Contains(m.Groups[1].Value) || !Regex.IsMatch(m.Groups[1].Value, @"^\w+$")
+                    ? "\"" + m.Groups[1].Value.ToLowerInvariant() + "\"" : m.Groups[1].Value);
                 part = Regex.Replace(part, @"\bN(?=')", "");
                 part = Regex.Replace(part, @"\bCOLLATE\s+\w+", "", RegexOptions.IgnoreCase);
                 part = Regex.Replace(part, @"\bWITH\s*\(\s*NOLOCK\s*\)", "", RegexOptions.IgnoreCase);

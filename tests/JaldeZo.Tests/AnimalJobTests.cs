@@ -125,7 +125,12 @@ namespace JaldeZo.Tests
             Assert.Equal(0, (int)write["Written"]);
 
             Herd h = new Herd(herdID);
-            Assert.Equal(new[] { "UK 1 00021" }, h.ListHerd().Tables[0].Rows.Cast<DataRow>().Select(r => r["NationalID"].ToString().Trim()));
+            DataRow listed = h.ListHerd().Tables[0].Rows.Cast<DataRow>().Single();
+            Assert.Equal("UK 1 00021", listed["NationalID"].ToString().Trim());
+            // the display columns the list adds
+            Assert.Equal("Holstein", listed["BreedText"].ToString().Trim());
+            Assert.Equal("Black and White", listed["ColourText"].ToString().Trim());
+            Assert.Equal("Female", listed["SexText"].ToString().Trim());
             // the moved-off list holds the dead and those moved, not a sale not yet moved
             Assert.Equal(new[] { "UK 1 00023" }, h.ListSoldAnimals().Tables[0].Rows.Cast<DataRow>().Select(r => r["NationalID"].ToString().Trim()));
             Assert.Equal("UK 1 00023", h.ListDeadAnimals(new DateTime(2024, 10, 1), new DateTime(2024, 10, 31)).Rows.Cast<DataRow>().Single()["NationalID"].ToString().Trim());
@@ -167,6 +172,28 @@ namespace JaldeZo.Tests
 
             // no animals moved that day: no invoice
             Assert.Equal("", h.PrintAnimalPurchaseInvoice(day.AddDays(1), "", false));
+        }
+
+        [Fact]
+        public void SaleInvoiceIsWrittenForTheAnimalsBoughtInThatDay()
+        {
+            long herdID = herd("Dairy");
+            DateTime day = new DateTime(2024, 11, 6);
+            foreach (string tag in new[] { "UK 1 00035", "UK 1 00036" })
+            {
+                Animal a = cow(herdID, tag, new DateTime(2023, 1, 1));
+                a.JoinDate = day;
+                a.PurchasedFrom = "Seller Farm";
+                a.UpdateDatabase();
+            }
+            Herd h = new Herd(herdID);
+            h.LoadFromDatabase();
+            string file = h.PrintAnimalSaleInvoice(day, "Seller Farm");
+            string text = PageText(file, 1);
+            Assert.Contains("UK 1 00035", text);
+            Assert.Contains("UK 1 00036", text);
+            Assert.Contains("Seller Farm", text);
+            Assert.Equal("", h.PrintAnimalSaleInvoice(day, "Nobody"));
         }
     }
 }

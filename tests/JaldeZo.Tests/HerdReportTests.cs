@@ -309,5 +309,78 @@ namespace JaldeZo.Tests
             Assert.Equal("UK 1 00121", row["NationalID"].ToString().Trim());
             Assert.Equal("31.5 kg &lt;today&gt;", row["MobileCurrentLactView"].ToString().Trim());
         }
+
+        [Fact]
+        public void FamilyTreeFollowsDamsInTheHerdAndSiresInLicsBullList()
+        {
+            long herdID = herd("Dairy");
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Func<string, string, string, DateTime, Animal> animal = (tag, dam, sire, born) =>
+            {
+                Animal a = new Animal(dam, tag, (int)eAnimalSex.Female, 1, holstein, herdID, born, born, "");
+                a.SireNationalID = sire;
+                a.AddToDatabase();
+                return a;
+            };
+            animal("UK 1 00131", "UK 1 00130", "UK 9 00001", new DateTime(2015, 1, 1));
+            animal("UK 1 00132", "UK 1 00131", "70001", new DateTime(2018, 1, 1));
+            Animal calf = animal("UK 1 00133", "UK 1 00132", "UK 9 00002", new DateTime(2022, 1, 1));
+            // LIC's bull list is reference data the library reads and never writes
+            DataAccess lic = new DataAccess();
+            lic.InsertRow("INSERT INTO [LicBulls] ([Animal Key], [AB code], [Name of Sire], [Name of Dam], [AB Code of Sire]) VALUES ('70001', '70001', 'Lic Sire', 'Lic Dam', '70000')", false);
+
+            ArrayList tree = calf.BuildFamilyTree(calf.InternalAnimalID, 3, false, false, "");
+            Assert.Equal(new[] { "UK 9 00002", "UK 1 00132" }, (string[])tree[0]);
+            string[] grandparents = (string[])tree[1];
+            Assert.Equal("70001", grandparents[2]);
+            Assert.Equal("UK 1 00131", grandparents[3]);
+            string[] great = (string[])tree[2];
+            Assert.Contains("Lic Sire", great);
+            Assert.Contains("Lic Dam", great);
+            Assert.Contains("UK 1 00130", great);
+        }
+
+        [Fact]
+        public void AnnualFlockRegisterOpensWithTheFlockOnTheFirstOfJanuary()
+        {
+            // the register reads its year's dates as the product's servers do, in British form
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            try
+            {
+                Herd h = new Herd(flock());
+                DateTime lambingStart, lambingEnd;
+                int lambings, ewes, eweLambs, ramLambs, castrated, others;
+                DataView register = h.BuildAnnualFlockRegister("2024", out lambingStart, out lambingEnd, out lambings, out ewes, out eweLambs,
+                    out ramLambs, out castrated, out others);
+                Assert.Equal(1, lambings);
+                Assert.Equal(new DateTime(2024, 3, 10), lambingStart);
+                Assert.Contains(register.Cast<DataRowView>(), r => r["Type"].ToString() == "Death" && r["MovementOff"].ToString() == "Knackery" && r["Category"].ToString() == "Ewe");
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void AnimalJobsRefuseWhatTheyCannotDo()
+        {
+            // a missing animal
+            Exception missing = Assert.ThrowsAny<Exception>(() => new Animal(999999999L));
+            Assert.Contains("Viewing Animal with ID 999999999", missing.Message);
+            // a flock register for a herd of cattle
+            long cattle = herd("Dairy");
+            int a, b, c, d, e, f, g, i;
+            DataTable t1, t2, t3;
+            Exception wrongHerd = Assert.ThrowsAny<Exception>(() => new Herd(cattle).BuildFlockRegister(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31),
+                out a, out b, out c, out d, out e, out f, out g, out i, out t1, out t2, out t3));
+            Assert.Contains("Wrong herd type", wrongHerd.Message);
+            // a calving index for a bull
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal bull = new Animal("", "UK 1 00141", (int)eAnimalSex.Bull, 1, holstein, cattle, new DateTime(2020, 1, 1), new DateTime(2020, 1, 1), "");
+            bull.AddToDatabase();
+            Assert.ThrowsAny<Exception>(() => new Animal(bull.InternalAnimalID).GetCalvingIndex());
+        }
     }
 }
