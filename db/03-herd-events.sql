@@ -41,3 +41,41 @@ BEGIN
     ORDER BY [DoneDate]
 END
 GO
+
+-- Herd-level (batch) treatments, e.g. a lame flock through the foot bath: AnimalManager.HerdTreatment through
+-- DataAccess.SetBatchLameness and ListTreatments
+CREATE TABLE [HerdTreatment] (
+    [HerdTreatmentID] bigint IDENTITY(1,1) PRIMARY KEY,
+    [InternalHerdID] bigint NOT NULL,
+    [InternalUserID] bigint NULL,
+    [NoOfAnimals] int NULL,
+    [NoOfEwes] int NULL,
+    [NoOfLambs] int NULL,
+    [SheepCategoryID] int NULL,
+    [DoneDate] datetime NOT NULL,
+    [Notes] nvarchar(max) NULL,
+    [LamenessCauseID] int NULL,
+    [TreatmentTypeID] int NULL,
+    [NewPasture] bit NULL
+)
+GO
+
+CREATE PROCEDURE AddHerdTreatment @noOfAnimals int, @noOfEwes int, @noOfLambs int, @sheepCategoryID int, @internalUserID bigint,
+    @internalHerdID bigint, @doneDate datetime, @notes nvarchar(max), @lamenessCauseID int, @treatmentTypeID int, @newPasture bit
+AS
+BEGIN
+    INSERT INTO [HerdTreatment] ([InternalHerdID], [InternalUserID], [NoOfAnimals], [NoOfEwes], [NoOfLambs], [SheepCategoryID],
+        [DoneDate], [Notes], [LamenessCauseID], [TreatmentTypeID], [NewPasture])
+    VALUES (@internalHerdID, @internalUserID, @noOfAnimals, @noOfEwes, @noOfLambs, @sheepCategoryID, @doneDate, @notes,
+        @lamenessCauseID, @treatmentTypeID, @newPasture)
+END
+GO
+
+CREATE PROCEDURE GetHerdTreatmentRecords @fromDate datetime, @toDate datetime, @herdID bigint
+AS
+BEGIN
+    SELECT * FROM [HerdTreatment]
+    WHERE [InternalHerdID] = @herdID AND [DoneDate] >= @fromDate AND [DoneDate] <= @toDate
+    ORDER BY [DoneDate]
+END
+GO

@@ -255,3 +255,11 @@ CREATE TABLE [LicInternationalIDs] (
     [International ID] nvarchar(50) NULL
 )
 GO
+
+-- A herd's stock of unused ear tags, with the EID of each where known (AnimalManager.TagList)
+CREATE TABLE [FreeTagList] (
+    [InternalHerdID] bigint NOT NULL,
+    [FreeTagNo] nvarchar(50) NOT NULL,
+    [ElectronicID] bigint NULL
+)
+GO

@@ -99,6 +99,9 @@ namespace SqlServerStandIn
                 sql = outsideLiterals(sql, part => Regex.Replace(part, @"(\bSET\s+|,\s*)[A-Za-z_][A-Za-z0-9_]*\.([A-Za-z_""][A-Za-z0-9_""]*\s*=)", "$1$2", RegexOptions.IgnoreCase));
             }
 
+            // (SELECT TOP n ...) in a subquery: LIMIT n inside its brackets
+            sql = outsideLiterals(sql, part => Regex.Replace(part, @"\(\s*SELECT\s+TOP\s+(\d+)\s+([^()]*)\)", "(SELECT $2 LIMIT $1)", RegexOptions.IgnoreCase));
+
             // SELECT [DISTINCT] TOP n ...: LIMIT n at the end
             Match top = Regex.Match(sql, @"^(\s*SELECT\s+(?:DISTINCT\s+)?)TOP\s*\(?\s*(\d+)\s*\)?\s+", RegexOptions.IgnoreCase);
             if (top.Success)

@@ -1,0 +1,76 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Linq;
+using AnimalManager;
+using DatabaseInteraction;
+using EnterpriseManager;
+using IDManagement;
+using Xunit;
+
+namespace JaldeZo.Tests
+{
+    /// <summary>
+    /// AnimalManager's herd-level records: tag stock, batch treatments and scores, genetics, reference lists.
+    /// </summary>
+    [Collection("database")]
+    public class HerdStockTests
+    {
+        private static long herd(string pType)
+        {
+            Enterprise business = new Enterprise();
+            business.SetQuickValues("Moor Farm", "3 Hill", "", "Enniskillen", "BT74 1AA", "028 2222", 0, "HerdManager");
+            business.AddToDatabase();
+            return new FarmEnterprise(business.EnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), pType, false, "4", "u", "p", eGovRegType.APHIS, false, "");
+        }
+
+        [Fact]
+        public void FreeTagsAreKeptSortedGiveTheirEidAndLeaveTheStockWhenUsed()
+        {
+            long herdID = herd("Dairy");
+            TagList tags = new TagList(herdID);
+            tags.AddFreeTagList(new ArrayList { "UK 123456 300003", "UK 123456 100001", "UK 123456 200002" }, true);
+            Assert.Equal(new object[] { "UK 123456 100001", "UK 123456 200002", "UK 123456 300003" }, tags.GetFreeTagList().ToArray());
+
+            Assert.True(tags.SetElectronicIDIfExists("UK 123456 200002", 826000123456002));
+            Assert.False(tags.SetElectronicIDIfExists("UK 999999 100001", 826000999999001));
+            Assert.Equal(826000123456002, new TagList(herdID).GetElectronicID("UK 123456 200002"));
+            Assert.Equal(3, tags.GetFreeTagEidList().Tables[0].Rows.Count);
+            ArrayList taken;
+            tags.CheckTagsUnique(new ArrayList { "UK 123456 100001", "UK 555555 100001" }, out taken);
+            Assert.Equal(new object[] { "UK 123456 100001" }, taken.ToArray());
+
+            // an animal tagged from the stock takes its tag out of it
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal calf = new Animal("", "UK 123456 100001", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2024, 5, 1), new DateTime(2024, 5, 1), "");
+            calf.SetFromTagList();
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            calf.AddToDatabaseTransaction(da);
+            da.CommitTransaction();
+            Assert.Equal(new object[] { "UK 123456 200002", "UK 123456 300003" }, new TagList(herdID).GetFreeTagList().ToArray());
+
+            // a new list over-writes the old one
+            tags.AddFreeTagList(new ArrayList { "UK 123456 400004" }, true);
+            Assert.Equal(new object[] { "UK 123456 400004" }, new TagList(herdID).GetFreeTagList().ToArray());
+        }
+
+        [Fact]
+        public void BatchTreatmentsAndScoresAreRecordedAndListedByDate()
+        {
+            long herdID = herd("Sheep");
+            new HerdTreatment(60, 40, 20, 1, herdID, 7, new DateTime(2024, 4, 2), "after gathering", 2, 1, true);
+            new HerdTreatment(10, 10, 0, 2, herdID, 7, new DateTime(2024, 9, 2), "", 1, 3, false);
+            DataTable treatments = new HerdTreatment(herdID).ListTreatments(new DateTime(2024, 4, 1), new DateTime(2024, 4, 30), herdID);
+            DataRow t = treatments.Rows.Cast<DataRow>().Single();
+            Assert.Equal(60, (int)t["NoOfAnimals"]);
+            Assert.Equal("Foot bath", t["TreatmentTypeText"]);
+            Assert.Equal("Footrot", t["LamenessCauseText"]);
+            Assert.Equal(true, t["NewPasture"]);
+
+            new HerdEvent(herdID, 7, 12, new DateTime(2024, 5, 3), 40, 1, 2, 0, 10, 20, 5, 3, 1, 1, "mobility");
+            DataTable scores = new HerdEvent(herdID).ListScores(new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), herdID, "empty");
+            Assert.Equal(20, (int)scores.Rows.Cast<DataRow>().Single()["ScoreOne"]);
+        }
+    }
+}
