@@ -263,3 +263,46 @@ CREATE TABLE [FreeTagList] (
     [ElectronicID] bigint NULL
 )
 GO
+
+-- The herd's reference lists: group moves, common breeds, drafting list, alert groups and pictures
+CREATE TABLE [GroupHistory] (
+    [InternalAnimalID] bigint NOT NULL,
+    [GroupID] int NULL,
+    [InDate] datetime NULL,
+    [IsReportGroup] int NULL
+)
+GO
+
+CREATE TABLE [CommonBreed] (
+    [InternalHerdID] bigint NOT NULL,
+    [Breed] int NULL,
+    [IsDefault] int NULL
+)
+GO
+
+CREATE TABLE [DraftingList] (
+    [InternalAnimalID] bigint NOT NULL,
+    [RequestedDate] datetime NULL,
+    [StartDraft] datetime NULL,
+    [EndDraft] datetime NULL,
+    [Direction] int NULL,
+    [DraftType] int NULL
+)
+GO
+
+CREATE TABLE [AlertGroup] (
+    [InternalHerdID] bigint NOT NULL,
+    [Group] int NULL
+)
+GO
+
+CREATE TABLE [AnimalPicture] (
+    [InternalAnimalID] bigint NOT NULL,
+    [UploadDateTime] datetime NOT NULL,
+    [PictureSize] int NULL,
+    [PictureType] nvarchar(50) NULL,
+    [Notes] nvarchar(max) NULL,
+    [Picture] varbinary(max) NULL,
+    PRIMARY KEY ([InternalAnimalID], [UploadDateTime])
+)
+GO

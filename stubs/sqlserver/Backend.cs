@@ -14,6 +14,36 @@ using NpgsqlTypes;
 
 namespace SqlServerStandIn
 {
+    /// <summary>A NULL parameter value with the TDS type it was sent as.</summary>
+    class TypedNull
+    {
+        public readonly byte Type;
+
+        public TypedNull(byte pType)
+        {
+            Type = pType;
+        }
+
+        public NpgsqlDbType DbType
+        {
+            get
+            {
+                switch (Type)
+                {
+                    case 0x26: case 0x38: case 0x34: case 0x30: return NpgsqlDbType.Bigint;
+                    case 0x7F: return NpgsqlDbType.Bigint;
+                    case 0x68: case 0x32: return NpgsqlDbType.Boolean;
+                    case 0x6D: case 0x3E: case 0x3B: return NpgsqlDbType.Double;
+                    case 0x6A: case 0x6C: case 0x6E: case 0x3C: case 0x7A: return NpgsqlDbType.Numeric;
+                    case 0x6F: case 0x3D: case 0x3A: case 0x28: case 0x2A: return NpgsqlDbType.Timestamp;
+                    case 0xA5: case 0xAD: case 0x22: return NpgsqlDbType.Bytea;
+                    case 0x24: return NpgsqlDbType.Uuid;
+                    default: return NpgsqlDbType.Text;
+                }
+            }
+        }
+    }
+
     class Procedure
     {
         public string Name;
@@ -205,13 +235,64 @@ namespace SqlServerStandIn
         public void Batch(string pSql, TokenWriter pOut)
         {
             string sql = pSql.Trim();
+            if (Environment.GetEnvironmentVariable("STANDIN_TRACE") != null) Console.Error.WriteLine("batch: " + sql);
             Dialect.LearnNames(sql);
             if (Regex.IsMatch(sql, @"^SET\s+\w+\s+\w+\s*;?$", RegexOptions.IgnoreCase))
             {
                 pOut.Done(TokenWriter.TOKEN_DONE, TokenWriter.DONE_FINAL, 0);
                 return;
             }
+            // SqlCommandBuilder asks for the key columns of its SELECT in browse mode, without rows
+            Match browse = Regex.Match(sql, @"SET\s+FMTONLY\s+ON\s*;(.*?)\s*SET\s+FMTONLY\s+OFF", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            if (browse.Success && Regex.IsMatch(sql, @"SET\s+NO_BROWSETABLE\s+ON", RegexOptions.IgnoreCase))
+            {
+                keyInfo(Dialect.Translate(browse.Groups[1].Value.Trim()), pOut);
+                return;
+            }
             run(Dialect.Translate(sql), null, pOut, false);
+        }
+
+        /// <summary>COLMETADATA, then TABNAME and COLINFO naming each column's table and key, as browse mode answers.</summary>
+        private void keyInfo(string pSql, TokenWriter pOut)
+        {
+            try
+            {
+                using (NpgsqlCommand command = new NpgsqlCommand(pSql, connection, transaction))
+                using (NpgsqlDataReader reader = command.ExecuteReader(CommandBehavior.SchemaOnly | CommandBehavior.KeyInfo))
+                {
+                    var schema = reader.GetColumnSchema();
+                    Results.Write(reader, pOut);
+                    List<string> tables = schema.Select(c => c.BaseTableName).Where(t => !string.IsNullOrEmpty(t)).Distinct().ToList();
+                    TokenWriter names = new TokenWriter();
+                    foreach (string table in tables)
+                    {
+                        names.Byte(1);
+                        names.USVarChar(Dialect.ColumnName(table));
+                    }
+                    byte[] data = names.ToArray();
+                    pOut.Byte(0xA4);
+                    pOut.UShort(data.Length);
+                    pOut.Bytes(data);
+                    TokenWriter info = new TokenWriter();
+                    for (int i = 0; i < schema.Count; i++)
+                    {
+                        int table = tables.IndexOf(schema[i].BaseTableName) + 1;
+                        info.Byte((byte)(i + 1));
+                        info.Byte((byte)table);
+                        info.Byte((byte)((table == 0 ? 0x04 : 0) | (schema[i].IsKey == true ? 0x08 : 0)));
+                    }
+                    data = info.ToArray();
+                    pOut.Byte(0xA5);
+                    pOut.UShort(data.Length);
+                    pOut.Bytes(data);
+                    pOut.Done(TokenWriter.TOKEN_DONE, TokenWriter.DONE_COUNT, 0, true);
+                }
+            }
+            catch (PostgresException e)
+            {
+                pOut.Error(50000, e.MessageText + ": " + pSql);
+                pOut.Done(TokenWriter.TOKEN_DONE, TokenWriter.DONE_ERROR, 0);
+            }
         }
 
         /// <summary>Runs a stored procedure, or sp_executesql, with its parameters, ending with DONEPROC.</summary>
@@ -226,7 +307,9 @@ namespace SqlServerStandIn
                 sql = Regex.Replace(Dialect.Translate(statement), @"@(\w+)", m => "@" + m.Groups[1].Value.ToLowerInvariant());
                 foreach (KeyValuePair<string, object> p in pParameters.Skip(2))
                 {
-                    parameters.Add(new NpgsqlParameter(p.Key.Trim().TrimStart('@').ToLowerInvariant(), p.Value ?? DBNull.Value));
+                    string name = p.Key.Trim().TrimStart('@').ToLowerInvariant();
+                    TypedNull typedNull = p.Value as TypedNull;
+                    parameters.Add(typedNull != null ? new NpgsqlParameter(name, typedNull.DbType) { Value = DBNull.Value } : new NpgsqlParameter(name, p.Value));
                 }
             }
             else
@@ -246,6 +329,7 @@ namespace SqlServerStandIn
                     KeyValuePair<string, object> given = pParameters.FirstOrDefault(p => p.Key.Trim().TrimStart('@').Equals(name, StringComparison.OrdinalIgnoreCase));
                     if (given.Key != null) value = given.Value ?? DBNull.Value;
                     else if (i < pParameters.Count && pParameters[i].Key == "") value = pParameters[i].Value ?? DBNull.Value;
+                    if (value is TypedNull) value = DBNull.Value;
                     NpgsqlDbType type = Dialect.DbType(procedure.Parameters[i].Value);
                     if (value is bool && type != NpgsqlDbType.Boolean) value = (bool)value ? 1 : 0;
                     parameters.Add(new NpgsqlParameter(name, type) { Value = value });

@@ -183,7 +183,8 @@ namespace SqlServerStandIn
                     r.Position--;
                     string parameter = r.BVarChar();
                     r.Byte();
-                    parameters.Add(new KeyValuePair<string, object>(parameter, r.TypedValue()));
+                    object value = r.TypedValue();
+                    parameters.Add(new KeyValuePair<string, object>(parameter, value ?? new TypedNull(r.LastType)));
                 }
                 pBackend.Call(name, parameters, pOut);
             }

@@ -243,9 +243,13 @@ namespace SqlServerStandIn
         }
 
         /// <summary>One typed value: TYPE_INFO followed by the value, as RPC parameters carry them.</summary>
+        /// <summary>The TDS type of the value TypedValue read last.</summary>
+        public byte LastType;
+
         public object TypedValue()
         {
             byte type = Byte();
+            LastType = type;
             switch (type)
             {
                 case 0x1F: return null;

@@ -72,5 +72,57 @@ namespace JaldeZo.Tests
             DataTable scores = new HerdEvent(herdID).ListScores(new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), herdID, "empty");
             Assert.Equal(20, (int)scores.Rows.Cast<DataRow>().Single()["ScoreOne"]);
         }
+
+        [Fact]
+        public void ReferenceListsOfAHerdKeepTheirEntries()
+        {
+            long herdID = herd("Dairy");
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal cow = new Animal("", "UK 1 00151", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2020, 1, 1), new DateTime(2020, 1, 1), "");
+            cow.AddToDatabase();
+
+            // groups: the move is kept in the history and on the animal; the drop-down has the herd's and the generic groups
+            GroupHistory history = new GroupHistory(cow.InternalAnimalID);
+            history.SetGroup(3, new DateTime(2024, 6, 1));
+            history.Write();
+            Assert.Equal(3, new Animal(cow.InternalAnimalID).Group);
+            GroupHistory herdHistory = new GroupHistory(3, herdID);
+            Assert.Equal("UK 1 00151", herdHistory.LoadGroupMovements(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31)).Rows.Cast<DataRow>().Single()["NationalID"].ToString().Trim());
+            DataTable dropDown = new GroupUI(herdID).LoadDropDownList();
+            Assert.Equal(2 + 45 + 6, dropDown.Rows.Count);
+            Assert.Contains(dropDown.Rows.Cast<DataRow>(), r => r["Name"].ToString() == "V6" && r["ID"].ToString() == "51");
+
+            // common breeds: once each
+            Assert.True(new CommonBreed(herdID, holstein).AddToDatabase());
+            Assert.True(new CommonBreed(herdID, holstein).AddToDatabase());
+            Assert.Single(new CommonBreed(herdID).ListBreeds().Rows);
+
+            // alert groups: a group is alerted once
+            AlertGroup alerts = new AlertGroup(herdID);
+            Assert.True(alerts.AddGroup(3));
+            alerts.AddToDatabase();
+            Assert.False(new AlertGroup(herdID).AddGroup(3));
+            Assert.Equal("3", new AlertGroup(herdID).ListGroups().Rows.Cast<DataRow>().Single()["Name"].ToString());
+
+            // drafting list: cleared for the herd by type
+            DraftingList draft = new DraftingList(cow.InternalAnimalID);
+            draft.SetValues(new DateTime(2024, 6, 1), new DateTime(2024, 6, 2), eDraftType.Manual);
+            draft.AddToDatabase();
+            new DraftingList().ClearForHerd(herdID, eDraftType.Manual);
+            DataAccess da = new DataAccess();
+            da.LoadDatabaseTable("InternalAnimalID", cow.InternalAnimalID, "DraftingList");
+            Assert.Empty(da.ds.Tables[0].Rows);
+
+            // pictures: the image is kept in its binary column and listed
+            AnimalPicture picture = new AnimalPicture(cow.InternalAnimalID, new DateTime(2024, 6, 3, 10, 0, 0));
+            picture.Picture = new byte[] { 0x89, 0x50, 0x4E, 0x47, 0, 255 };
+            picture.PictureSize = 6;
+            picture.PictureType = "image/png";
+            picture.AddToDatabase();
+            AnimalPicture loaded = new AnimalPicture(cow.InternalAnimalID, new DateTime(2024, 6, 3, 10, 0, 0));
+            loaded.LoadFromDatabase();
+            Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0, 255 }, loaded.Picture);
+            Assert.StartsWith("pictureRead.aspx?Type=Animal&ID=" + cow.InternalAnimalID, new AnimalPicture(cow.InternalAnimalID).BuildImagesList().Rows[0]["ImageURL"].ToString());
+        }
     }
 }
