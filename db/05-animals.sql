@@ -227,7 +227,8 @@ CREATE TABLE [SheepMovement] (
     [MovedToAbattoir] int NULL,
     [ReprintBarcode] int NULL,
     [MovedToAbattoirWritten] int NULL,
-    [MoveDate] datetime NULL
+    [MoveDate] datetime NULL,
+    [ViaDate] datetime NULL
 )
 GO
 
@@ -304,5 +305,19 @@ CREATE TABLE [AnimalPicture] (
     [Notes] nvarchar(max) NULL,
     [Picture] varbinary(max) NULL,
     PRIMARY KEY ([InternalAnimalID], [UploadDateTime])
+)
+GO
+
+-- The animals of a sheep movement, one row each (AnimalManager.AnimalMovementNumber)
+CREATE TABLE [AnimalMovementNumber] (
+    [ElectronicID] bigint NULL,
+    [InternalAnimalID] bigint NULL,
+    [VisualID] nvarchar(max) NULL,
+    [KillNo] int NULL,
+    [Type] int NULL,
+    [Breed] int NULL,
+    [Sex] int NULL,
+    [Age] int NULL,
+    [MovementID] bigint NULL
 )
 GO

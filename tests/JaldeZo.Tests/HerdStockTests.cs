@@ -124,5 +124,37 @@ namespace JaldeZo.Tests
             Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0, 255 }, loaded.Picture);
             Assert.StartsWith("pictureRead.aspx?Type=Animal&ID=" + cow.InternalAnimalID, new AnimalPicture(cow.InternalAnimalID).BuildImagesList().Rows[0]["ImageURL"].ToString());
         }
+
+        [Fact]
+        public void SheepMovementsAreRecordedListedAndPrinted()
+        {
+            long herdID = herd("Sheep");
+            Herd flock = new Herd(herdID);
+            flock.LoadFromDatabase();
+            long enterpriseID = flock.EnterpriseID;
+
+            // a lot presented at the mart, then the sheep moved in from it
+            SheepMovement presented = new SheepMovement(enterpriseID, eSheepMovementType.Presented);
+            presented.InternalHerdID = herdID;
+            presented.SetCommonValues(new DateTime(2024, 9, 10), "TP1", "J Haulier", "Lorry", "AB12 CDE", "");
+            presented.SetPresentedValues(0, 1, 20, 10, "UK 654321", "DOC77");
+            presented.AddToDatabase();
+            SheepMovement moveIn = new SheepMovement(enterpriseID, eSheepMovementType.In);
+            moveIn.InternalHerdID = herdID;
+            moveIn.SetCommonValues(new DateTime(2024, 9, 11), "", "", "", "", "bought");
+            moveIn.SetInValues("LOT5", "", "UK0654321 00010", "UK0654321 00040", 31, 1, 31, 2, presented.MovementID);
+            moveIn.AddToDatabase();
+
+            DataRow stored = new SheepMovement().ShowSingleMoveDetails(moveIn.MovementID, enterpriseID);
+            Assert.Equal("DOC77", stored["MoveDocumentNumber"].ToString().Trim());
+            Assert.Equal(31, (int)stored["NumInBatch"]);
+            DataTable all = new SheepMovement().ListAllMoves(new DateTime(2024, 9, 1), new DateTime(2024, 9, 30), enterpriseID);
+            Assert.Equal(2, all.Rows.Count);
+
+            string file = new SheepMovement().PrintCPRDocument(enterpriseID, moveIn.MovementID, herdID);
+            string text = AnimalJobTests.PageText(file, 1);
+            Assert.Contains("Moor Farm", text);
+            Assert.Contains(flock.MinistryHerdNumber, text);
+        }
     }
 }
