@@ -321,3 +321,43 @@ CREATE TABLE [AnimalMovementNumber] (
     [MovementID] bigint NULL
 )
 GO
+
+-- Carcass and kill data of an animal (AnimalManager.CarcassInfo, AnimalCut, CarcassDeduction)
+CREATE TABLE [CarcassInfo] (
+    [InternalAnimalID] bigint NULL,
+    [Grade] int NULL,
+    [FatClass] int NULL,
+    [IgnoreGutContent] int NULL,
+    [ColdDeadWeight] float NULL,
+    [KillOutPercent] float NULL,
+    [Age] int NULL,
+    [Fatness] float NULL,
+    [Conformation] int NULL,
+    [KillSequence] int NULL,
+    [RealSlaughterWeight] int NULL,
+    [Damage] int NULL,
+    [NumericGrade] int NULL,
+    [RibEyeScore] int NULL,
+    [MuscleColour] int NULL,
+    [Notes] nvarchar(max) NULL,
+    [PencePerKilo] float NULL
+)
+GO
+
+CREATE TABLE [AnimalCut] (
+    [InternalAnimalID] bigint NULL,
+    [CutType] int NULL,
+    [Weight] float NULL,
+    [ScaleID] int NULL,
+    [DoneDateTime] datetime NULL,
+    [Destination] int NULL
+)
+GO
+
+CREATE TABLE [CarcassDeduction] (
+    [InternalAnimalID] bigint NULL,
+    [DeductionType] int NULL,
+    [Amount] float NULL
+)
+GO
+

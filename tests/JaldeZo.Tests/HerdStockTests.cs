@@ -156,5 +156,43 @@ namespace JaldeZo.Tests
             Assert.Contains("Moor Farm", text);
             Assert.Contains(flock.MinistryHerdNumber, text);
         }
+
+        [Fact]
+        public void CarcassDataOfKilledAnimalsGiveTheHerdsAverages()
+        {
+            long herdID = herd("Beef");
+            int limousin = new ListManager("AnimalBreeds").GetItemID("Limousin");
+            System.Collections.Generic.List<long> killed = new System.Collections.Generic.List<long>();
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            foreach (var kill in new[] { new { Tag = "UK 1 00161", Grade = "R", Fat = "Three", Weight = "340", Ppk = "420" },
+                                         new { Tag = "UK 1 00162", Grade = "U", Fat = "FourL", Weight = "360", Ppk = "440" } })
+            {
+                Animal steer = new Animal("", kill.Tag, (int)eAnimalSex.Male, 1, limousin, herdID, new DateTime(2022, 10, 1), new DateTime(2022, 10, 1), "");
+                steer.AddToDatabaseTransaction(da);
+                killed.Add(steer.InternalAnimalID);
+                steer.Move(eDisposalType.Sale, "Abattoir One", "15/10/2024", da, false, 0, false);
+                CarcassInfo carcass = new CarcassInfo(steer.InternalAnimalID);
+                carcass.SetValues(kill.Grade, kill.Fat, kill.Ppk, kill.Weight, "55");
+                carcass.AddToDatabaseTransaction(da);
+                new AnimalCut(steer.InternalAnimalID, eAnimalCutType.SideOne, double.Parse(kill.Weight) / 2, 1, new DateTime(2024, 10, 15, 9, 0, 0), 1).AddToDatabaseTransaction(da);
+                new CarcassDeduction(steer.InternalAnimalID, 1, 4.5).AddToDatabaseTransaction(da);
+            }
+            da.CommitTransaction();
+
+            string[] grades, fats;
+            string ppk, age, weight;
+            Assert.True(CarcassInfo.CalulcateHerdCarcassAverages(herdID, new DateTime(2024, 10, 1), new DateTime(2024, 10, 31), out grades, out fats, out ppk, out age, out weight));
+            Assert.Equal("350.0", weight);
+            Assert.Equal("U:50.00 R:50.00", string.Join(" ", Enum.GetNames(typeof(eBeefGradeType)).Select((g, i) => g + ":" + grades[i]).Where(g => !g.EndsWith(":0.00") && !g.EndsWith(":0"))));
+            Assert.False(CarcassInfo.CalulcateHerdCarcassAverages(herdID, new DateTime(2023, 10, 1), new DateTime(2023, 10, 31), out grades, out fats, out ppk, out age, out weight));
+
+            long first = killed[0];
+            DataView cuts = new AnimalCut(first).ShowWeightHistory();
+            Assert.Equal(170.0, (double)cuts[0]["Weight"]);
+            DataRow deduction = new CarcassDeduction(first).ListDeductions().Rows.Cast<DataRow>().Single();
+            Assert.Equal("Levy", deduction["DeductionText"]);
+            Assert.Equal(4.5, (double)deduction["Amount"]);
+        }
     }
 }
