@@ -60,6 +60,7 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (1, 0, 'Not specified', NULL, NULL), (1, 1, 'Farmer', NULL, NULL), (1, 2, 'Abattoir', NULL, NULL), (1, 3, 'Consultant', NULL, NULL),
     (2, 1, 'Black', 'BLK', 'BLACK'), (2, 2, 'Black and White', 'BW', 'BLACK/WHITE'), (2, 3, 'Red', 'RED', 'RED'),
     (3, 1, 'Holstein', 'HOL', 'HOL'), (3, 2, 'Limousin', 'LIM', 'LIM'), (3, 3, 'Charolais', 'CHA', 'CH'), (3, 4, 'Aberdeen Angus', 'AA', 'AA'),
+    (17, 1, 'Holstein Friesian', NULL, NULL), (17, 2, 'Jersey', NULL, NULL), (17, 3, 'Limousin', NULL, NULL),
     (18, 1, 'Texel', 'TEX', NULL), (18, 2, 'Suffolk', 'SUF', NULL), (18, 3, 'Scottish Blackface', 'BF', NULL),
     (19, 1, 'Lamb', NULL, NULL), (19, 2, 'Ewe', NULL, NULL), (19, 3, 'Ram', NULL, NULL), (19, 4, 'Goat', NULL, NULL),
     (38, 1, 'Saanen', 'SAA', NULL),

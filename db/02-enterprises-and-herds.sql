@@ -87,3 +87,29 @@ CREATE TABLE [ContactDetails] (
     [EmailAddress] nvarchar(max) NULL
 )
 GO
+
+-- Semen and bulls a business holds (EnterpriseManager.SireStock)
+CREATE TABLE [SireStock] (
+    [EnterpriseID] bigint NULL,
+    [SireStockID] bigint NULL,
+    [Prefix] nvarchar(max) NULL,
+    [Breed] int NULL,
+    [QuantityPurchased] float NULL,
+    [QuantityRemaining] float NULL,
+    [NationalID] nvarchar(max) NULL,
+    [SrGrade] nvarchar(max) NULL,
+    [SerialNo] int NULL,
+    [BatchNo] nvarchar(max) NULL,
+    [AiCode] nvarchar(max) NULL,
+    [LocationCode] int NULL,
+    [BinCode] int NULL,
+    [Classification] int NULL,
+    [NotInUse] int NULL,
+    [Cost] float NULL,
+    [PurchaseDate] datetime NULL,
+    [Name] nvarchar(max) NULL,
+    [ExpiryDate] datetime NULL,
+    [HerdBookNumber] nvarchar(max) NULL,
+    [SemenText] nvarchar(max) NULL
+)
+GO

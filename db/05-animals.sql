@@ -247,7 +247,11 @@ CREATE TABLE [LicBulls] (
     [AB code] nvarchar(50) NULL,
     [Name of Sire] nvarchar(100) NULL,
     [Name of Dam] nvarchar(100) NULL,
-    [AB Code of Sire] nvarchar(50) NULL
+    [AB Code of Sire] nvarchar(50) NULL,
+    [Breed 1] nvarchar(10) NULL,
+    [Breed 1 16ths] int NULL,
+    [Breed 2] nvarchar(10) NULL,
+    [Breed 2 16ths] int NULL
 )
 GO
 

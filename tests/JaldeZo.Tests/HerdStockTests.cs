@@ -194,5 +194,27 @@ namespace JaldeZo.Tests
             Assert.Equal("Levy", deduction["DeductionText"]);
             Assert.Equal(4.5, (double)deduction["Amount"]);
         }
+
+        [Fact]
+        public void CalfCompositeBreedIsHalfItsSiresAndHalfItsDams()
+        {
+            long herdID = herd("Dairy");
+            Herd h = new Herd(herdID);
+            h.LoadFromDatabase();
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal dam = new Animal("", "UK 1 00171", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2019, 1, 1), new DateTime(2019, 1, 1), "");
+            dam.CompositeBreedString = "F16";
+            dam.AddToDatabase();
+            SireStock bull = new SireStock(h.EnterpriseID, "", "1", "", "80001", "10", "", "01/01/2024", "0", "Kiwi Cross", "", 20.0);
+            bull.AddToDatabase();
+            // LIC's bull list is reference data the library reads and never writes
+            new DataAccess().InsertRow("INSERT INTO [LicBulls] ([Animal Key], [AB code], [Breed 1], [Breed 1 16ths], [Breed 2], [Breed 2 16ths]) VALUES ('80001', '80001', 'F', 8, 'J', 8)", false);
+
+            Genetics genetics = new Genetics(herdID);
+            Assert.Equal("F12J4", genetics.BuildCompositeBreedString(dam.InternalAnimalID, bull.SireStockID));
+            Assert.Equal(0.25, Genetics.GetPercentageFromComposite("F12J4", "J"), 3);
+            // no sire: no composite
+            Assert.Equal("", genetics.BuildCompositeBreedString(dam.InternalAnimalID, 0));
+        }
     }
 }
