@@ -216,5 +216,35 @@ namespace JaldeZo.Tests
             // no sire: no composite
             Assert.Equal("", genetics.BuildCompositeBreedString(dam.InternalAnimalID, 0));
         }
+
+        [Fact]
+        public void KillLinesBecomeCarcassesAndKillWeightAndPriceEvents()
+        {
+            long herdID = herd("Beef");
+            int limousin = new ListManager("AnimalBreeds").GetItemID("Limousin");
+            Animal steer = new Animal("", "UK 1 00181", (int)eAnimalSex.Male, 1, limousin, herdID, new DateTime(2022, 5, 1), new DateTime(2022, 5, 1), "");
+            steer.AddToDatabase();
+            DateTime killDay = new DateTime(2024, 5, 5);
+
+            KillInfo kill = new KillInfo(herdID);
+            kill.BuildBeefEvents(new ArrayList { "UK 1 00181" }, new ArrayList { "350" }, new ArrayList { "400" },
+                new ArrayList { "R4L" }, new ArrayList { killDay.ToString("yyyy-MM-dd") }, new ArrayList { false }, "Abattoir One");
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            kill.WriteToDatabase(da);
+            da.CommitTransaction();
+
+            CarcassInfo carcass = new CarcassInfo(steer.InternalAnimalID);
+            carcass.LoadFromDatabase();
+            Assert.Equal((int)eBeefGradeType.R, carcass.Grade);
+            Assert.Equal((int)eBeefFatClassType.FourL, carcass.FatClass);
+            Animal sold = new Animal(steer.InternalAnimalID);
+            Assert.Equal("Abattoir One", sold.MarketPersonBought.Trim());
+            Assert.Equal(killDay, sold.DateOfMovement);
+            DataTable events = new LifecycleManager.BeefEvent().ListAnimalBeefEvents(steer.InternalAnimalID);
+            Assert.Equal(2, events.Rows.Count);
+            Assert.Contains(events.Rows.Cast<DataRow>(), r => Math.Abs((double)r["Weight"] - 350 * 1.82) < 0.01);
+            Assert.Contains(events.Rows.Cast<DataRow>(), r => (double)r["Price"] == 400);
+        }
     }
 }
