@@ -246,5 +246,60 @@ namespace JaldeZo.Tests
             Assert.Contains(events.Rows.Cast<DataRow>(), r => Math.Abs((double)r["Weight"] - 350 * 1.82) < 0.01);
             Assert.Contains(events.Rows.Cast<DataRow>(), r => (double)r["Price"] == 400);
         }
+
+        [Fact]
+        public void ConsultantsSeeWhenTheirClientsLiveCattleReachAnAge()
+        {
+            Enterprise farm = new Enterprise();
+            farm.SetQuickValues("Glen Farm", "1 Glen", "", "Omagh", "BT78 1AA", "028 3333", 0, "HerdManager");
+            farm.AddToDatabase();
+            long herdID = new FarmEnterprise(farm.EnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), "Beef", false, "4", "u", "p", eGovRegType.APHIS, false, "");
+            Enterprise adviser = new Enterprise();
+            adviser.SetQuickValues("Beef Advice", "2 Glen", "", "Omagh", "BT78 1AB", "028 4444", 0, "HerdManager");
+            adviser.AddToDatabase();
+            new AdminManager.Consultant(adviser.EnterpriseID).AddEnterprise(farm.EnterpriseID, "GF1");
+            int limousin = new ListManager("AnimalBreeds").GetItemID("Limousin");
+            DateTime start = new DateTime(2025, 1, 1);
+            // 20 months old now: 24 months old four months on; 30 months old: already past it
+            new Animal("", "UK 1 00201", (int)eAnimalSex.Male, 1, limousin, herdID, start.AddMonths(-20), start.AddMonths(-20), "").AddToDatabase();
+            new Animal("", "UK 1 00202", (int)eAnimalSex.Male, 1, limousin, herdID, start.AddMonths(-30), start.AddMonths(-30), "").AddToDatabase();
+            // a herd the consultant does not look after is not counted
+            new Animal("", "UK 1 00203", (int)eAnimalSex.Male, 1, limousin, herd("Beef"), start.AddMonths(-20), start.AddMonths(-20), "").AddToDatabase();
+
+            KillReports reports = new KillReports(adviser.EnterpriseID);
+            foreach (DataRow months in new[] { reports.ProjectedAvailability(start, 12, 24, 0, 0), reports.ProjectedAvailability(start, 12, 24, 0, herdID) })
+            {
+                Assert.Equal(1, (int)months[4]);
+                Assert.Equal(1, months.ItemArray.Sum(m => (int)m));
+            }
+        }
+
+        [Fact]
+        public void APredictionIsKeptOncePerAnimalAndDay()
+        {
+            Enterprise farm = new Enterprise();
+            farm.SetQuickValues("Lough Farm", "4 Lough", "", "Newry", "BT34 1AA", "028 5555", 0, "HerdManager");
+            farm.AddToDatabase();
+            long herdID = new FarmEnterprise(farm.EnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), "Beef", false, "4", "u", "p", eGovRegType.APHIS, false, "");
+            int limousin = new ListManager("AnimalBreeds").GetItemID("Limousin");
+            Animal steer = new Animal("", "UK 1 00211", (int)eAnimalSex.Male, 1, limousin, herdID, new DateTime(2024, 1, 1), new DateTime(2024, 1, 1), "");
+            steer.AddToDatabase();
+            DateTime day = new DateTime(2025, 1, 10);
+            foreach (string destiny in new[] { "Transfer", "Finish" })
+            {
+                AnimalPrediction prediction = new AnimalPrediction(steer.InternalAnimalID, day);
+                prediction.SetValues(destiny == "Finish" ? 620 : 600, new DateTime(2025, 3, 1), "Finisher", destiny, new DateTime(2025, 5, 1), new DateTime(2025, 5, 2));
+                DataAccess da = new DataAccess();
+                da.StartTransaction();
+                prediction.WriteValuesTransaction(da);
+                da.CommitTransaction();
+            }
+            DataTable predictions = new AnimalPrediction(steer.InternalAnimalID).LoadPredictions(farm.EnterpriseID);
+            Assert.Single(predictions.Rows);
+            Assert.Equal(620.0, (double)predictions.Rows[0]["TargetFinishWeight"]);
+            Assert.Equal("Finish", predictions.Rows[0]["PlannedDestinyText"]);
+            Assert.Equal("01/03/2025", predictions.Rows[0]["PlannedTransferDateText"]);
+        }
+
     }
 }
