@@ -301,5 +301,34 @@ namespace JaldeZo.Tests
             Assert.Equal("01/03/2025", predictions.Rows[0]["PlannedTransferDateText"]);
         }
 
+            [Fact]
+        public void ABullSharingAGrandsireWithTheCowsSireGivesHalfSibInbreeding()
+        {
+            long herdID = herd("Dairy");
+            Herd h = new Herd(herdID);
+            h.LoadFromDatabase();
+            DataAccess da = new DataAccess();
+            SireStock[] bulls = new SireStock[3];
+            string[] names = { "Alpha", "Beta", "Gamma" }, sires = { "ZEUS", "ZEUS", "APOLLO" }, dams = { "HERA", "IRIS", "LETO" };
+            for (int i = 0; i < 3; i++)
+            {
+                bulls[i] = new SireStock(h.EnterpriseID, "", "1", "", "9100" + i, "10", "", "01/01/2024", "0", names[i], "", 20.0);
+                bulls[i].AddToDatabase();
+                // LIC's bull list is reference data the library reads and never writes
+                da.InsertRow(string.Format("INSERT INTO [LicBulls] ([Animal Key], [AB code], [Name of Sire], [Name of Dam], [AB Code of Sire]) VALUES ('9100{0}', '9100{0}', '{1}', '{2}', '')", i, sires[i], dams[i]), false);
+            }
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal cow = new Animal("", "UK 1 00311", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2020, 1, 1), new DateTime(2020, 1, 1), "");
+            cow.DamNationalID = "UK 1 00300";
+            // sired by Beta, known by its LIC AB code
+            cow.SireNationalID = "91001";
+            cow.AddToDatabase();
+
+            Genetics genetics = new Genetics(herdID);
+            int missingDams, missingSires;
+            // Alpha and the cow's sire Beta are half brothers by ZEUS: (1/2)^(1 + 2 + 1)
+            Assert.Equal(0.0625, genetics.CalculateInbreedingCo(bulls[0].SireStockID, cow.InternalAnimalID, 3, out missingDams, out missingSires), 6);
+            Assert.Equal(0.0, genetics.CalculateInbreedingCo(bulls[2].SireStockID, cow.InternalAnimalID, 3, out missingDams, out missingSires), 6);
+        }
     }
 }
