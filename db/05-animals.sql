@@ -251,7 +251,20 @@ CREATE TABLE [LicBulls] (
     [Breed 1] nvarchar(10) NULL,
     [Breed 1 16ths] int NULL,
     [Breed 2] nvarchar(10) NULL,
-    [Breed 2 16ths] int NULL
+    [Breed 2 16ths] int NULL,
+    -- breeding values of the bull, read by Genetics.CalculateBreedingWorth
+    [Milk BV] float NULL,
+    [Milk BV Reliability] float NULL,
+    [Fat BV] float NULL,
+    [Fat BV Reliability] float NULL,
+    [Protein BV] float NULL,
+    [Protein BV Reliability] float NULL,
+    [Somatic Cell BV] float NULL,
+    [Somatic Cell BV Reliability] float NULL,
+    [Liveweight BV] float NULL,
+    [Liveweight BV Reliability] float NULL,
+    [Fertility BV] float NULL,
+    [Fertility BV Reliability] float NULL
 )
 GO
 

@@ -330,5 +330,37 @@ namespace JaldeZo.Tests
             Assert.Equal(0.0625, genetics.CalculateInbreedingCo(bulls[0].SireStockID, cow.InternalAnimalID, 3, out missingDams, out missingSires), 6);
             Assert.Equal(0.0, genetics.CalculateInbreedingCo(bulls[2].SireStockID, cow.InternalAnimalID, 3, out missingDams, out missingSires), 6);
         }
+            [Fact]
+        public void ACowWithoutPtasTakesHalfHerSiresBreedingValuesOnlyWhenTheSirePathwayIsAllowed()
+        {
+            long herdID = herd("Dairy");
+            Herd h = new Herd(herdID);
+            h.LoadFromDatabase();
+            SireStock bull = new SireStock(h.EnterpriseID, "", "1", "", "92001", "10", "", "01/01/2024", "0", "Delta", "", 20.0);
+            bull.AddToDatabase();
+            new DataAccess().InsertRow("INSERT INTO [LicBulls] ([Animal Key], [AB code], [Milk BV], [Milk BV Reliability], [Fat BV], [Fat BV Reliability], [Protein BV], [Protein BV Reliability], "
+                + "[Somatic Cell BV], [Somatic Cell BV Reliability], [Liveweight BV], [Liveweight BV Reliability], [Fertility BV], [Fertility BV Reliability]) "
+                + "VALUES ('92001', '92001', 200, 80, 20, 80, 10, 80, -0.1, 60, 10, 70, 2, 40)", false);
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Animal cow = new Animal("", "UK 1 00411", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2020, 1, 1), new DateTime(2020, 1, 1), "");
+            cow.DamNationalID = "UK 1 00400";
+            cow.SireStockID = bull.SireStockID;
+            cow.AddToDatabase();
+
+            Genetics genetics = new Genetics(herdID);
+            double milk, prot, fat, scc, weight, fertility, residual, sccRel, weightRel, fertilityRel, milkRel, fatRel, protRel;
+            bool sirePathway;
+            Assert.Equal(0.0, genetics.CalculateBreedingWorth(cow.InternalAnimalID, new DataTable(), out milk, out prot, out fat, out scc, out weight, out fertility, out residual,
+                out sccRel, out weightRel, out fertilityRel, out milkRel, out fatRel, out protRel, false, out sirePathway));
+            Assert.False(sirePathway);
+
+            double worth = genetics.CalculateBreedingWorth(cow.InternalAnimalID, new DataTable(), out milk, out prot, out fat, out scc, out weight, out fertility, out residual,
+                out sccRel, out weightRel, out fertilityRel, out milkRel, out fatRel, out protRel, true, out sirePathway);
+            Assert.True(sirePathway);
+            Assert.Equal(new[] { 100.0, 10, 5, -0.05, 5, 1 }, new[] { milk, fat, prot, scc, weight, fertility });
+            Assert.Equal(20.0, milkRel);
+            // 0.5 x (200 x -0.085 + 10 x 8.215 + 20 x 1.57 - 0.1 x -30.001 + 10 x -1.238 + 2 x 2.867)
+            Assert.Equal(46.45205, worth, 5);
+        }
     }
 }
