@@ -196,6 +196,26 @@ namespace JaldeZo.Tests
         }
 
         [Fact]
+        public void TheGradeFatGridCountsAndAveragesEachGradeAndFatClass()
+        {
+            DataTable sales = new DataTable();
+            sales.Columns.Add("OutGrade", typeof(string));
+            sales.Columns.Add("FatClass", typeof(string));
+            sales.Columns.Add("SoldPPK", typeof(decimal));
+            sales.Rows.Add("R", "3", 400m);
+            sales.Rows.Add("O", "3", 320m);
+            sales.Rows.Add("R", "4L", 350m);
+            sales.Rows.Add("R", "3", 300m);
+
+            DataTable counts = CarcassInfo.BuildGradeFatClassGridSummaryTable(new DataView(sales), false);
+            Assert.Equal(new object[] { "O", 1, 1, 0 }, counts.Rows.Find("O").ItemArray);
+            Assert.Equal(new object[] { "R", 3, 2, 1 }, counts.Rows.Find("R").ItemArray);
+            DataTable prices = CarcassInfo.BuildGradeFatClassGridSummaryTable(new DataView(sales), true);
+            Assert.Equal(350m, prices.Rows.Find("R")["3"]);
+            Assert.Equal(0m, prices.Rows.Find("O")["4L"]);
+        }
+
+        [Fact]
         public void CalfCompositeBreedIsHalfItsSiresAndHalfItsDams()
         {
             long herdID = herd("Dairy");
