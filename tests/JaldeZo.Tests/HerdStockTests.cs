@@ -158,6 +158,28 @@ namespace JaldeZo.Tests
         }
 
         [Fact]
+        public void TheAssemblyDocumentListsTheLotsPresentedFromTheConsultantsFlocks()
+        {
+            long flockID = herd("Sheep");
+            Herd flock = new Herd(flockID);
+            flock.LoadFromDatabase();
+            Enterprise mart = new Enterprise();
+            mart.SetQuickValues("Hill Mart", "5 Mart Road", "", "Ballymena", "BT42 1AA", "028 6666", 0, "HerdManager");
+            mart.AddToDatabase();
+            long martPens = new FarmEnterprise(mart.EnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), "Sheep", false, "4", "u", "p", eGovRegType.APHIS, false, "");
+            new AdminManager.Consultant(mart.EnterpriseID).AddEnterprise(flock.EnterpriseID, "F1");
+            SheepMovement presented = new SheepMovement(mart.EnterpriseID, eSheepMovementType.Presented);
+            presented.InternalHerdID = martPens;
+            presented.SetCommonValues(new DateTime(2024, 10, 2), "TP2", "J Haulier", "Lorry", "AB12 CDE", "");
+            presented.SetPresentedValues(0, 0, 12, 0, flock.MinistryHerdNumber, "DOC88");
+            presented.AddToDatabase();
+
+            string text = AnimalJobTests.PageText(new SheepMovement().PrintAllAssembly(martPens, mart.EnterpriseID, new DateTime(2024, 10, 1), new DateTime(2024, 10, 31)), 1);
+            Assert.Contains("Hill Mart", text);
+            Assert.Contains("The following sheep arrived on", text);
+        }
+
+        [Fact]
         public void CarcassDataOfKilledAnimalsGiveTheHerdsAverages()
         {
             long herdID = herd("Beef");
