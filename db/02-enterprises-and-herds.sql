@@ -49,9 +49,11 @@ CREATE TABLE [Enterprise] (
     [Package] int NULL,
     [MainPictureType] nvarchar(50) NULL,
     [MainPictureSize] int NULL,
+    [MainPicture] varbinary(max) NULL,
     [OwnedByEnterpriseID] bigint NULL,
     [ThumbPictureType] nvarchar(50) NULL,
     [ThumbPictureSize] int NULL,
+    [ThumbPicture] varbinary(max) NULL,
     [AddedByUserID] bigint NULL
 )
 GO

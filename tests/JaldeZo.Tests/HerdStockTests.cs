@@ -317,6 +317,36 @@ namespace JaldeZo.Tests
         }
 
         [Fact]
+        public void TheButcheryReportGivesEachButcheryItsCutsWeightAndOrigins()
+        {
+            Enterprise farm = new Enterprise();
+            farm.SetQuickValues("Karoo Farm", "1 Veld", "", "Worcester", "6850", "023 1111", 0, "HerdManager");
+            farm.AddToDatabase();
+            long herdID = new FarmEnterprise(farm.EnterpriseID).AddHerd("ZA " + new Random().Next(100000, 999999), "Beef", false, "4", "u", "p", eGovRegType.APHIS, false, "");
+            Enterprise retailer = new Enterprise();
+            retailer.SetQuickValues("Retail Beef", "2 Main", "", "Cape Town", "8001", "021 2222", 0, "HerdManager");
+            retailer.AddToDatabase();
+            new AdminManager.Consultant(retailer.EnterpriseID).AddEnterprise(farm.EnterpriseID, "K1");
+            // the butcheries are a reference list the library reads and never writes
+            new DataAccess().InsertRow(string.Format("INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName]) VALUES ({0}, 1, 'Butchery Bellville')", (int)eListType.CheckersWesternCape), false);
+            int limousin = new ListManager("AnimalBreeds").GetItemID("Limousin");
+            Animal steer = new Animal("", "ZA 1 00501", (int)eAnimalSex.Male, 1, limousin, herdID, new DateTime(2022, 5, 1), new DateTime(2022, 5, 1), "");
+            steer.ElectronicID = 982000000000501;
+            steer.DateOfMovement = new DateTime(2024, 6, 3);
+            steer.AddToDatabase();
+            new AnimalCut(steer.InternalAnimalID, eAnimalCutType.SideOne, 150.5, 1, new DateTime(2024, 6, 4), 1).AddToDatabase();
+            new AnimalCut(steer.InternalAnimalID, eAnimalCutType.SideTwo, 149.5, 1, new DateTime(2024, 6, 4), 1).AddToDatabase();
+
+            DataTable report = new KillReports(retailer.EnterpriseID).CheckersButcheryReport(new DateTime(2024, 6, 1), new DateTime(2024, 6, 30));
+            Assert.Single(report.Rows);
+            Assert.Equal("Butchery Bellville", report.Rows[0]["Butchery"]);
+            Assert.Equal(300.0, (double)report.Rows[0]["TotalWeight"], 6);
+            Assert.Equal("Karoo Farm-1</br>", report.Rows[0]["Origin"]);
+            Assert.Equal("Karoo Farm-SideOne-1</br>Karoo Farm-SideTwo-1</br>", report.Rows[0]["Supplier"]);
+            Assert.Empty(new KillReports(retailer.EnterpriseID).CheckersButcheryReport(new DateTime(2024, 7, 1), new DateTime(2024, 7, 31)).Rows);
+        }
+
+        [Fact]
         public void APredictionIsKeptOncePerAnimalAndDay()
         {
             Enterprise farm = new Enterprise();
