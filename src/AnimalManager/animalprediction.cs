@@ -176,7 +176,7 @@ namespace AnimalManager
                         newrow[$"Week{week}Max"] = dob.ToShortDateString();
                     }
                 }
-                if (i + 1 == animalView.Count || animalView[i + 1]["InternalHerdID"].ToString().Trim() != animalView[i]["Breed"].ToString().Trim())
+                if (i + 1 == animalView.Count || animalView[i + 1]["InternalHerdID"].ToString().Trim() != animalView[i]["InternalHerdID"].ToString().Trim())
                 {
                     newrow["Date"] = pRefDate;
                     Projections.Rows.Add(newrow);

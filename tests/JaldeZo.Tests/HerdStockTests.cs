@@ -347,6 +347,27 @@ namespace JaldeZo.Tests
         }
 
         [Fact]
+        public void TheAvailabilityTableCountsEachHerdsAnimalsByAgeInMonthsAndWeeks()
+        {
+            DataTable animals = new DataTable();
+            animals.Columns.Add("InternalHerdID", typeof(long));
+            animals.Columns.Add("Breed", typeof(int));
+            animals.Columns.Add("DateOfBirth", typeof(DateTime));
+            DateTime day = new DateTime(2025, 1, 1);
+            animals.Rows.Add(7L, 1, day.AddDays(-61));
+            animals.Rows.Add(9L, 1, day.AddDays(-1000));
+            animals.Rows.Add(7L, 2, day.AddDays(-63));
+
+            DataTable table = new AnimalPrediction(0).BuildAvailabilityTable(day, animals, eAvailabilityPredictionType.TargetWeight);
+            // one row a herd: herd 7's two calves are two months and nine weeks old, herd 9's beast is past the 30 months
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal(2, (int)table.Rows[0]["Month2"]);
+            Assert.Equal(2, (int)table.Rows[0]["Week9"]);
+            Assert.Equal(1, (int)table.Rows[1]["Month>30"]);
+            Assert.Equal(1, (int)table.Rows[1]["Week>52"]);
+        }
+
+        [Fact]
         public void APredictionIsKeptOncePerAnimalAndDay()
         {
             Enterprise farm = new Enterprise();
