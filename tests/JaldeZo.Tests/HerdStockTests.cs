@@ -180,6 +180,27 @@ namespace JaldeZo.Tests
         }
 
         [Fact]
+        public void TheEidsOfAMoveAreListedAndKnownAsAlreadyOnForAWeek()
+        {
+            long herdID = herd("Sheep");
+            Herd flock = new Herd(herdID);
+            flock.LoadFromDatabase();
+            SheepMovement moveIn = new SheepMovement(flock.EnterpriseID, eSheepMovementType.In);
+            moveIn.InternalHerdID = herdID;
+            moveIn.SetCommonValues(DateTime.Today, "", "", "", "", "bought");
+            moveIn.AddToDatabase();
+            foreach (long eid in new[] { 826000111111001, 826000111111002 })
+            {
+                new AnimalMovementNumber(eid, moveIn.MovementID, "Ewe").AddToDatabase();
+            }
+
+            Assert.Equal(new object[] { "826000111111001", "826000111111002" }, AnimalMovementNumber.ListTags(moveIn.MovementID).Cast<object>().OrderBy(t => t).ToArray());
+            Assert.True(AnimalMovementNumber.AlreadyOn(826000111111001, flock.EnterpriseID));
+            Assert.False(AnimalMovementNumber.AlreadyOn(826000111111009, flock.EnterpriseID));
+            Assert.Equal(2, new AnimalMovementNumber(moveIn.MovementID).ListAllForOut(flock.EnterpriseID).Rows.Count);
+        }
+
+        [Fact]
         public void CarcassDataOfKilledAnimalsGiveTheHerdsAverages()
         {
             long herdID = herd("Beef");
