@@ -274,6 +274,45 @@ CREATE TABLE [LicInternationalIDs] (
 )
 GO
 
+-- Jersey SA pedigrees read by Animal.BuildFamilyTree under the TelnenoSA plug-in (ExternalInterfaceManager.JerseySAFamilyTree writes the cows')
+CREATE TABLE [JerseySAFamilyTree] (
+    [InternalAnimalID] bigint NULL,
+    [S] nvarchar(100) NULL,
+    [SS] nvarchar(100) NULL,
+    [SD] nvarchar(100) NULL,
+    [SSS] nvarchar(100) NULL,
+    [SSD] nvarchar(100) NULL,
+    [SDS] nvarchar(100) NULL,
+    [SDD] nvarchar(100) NULL,
+    [D] nvarchar(100) NULL,
+    [DS] nvarchar(100) NULL,
+    [DD] nvarchar(100) NULL,
+    [DDS] nvarchar(100) NULL,
+    [DDD] nvarchar(100) NULL,
+    [DSD] nvarchar(100) NULL,
+    [DSS] nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE [JerseySABullPedigree] (
+    [DIERREK] nvarchar(50) NULL,
+    [S] nvarchar(100) NULL,
+    [SS] nvarchar(100) NULL,
+    [SD] nvarchar(100) NULL,
+    [SSS] nvarchar(100) NULL,
+    [SSD] nvarchar(100) NULL,
+    [SDS] nvarchar(100) NULL,
+    [SDD] nvarchar(100) NULL,
+    [D] nvarchar(100) NULL,
+    [DS] nvarchar(100) NULL,
+    [DD] nvarchar(100) NULL,
+    [DDS] nvarchar(100) NULL,
+    [DDD] nvarchar(100) NULL,
+    [DSD] nvarchar(100) NULL,
+    [DSS] nvarchar(100) NULL
+)
+GO
+
 -- A herd's stock of unused ear tags, with the EID of each where known (AnimalManager.TagList)
 CREATE TABLE [FreeTagList] (
     [InternalHerdID] bigint NOT NULL,
