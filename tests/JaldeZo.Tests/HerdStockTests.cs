@@ -16,12 +16,22 @@ namespace JaldeZo.Tests
     [Collection("database")]
     public class HerdStockTests
     {
-        private static long herd(string pType)
+        private static Enterprise business(string pName)
         {
             Enterprise business = new Enterprise();
-            business.SetQuickValues("Moor Farm", "3 Hill", "", "Enniskillen", "BT74 1AA", "028 2222", 0, "HerdManager");
+            business.SetQuickValues(pName, "3 Hill", "", "Enniskillen", "BT74 1AA", "028 2222", 0, "HerdManager");
             business.AddToDatabase();
-            return new FarmEnterprise(business.EnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), pType, false, "4", "u", "p", eGovRegType.APHIS, false, "");
+            return business;
+        }
+
+        private static long herd(string pType)
+        {
+            return herd(business("Moor Farm").EnterpriseID, pType);
+        }
+
+        private static long herd(long pEnterpriseID, string pType)
+        {
+            return new FarmEnterprise(pEnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), pType, false, "4", "u", "p", eGovRegType.APHIS, false, "");
         }
 
         [Fact]
@@ -163,10 +173,8 @@ namespace JaldeZo.Tests
             long flockID = herd("Sheep");
             Herd flock = new Herd(flockID);
             flock.LoadFromDatabase();
-            Enterprise mart = new Enterprise();
-            mart.SetQuickValues("Hill Mart", "5 Mart Road", "", "Ballymena", "BT42 1AA", "028 6666", 0, "HerdManager");
-            mart.AddToDatabase();
-            long martPens = new FarmEnterprise(mart.EnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), "Sheep", false, "4", "u", "p", eGovRegType.APHIS, false, "");
+            Enterprise mart = business("Hill Mart");
+            long martPens = herd(mart.EnterpriseID, "Sheep");
             new AdminManager.Consultant(mart.EnterpriseID).AddEnterprise(flock.EnterpriseID, "F1");
             SheepMovement presented = new SheepMovement(mart.EnterpriseID, eSheepMovementType.Presented);
             presented.InternalHerdID = martPens;
@@ -313,13 +321,9 @@ namespace JaldeZo.Tests
         [Fact]
         public void ConsultantsSeeWhenTheirClientsLiveCattleReachAnAge()
         {
-            Enterprise farm = new Enterprise();
-            farm.SetQuickValues("Glen Farm", "1 Glen", "", "Omagh", "BT78 1AA", "028 3333", 0, "HerdManager");
-            farm.AddToDatabase();
-            long herdID = new FarmEnterprise(farm.EnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), "Beef", false, "4", "u", "p", eGovRegType.APHIS, false, "");
-            Enterprise adviser = new Enterprise();
-            adviser.SetQuickValues("Beef Advice", "2 Glen", "", "Omagh", "BT78 1AB", "028 4444", 0, "HerdManager");
-            adviser.AddToDatabase();
+            Enterprise farm = business("Glen Farm");
+            long herdID = herd(farm.EnterpriseID, "Beef");
+            Enterprise adviser = business("Beef Advice");
             new AdminManager.Consultant(adviser.EnterpriseID).AddEnterprise(farm.EnterpriseID, "GF1");
             int limousin = new ListManager("AnimalBreeds").GetItemID("Limousin");
             DateTime start = new DateTime(2025, 1, 1);
@@ -340,13 +344,9 @@ namespace JaldeZo.Tests
         [Fact]
         public void TheButcheryReportGivesEachButcheryItsCutsWeightAndOrigins()
         {
-            Enterprise farm = new Enterprise();
-            farm.SetQuickValues("Karoo Farm", "1 Veld", "", "Worcester", "6850", "023 1111", 0, "HerdManager");
-            farm.AddToDatabase();
-            long herdID = new FarmEnterprise(farm.EnterpriseID).AddHerd("ZA " + new Random().Next(100000, 999999), "Beef", false, "4", "u", "p", eGovRegType.APHIS, false, "");
-            Enterprise retailer = new Enterprise();
-            retailer.SetQuickValues("Retail Beef", "2 Main", "", "Cape Town", "8001", "021 2222", 0, "HerdManager");
-            retailer.AddToDatabase();
+            Enterprise farm = business("Karoo Farm");
+            long herdID = herd(farm.EnterpriseID, "Beef");
+            Enterprise retailer = business("Retail Beef");
             new AdminManager.Consultant(retailer.EnterpriseID).AddEnterprise(farm.EnterpriseID, "K1");
             // the butcheries are a reference list the library reads and never writes
             new DataAccess().InsertRow(string.Format("INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName]) VALUES ({0}, 1, 'Butchery Bellville')", (int)eListType.CheckersWesternCape), false);
@@ -391,10 +391,8 @@ namespace JaldeZo.Tests
         [Fact]
         public void APredictionIsKeptOncePerAnimalAndDay()
         {
-            Enterprise farm = new Enterprise();
-            farm.SetQuickValues("Lough Farm", "4 Lough", "", "Newry", "BT34 1AA", "028 5555", 0, "HerdManager");
-            farm.AddToDatabase();
-            long herdID = new FarmEnterprise(farm.EnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), "Beef", false, "4", "u", "p", eGovRegType.APHIS, false, "");
+            Enterprise farm = business("Lough Farm");
+            long herdID = herd(farm.EnterpriseID, "Beef");
             int limousin = new ListManager("AnimalBreeds").GetItemID("Limousin");
             Animal steer = new Animal("", "UK 1 00211", (int)eAnimalSex.Male, 1, limousin, herdID, new DateTime(2024, 1, 1), new DateTime(2024, 1, 1), "");
             steer.AddToDatabase();
