@@ -58,8 +58,8 @@ GO
 
 INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [BcmsTypeName]) VALUES
     (1, 0, 'Not specified', NULL, NULL), (1, 1, 'Farmer', NULL, NULL), (1, 2, 'Abattoir', NULL, NULL), (1, 3, 'Consultant', NULL, NULL),
-    (2, 1, 'Black', 'BLK', 'BLACK'), (2, 2, 'Black and White', 'BW', 'BLACK/WHITE'), (2, 3, 'Red', 'RED', 'RED'),
-    (3, 1, 'Holstein', 'HOL', 'HOL'), (3, 2, 'Limousin', 'LIM', 'LIM'), (3, 3, 'Charolais', 'CHA', 'CH'), (3, 4, 'Aberdeen Angus', 'AA', 'AA'),
+    (2, 0, 'Unknown', NULL, NULL), (2, 1, 'Black', 'BLK', 'BLACK'), (2, 2, 'Black and White', 'BW', 'BLACK/WHITE'), (2, 3, 'Red', 'RED', 'RED'),
+    (3, 0, 'Unknown', NULL, NULL), (3, 1, 'Holstein', 'HOL', 'HOL'), (3, 2, 'Limousin', 'LIM', 'LIM'), (3, 3, 'Charolais', 'CHA', 'CH'), (3, 4, 'Aberdeen Angus', 'AA', 'AA'),
     (17, 1, 'Holstein Friesian', NULL, NULL), (17, 2, 'Jersey', NULL, NULL), (17, 3, 'Limousin', NULL, NULL),
     (18, 1, 'Texel', 'TEX', NULL), (18, 2, 'Suffolk', 'SUF', NULL), (18, 3, 'Scottish Blackface', 'BF', NULL),
     (19, 1, 'Lamb', NULL, NULL), (19, 2, 'Ewe', NULL, NULL), (19, 3, 'Ram', NULL, NULL), (19, 4, 'Goat', NULL, NULL),
@@ -69,5 +69,11 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (55, 1, 'Scald', NULL, NULL), (55, 2, 'Footrot', NULL, NULL), (55, 3, 'CODD', NULL, NULL),
     (56, 1, 'Foot bath', NULL, NULL), (56, 2, 'Antibiotic injection', NULL, NULL), (56, 3, 'Foot trimming', NULL, NULL),
     (58, 1, 'Ewes', NULL, NULL), (58, 2, 'Lambs', NULL, NULL), (58, 3, 'Rams', NULL, NULL),
-    (12, 196, 'United Kingdom', NULL, NULL), (12, 94, 'Ireland', NULL, NULL), (12, 197, 'USA', NULL, NULL)
+    (12, 196, 'United Kingdom', NULL, NULL), (12, 94, 'Ireland', NULL, NULL), (12, 197, 'USA', NULL, NULL),
+    (20, 0, 'None', NULL, NULL), (20, 1, 'Review', NULL, NULL), (20, 2, 'Anoestrus', NULL, NULL),
+    (21, 0, 'None', NULL, NULL), (21, 1, 'Prostaglandin', NULL, NULL), (21, 2, 'PRID', NULL, NULL),
+    (44, 0, 'Not recorded', NULL, NULL), (44, 1, 'Standing heat', NULL, NULL), (44, 2, 'Tail paint rubbed', NULL, NULL),
+    (45, 0, 'None', NULL, NULL), (45, 1, 'To be culled', NULL, NULL), (45, 2, 'Poor fertility', NULL, NULL),
+    (46, 0, 'Not examined', NULL, NULL), (46, 1, 'Cystic', NULL, NULL), (46, 2, 'Inactive', NULL, NULL),
+    (48, 0, 'Not examined', NULL, NULL), (48, 1, 'Normal', NULL, NULL), (48, 2, 'Metritis', NULL, NULL)
 GO

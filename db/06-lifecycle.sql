@@ -119,3 +119,53 @@ CREATE TABLE [ScoreEvent] (
 )
 GO
 
+
+-- The calves born (or other done events of @eventType) in a herd, or in every herd of @enterpriseID when it is not 0:
+-- BreedingEvent.GetCalfRecord through DataAccess.LoadCalfRecord
+CREATE PROCEDURE GetCalfList @startDate datetime, @endDate datetime, @herdId bigint, @eventType int, @enterpriseID bigint
+AS
+BEGIN
+    SELECT C.[NationalID], C.[Breed], C.[DateOfBirth], H.[FriendlyName], C.[SireName], C.[SireStockID], C.[VigourScore],
+        C.[SizeScore], E.[DocilityScore], E.[Malrepresentation], E.[BirthDifficulty]
+    FROM [BreedingEvent] E
+    JOIN [LifeCycleRecord] L ON L.[LifecycleEventID] = E.[LifecycleEventID]
+    JOIN [Animal] C ON C.[InternalAnimalID] = E.[ChildInternalAnimalID]
+    JOIN [Herd] H ON H.[InternalHerdID] = C.[InternalHerdID]
+    WHERE E.[EventType] = @eventType AND L.[State] = 2 AND L.[DoneDate] >= @startDate AND L.[DoneDate] <= @endDate
+        AND ((@enterpriseID = 0 AND H.[InternalHerdID] = @herdId) OR (@enterpriseID <> 0 AND H.[EnterpriseID] = @enterpriseID))
+    ORDER BY L.[DoneDate]
+END
+GO
+
+-- Herd tasks (LifecycleManager.Task): a stored report picks the animals, TaskEventManager.GenerateEvents makes their due
+-- events and maps each to its task in TaskEventMapper
+CREATE TABLE [Task] (
+    [TaskID] bigint NOT NULL PRIMARY KEY,
+    [ReportName] nvarchar(100) NULL,
+    [EnterpriseID] bigint NOT NULL,
+    [HerdID] bigint NULL,
+    [UserID] bigint NULL,
+    [LiveDays] int NULL,
+    [TaskName] nvarchar(100) NULL,
+    [IsLive] int NULL,
+    [AddWeight] int NULL,
+    [Notes] nvarchar(max) NULL,
+    [FertilityTreatment] int NULL,
+    [DateOfLastUpdate] datetime NULL,
+    [Activity] int NULL
+)
+GO
+
+CREATE TABLE [TaskEventMapper] (
+    [TaskID] bigint NOT NULL,
+    [LifecycleEventID] bigint NOT NULL
+)
+GO
+
+-- The reports an enterprise stored by name from the report maker, with the row filter they apply (LifecycleManager.StoredReport)
+CREATE TABLE [StoredReport] (
+    [EnterpriseID] bigint NOT NULL,
+    [Name] nvarchar(100) NOT NULL,
+    [Query] nvarchar(max) NULL
+)
+GO

@@ -60,3 +60,30 @@ CREATE TABLE [AnimalPrediction] (
     [PlannedDestiny] int NULL
 )
 GO
+
+-- A business's notification credits and subscription (AdminManager.BillingControl)
+CREATE TABLE [BillingControl] (
+    [EnterpriseID] bigint NOT NULL PRIMARY KEY,
+    [SMSRemaining] int NULL,
+    [FaxRemaining] int NULL,
+    [SubscriptionEndDate] datetime NULL,
+    [AmountOutstanding] float NULL,
+    [PaymentDueDate] datetime NULL,
+    [MaxBCM] int NULL,
+    [MaxHerd] int NULL
+)
+GO
+
+-- Text messages sent and received (ExternalInterfaceManager.SMSMessage)
+CREATE TABLE [SMSMessage] (
+    [SmsID] bigint NOT NULL,
+    [EnterpriseID] bigint NULL,
+    [Message] nvarchar(max) NULL,
+    [DateTransmitted] datetime NULL,
+    [Direction] int NULL,
+    [Error] nvarchar(max) NULL,
+    [Keyword] nvarchar(50) NULL,
+    [Resolved] int NULL,
+    [Type] nvarchar(50) NULL
+)
+GO

@@ -11,7 +11,7 @@ namespace AnimalManager
         Finishing = 7,
         CalfRearing = 8,
         Pig = 9,
-        Bovine = 10,
+        Bovine = 1,
     }
 
     public enum eAnimalState

@@ -166,7 +166,7 @@ namespace SqlServerStandIn
         /// <summary>CREATE PROCEDURE name @p type [= default], ... AS [BEGIN] body [END]</summary>
         public static Procedure ParseProcedure(string pSql)
         {
-            Match m = Regex.Match(pSql, @"^\s*CREATE\s+PROC(?:EDURE)?\s+(?:\[?dbo\]?\.)?\[?(\w+)\]?(.*?)\bAS\b(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            Match m = Regex.Match(pSql, @"^(?:\s*--[^\n]*\n)*\s*CREATE\s+PROC(?:EDURE)?\s+(?:\[?dbo\]?\.)?\[?(\w+)\]?(.*?)\bAS\b(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             if (!m.Success) return null;
             Procedure p = new Procedure { Name = m.Groups[1].Value };
             foreach (Match param in Regex.Matches(m.Groups[2].Value, @"@(\w+)\s+([A-Za-z]+(?:\s*\([^)]*\))?)"))

@@ -26,7 +26,7 @@ namespace JaldeZo.Tests
         [Fact]
         public void BrayBoardPlacesEachCowInTheSeriesOfItsStatus()
         {
-            var series = UICharts.BuildBrayBoard(1, cows());
+            var series = UICharts.BuildBrayBoard(-1, cows());
 
             // six status series, then the six reference lines
             Assert.Equal(12, series.Count);

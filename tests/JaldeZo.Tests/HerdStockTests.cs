@@ -16,7 +16,7 @@ namespace JaldeZo.Tests
     [Collection("database")]
     public class HerdStockTests
     {
-        private static Enterprise business(string pName)
+        internal static Enterprise business(string pName)
         {
             Enterprise business = new Enterprise();
             business.SetQuickValues(pName, "3 Hill", "", "Enniskillen", "BT74 1AA", "028 2222", 0, "HerdManager");
@@ -24,12 +24,12 @@ namespace JaldeZo.Tests
             return business;
         }
 
-        private static long herd(string pType)
+        internal static long herd(string pType)
         {
             return herd(business("Moor Farm").EnterpriseID, pType);
         }
 
-        private static long herd(long pEnterpriseID, string pType)
+        internal static long herd(long pEnterpriseID, string pType)
         {
             return new FarmEnterprise(pEnterpriseID).AddHerd("UK " + new Random().Next(100000, 999999), pType, false, "4", "u", "p", eGovRegType.APHIS, false, "");
         }

@@ -1,0 +1,299 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Linq;
+using AnimalManager;
+using DatabaseInteraction;
+using IDManagement;
+using LifecycleManager;
+using Xunit;
+
+namespace JaldeZo.Tests
+{
+    /// <summary>
+    /// LifecycleManager's breeding jobs (events, calvings, history, status, lists) on data made through the library,
+    /// through the SQL Server stand-in.
+    /// </summary>
+    [Collection("database")]
+    public class LifecycleJobTests
+    {
+        /// <summary>A cow known by her freeze brand, as the herd's tag or visual-id lists add one (second stage, used for breeding).</summary>
+        internal static Animal cow(long pHerdID, string pFreezeBrand)
+        {
+            Animal a = new Animal(pFreezeBrand, pHerdID);
+            a.AddToDatabase();
+            return a;
+        }
+
+        /// <summary>A date some days from today, as the pages send it.</summary>
+        internal static string day(int pDays)
+        {
+            return DateTime.Today.AddDays(pDays).ToString("dd/MM/yyyy");
+        }
+
+        private static int state(Animal pAnimal)
+        {
+            return new Animal(pAnimal.InternalAnimalID).BreedingState;
+        }
+
+        private static BreedingEvent due(Animal pAnimal, eBreedingEventType pType)
+        {
+            return new BreedingEvent(pAnimal.InternalAnimalID, pType);
+        }
+
+        [Fact]
+        public void HeatServiceScanAndDryOffMoveTheCowOnAndSetHerNextEventsDue()
+        {
+            long herdID = HerdStockTests.herd("Dairy");
+            Animal a = cow(herdID, "101");
+
+            BreedingEvent heat = new BreedingEvent(eBreedingEventType.Heat);
+            heat.AddHeatEvent(a.InternalAnimalID, "herdsman", day(-100), false, "", "", true, "bulling", true);
+            heat.AddToDatabase();
+            Assert.Equal((int)eAnimalBreedingState.Heat, state(a));
+            Assert.Equal(DateTime.Today.AddDays(-100), due(a, eBreedingEventType.AIService).DueDate);
+            Assert.Equal(DateTime.Today.AddDays(-79), due(a, eBreedingEventType.Heat).DueDate);
+
+            BreedingEvent ai = new BreedingEvent(eBreedingEventType.AIService);
+            ai.AddAIServiceEvent(a.InternalAnimalID, day(-99), "", "", "Bull X", "AI tech", true);
+            ai.AddToDatabase();
+            Assert.Equal((int)eAnimalBreedingState.Served, state(a));
+            Assert.False(due(a, eBreedingEventType.AIService).DoesExist());
+            Assert.Equal(DateTime.Today.AddDays(-99 + HerdBreedingInfo.GetServiceScanInc(herdID)), due(a, eBreedingEventType.Scan).DueDate);
+            Assert.Equal("Bull X", due(a, eBreedingEventType.Birth).NameOfService);
+
+            BreedingEvent scan = new BreedingEvent(eBreedingEventType.Scan);
+            scan.AddScanEvent(a.InternalAnimalID, day(-60), "", "", "Yes", "vet", "5", "0", true);
+            scan.AddToDatabase();
+            Assert.Equal((int)eAnimalBreedingState.Pregnant, state(a));
+            Assert.False(due(a, eBreedingEventType.Scan).DoesExist());
+            Assert.False(due(a, eBreedingEventType.Heat).DoesExist());
+            Assert.Equal(DateTime.Today.AddDays(-60 - 35 + HerdBreedingInfo.GetServiceBirthInc(herdID)), due(a, eBreedingEventType.Birth).DueDate);
+
+            BreedingEvent dry = new BreedingEvent(eBreedingEventType.DryOff);
+            dry.AddDryOffEvent(a.InternalAnimalID, 0, day(-2), "herdsman", "", "", true);
+            dry.AddToDatabase();
+            Assert.Equal((int)eAnimalBreedingState.DriedOff, state(a));
+            Assert.False(due(a, eBreedingEventType.DryOff).DoesExist());
+
+            // an abortion closes the cycle: back to waiting for a heat, nothing due
+            BreedingEvent abortion = new BreedingEvent(eBreedingEventType.Abortion);
+            abortion.AddAbortionEvent(a.InternalAnimalID, day(-1), "", "herdsman", false);
+            abortion.AddToDatabase();
+            Assert.Equal((int)eAnimalBreedingState.PreHeat, state(a));
+            Assert.False(due(a, eBreedingEventType.Birth).DoesExist());
+
+            // a fertility treatment is kept with its diagnosis and treatment
+            BreedingEvent treatment = new BreedingEvent(eBreedingEventType.FertilityTreatment);
+            treatment.AddFertilityTreatmentEvent(a.InternalAnimalID, day(0), "", "vet", 1, 2);
+            treatment.AddToDatabase();
+            BreedingEvent last = BreedingEvent.FindMostRecentEvent(a.InternalAnimalID);
+            Assert.Equal((int)eBreedingEventType.FertilityTreatment, last.EventType);
+            Assert.Equal(2, last.FertilityTreatment);
+        }
+
+        [Fact]
+        public void AnEventIsOnlyAllowedFromTheStatesThatLeadToIt()
+        {
+            Assert.True(BreedingEvent.CheckStateChange(eAnimalBreedingState.Unset, eBreedingEventType.Birth));
+            Assert.True(BreedingEvent.CheckStateChange(eAnimalBreedingState.Served, eBreedingEventType.Scan));
+            Assert.False(BreedingEvent.CheckStateChange(eAnimalBreedingState.Heat, eBreedingEventType.Scan));
+            Assert.True(BreedingEvent.CheckStateChange(eAnimalBreedingState.DriedOff, eBreedingEventType.Birth));
+            Assert.False(BreedingEvent.CheckStateChange(eAnimalBreedingState.Served, eBreedingEventType.Birth));
+            Assert.False(BreedingEvent.CheckStateChange(eAnimalBreedingState.DriedOff, eBreedingEventType.DryOff));
+            Assert.True(BreedingEvent.CheckStateChange(eAnimalBreedingState.Pregnant, eBreedingEventType.FertilityTreatment));
+            Assert.Throws<Exception>(() => BreedingEvent.CheckStateChange(eAnimalBreedingState.Heat, eBreedingEventType.Note));
+
+            // and an Add call of the wrong kind is refused
+            Assert.Throws<Exception>(() => new BreedingEvent(eBreedingEventType.Heat).AddScanEvent(1, day(0), "", "", "Yes", "", "5", "0", true));
+        }
+
+        [Fact]
+        public void CalvingMakesTheCalfAndStartsTheDamsNextStage()
+        {
+            long herdID = HerdStockTests.herd("Dairy");
+            Animal dam = cow(herdID, "102");
+            BreedingEvent ai = new BreedingEvent(eBreedingEventType.AIService);
+            ai.AddAIServiceEvent(dam.InternalAnimalID, day(-290), "", "", "Bull X", "AI tech", true);
+            ai.AddToDatabase();
+
+            new TagList(herdID).AddFreeTagList(new ArrayList { "UK 123456 700022" }, true);
+            BreedingEvent birth = new BreedingEvent(eBreedingEventType.Birth);
+            birth.AddBirthEvent(dam.InternalAnimalID, "UK 123456 700022", "Male", "Black and White", "Holstein", day(-5), "Left", "Bob",
+                "herdsman", "SlightAssistance", "Yes", "", "", "Bull X", "UK 999 1", "Straw", true, false, false, false, false, "", "",
+                0, "", "", 0, false, "", 2, 1, false, 3);
+            birth.AddToDatabase();
+
+            Animal calf = new Animal(birth.ChildInternalAnimalID);
+            Assert.Equal("UK 123456 700022", calf.NationalID);
+            Assert.Equal("102", calf.DamNationalID);
+            Assert.Equal("Bull X", calf.SireName);
+            Assert.Empty(new TagList(herdID).GetFreeTagList());
+            Animal after = new Animal(dam.InternalAnimalID);
+            Assert.Equal((int)eAnimalBreedingState.PreHeat, after.BreedingState);
+            Assert.Equal(3, after.CurrentBreedingStage);
+            Assert.False(due(dam, eBreedingEventType.Birth).DoesExist());
+            Assert.Equal((int)eBirthDifficulty.SlightAssistance, BreedingEvent.GetBirthDifficulty(calf.InternalAnimalID));
+
+            // the calf list of the herd (stored procedure GetCalfList)
+            DataRow row = new BreedingEvent().GetCalfRecord(herdID, DateTime.Today.AddDays(-30), DateTime.Today, (int)eBreedingEventType.Birth)
+                .Rows.Cast<DataRow>().Single();
+            Assert.Equal("UK 123456 700022", row["NationalID"]);
+            Assert.Equal("Holstein", row["Breed"]);
+            Assert.Equal("Bull X", row["SireName"]);
+            Assert.Equal(2, row["Vigour"]);
+            Assert.Equal("3", row["Docility"]);
+            Assert.Equal("SlightAssistance", row["BirthDifficulty"]);
+        }
+
+        [Fact]
+        public void LambingAddsTheLambOnceAndRefusesATagAlreadyInTheFlock()
+        {
+            long flockID = HerdStockTests.herd("Sheep");
+            Animal ewe = cow(flockID, "UK012345600001");
+            BreedingEvent lambing = new BreedingEvent(eBreedingEventType.Birth);
+            lambing.AddSheepBirthEventWithLamb(ewe.InternalAnimalID, day(-3), "shepherd", "", "0", "012345600007", "F", "TEX", "UK099999900001");
+            lambing.AddToDatabase();
+            Animal lamb = new Animal(lambing.ChildInternalAnimalID);
+            Assert.Equal("UK012345600007", lamb.NationalID);
+            Assert.Equal("UK012345600001", lamb.DamNationalID);
+            Assert.Equal((int)eAnimalBreedingState.PreHeat, state(ewe));
+
+            BreedingEvent again = new BreedingEvent(eBreedingEventType.Birth);
+            again.AddSheepBirthEventWithLamb(ewe.InternalAnimalID, day(-2), "shepherd", "", "0", "012345600007", "M", "TEX", "");
+            again.AddToDatabase();
+            Assert.Equal(1, new BreedingEventList().ListBreedingHistory(ewe.InternalAnimalID).Tables[0].Rows.Count);
+        }
+
+        [Fact]
+        public void HistoricCalvingsAndDeletedServicesLeaveTheCowInTheStateHerEventsSay()
+        {
+            long herdID = HerdStockTests.herd("Dairy");
+            Animal a = cow(herdID, "103");
+            BreedingEvent historic = new BreedingEvent(eBreedingEventType.Birth);
+            historic.AddHistoricBirthEvent(a.InternalAnimalID, day(-80), "import", "", false, "Yes", "NoAssistance");
+            historic.AddToDatabase();
+            Assert.Equal(3, new Animal(a.InternalAnimalID).CurrentBreedingStage);
+            Assert.Equal((int)eAnimalBreedingState.PreHeat, state(a));
+
+            BreedingEvent heat = new BreedingEvent(eBreedingEventType.Heat);
+            heat.AddHeatEvent(a.InternalAnimalID, "herdsman", day(-30), false, "", "", false, "", true);
+            heat.AddToDatabase();
+            BreedingEvent ai = new BreedingEvent(eBreedingEventType.AIService);
+            ai.AddAIServiceEvent(a.InternalAnimalID, day(-10), "", "", "Bull X", "AI tech", true);
+            ai.AddToDatabase();
+            Assert.True(due(a, eBreedingEventType.Scan).DoesExist());
+
+            // the service was wrong: deleting it takes its due events away and the cow is back in heat
+            BreedingEvent.FindMostRecentService(a.InternalAnimalID).DeleteDoneEvent();
+            Assert.Null(BreedingEvent.FindMostRecentService(a.InternalAnimalID));
+            Assert.False(due(a, eBreedingEventType.Scan).DoesExist());
+            Assert.False(due(a, eBreedingEventType.Birth).DoesExist());
+            Assert.Equal((int)eAnimalBreedingState.Heat, state(a));
+
+            // a due event is not deleted as a done one
+            Assert.Throws<Exception>(() => due(a, eBreedingEventType.Heat).DeleteDoneEvent());
+        }
+
+        [Fact]
+        public void TheCowsBreedingStatusIsReadFromHerEvents()
+        {
+            long herdID = HerdStockTests.herd("Dairy");
+            Animal a = cow(herdID, "104");
+            DateTime calved = DateTime.Today.AddDays(-100);
+            BreedingEvent first = new BreedingEvent(eBreedingEventType.AIService);
+            first.AddAIServiceEvent(a.InternalAnimalID, calved.AddDays(-300).ToString("dd/MM/yyyy"), "", "", "Bull A", "AI tech", true);
+            first.AddToDatabase();
+            BreedingEvent second = new BreedingEvent(eBreedingEventType.AIService);
+            second.AddAIServiceEvent(a.InternalAnimalID, calved.AddDays(-280).ToString("dd/MM/yyyy"), "", "", "Bull B", "AI tech", true);
+            second.AddToDatabase();
+            BreedingEvent birth = new BreedingEvent(eBreedingEventType.Birth);
+            birth.AddBirthEventNoChildren(a.InternalAnimalID, calved.ToString("dd/MM/yyyy"), "herdsman", "", "NoAssistance", "Yes");
+            birth.AddToDatabase();
+
+            Assert.Equal("Bull B", BreedingEvent.FindMostRecentService(a.InternalAnimalID).NameOfService);
+            Assert.Equal("Bull A", BreedingEvent.FindMostRecentService(a.InternalAnimalID, calved.AddDays(-290)).NameOfService);
+            Assert.Equal("Bull B", BreedingEvent.FindConceptionService(a.InternalAnimalID, calved).NameOfService);
+            Assert.Equal(calved.ToShortDateString(), BreedingEvent.GetMostRecentCalf(a.InternalAnimalID));
+            Assert.Equal("", BreedingEvent.GetMostRecentCalf(a.InternalAnimalID, calved.AddDays(-1)));
+            Assert.True(BreedingEvent.HadCowCalved(a.InternalAnimalID, DateTime.Today));
+            Assert.False(BreedingEvent.CheckBirthIntervalOK(a.InternalAnimalID, calved.AddDays(200), 300));
+            Assert.True(BreedingEvent.CheckBirthIntervalOK(a.InternalAnimalID, calved.AddDays(301), 300));
+
+            // Cogent: 100 days in milk with no heat, past a 42-day VWP and an 80-day service deadline, not pregnant
+            int daysInMilk;
+            bool noHeat, noService, pregnant;
+            BreedingEvent.GetCogentCowStatus(a.InternalAnimalID, DateTime.Today, 42, 80, out daysInMilk, out noHeat, out noService, out pregnant);
+            Assert.Equal(new object[] { 100, true, true, false }, new object[] { daysInMilk, noHeat, noService, pregnant });
+            BreedingEvent heat = new BreedingEvent(eBreedingEventType.Heat);
+            heat.AddHeatEvent(a.InternalAnimalID, "herdsman", day(-5), false, "", "", false, "", true);
+            heat.AddToDatabase();
+            BreedingEvent.GetCogentCowStatus(a.InternalAnimalID, DateTime.Today, 42, 120, out daysInMilk, out noHeat, out noService, out pregnant);
+            Assert.Equal(new object[] { 100, false, false, false }, new object[] { daysInMilk, noHeat, noService, pregnant });
+        }
+
+        [Fact]
+        public void BreedingAndVetListsSortTheHerdByWhatIsDue()
+        {
+            long enterpriseID = HerdStockTests.business("Lists Farm").EnterpriseID;
+            long herdID = HerdStockTests.herd(enterpriseID, "Dairy");
+            Animal calved = cow(herdID, "201");
+            BreedingEvent birth = new BreedingEvent(eBreedingEventType.Birth);
+            birth.AddHistoricBirthEvent(calved.InternalAnimalID, day(-50), "herdsman", "", false, "Yes", "NoAssistance");
+            birth.AddToDatabase();
+            Animal bulling = cow(herdID, "202");
+            BreedingEvent heat = new BreedingEvent(eBreedingEventType.Heat);
+            heat.AddHeatEvent(bulling.InternalAnimalID, "herdsman", day(-20), false, "", "", false, "", true);
+            heat.AddToDatabase();
+            Animal served = cow(herdID, "203");
+            BreedingEvent ai = new BreedingEvent(eBreedingEventType.AIService);
+            ai.AddAIServiceEvent(served.InternalAnimalID, day(-35), "", "", "Bull X", "AI tech", true);
+            ai.AddToDatabase();
+
+            // two high cell counts in the herd's latest month of milk recording
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            new MilkRecordManager.MilkRecording(DateTime.Today.AddDays(-10), herdID).AddToDatabaseTransaction(da);
+            MilkRecordManager.CurrentLactationAnimalInfo lactation = new MilkRecordManager.CurrentLactationAnimalInfo(calved.InternalAnimalID);
+            lactation.InternalHerdID = herdID;
+            lactation.AddToDatabaseTransaction(da);
+            foreach (int days in new[] { 40, 10 })
+            {
+                MilkRecordManager.CurrentLactationMilkTest test = new MilkRecordManager.CurrentLactationMilkTest(calved.InternalAnimalID);
+                test.InternalHerdID = herdID;
+                test.SetValues(DateTime.Today.AddDays(-days), 0, 2, 0, 30, 4.1, 3.3, 4.6, 250 + days);
+                test.AddToDatabaseTransaction(da);
+            }
+            da.CommitTransaction();
+
+            Func<int, string> dayMonth = n => { DateTime d = DateTime.Today.AddDays(n); return "(" + d.Day + "/" + d.Month + "), "; };
+            ArrayList ready, repeat, sixty, fortyTwo, more, missed, inVwp, scannable, negative, dry, calf;
+            new BreedingEventList().BuildBreedMgmtLists(enterpriseID, out ready, out repeat, out sixty, out fortyTwo, out more, out missed,
+                out inVwp, out scannable, out negative, out dry, out calf, 7, DateTime.Today);
+            Assert.Equal(new object[] { "202" + dayMonth(1) }, ready.ToArray());
+            Assert.Equal(new object[] { "201" }, fortyTwo.ToArray());
+            Assert.Equal(new object[] { "203" + dayMonth(-35 + HerdBreedingInfo.GetServiceScanInc(herdID)) }, scannable.ToArray());
+            Assert.Empty(sixty);
+            Assert.Empty(inVwp);
+
+            ArrayList preBreeding, fertility, sixty2, fortyTwo2, more2, scannable2, addScannable, cellCounts;
+            new BreedingEventList().BuildVetMgmtLists(herdID, out preBreeding, out fertility, out sixty2, out fortyTwo2, out more2,
+                out scannable2, out addScannable, out cellCounts, 7, DateTime.Today, 200);
+            Assert.Equal(new object[] { "201" }, fortyTwo2.ToArray());
+            Assert.Equal(new object[] { "201" }, cellCounts.ToArray());
+            Assert.Equal(new object[] { "201", "202" }, addScannable.ToArray());
+
+            DataTable info = new BreedingEventList().FastListHerdBreedingInfo(herdID);
+            DataRow cow201 = info.Rows.Cast<DataRow>().Single(r => r["FreezeBrand"].ToString() == "201");
+            Assert.Equal("PreHeat", cow201["BreedStatusText"]);
+            Assert.Equal("50", cow201["DaysInMilkText"].ToString());
+            DataRow cow203 = info.Rows.Cast<DataRow>().Single(r => r["FreezeBrand"].ToString() == "203");
+            Assert.Contains("(AI)Bull X", cow203["ServiceText"].ToString());
+            Assert.Equal(1, cow203["ServedNo"]);
+
+            DataTable dueList = new BreedingEventList().ListDueBreedingEvents(herdID, DateTime.Today, 7).Tables[0];
+            Assert.Equal(new[] { "202 Heat", "203 Heat", "203 Scan" },
+                dueList.Rows.Cast<DataRow>().Select(r => r["NationalID"].ToString().Trim() + " " + (eBreedingEventType)r["EventType"]).OrderBy(x => x));
+        }
+    }
+}
