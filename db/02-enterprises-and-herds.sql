@@ -20,7 +20,9 @@ CREATE TABLE [Herd] (
     [Pac] nvarchar(50) NULL,
     [HerdType] int NOT NULL,
     [GovType] int NULL,
-    [Capacity] int NULL
+    [Capacity] int NULL,
+    -- a herd a consultant no longer follows (Consultant.ListInUseHerds, ListInUseLiveAnimals)
+    [Hidden] int NOT NULL DEFAULT 0
 )
 GO
 

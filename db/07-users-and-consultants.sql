@@ -43,8 +43,7 @@ CREATE TABLE [ConsultantMapper] (
     [EnterpriseID] bigint NOT NULL,
     [ConsultantEnterpriseID] bigint NOT NULL,
     [InUse] int NULL,
-    [ManagementCode] nvarchar(50) NULL,
-    [Hidden] int NOT NULL DEFAULT 0
+    [ManagementCode] nvarchar(50) NULL
 )
 GO
 

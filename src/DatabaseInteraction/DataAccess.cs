@@ -66,11 +66,16 @@ namespace DatabaseInteraction
 		}
 
 		/// <summary>
-		/// The connection string "JaldeZo" of the host program's configuration file, else the one given
+		/// The connection string "JaldeZo" of the host program's configuration file, read once: under Mono the first use of
+		/// System.Web (HttpUtility) swaps the program's configuration for the web one
+		/// </summary>
+		private static readonly System.Configuration.ConnectionStringSettings configured = System.Configuration.ConfigurationManager.ConnectionStrings["JaldeZo"];
+
+		/// <summary>
+		/// The configured connection string, else the one given
 		/// </summary>
 		private static string setting(string pDefault)
 		{
-			System.Configuration.ConnectionStringSettings configured = System.Configuration.ConfigurationManager.ConnectionStrings["JaldeZo"];
 			return configured == null ? pDefault : configured.ConnectionString;
 		}
 

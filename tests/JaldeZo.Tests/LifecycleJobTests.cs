@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Text;
 using AnimalManager;
 using DatabaseInteraction;
 using IDManagement;
@@ -294,6 +297,133 @@ namespace JaldeZo.Tests
             DataTable dueList = new BreedingEventList().ListDueBreedingEvents(herdID, DateTime.Today, 7).Tables[0];
             Assert.Equal(new[] { "202 Heat", "203 Heat", "203 Scan" },
                 dueList.Rows.Cast<DataRow>().Select(r => r["NationalID"].ToString().Trim() + " " + (eBreedingEventType)r["EventType"]).OrderBy(x => x));
+        }
+
+        /// <summary>A business with the contact details its notices go to, as its details page saves them, and its credits.</summary>
+        private static long notifiedBusiness(string pName, int pSmsCredits, int pFaxCredits)
+        {
+            long enterpriseID = HerdStockTests.business(pName).EnterpriseID;
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            new UserManager.ContactDetails("3 Hill", "", "Enniskillen", "", "BT74 1AA", "196", "028 2222", "07700900123", "02890123456",
+                "farmer@farm.example", "", 0, enterpriseID, "Pat", "0").UpdateDatabase(da);
+            da.CommitTransaction();
+            new AdminManager.BillingControl(enterpriseID, pSmsCredits, pFaxCredits, DateTime.Today.AddYears(1), 100, 5);
+            return enterpriseID;
+        }
+
+        [Fact]
+        public void TheWorkPlanIsMailedAndTextedAndDueEventsFaxedWhileCreditsLast()
+        {
+            long enterpriseID = notifiedBusiness("Notify Farm", 5, 5);
+            long herdID = HerdStockTests.herd(enterpriseID, "Dairy");
+            Animal bulling = cow(herdID, "301");
+            BreedingEvent heat = new BreedingEvent(eBreedingEventType.Heat);
+            heat.AddHeatEvent(bulling.InternalAnimalID, "herdsman", day(-20), false, "", "", false, "", true);
+            heat.AddToDatabase();
+            HerdBreedingInfo settings = new HerdBreedingInfo(herdID);
+            settings.LoadFromDatabase();
+            settings.SetValues("Spread", "Weekly", "1", "1", "1", "1", "1", "1", "1", "1", "1", "1", "1", "42", "01/01/2004", "SMS", "01/01/2011");
+            settings.UpdateDatabase();
+            long lowOnCreditID = notifiedBusiness("Texting Farm", 1, 0);
+
+            using (Workspace w = new Workspace())
+            {
+                StringBuilder mail = new StringBuilder();
+                Process smtp = Programs.StartSmtp(w.Dir, mail);
+                IWebProxy proxy = WebRequest.DefaultWebProxy;
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + w.Port);
+                // the code leaves its gateway responses open: as under ASP.NET, more than 2 connections to a host are allowed
+                ServicePointManager.DefaultConnectionLimit = 12;
+                try
+                {
+                    DateTime due = DateTime.Today.AddDays(1);
+                    string ready = "301(" + due.Day + "/" + due.Month + "),";
+                    Assert.True(new BreedingNotification(enterpriseID, settings).BuildSendWorkPlan(DateTime.Today));
+                    Assert.True(Programs.WaitFor(() => mail.ToString().Contains("Ready for Service:"), 10000), mail.ToString());
+                    Assert.Contains("farmer@farm.example", mail.ToString());
+                    Assert.Contains(ready, mail.ToString());
+                    string text = w.Requests.Single().Key;
+                    Assert.StartsWith("GET /sms/postmsg.php?", text);
+                    Assert.Contains("&to_num=07700900123&", text);
+                    Func<string, string> message = r => Uri.UnescapeDataString(r.Substring(r.IndexOf("&message=") + 9).Replace("+", " "));
+                    Assert.Equal("\nReady:" + ready + " ", message(text));
+                    Assert.Equal(4, new AdminManager.BillingControl(enterpriseID).SMSRemaining);
+
+                    // the herd's due events by fax: a mail to the fax gateway's address for the number
+                    Assert.True(new BreedingNotification(enterpriseID, eNotificationMethod.Fax).SendAllDue("02890123456", herdID, enterpriseID, DateTime.Today, 7));
+                    Assert.True(Programs.WaitFor(() => mail.ToString().Contains("02890123456@efaxsend.com"), 10000), mail.ToString());
+                    Assert.Equal(4, new AdminManager.BillingControl(enterpriseID).FaxRemaining);
+
+                    // the last credit sends its own notice first; with none left nothing goes out
+                    BreedingNotification texts = new BreedingNotification(lowOnCreditID, eNotificationMethod.SMS);
+                    texts.SendSingleMessage("Check cow 5");
+                    texts.SendSingleMessage("Check cow 6");
+                    Assert.Equal(new[] { "You have one notification credit remaining", "Check cow 5" },
+                        w.Requests.Skip(1).Select(r => message(r.Key)).Select(m => m.Length > 42 ? m.Substring(0, 42) : m));
+                }
+                finally
+                {
+                    WebRequest.DefaultWebProxy = proxy;
+                    smtp.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void TasksMakeDueEventsForTheAnimalsTheirReportPicksAndMailThemToTheConsultant()
+        {
+            long farmID = notifiedBusiness("Task Farm", 0, 0);
+            long herdID = HerdStockTests.herd(farmID, "Dairy");
+            Animal open = cow(herdID, "401");
+            BreedingEvent birth = new BreedingEvent(eBreedingEventType.Birth);
+            birth.AddHistoricBirthEvent(open.InternalAnimalID, day(-50), "herdsman", "", false, "Yes", "NoAssistance");
+            birth.AddToDatabase();
+            Animal served = cow(herdID, "402");
+            BreedingEvent ai = new BreedingEvent(eBreedingEventType.AIService);
+            ai.AddAIServiceEvent(served.InternalAnimalID, day(-10), "", "", "Bull X", "AI tech", true);
+            ai.AddToDatabase();
+
+            // the farm's stored report picks the open cows; its task gives them a PRID
+            new DataAccess().InsertRow(string.Format("INSERT INTO [StoredReport] ([EnterpriseID], [Name], [Query]) VALUES ({0}, 'Open cows', 'BreedStatusText = ''PreHeat''')", farmID), false);
+            Task task = new Task(farmID, herdID, 0);
+            task.TaskName = "PRID open cows";
+            task.ReportName = "Open cows";
+            task.FertilityTreatment = 2;
+            task.LiveDays = 5;
+            task.Notes = "Insert PRID";
+            task.AddToDatabase();
+
+            TaskEventManager tasks = new TaskEventManager(farmID);
+            tasks.GenerateEvents(DateTime.Today);
+            tasks.GenerateEvents(DateTime.Today);
+            DataRow mine = tasks.ListMyEvents(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1), 0, herdID).ToTable().Rows.Cast<DataRow>().Single();
+            Assert.Equal("401", mine["NationalID"]);
+            Assert.Equal("PRID", mine["Description"]);
+            Assert.Equal("PRID open cows", mine["TaskName"]);
+            Assert.Equal("Insert PRID", mine["Notes"]);
+
+            // the consultant of the farm gets its due tasks, and its new animals, by mail
+            long practiceID = notifiedBusiness("Vet Practice", 0, 0);
+            new AdminManager.Consultant(practiceID).AddEnterprise(farmID, "TF1");
+            StringBuilder mail = new StringBuilder();
+            Process smtp = Programs.StartSmtp(System.IO.Path.GetTempPath(), mail);
+            try
+            {
+                new TaskEventManager(practiceID).SendConsultantNotifications(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1));
+                Assert.True(Programs.WaitFor(() => mail.ToString().Contains("calves@herdclient.example"), 10000), mail.ToString());
+                Assert.Contains("Listed belows are your due events", mail.ToString());
+                Assert.Contains(DateTime.Today.ToShortDateString() + " 401, Insert PRID", mail.ToString());
+                Assert.Contains("2 added to herd", mail.ToString());
+            }
+            finally
+            {
+                smtp.Kill();
+            }
+
+            // left undone past its live days, the event is dropped
+            tasks.GenerateEvents(DateTime.Today.AddDays(6));
+            Assert.Equal(0, tasks.ListMyEvents(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(7), 0, herdID).Count);
         }
     }
 }

@@ -54,10 +54,9 @@ namespace JaldeZo.Tests
             using (Workspace w = new Workspace())
             {
                 StringBuilder mail = new StringBuilder();
-                var smtp = Programs.Start("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:25", w.Dir, null, mail);
+                var smtp = Programs.StartSmtp(w.Dir, mail);
                 try
                 {
-                    Programs.WaitFor(() => Programs.Run("bash", "-c \"exec 3<>/dev/tcp/127.0.0.1/25\"", w.Dir, null, null, 5000) == 0, 10000);
                     string output;
                     int code = w.Run("BatchCalls", "", out output);
                     Assert.True(code == 0, output);

@@ -104,6 +104,14 @@ namespace JaldeZo.Tests
             return Run(pFile, pArguments, pWorkDir, pEnvironment, pInput, pTimeout, out output);
         }
 
+        /// <summary>Starts the mail server of localhost (Debian's aiosmtpd on port 25), gathering what it gets in pMail.</summary>
+        public static Process StartSmtp(string pWorkDir, StringBuilder pMail)
+        {
+            Process smtp = Start("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:25", pWorkDir, null, pMail);
+            WaitFor(() => Run("bash", "-c \"exec 3<>/dev/tcp/127.0.0.1/25\"", pWorkDir, null, null, 5000) == 0, 10000);
+            return smtp;
+        }
+
         public static bool WaitFor(Func<bool> pCondition, int pTimeout)
         {
             Stopwatch watch = Stopwatch.StartNew();
