@@ -169,3 +169,86 @@ CREATE TABLE [StoredReport] (
     [Query] nvarchar(max) NULL
 )
 GO
+
+-- The medicines a business has in stock (EnterpriseManager.MedicalStock), drawn on by each veterinary treatment
+CREATE TABLE [MedicalStock] (
+    [MedicalStockID] bigint NOT NULL PRIMARY KEY,
+    [EnterpriseID] bigint NOT NULL,
+    [BatchNumber] nvarchar(100) NULL,
+    [Supplier] nvarchar(100) NULL,
+    [QuantityPurchased] int NULL,
+    [QuantityRemaining] float NULL,
+    [Name] nvarchar(100) NULL,
+    [Cost] float NULL,
+    [Units] int NULL,
+    [ApplicationMethod] nvarchar(100) NULL,
+    [DateOfLastUpdate] datetime NULL,
+    [ExpiryDate] datetime NULL,
+    [PurchaseDate] datetime NULL,
+    [MedicineType] int NULL,
+    [MilkWithdrawalPeriod] int NULL,
+    [MeatWithdrawalPeriod] int NULL,
+    [OtherWithdrawalPeriod] int NULL,
+    [OrganicWithdrawalPeriod] int NULL,
+    [MedicineRemaining] int NULL
+)
+GO
+
+-- Lameness (LamenessReports, ScoreEvent.ListFootrotRecords, Herd.GetSubGroupReport). ScoreEvent.EventType 4 is
+-- eScoreType.Lameness; HerdScore.AnimalID is the flock's sub-group (list FlockSheepCategory)
+
+-- How many live animals of the herd were last scored lame (2 or more) and so call for individual treatment
+CREATE PROCEDURE IndividualTreatmentAlerts @herdId bigint
+AS
+BEGIN
+    SELECT COUNT(*) FROM [Animal] A
+    WHERE A.[InternalHerdID] = @herdId AND A.[State] = 1 AND A.[Superceded] = 0
+        AND (SELECT TOP 1 S.[ScoreValue] FROM [ScoreEvent] S JOIN [LifeCycleRecord] L ON L.[LifecycleEventID] = S.[LifecycleEventID]
+             WHERE L.[InternalAnimalID] = A.[InternalAnimalID] AND S.[EventType] = 4 ORDER BY L.[DoneDate] DESC) >= 2
+END
+GO
+
+-- The herd's latest lameness score and its date
+CREATE PROCEDURE LamenessRecordingAlerts @herdID bigint
+AS
+BEGIN
+    SELECT TOP 1 L.[DoneDate], S.[ScoreValue], A.[NationalID] FROM [ScoreEvent] S
+    JOIN [LifeCycleRecord] L ON L.[LifecycleEventID] = S.[LifecycleEventID]
+    JOIN [Animal] A ON A.[InternalAnimalID] = L.[InternalAnimalID]
+    WHERE A.[InternalHerdID] = @herdID AND S.[EventType] = 4
+    ORDER BY L.[DoneDate] DESC
+END
+GO
+
+-- The flock's mobility scores by pasture in the date range, with how many were lame (scored 2 or more)
+CREATE PROCEDURE BatchLamenessAlerts @herdID bigint, @startDate datetime, @endDate datetime
+AS
+BEGIN
+    SELECT H.*, H.[ScoreTwo] + H.[ScoreThree] + H.[ScoreFour] + H.[ScoreFive] AS [Lame] FROM [HerdScore] H
+    WHERE H.[InternalHerdID] = @herdID AND H.[DoneDate] >= @startDate AND H.[DoneDate] <= @endDate
+    ORDER BY H.[DoneDate]
+END
+GO
+
+-- The animals of the herd scored with the lesion in the date range
+CREATE PROCEDURE GetFootrotRecords @fromDate datetime, @toDate datetime, @lesionID int, @herdID bigint
+AS
+BEGIN
+    SELECT A.[NationalID], A.[SheepCategory], L.[DoneDate], L.[DoneBy], S.* FROM [ScoreEvent] S
+    JOIN [LifeCycleRecord] L ON L.[LifecycleEventID] = S.[LifecycleEventID]
+    JOIN [Animal] A ON A.[InternalAnimalID] = L.[InternalAnimalID]
+    WHERE A.[InternalHerdID] = @herdID AND S.[LesionID] = @lesionID AND L.[DoneDate] >= @fromDate AND L.[DoneDate] <= @toDate
+    ORDER BY L.[DoneDate]
+END
+GO
+
+-- The latest mobility score of each of the flock's sub-groups
+CREATE PROCEDURE SubGroupReport @InternalHerdId bigint
+AS
+BEGIN
+    SELECT H.* FROM [HerdScore] H
+    WHERE H.[InternalHerdID] = @InternalHerdId
+        AND H.[DoneDate] = (SELECT MAX(X.[DoneDate]) FROM [HerdScore] X WHERE X.[InternalHerdID] = H.[InternalHerdID] AND X.[AnimalID] = H.[AnimalID])
+    ORDER BY H.[AnimalID]
+END
+GO

@@ -82,7 +82,7 @@ namespace LifecycleManager
 
             DataAccess da = new DataAccess();
             string extra = string.Format("and DoneDate > '{0}' and DoneDate <= '{1}'  and LifeCycleRecord.State = {2} AND Animal.Superceded = '0' And LifeCycleRecord.Type = '{3}'",
-                pDate.AddDays(-(pDaysBack + 1)).ToString(SystemConstants.CULTURE), pDate.ToString(SystemConstants.CULTURE), eLifeCycleState.Closed, eLifeCycleEventType.YieldEvent);
+                pDate.AddDays(-(pDaysBack + 1)).ToString(SystemConstants.CULTURE), pDate.ToString(SystemConstants.CULTURE), eLifeCycleState.Closed, (int)eLifeCycleEventType.YieldEvent);
             da.LoadDoubleJoinDatabaseTable("InternalAnimalID", "LifecycleEventID", "InternalHerdID", internalHerdID, "Animal", "LifeCycleRecord", "YieldEvent", extra);
 
             DataView dv = new DataView(da.ds.Tables[0]);
@@ -175,7 +175,7 @@ namespace LifecycleManager
             pDate = pDate.AddDays(-pDaysBack);
             DataAccess da = new DataAccess();
             string extra = string.Format(@"and DoneDate > '{0}/{1}/{2}' and DoneDate < '{3}/{4}/{5}'  and LifeCycleRecord.State = '{6}' AND Animal.Superceded = '0' And LifeCycleRecord.Type = '{7}'",
-                pDate.Month.ToString(), pDate.Day.ToString(), pDate.Year.ToString(), startDate.Month.ToString(), startDate.Day.ToString(), startDate.Year.ToString(), eLifeCycleState.Closed, eLifeCycleEventType.YieldEvent);
+                pDate.Month.ToString(), pDate.Day.ToString(), pDate.Year.ToString(), startDate.Month.ToString(), startDate.Day.ToString(), startDate.Year.ToString(), eLifeCycleState.Closed, (int)eLifeCycleEventType.YieldEvent);
             da.LoadDoubleJoinDatabaseTable("InternalAnimalID", "LifecycleEventID", "InternalHerdID", internalHerdID, "Animal", "LifeCycleRecord", "YieldEvent", extra);
 
             ///////////////////////////////////////////////////////////////////////
@@ -286,7 +286,7 @@ namespace LifecycleManager
                     extra += ") ";
             }
             extra += string.Format(@"and DoneDate >= '{0}' and DoneDate < '{1}' and LifeCycleRecord.State = '{2}' AND Animal.Superceded = '0' And LifeCycleRecord.Type = '{3}'",
-                pStartDate.ToString(SystemConstants.CULTURE), pEndDate.AddDays(1).ToString(SystemConstants.CULTURE), eLifeCycleState.Closed, eLifeCycleEventType.YieldEvent);
+                pStartDate.ToString(SystemConstants.CULTURE), pEndDate.AddDays(1).ToString(SystemConstants.CULTURE), eLifeCycleState.Closed, (int)eLifeCycleEventType.YieldEvent);
             da.LoadDoubleJoinDatabaseTable("InternalAnimalID", "LifecycleEventID", "InternalHerdID", internalHerdID, "Animal", "LifeCycleRecord", "YieldEvent", extra);
             double total = 0.0;
             double cowTotal = 0.0;

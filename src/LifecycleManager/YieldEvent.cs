@@ -251,7 +251,7 @@ namespace LifecycleManager
         public DataTable ListHerdYieldEvents(long pHerdID, DateTime pStartDate, DateTime pEndDate, eScoreType pType)
         {       
             string extra = string.Format(@"and DoneDate >= '{0}' and DoneDate <= '{1}' and LifeCycleRecord.State = '{2}' AND Animal.Superceded = '0' and LifeCycleRecord.Type = '{3}' "
-                , pStartDate.ToString(SystemConstants.CULTURE), pEndDate.ToString(SystemConstants.CULTURE), eLifeCycleState.Closed, eLifeCycleEventType.YieldEvent);
+                , pStartDate.ToString(SystemConstants.CULTURE), pEndDate.ToString(SystemConstants.CULTURE), eLifeCycleState.Closed, (int)eLifeCycleEventType.YieldEvent);
             DataAccess da = new DataAccess();
             da.LoadDoubleJoinDatabaseTable("InternalAnimalID", "LifecycleEventID", "InternalHerdID", pHerdID, "Animal", "LifeCycleRecord", "YieldEvent", extra);
             return (da.ds.Tables[0]);
@@ -260,7 +260,7 @@ namespace LifecycleManager
         public DataTable ListAnimalYieldEvents(long pAnimalID)
         {
             string extra = string.Format(@"and LifeCycleRecord.State = '{0}' AND Animal.Superceded = '0' and LifeCycleRecord.Type = '{1}' ",
-                eLifeCycleState.Closed, eLifeCycleEventType.YieldEvent);
+                eLifeCycleState.Closed, (int)eLifeCycleEventType.YieldEvent);
             DataAccess da = new DataAccess();
             da.LoadDoubleJoinDatabaseTable("InternalAnimalID", "LifecycleEventID", "Animal.InternalAnimalID", pAnimalID, "Animal", "LifeCycleRecord", "YieldEvent", extra);
             return (da.ds.Tables[0]);

@@ -138,7 +138,48 @@ namespace SqlServerStandIn
             {
                 sql = top.Groups[1].Value + sql.Substring(top.Length).TrimEnd().TrimEnd(';') + " LIMIT " + top.Groups[2].Value;
             }
-            return sql;
+            return emptyAsZero(sql);
+        }
+
+        /// <summary>Numeric and bit columns of each table ("table.column", lower case), read from the loaded schema.</summary>
+        public static readonly HashSet<string> NumericColumns = new HashSet<string>();
+
+        /// <summary>SQL Server reads '' written to a numeric or bit column as 0: so does an INSERT or UPDATE here.</summary>
+        private static string emptyAsZero(string pSql)
+        {
+            Match insert = Regex.Match(pSql, @"^(\s*INSERT\s+INTO\s+""?(\w+)""?\s*\(([^)]*)\)\s*VALUES\s*\()(.*)(\)\s*;?\s*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            Match update = Regex.Match(pSql, @"^\s*UPDATE\s+""?(\w+)""?\s+SET\b", RegexOptions.IgnoreCase);
+            if (insert.Success)
+            {
+                string table = insert.Groups[2].Value.ToLowerInvariant();
+                string[] columns = insert.Groups[3].Value.Split(',').Select(c => c.Trim().Trim('"').ToLowerInvariant()).ToArray();
+                List<string> values = new List<string>();
+                StringBuilder value = new StringBuilder();
+                bool quoted = false;
+                foreach (char c in insert.Groups[4].Value)
+                {
+                    if (c == '\'') quoted = !quoted;
+                    if (c == ',' && !quoted)
+                    {
+                        values.Add(value.ToString());
+                        value.Clear();
+                    }
+                    else value.Append(c);
+                }
+                values.Add(value.ToString());
+                if (values.Count != columns.Length) return pSql;
+                for (int i = 0; i < values.Count; i++)
+                {
+                    if (values[i].Trim() == "''" && NumericColumns.Contains(table + "." + columns[i])) values[i] = " '0'";
+                }
+                return insert.Groups[1].Value + string.Join(",", values) + insert.Groups[5].Value;
+            }
+            if (update.Success)
+            {
+                string table = update.Groups[1].Value.ToLowerInvariant();
+                return Regex.Replace(pSql, @"\b(\w+)\s*=\s*''(?!')", m => NumericColumns.Contains(table + "." + m.Groups[1].Value.ToLowerInvariant()) ? m.Groups[1].Value + " = '0'" : m.Value);
+            }
+            return pSql;
         }
 
         /// <summary>A CREATE TABLE or INSERT batch of db/ in PostgreSQL's dialect.</summary>
@@ -421,6 +462,12 @@ namespace SqlServerStandIn
                 if (!loaded)
                 {
                     using (NpgsqlCommand done = new NpgsqlCommand("CREATE TABLE standin_loaded (at timestamp)", connection)) done.ExecuteNonQuery();
+                }
+                using (NpgsqlCommand numeric = new NpgsqlCommand("SELECT table_name || '.' || column_name FROM information_schema.columns WHERE table_schema = 'public' " +
+                    "AND data_type IN ('smallint', 'integer', 'bigint', 'real', 'double precision', 'numeric', 'boolean')", connection))
+                using (NpgsqlDataReader reader = numeric.ExecuteReader())
+                {
+                    while (reader.Read()) Dialect.NumericColumns.Add(reader.GetString(0).ToLowerInvariant());
                 }
             }
         }
