@@ -69,7 +69,7 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (54, 1, 'Scald', NULL, NULL), (54, 2, 'Shelly hoof', NULL, NULL), (54, 3, 'Footrot', NULL, NULL), (54, 4, 'CODD', NULL, NULL),
     (55, 1, 'Scald', NULL, NULL), (55, 2, 'Footrot', NULL, NULL), (55, 3, 'CODD', NULL, NULL),
     (56, 1, 'Foot bath', NULL, NULL), (56, 2, 'Antibiotic injection', NULL, NULL), (56, 3, 'Foot trimming', NULL, NULL),
-    (58, 1, 'Ewes', NULL, NULL), (58, 2, 'Lambs', NULL, NULL), (58, 3, 'Rams', NULL, NULL),
+    (58, 1, 'Lambs', NULL, NULL), (58, 2, 'Ewes', NULL, NULL), (58, 3, 'Rams', NULL, NULL),
     (12, 196, 'United Kingdom', NULL, NULL), (12, 94, 'Ireland', NULL, NULL), (12, 197, 'USA', NULL, NULL),
     (10, 1, 'Antibiotic', NULL, NULL), (10, 2, 'Anti-inflammatory', NULL, NULL), (10, 3, 'Wormer', NULL, NULL),
     (20, 0, 'None', NULL, NULL), (20, 1, 'Review', NULL, NULL), (20, 2, 'Anoestrus', NULL, NULL),

@@ -229,7 +229,7 @@ namespace LifecycleManager
 
 		public DataTable BuildFootrotRecord(DateTime pStartDate, DateTime pEndDate)
 		{
-			ScoreEvent se = new ScoreEvent(internalHerdID);			
+			ScoreEvent se = new ScoreEvent();
 			return se.ListFootrotRecords(pStartDate, pEndDate, internalHerdID);
 	
 		}

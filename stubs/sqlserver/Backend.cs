@@ -190,7 +190,7 @@ namespace SqlServerStandIn
             {
                 part = Regex.Replace(part, @"\bn?varchar\s*\(\s*max\s*\)|\bntext\b|\bnvarchar\b(?!\s*\()", "text", RegexOptions.IgnoreCase);
                 part = Regex.Replace(part, @"\bn?(?:var)?char\s*\(", "varchar(", RegexOptions.IgnoreCase);
-                part = Regex.Replace(part, @"\b(?:smalldatetime|datetime2|datetime|date)\b", "timestamp", RegexOptions.IgnoreCase);
+                part = Regex.Replace(part, @"(?<=[\w""\]]\s+)\b(?:smalldatetime|datetime2|datetime|date)\b", "timestamp", RegexOptions.IgnoreCase);
                 part = Regex.Replace(part, @"\bfloat\b", "double precision", RegexOptions.IgnoreCase);
                 part = Regex.Replace(part, @"\bmoney\b", "numeric(19,4)", RegexOptions.IgnoreCase);
                 part = Regex.Replace(part, @"\bvarbinary\s*\(\s*max\s*\)|\bimage\b", "bytea", RegexOptions.IgnoreCase);
