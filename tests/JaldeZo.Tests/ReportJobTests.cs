@@ -89,13 +89,20 @@ namespace JaldeZo.Tests
             Assert.Equal("73", sum["Period"].ToString());
             Assert.Equal("3", sum["Cow No"].ToString());
 
+            DateTime mean;
             ArrayList cuSum, details;
             new VetAnalysisReports(herdID).CuSum(calving, end, out cuSum, out details);
             Assert.Equal(new object[] { 1, -1, 1, -1, 1, -1 }, cuSum.Cast<object>().Select(x => (object)Convert.ToInt32(x)).ToArray());
             Assert.Equal("501 Bull X 13/03/2025", details[0].ToString());
 
-            DateTime mean, expectedStart;
+            DateTime expectedStart;
             DataTable spread = new VetAnalysisReports(herdID).ExpectedCalfingSpread(calving, new DateTime(2026, 3, 1), 14, out mean, out expectedStart);
+            // the four calvings a week apart from the planned start: two in each of the first two fortnights
+            int included, before;
+            DataTable rate = new VetAnalysisReports(herdID).CalvingRateReport(calving, calving.AddDays(60), calving, 14, out included, out before, out mean);
+            Assert.Equal(4, included);
+            Assert.Equal(new[] { "2|2|50", "2|4|100" }, rate.Rows.Cast<DataRow>().Take(2).Select(r => r["All"] + "|" + r["AllTotal"] + "|" + r["AllPercent"]));
+
             // in calf 120 days after calving with 42 days gone: due 284 days from conception, 3, 10 and 17 January 2026
             Assert.Equal(new DateTime(2026, 1, 3), expectedStart);
             Assert.Equal(new[] { 2, 1, 0, 0, 0 }, spread.Rows.Cast<DataRow>().Select(r => (int)r["Births"]));
