@@ -52,6 +52,10 @@ CREATE TABLE [ListTable] (
     [BcmsTypeName] nvarchar(100) NULL,
     [MartTypeName] nvarchar(100) NULL,
     [TorrovelTypeName] nvarchar(100) NULL,
+    -- extendable columns of the FarmManures list (kg a cubic metre or tonne): ListManager.GetExtendableColumnValue
+    [NitrogenContent] float NULL,
+    [AvailableNitrogen] float NULL,
+    [AvailableP] float NULL,
     PRIMARY KEY ([ListType], [TypeID])
 )
 GO
@@ -78,4 +82,17 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (45, 0, 'None', NULL, NULL), (45, 1, 'To be culled', NULL, NULL), (45, 2, 'Poor fertility', NULL, NULL),
     (46, 0, 'Not examined', NULL, NULL), (46, 1, 'Cystic', NULL, NULL), (46, 2, 'Inactive', NULL, NULL),
     (48, 0, 'Not examined', NULL, NULL), (48, 1, 'Normal', NULL, NULL), (48, 2, 'Metritis', NULL, NULL)
+GO
+
+-- The field lists: soil types, NVZ action programmes, crops, field activities, incorporations, spray types, crop
+-- classifications, and the farm manures with what they hold
+INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [NitrogenContent], [AvailableNitrogen], [AvailableP]) VALUES
+    (22, 1, 'Clay', NULL, NULL, NULL), (22, 2, 'Loam', NULL, NULL, NULL), (22, 3, 'Sandy', NULL, NULL, NULL),
+    (23, 1, 'NVZ 2019-2022', NULL, NULL, NULL), (23, 2, 'NVZ 2023-2026', NULL, NULL, NULL),
+    (24, 1, 'Grass silage', NULL, NULL, NULL), (24, 2, 'Grazing', NULL, NULL, NULL), (24, 3, 'Spring barley', NULL, NULL, NULL),
+    (25, 0, 'None', NULL, NULL, NULL), (25, 1, 'Ploughing', NULL, NULL, NULL), (25, 2, 'Grazing', NULL, NULL, NULL), (25, 3, 'Cutting', NULL, NULL, NULL),
+    (26, 0, 'None', NULL, NULL, NULL), (26, 1, 'Within 24 hours', NULL, NULL, NULL), (26, 2, 'Not incorporated', NULL, NULL, NULL),
+    (27, 0, 'None', NULL, NULL, NULL), (27, 1, 'Herbicide', NULL, NULL, NULL), (27, 2, 'Fungicide', NULL, NULL, NULL),
+    (29, 1, 'Grassland', NULL, NULL, NULL), (29, 2, 'Arable', NULL, NULL, NULL),
+    (30, 0, 'None', 0, 0, 0), (30, 1, 'Cattle slurry', 3.0, 1.2, 0.6), (30, 2, 'Farmyard manure', 6.0, 1.2, 1.6)
 GO

@@ -531,7 +531,7 @@ namespace FieldRecordManager
         public void FormatFieldForDisplay(ref DataTable dt)
         {
             ListManager listSoil = new ListManager("SoilTypes");
-            ListManager listNVZ = new ListManager("AnimalColours");
+            ListManager listNVZ = new ListManager("NvzActionPrograms");
             ListManager listClassification = new ListManager("CropClassifications");
 
             dt.Columns.Add("SoilText", typeof(String));
