@@ -18,7 +18,7 @@ namespace PrecisionManager
 
         public bool Exists;
         public static string DateTimeFormatStr = "dd/MM/yyyy HH:mm:ss.fff";
-        public static string DBDateTimeFormatStr = "MM/dd/yyyy HH:mm:ss.fff";
+        public static string DBDateTimeFormatStr = "dd/MM/yyyy HH:mm:ss.fff";
 
 
         public TemperatureCache(double pMeasurementValue, DateTime pTimeStamp, long pElectronicID, long pInternalHerdID)
