@@ -66,7 +66,7 @@ namespace JaldeZo.Tests
             // five mornings at 38.6 then 40.1, as TransferPrecisionMeasurements posts them, and one bolus nobody has
             string upload = string.Join("\n", Enumerable.Range(0, 6).Select(i => string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}",
                 bolus, i == 5 ? 40.1 : 38.6, DateTime.Today.AddDays(i - 5).AddHours(8).ToString("dd/MM/yyyy HH:mm:ss.fff"))))
-                + "\n826999999999999,38.5," + DateTime.Today.AddHours(8).ToString("dd/MM/yyyy HH:mm:ss.fff");
+                + "\n" + (bolus + 1000000) + ",38.5," + DateTime.Today.AddHours(8).ToString("dd/MM/yyyy HH:mm:ss.fff");
             new PrecisionMeasurementCollection(herdID).ParseUploadString("4", "Temperature", upload);
             new PrecisionMeasurementCollection(herdID).ParseUploadString("4", "Temperature", upload);
             TemperatureCache.TransferToTable(DateTime.Today.AddDays(-10), DateTime.Today.AddDays(1), herdID);
@@ -76,7 +76,7 @@ namespace JaldeZo.Tests
             Assert.Equal(40.1, graph.Cast<DataRowView>().Single(r => (DateTime)r["TimeStamp"] == DateTime.Today.AddHours(8))["MeasurementValue"]);
             DataAccess herdAlerts = new DataAccess();
             herdAlerts.LoadDatabaseTable("EntityID", herdID, "PrecisionAlert");
-            Assert.Contains("Cant find Animal 826999999999999", herdAlerts.ds.Tables[0].Rows.Cast<DataRow>().Select(r => r["Message"].ToString().Trim()));
+            Assert.Contains("Cant find Animal " + (bolus + 1000000), herdAlerts.ds.Tables[0].Rows.Cast<DataRow>().Select(r => r["Message"].ToString().Trim()));
 
             // 40.1 is over the morning median by more than the herd's 1 degree
             Assert.Equal(1, new PrecisionMeasurementCollection(herdID).CheckForTempAlertsByMovingTimeOfDayMedian());
