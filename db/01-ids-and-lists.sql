@@ -1,6 +1,7 @@
 -- IDs: one row, a column for each ID that IDManagement.IDManager hands out (the last one given)
 CREATE TABLE [FreeIDTable] (
     [AARequestID] bigint NOT NULL DEFAULT 0,
+    [AccountID] bigint NOT NULL DEFAULT 0,
     [AccountLedgerID] bigint NOT NULL DEFAULT 0,
     [AllocatedCostID] bigint NOT NULL DEFAULT 0,
     [AnimalID] bigint NOT NULL DEFAULT 0,
