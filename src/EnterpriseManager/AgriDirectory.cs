@@ -33,7 +33,7 @@ namespace EnterpriseManager
 			int
 				companyID = 0;
 			string
-				conditions = string.Format("DirectoryStatus = {0} ", 2);
+				conditions = string.Format("AND DirectoryStatus = {0} ", 2);
 
 
 			ListManager
@@ -131,7 +131,7 @@ namespace EnterpriseManager
 			{
 				DataAccess
 					da = new DataAccess();
-				da.LoadJoinDatabaseTable("EnterpriseID", "Enterprise", "ContactDetails", conditions); 
+				da.LoadJoinDatabaseTable("EnterpriseID", "Enterprise", "ContactDetails", conditions.Substring("AND ".Length)); 
 				dt = da.ds.Tables[0];
 				FormatForDisplay(ref dt);
 				DataView

@@ -154,7 +154,6 @@ namespace EnterpriseManager
         {
             DataAccess da = new DataAccess();
             writeToDatabase(true, da, false);
-            da.CommitTransaction();
         }
 
         public void AddToDatabaseTransaction(DataAccess pDa)
