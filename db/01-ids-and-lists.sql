@@ -53,10 +53,12 @@ CREATE TABLE [ListTable] (
     [BcmsTypeName] nvarchar(100) NULL,
     [MartTypeName] nvarchar(100) NULL,
     [TorrovelTypeName] nvarchar(100) NULL,
-    -- extendable columns of the FarmManures list (kg a cubic metre or tonne): ListManager.GetExtendableColumnValue
+    -- extendable columns (ListManager.GetExtendableColumnValue): what a farm manure holds (kg a cubic metre or tonne),
+    -- the standard amount of a carcass deduction
     [NitrogenContent] float NULL,
     [AvailableNitrogen] float NULL,
     [AvailableP] float NULL,
+    [Value] float NULL,
     PRIMARY KEY ([ListType], [TypeID])
 )
 GO
@@ -71,7 +73,6 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (38, 1, 'Saanen', 'SAA', NULL),
     (32, 1, 'Ewes', NULL, NULL), (32, 2, 'Lambs', NULL, NULL), (32, 3, 'Rams', NULL, NULL), (32, 4, 'Goats', NULL, NULL),
     (31, 1, 'Vet', NULL, NULL), (31, 2, 'General Medicine', NULL, NULL), (31, 3, 'Contractor', NULL, NULL), (31, 4, 'Feed', NULL, NULL),
-    (39, 1, 'Levy', NULL, NULL), (39, 2, 'Haulage', NULL, NULL), (39, 10, 'Slaughter fee', NULL, NULL), (39, 11, 'IAPS', NULL, NULL),
     (54, 1, 'Scald', NULL, NULL), (54, 2, 'Shelly hoof', NULL, NULL), (54, 3, 'Footrot', NULL, NULL), (54, 4, 'CODD', NULL, NULL),
     (55, 1, 'Scald', NULL, NULL), (55, 2, 'Footrot', NULL, NULL), (55, 3, 'CODD', NULL, NULL),
     (56, 1, 'Foot bath', NULL, NULL), (56, 2, 'Antibiotic injection', NULL, NULL), (56, 3, 'Foot trimming', NULL, NULL),
@@ -84,6 +85,12 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (45, 0, 'None', NULL, NULL), (45, 1, 'To be culled', NULL, NULL), (45, 2, 'Poor fertility', NULL, NULL),
     (46, 0, 'Not examined', NULL, NULL), (46, 1, 'Cystic', NULL, NULL), (46, 2, 'Inactive', NULL, NULL),
     (48, 0, 'Not examined', NULL, NULL), (48, 1, 'Normal', NULL, NULL), (48, 2, 'Metritis', NULL, NULL)
+GO
+
+-- The NI carcass deductions with the standard amount taken from each carcass (CarcassDeduction.DefaultDeductions)
+INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [Value]) VALUES
+    (39, 1, 'Levy', 2.5), (39, 2, 'Haulage', 10), (39, 3, 'Grading', 1.5), (39, 4, 'Insurance', 1), (39, 6, 'BSE testing', 5),
+    (39, 10, 'Slaughter fee', 0), (39, 11, 'IAPS', 0)
 GO
 
 -- The field lists: soil types, NVZ action programmes, crops, field activities, incorporations, spray types, crop

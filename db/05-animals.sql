@@ -417,3 +417,24 @@ CREATE TABLE [CarcassDeduction] (
 )
 GO
 
+
+-- What the NI abattoir's kill data says of an animal (AnimalManager.NorthernIrelandAnimal)
+CREATE TABLE [NorthernIrelandAnimal] (
+    [InternalAnimalID] bigint NULL,
+    [Dbes] nvarchar(max) NULL,
+    [Lno] nvarchar(max) NULL,
+    [Nno] nvarchar(max) NULL,
+    [BadMovementTrace] nvarchar(max) NULL,
+    [TseSample] nvarchar(max) NULL,
+    [TseCategory] nvarchar(max) NULL,
+    [DeathType] nvarchar(max) NULL,
+    [CallNo] nvarchar(max) NULL,
+    [NfssNo] nvarchar(max) NULL,
+    [ContactNo] nvarchar(max) NULL,
+    [NotificationDateTime] datetime NULL,
+    [OTwentyFour] nvarchar(max) NULL,
+    [OThirty] nvarchar(max) NULL,
+    [OForty] nvarchar(max) NULL,
+    [OEight] nvarchar(max) NULL
+)
+GO
