@@ -80,6 +80,26 @@ namespace JaldeZo.Tests
                 .Rows.Cast<DataRow>().Single(r => r["Type"].ToString() == "Heifers");
             Assert.Equal(1, (int)heifers["Number"]);
             Assert.Equal(598.78, (double)heifers["Weight"], 6);
+
+            // the cattle bill of the batch, as a PDF under C:/Pdf of the working folder
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "jaldezo-bill-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            string current = Environment.CurrentDirectory;
+            try
+            {
+                Environment.CurrentDirectory = folder;
+                string bill = new AbattoirManager(abattoir.EnterpriseID).PrintCattleBill(new DateTime(2025, 9, 2), "01092025");
+                Assert.Equal("C:\\Pdf/" + abattoir.EnterpriseID + "/01092025-Cattlebill.pdf", bill);
+                string text = AnimalJobTests.PageText(System.IO.Path.Combine(folder, bill), 1);
+                Assert.Contains("The following animals were killed on 02/09/2025", text);
+                // the heifer's line: kill number, tag, breed, sex, grade R3, hot weight 611, net weight 598.8
+                Assert.Contains("00017UK 123456700011HOLF18.0R 3611.0598.8", text);
+                Assert.Equal("", new AbattoirManager(abattoir.EnterpriseID).PrintCattleBill(new DateTime(2025, 9, 2), "NOSUCH"));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
         }
     }
 }
