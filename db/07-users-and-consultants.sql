@@ -86,3 +86,13 @@ CREATE TABLE [SMSMessage] (
     [Type] nvarchar(50) NULL
 )
 GO
+
+-- The mobile-app devices a user signed in on, with their push tokens (UserManager.ContactDetails)
+CREATE TABLE [AppDeviceUser] (
+    [DeviceID] nvarchar(200) NOT NULL,
+    [InternalUserID] bigint NOT NULL,
+    [AppToken] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(100) NULL,
+    [Model] nvarchar(100) NULL
+)
+GO

@@ -1,19 +1,19 @@
 namespace UserManager
 {
     /// <summary>
-    /// The packages of the SourceLite product
+    /// The packages of the SourceLite product, numbered on from the product's own (EnterpriseManager.ePackages)
     /// </summary>
     public enum eSourceLitePackages
     {
-        Biosecurity = 1,
-        Catalog = 2,
-        CorporateVVR = 3,
-        Film = 4,
-        FilmAccess = 5,
-        CorporateVVRShowRing = 6,
-        NSIP = 7,
-        RamOnTheHill = 8,
-        RamOnTheHillPedigree = 9,
-        Bellelio = 10
+        Biosecurity = 25,
+        Catalog = 26,
+        CorporateVVR = 27,
+        Film = 28,
+        FilmAccess = 29,
+        CorporateVVRShowRing = 30,
+        NSIP = 31,
+        RamOnTheHill = 32,
+        RamOnTheHillPedigree = 33,
+        Bellelio = 34
     }
 }

@@ -1,0 +1,79 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using AdminManager;
+using AnimalManager;
+using DatabaseInteraction;
+using EnterpriseManager;
+using UserManager;
+using Utilities;
+using Xunit;
+
+namespace JaldeZo.Tests
+{
+    /// <summary>
+    /// Users, their log-in and roles, administration, the activity log, the message board, support calls and the
+    /// security checks, through the library.
+    /// </summary>
+    [Collection("database")]
+    public class UserJobTests
+    {
+        public UserJobTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+        }
+
+        /// <summary>A user registered as the sign-up page does, linked to a business with a herd, and approved.</summary>
+        private static User user(string pUserName, long pEnterpriseID, params int[] pRoles)
+        {
+            User u = new User();
+            u.SetValues("Mr", "Pat", "Farmer", "01/01/1970", "Farmer", pUserName, "secret", "Smith", "3 Hill", "", "Enniskillen", "1",
+                "BT74 1AA", "196", "028 2222", "077", "", pUserName + "@farm.example", "", "Email", "1", new ArrayList(), new ArrayList(pRoles), 0, 0);
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            u.AddToDatabaseTransaction(da);
+            new Enterprise(pEnterpriseID).AddUser(da, u.InternalUserID);
+            da.CommitTransaction();
+            return u;
+        }
+
+        [Fact]
+        public void AnApprovedUserLogsInWithTheirPasswordAndEveryTryIsLogged()
+        {
+            Enterprise business = HerdStockTests.business("Login Farm");
+            long herdID = HerdStockTests.herd(business.EnterpriseID, "Dairy");
+            User u = user("pat" + business.EnterpriseID, business.EnterpriseID, (int)eRoles.RegisteredUser);
+            long userID, enterpriseID, herd;
+            string name;
+            int package, multiHerd;
+            bool mustAccept;
+            // not yet approved
+            Assert.False(User.Authenticate("pat" + business.EnterpriseID, "secret", out userID, out enterpriseID, out herd, out name, out package, out mustAccept, out multiHerd));
+            // approved by an administrator
+            User admin = user("admin" + business.EnterpriseID, business.EnterpriseID, (int)eRoles.Administrator);
+            Assert.True(AlreTia.AdminSecurity.IsAdmin(admin.InternalUserID));
+            Assert.Throws<Exception>(() => new UserAdministration(u.InternalUserID));
+            new UserAdministration(admin.InternalUserID).UpdateUserStatus(u.InternalUserID, eRegistrationStatus.Approved);
+            Assert.True(User.Authenticate("pat" + business.EnterpriseID, "secret", out userID, out enterpriseID, out herd, out name, out package, out mustAccept, out multiHerd));
+            Assert.Equal(new object[] { u.InternalUserID, business.EnterpriseID, herdID, "Pat Farmer" }, new object[] { userID, enterpriseID, herd, name });
+            Assert.False(User.Authenticate("pat" + business.EnterpriseID, "wrong", out userID, out enterpriseID, out herd, out name, out package, out mustAccept, out multiHerd));
+            DataAccess log = new DataAccess();
+            log.LoadDatabaseTable("UserName", "pat" + business.EnterpriseID, "AccessLog");
+            Assert.Equal(new[] { 0, 1, 0 }, log.ds.Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Allowed"])));
+
+            Assert.True(User.CheckForRole(u.InternalUserID, eRoles.RegisteredUser));
+            Assert.False(User.CheckForRole(u.InternalUserID, eRoles.Administrator));
+            Assert.False(AlreTia.AdminSecurity.IsAdmin(u.InternalUserID));
+            Assert.Throws<Exception>(() => AlreTia.AdminSecurity.CheckAdmin(u.InternalUserID));
+
+            // the mobile app's device token, replaced when the device signs in again
+            DataAccess app = new DataAccess();
+            new ContactDetails().UpdateUserAppToken(app, u.InternalUserID, "device-1", "token-1", "Acme", "Phone");
+            new ContactDetails().UpdateUserAppToken(new DataAccess(), u.InternalUserID, "device-1", "token-2", "Acme", "Phone");
+            Assert.Equal(new[] { "token-2" }, new ContactDetails().GetUserAppToken(new DataAccess(), "pat" + business.EnterpriseID));
+        }
+    }
+}
