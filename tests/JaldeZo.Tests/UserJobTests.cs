@@ -75,5 +75,47 @@ namespace JaldeZo.Tests
             new ContactDetails().UpdateUserAppToken(new DataAccess(), u.InternalUserID, "device-1", "token-2", "Acme", "Phone");
             Assert.Equal(new[] { "token-2" }, new ContactDetails().GetUserAppToken(new DataAccess(), "pat" + business.EnterpriseID));
         }
+
+        [Fact]
+        public void TheLogBoardSupportCallsAndChecksWorkOnTheUsersAndBusinessesTheyName()
+        {
+            Enterprise business = HerdStockTests.business("Board Farm");
+            long herdID = HerdStockTests.herd(business.EnterpriseID, "Dairy");
+            User u = user("board" + business.EnterpriseID, business.EnterpriseID, (int)eRoles.RegisteredUser);
+
+            new Logger(u.InternalUserID, business.EnterpriseID, herdID, eLogOriginator.Sms, eLogType.Success, "Heat,recorded").AddToDatabase();
+            Assert.Equal("Heat, recorded", Logger.ListUserLogs(u.InternalUserID).Rows.Cast<DataRow>().Single()["LogMessage"]);
+            Assert.Single(Logger.ListHerdLogs(herdID).Rows);
+
+            // a thread on the board: a post and its reply, found by a search of the subject
+            UserInteraction.Message post = new UserInteraction.Message(0, u.InternalUserID, "Lame cows", "Any advice?", "Dairy", 0);
+            post.AddToDatabase();
+            long postID = long.Parse(UserInteraction.Message.DefaultDisplay(0, 0).Rows.Cast<DataRow>().Single(r => r["Title"].ToString().Trim() == "Lame cows")["ID"].ToString());
+            new UserInteraction.Message(postID, u.InternalUserID, "Re: Lame cows", "Foot bath", "Dairy", 0).AddToDatabase();
+            DataRowView found = new UserInteraction.Message(0).SearchMessages("Subject", "Lame cows", "Text", "nothing").Cast<DataRowView>().Last();
+            Assert.Equal(new[] { "Lame cows", "Pat Farmer", "1", "Dairy" }, new[] { "Subject", "FullNameText", "ReplyCountText", "InterestAreaText" }.Select(c => found[c].ToString().Trim()));
+            Assert.Equal(new[] { "0 Lame cows", "1 Re: Lame cows" }, UserInteraction.Message.DefaultDisplay(0, 0).Rows.Cast<DataRow>()
+                .Where(r => r["Title"].ToString().Contains("Lame cows")).Select(r => r["Indents"] + " " + r["Title"].ToString().Trim()));
+
+            // a support call taken for a buyer, then completed
+            long buyerID = HerdStockTests.business("Calf Buyer").EnterpriseID;
+            CallLog call = new CallLog(business.EnterpriseID, business.EnterpriseID, buyerID, "Cooperative", 12, "12 calves ready");
+            call.AddToDatabase();
+            Assert.Equal("12 calves ready", new CallLog().ListOpenCalls(buyerID).Rows.Cast<DataRow>().Single()["Notes"].ToString().Trim());
+            call.SetStatus(eCallStatus.Complete, "collected");
+            call.UpdateDatabase();
+            Assert.Empty(new CallLog().ListOpenCalls(buyerID).Rows);
+
+            // an animal is checked to stand in a herd; a British business is not an American one
+            Animal cow = LifecycleJobTests.cow(herdID, "991");
+            new AlreTia.EnterpriseSecurity(business.EnterpriseID).CheckAnimal(cow.InternalAnimalID);
+            Assert.Throws<Exception>(() => new AlreTia.EnterpriseSecurity(business.EnterpriseID).CheckAnimal(cow.InternalAnimalID + 100000));
+            Assert.True(Conversion.IsGBOnEnt(business.EnterpriseID));
+            Assert.False(Conversion.IsUSAOnEnt(business.EnterpriseID));
+            Assert.False(Conversion.IsUSA(herdID));
+            Assert.Equal(new DateTime(2025, 9, 2), Conversion.StringToDate2("02092025"));
+            Assert.Equal(new DateTime(1960, 1, 1), Conversion.StringToDate2("UNKNOWN"));
+            Assert.Throws<Exception>(() => Conversion.StringToDate2("31132025"));
+        }
     }
 }
