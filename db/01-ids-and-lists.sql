@@ -80,6 +80,8 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (58, 1, 'Lambs', NULL, NULL), (58, 2, 'Ewes', NULL, NULL), (58, 3, 'Rams', NULL, NULL),
     (12, 196, 'United Kingdom', NULL, NULL), (12, 94, 'Ireland', NULL, NULL), (12, 197, 'USA', NULL, NULL),
     (10, 1, 'Antibiotic', NULL, NULL), (10, 2, 'Anti-inflammatory', NULL, NULL), (10, 3, 'Wormer', NULL, NULL),
+    (13, 0, 'None', NULL, NULL), (13, 1, 'Antrim', NULL, NULL), (13, 2, 'Fermanagh', NULL, NULL), (13, 3, 'Tyrone', NULL, NULL),
+    (9, 1, 'Dairy', NULL, NULL), (9, 2, 'Beef', NULL, NULL), (9, 3, 'Sheep', NULL, NULL),
     (15, 1, 'Dairy', NULL, NULL), (15, 2, 'Beef', NULL, NULL), (15, 3, 'Sheep', NULL, NULL),
     (20, 0, 'None', NULL, NULL), (20, 1, 'Review', NULL, NULL), (20, 2, 'Anoestrus', NULL, NULL),
     (21, 0, 'None', NULL, NULL), (21, 1, 'Prostaglandin', NULL, NULL), (21, 2, 'PRID', NULL, NULL),

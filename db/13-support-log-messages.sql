@@ -38,3 +38,40 @@ CREATE TABLE [Message] (
     [PostDate] datetime NULL
 )
 GO
+
+-- Members' news and the interest areas each item is for (UserManager.NewsItem, MemberNews)
+CREATE TABLE [MemberNews] (
+    [NewsItemID] bigint NOT NULL,
+    [DatePosted] datetime NULL,
+    [Headline] nvarchar(max) NULL,
+    [Abstract] nvarchar(max) NULL,
+    [Details] nvarchar(max) NULL,
+    [Details2] nvarchar(max) NULL,
+    [LinkType] nvarchar(max) NULL,
+    [AttachmentLocation] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [NewsToInterestArea] (
+    [NewsItemID] bigint NOT NULL,
+    [InterestArea] int NOT NULL
+)
+GO
+
+-- A user's personal organiser: appointments and to-dos (UserManager.OrganiserEvent)
+CREATE TABLE [OrganiserEvents] (
+    [InternalUserID] bigint NULL,
+    [OrganiserEventID] bigint NULL,
+    [Description] nvarchar(max) NULL,
+    [StartDateTime] datetime NULL,
+    [EndDateTime] datetime NULL,
+    [Location] nvarchar(max) NULL,
+    [Notes] nvarchar(max) NULL,
+    [Reminder] int NULL,
+    [PreEventRemindersSent] int NULL,
+    [PostEventRemindersSent] int NULL,
+    [Done] int NULL,
+    [Urgency] int NULL,
+    [Type] int NULL
+)
+GO

@@ -50,7 +50,7 @@ namespace AdminManager
         /// <returns>list of users, no DataBind() has been performed on this list</returns>
         public DataSet ListUsers(UserManager.eRegistrationStatus pStatus)
         {
-            string sqlString = string.Format("RegistrationStatus = '{0}'", (int)pStatus );
+            string sqlString = string.Format("AND RegistrationStatus = '{0}'", (int)pStatus );
             DataAccess da = new DataAccess();
             da.LoadJoinDatabaseTable("InternalUserID", "A.RegistrationStatus", (int)pStatus, "User", "ContactDetails",sqlString );
             DataTable dt = da.ds.Tables[0];

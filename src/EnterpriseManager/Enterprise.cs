@@ -263,7 +263,10 @@ namespace EnterpriseManager
 		public void UpdateDatabaseTransaction(DataAccess pDa)
 		{
 			writeToDatabase(false, pDa, true);
-			contactDetails.UpdateDatabase(pDa);
+			if(contactDetails != null)
+			{
+				contactDetails.UpdateDatabase(pDa);
+			}
 
 		}
 

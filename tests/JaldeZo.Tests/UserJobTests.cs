@@ -88,14 +88,15 @@ namespace JaldeZo.Tests
             Assert.Single(Logger.ListHerdLogs(herdID).Rows);
 
             // a thread on the board: a post and its reply, found by a search of the subject
-            UserInteraction.Message post = new UserInteraction.Message(0, u.InternalUserID, "Lame cows", "Any advice?", "Dairy", 0);
+            string subject = "Lame cows " + business.EnterpriseID;
+            UserInteraction.Message post = new UserInteraction.Message(0, u.InternalUserID, subject, "Any advice?", "Dairy", 0);
             post.AddToDatabase();
-            long postID = long.Parse(UserInteraction.Message.DefaultDisplay(0, 0).Rows.Cast<DataRow>().Single(r => r["Title"].ToString().Trim() == "Lame cows")["ID"].ToString());
-            new UserInteraction.Message(postID, u.InternalUserID, "Re: Lame cows", "Foot bath", "Dairy", 0).AddToDatabase();
-            DataRowView found = new UserInteraction.Message(0).SearchMessages("Subject", "Lame cows", "Text", "nothing").Cast<DataRowView>().Last();
-            Assert.Equal(new[] { "Lame cows", "Pat Farmer", "1", "Dairy" }, new[] { "Subject", "FullNameText", "ReplyCountText", "InterestAreaText" }.Select(c => found[c].ToString().Trim()));
-            Assert.Equal(new[] { "0 Lame cows", "1 Re: Lame cows" }, UserInteraction.Message.DefaultDisplay(0, 0).Rows.Cast<DataRow>()
-                .Where(r => r["Title"].ToString().Contains("Lame cows")).Select(r => r["Indents"] + " " + r["Title"].ToString().Trim()));
+            long postID = long.Parse(UserInteraction.Message.DefaultDisplay(0, 0).Rows.Cast<DataRow>().Single(r => r["Title"].ToString().Trim() == subject)["ID"].ToString());
+            new UserInteraction.Message(postID, u.InternalUserID, "Re: " + subject, "Foot bath", "Dairy", 0).AddToDatabase();
+            DataRowView found = new UserInteraction.Message(0).SearchMessages("Subject", subject, "Text", "nothing").Cast<DataRowView>().Single(r => r["Subject"].ToString().Trim() == subject);
+            Assert.Equal(new[] { subject, "Pat Farmer", "1", "Dairy" }, new[] { "Subject", "FullNameText", "ReplyCountText", "InterestAreaText" }.Select(c => found[c].ToString().Trim()));
+            Assert.Equal(new[] { "0 " + subject, "1 Re: " + subject }, UserInteraction.Message.DefaultDisplay(0, 0).Rows.Cast<DataRow>()
+                .Where(r => r["Title"].ToString().Contains(subject)).Select(r => r["Indents"] + " " + r["Title"].ToString().Trim()));
 
             // a support call taken for a buyer, then completed
             long buyerID = HerdStockTests.business("Calf Buyer").EnterpriseID;
@@ -116,6 +117,37 @@ namespace JaldeZo.Tests
             Assert.Equal(new DateTime(2025, 9, 2), Conversion.StringToDate2("02092025"));
             Assert.Equal(new DateTime(1960, 1, 1), Conversion.StringToDate2("UNKNOWN"));
             Assert.Throws<Exception>(() => Conversion.StringToDate2("31132025"));
+        }
+
+        [Fact]
+        public void AdministratorsManageUsersBusinessesAndNewsAndUsersKeepAnOrganiser()
+        {
+            Enterprise business = HerdStockTests.business("Admin Farm");
+            long herdID = HerdStockTests.herd(business.EnterpriseID, "Dairy");
+            User admin = user("root" + business.EnterpriseID, business.EnterpriseID, (int)eRoles.Administrator);
+            User farmer = user("jo" + business.EnterpriseID, business.EnterpriseID, (int)eRoles.RegisteredUser);
+            UserAdministration administration = new UserAdministration(admin.InternalUserID);
+
+            Assert.Contains(farmer.InternalUserID, administration.ListUsers(eRegistrationStatus.Submitted).Tables[0].Rows.Cast<DataRow>().Select(r => (long)r["InternalUserID"]));
+            administration.UpdateUserStatus(farmer.InternalUserID, eRegistrationStatus.Approved);
+            Assert.DoesNotContain(farmer.InternalUserID, administration.ListUsers(eRegistrationStatus.Submitted).Tables[0].Rows.Cast<DataRow>().Select(r => (long)r["InternalUserID"]));
+            Assert.Equal("Admin Farm", administration.ViewBusiness(farmer.InternalUserID)["CompanyName"].ToString().Trim());
+            administration.UpdateEnterprisePackage(business.EnterpriseID, ePackages.DairyHerdManager);
+            Assert.Equal((int)ePackages.DairyHerdManager, new Enterprise(business.EnterpriseID).Package);
+            Assert.Equal("Admin Farm", administration.ViewEnterprise(business.EnterpriseID)["CompanyName"].ToString().Trim());
+
+            // news only an administrator may post, listed by interest area
+            Assert.Throws<Exception>(() => new MemberNews(farmer.InternalUserID));
+            new MemberNews(admin.InternalUserID).AddNewsItem("Bluetongue", "New zone", "Details", "", "01/06/2025", new ArrayList { "Beef", "Sheep" });
+            Assert.Equal(new[] { "Bluetongue" }, new MemberNews().ListNewsItems(new[] { new IDManagement.ListManager("InterestAreas").GetItemID("Sheep") })
+                .Tables[0].Rows.Cast<DataRow>().Select(r => r["Headline"].ToString().Trim()).Distinct());
+            Assert.Empty(new MemberNews().ListNewsItems(new[] { new IDManagement.ListManager("InterestAreas").GetItemID("Dairy") }).Tables[0].Rows);
+
+            Organiser organiser = new Organiser(farmer.InternalUserID);
+            organiser.AddAppointment("Vet visit", "Yard", "10/06/2025", "09:00", "10:00", "PD scans");
+            organiser.AddToDo("Order tags", "12/06/2025", "", "1", false);
+            Assert.Equal(new[] { "Order tags", "Vet visit" }, organiser.ListMonthsEvents(new DateTime(2025, 6, 15)).Rows.Cast<DataRow>().Select(r => r["Description"].ToString().Trim()).OrderBy(x => x));
+            Assert.Empty(organiser.ListMonthsEvents(new DateTime(2025, 7, 15)).Rows);
         }
     }
 }
