@@ -22,7 +22,7 @@ namespace JaldeZo.Tests
         }
 
         /// <summary>A merchant registered with its full details and marketing answers, as the sign-up page does.</summary>
-        private static Enterprise merchant(string pName)
+        internal static Enterprise merchant(string pName)
         {
             Enterprise business = new Enterprise();
             business.SetValues("GB123", pName, "2", "", "fertiliser", "", 0, 0, "1 Road", "", "Omagh", "1", "BT78 2AA", "196", "028 111",

@@ -2,12 +2,15 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Globalization;
+using System.Diagnostics;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using AdminManager;
 using AnimalManager;
 using DatabaseInteraction;
 using EnterpriseManager;
+using LifecycleManager;
 using UserManager;
 using Utilities;
 using Xunit;
@@ -148,6 +151,72 @@ namespace JaldeZo.Tests
             organiser.AddToDo("Order tags", "12/06/2025", "", "1", false);
             Assert.Equal(new[] { "Order tags", "Vet visit" }, organiser.ListMonthsEvents(new DateTime(2025, 6, 15)).Rows.Cast<DataRow>().Select(r => r["Description"].ToString().Trim()).OrderBy(x => x));
             Assert.Empty(organiser.ListMonthsEvents(new DateTime(2025, 7, 15)).Rows);
+        }
+
+        [Fact]
+        public void TheBatchRunMailsEachActiveFarmItsWorkPlanOncePerPeriod()
+        {
+            Enterprise business = HerdStockTests.business("Batch Farm");
+            long herdID = HerdStockTests.herd(business.EnterpriseID, "Dairy");
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            new ContactDetails("3 Hill", "", "Enniskillen", "", "BT74 1AA", "196", "028 2222", "", "", "batch" + business.EnterpriseID + "@farm.example",
+                "", 0, business.EnterpriseID, "Pat", "0").UpdateDatabase(da);
+            da.CommitTransaction();
+            HerdBreedingInfo settings = new HerdBreedingInfo(herdID);
+            settings.LoadFromDatabase();
+            settings.SetValues("Spread", "Weekly", "1", "1", "1", "1", "1", "1", "1", "1", "1", "1", "1", "42", "01/01/2004", "Email", "01/01/2011");
+            settings.UpdateDatabase();
+            BreedingEvent heat = new BreedingEvent(LifecycleManager.eBreedingEventType.Heat);
+            heat.AddHeatEvent(LifecycleJobTests.cow(herdID, "981").InternalAnimalID, "herdsman", LifecycleJobTests.day(-20), false, "", "", false, "", true);
+            heat.AddToDatabase();
+            User admin = user("batchadmin" + business.EnterpriseID, business.EnterpriseID, (int)eRoles.Administrator);
+            UserAdministration administration = new UserAdministration(admin.InternalUserID);
+            administration.UpdateUserStatus(admin.InternalUserID, eRegistrationStatus.Approved);
+
+            StringBuilder mail = new StringBuilder();
+            Process smtp = Programs.StartSmtp(System.IO.Path.GetTempPath(), mail);
+            try
+            {
+                string address = "batch" + business.EnterpriseID + "@farm.example";
+                Assert.Contains(address + ",", administration.RunBreedNotifications());
+                Assert.True(Programs.WaitFor(() => mail.ToString().Contains("Ready for Service:"), 10000), mail.ToString());
+                // the weekly plan has gone: not again until next week
+                Assert.DoesNotContain(address, administration.RunBreedNotifications());
+            }
+            finally
+            {
+                smtp.Kill();
+            }
+        }
+
+        [Fact]
+        public void DeletingAHerdThenItsUserLeavesNoRowOfThem()
+        {
+            Enterprise business = EnterpriseJobTests.merchant("Closing Farm");
+            // the farm's details, as its set-up page records them
+            new FarmEnterprise(business.EnterpriseID, "", "", "", "", "", "", "", "", "2025", "0", "0", "0", "0", "", "", "10", "0", false);
+            long herdID = HerdStockTests.herd(business.EnterpriseID, "Dairy");
+            Animal cow = LifecycleJobTests.cow(herdID, "971");
+            BreedingEvent heat = new BreedingEvent(LifecycleManager.eBreedingEventType.Heat);
+            heat.AddHeatEvent(cow.InternalAnimalID, "herdsman", LifecycleJobTests.day(-20), false, "", "", false, "", true);
+            heat.AddToDatabase();
+            User farmer = user("closing" + business.EnterpriseID, business.EnterpriseID, (int)eRoles.RegisteredUser);
+            new Logger(farmer.InternalUserID, business.EnterpriseID, herdID, eLogOriginator.Sms, eLogType.Success, "heat").AddToDatabase();
+            User admin = user("closeadmin" + business.EnterpriseID, HerdStockTests.business("Admin Office").EnterpriseID, (int)eRoles.Administrator);
+            UserAdministration administration = new UserAdministration(admin.InternalUserID);
+            Func<string, string, long, int> rows = (table, column, id) => { DataAccess d = new DataAccess(); d.LoadDatabaseTable(column, id, table); return d.ds.Tables[0].Rows.Count; };
+
+            Assert.Throws<Exception>(() => administration.DeleteHerdFromDatabase(herdID, business.EnterpriseID + 1000));
+            administration.DeleteHerdFromDatabase(herdID, business.EnterpriseID);
+            Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { rows("Herd", "InternalHerdID", herdID), rows("Animal", "InternalHerdID", herdID),
+                rows("LifeCycleRecord", "InternalAnimalID", cow.InternalAnimalID), rows("HerdBreedingInfo", "InternalHerdID", herdID) });
+
+            administration.DeleteUserFromDatabase(farmer.InternalUserID, business.EnterpriseID, ePackages.HerdManager);
+            Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new[] { rows("User", "InternalUserID", farmer.InternalUserID), rows("Roles", "InternalUserID", farmer.InternalUserID),
+                rows("Enterprise", "EnterpriseID", business.EnterpriseID), rows("EnterpriseUserMapper", "EnterpriseID", business.EnterpriseID),
+                rows("Logger", "EnterpriseID", business.EnterpriseID) });
+            Assert.Equal(1, rows("User", "InternalUserID", admin.InternalUserID));
         }
     }
 }
