@@ -75,3 +75,47 @@ CREATE TABLE [OrganiserEvents] (
     [Type] int NULL
 )
 GO
+
+-- Page and audit texts in each culture (UIControls.MultiCultureControl): the audit's items, help and groups by ID
+CREATE TABLE [MultiCulture] (
+    [CultureString] nvarchar(20) NOT NULL,
+    [AreaName] nvarchar(100) NOT NULL,
+    [ControlID] nvarchar(100) NOT NULL,
+    [Text] nvarchar(max) NULL,
+    [MasterID] nvarchar(100) NULL
+)
+GO
+INSERT INTO [MultiCulture] ([CultureString], [AreaName], [ControlID], [Text]) VALUES
+    ('en-GB', 'Audit', '101', 'Cubicle comfort'), ('en-GB', 'Audit', '102', 'Water troughs'), ('en-GB', 'Audit', '103', 'Feed face'),
+    ('en-GB', 'Audit', '111', 'Lying time, bedding and cubicle size'), ('en-GB', 'Audit', '201', 'Housing'), ('en-GB', 'Audit', '202', 'Nutrition')
+GO
+
+-- The items of an audit (AuditManager.AuditCollection): its texts by MultiCulture ID, its group and weighting
+CREATE TABLE [AuditItem] (
+    [AuditItemID] bigint NOT NULL PRIMARY KEY,
+    [AuditType] int NOT NULL,
+    [EntityType] int NOT NULL,
+    [State] int NOT NULL,
+    [DescriptionID] int NULL,
+    [HelpID] int NULL,
+    [GroupID] int NULL,
+    [GroupWeighting] float NULL
+)
+GO
+-- the dairy walk-through of a herd
+INSERT INTO [AuditItem] ([AuditItemID], [AuditType], [EntityType], [State], [DescriptionID], [HelpID], [GroupID], [GroupWeighting]) VALUES
+    (1, 1, 2, 1, 101, 111, 201, 1.0), (2, 1, 2, 1, 102, 0, 201, 1.0), (3, 1, 2, 1, 103, 0, 202, 2.0)
+GO
+
+-- The scores an audit gave (AuditManager.AuditEvent)
+CREATE TABLE [AuditEvent] (
+    [EntityID] bigint NULL,
+    [EntityType] int NULL,
+    [AuditType] int NULL,
+    [Score] float NULL,
+    [AuditItemID] bigint NULL,
+    [DoneDate] datetime NULL,
+    [DateLastUpdated] datetime NULL,
+    [InternalUserID] bigint NULL
+)
+GO

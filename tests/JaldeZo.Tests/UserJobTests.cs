@@ -30,7 +30,7 @@ namespace JaldeZo.Tests
         }
 
         /// <summary>A user registered as the sign-up page does, linked to a business with a herd, and approved.</summary>
-        private static User user(string pUserName, long pEnterpriseID, params int[] pRoles)
+        internal static User user(string pUserName, long pEnterpriseID, params int[] pRoles)
         {
             User u = new User();
             u.SetValues("Mr", "Pat", "Farmer", "01/01/1970", "Farmer", pUserName, "secret", "Smith", "3 Hill", "", "Enniskillen", "1",
