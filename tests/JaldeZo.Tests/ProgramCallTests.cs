@@ -7,6 +7,8 @@ using Xunit;
 
 namespace JaldeZo.Tests
 {
+    /// <summary>In the database collection: the notices of the database tests use the same mail port 25.</summary>
+    [Collection("database")]
     public class BatchProgramTests
     {
         [Fact]
