@@ -218,5 +218,53 @@ namespace JaldeZo.Tests
                 rows("Logger", "EnterpriseID", business.EnterpriseID) });
             Assert.Equal(1, rows("User", "InternalUserID", admin.InternalUserID));
         }
+
+        [Fact]
+        public void AUsersDetailsAreUpdatedAndTheirTermsKept()
+        {
+            Enterprise business = HerdStockTests.business("Terms Farm");
+            User u = user("terms" + business.EnterpriseID, business.EnterpriseID, (int)eRoles.RegisteredUser);
+            User loaded = new User(u.InternalUserID);
+            loaded.SetTermsEmail(true, false);
+            loaded.UpdateDatabase();
+            DataRow contact = User.ViewUserContact(u.InternalUserID);
+            Assert.Equal("Mr Pat Farmer", contact["FullNameText"]);
+            DataAccess da = new DataAccess();
+            da.LoadDatabaseTable("InternalUserID", u.InternalUserID, "User");
+            Assert.Equal(new[] { 1, 0 }, new[] { "AcceptedConditions", "ReceiveEmail" }.Select(c => Convert.ToInt32(da.ds.Tables[0].Rows[0][c])));
+            Assert.False(User.CheckUniqueUsername("terms" + business.EnterpriseID));
+            Assert.True(User.CheckUniqueUsername("nobody" + business.EnterpriseID));
+        }
+
+        [Fact]
+        public void AConsultantListsTheHerdsItFollowsAndTheCogentHerds()
+        {
+            long consultantID = HerdStockTests.business("Herd Consultancy").EnterpriseID;
+            Enterprise first = HerdStockTests.business("Client One"), second = HerdStockTests.business("Client Two");
+            long firstHerd = HerdStockTests.herd(first.EnterpriseID, "Dairy"), secondHerd = HerdStockTests.herd(second.EnterpriseID, "Dairy");
+            LifecycleJobTests.cow(firstHerd, "1");
+            LifecycleJobTests.cow(firstHerd, "2");
+            LifecycleJobTests.cow(secondHerd, "3");
+            Consultant consultant = new Consultant(consultantID);
+            consultant.AddEnterprise(first.EnterpriseID, "C1");
+            consultant.AddEnterprise(second.EnterpriseID, "C2");
+            Assert.Equal(new[] { firstHerd, secondHerd }, consultant.ListInUseHerds().Rows.Cast<DataRow>().Select(r => (long)r["InternalHerdID"]).OrderBy(x => x));
+            Assert.Equal(3, consultant.CountAllAnimals(eAnimalState.Alive));
+
+            // no longer following the second client
+            consultant.SetUse(second.EnterpriseID, 0);
+            Assert.Equal(new[] { firstHerd }, consultant.ListInUseHerds().Rows.Cast<DataRow>().Select(r => (long)r["InternalHerdID"]));
+            Assert.Equal(2, consultant.CountAllAnimals(eAnimalState.Alive));
+            Assert.Equal(2, consultant.ListAllHerds().Tables[0].Rows.Count);
+
+            // the Cogent herds, as SyncWithCogentNavision lists them: those of businesses with the Cogent plug-in
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            new UserPlugIn(first.EnterpriseID, (int)ePlugIns.Cogent, "01/01/2025", "01/01/2030").AddToDatabaseTransaction(da);
+            da.CommitTransaction();
+            long[] cogent = new Consultant().ListAllCogentHerds().Rows.Cast<DataRow>().Select(r => (long)r["InternalHerdID"]).ToArray();
+            Assert.Contains(firstHerd, cogent);
+            Assert.DoesNotContain(secondHerd, cogent);
+        }
     }
 }
