@@ -256,6 +256,8 @@ namespace JaldeZo.Tests
             Assert.Equal(new[] { firstHerd }, consultant.ListInUseHerds().Rows.Cast<DataRow>().Select(r => (long)r["InternalHerdID"]));
             Assert.Equal(2, consultant.CountAllAnimals(eAnimalState.Alive));
             Assert.Equal(2, consultant.ListAllHerds().Tables[0].Rows.Count);
+            DataRow summary = consultant.BuildLiveHerdSummaryTable().Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { firstHerd, 2L }, new[] { (long)summary["InternalHerdID"], Convert.ToInt64(summary["Total"]) });
 
             // the Cogent herds, as SyncWithCogentNavision lists them: those of businesses with the Cogent plug-in
             DataAccess da = new DataAccess();
