@@ -99,12 +99,16 @@ CREATE TABLE [AuditItem] (
     [DescriptionID] int NULL,
     [HelpID] int NULL,
     [GroupID] int NULL,
-    [GroupWeighting] float NULL
+    [GroupWeighting] float NULL,
+    [MinValue] float NOT NULL DEFAULT 0,
+    [MaxValue] float NOT NULL DEFAULT 3,
+    [Increments] float NOT NULL DEFAULT 1,
+    [DataEntryOrder] int NULL
 )
 GO
 -- the dairy walk-through of a herd
-INSERT INTO [AuditItem] ([AuditItemID], [AuditType], [EntityType], [State], [DescriptionID], [HelpID], [GroupID], [GroupWeighting]) VALUES
-    (1, 1, 2, 1, 101, 111, 201, 1.0), (2, 1, 2, 1, 102, 0, 201, 1.0), (3, 1, 2, 1, 103, 0, 202, 2.0)
+INSERT INTO [AuditItem] ([AuditItemID], [AuditType], [EntityType], [State], [DescriptionID], [HelpID], [GroupID], [GroupWeighting], [DataEntryOrder]) VALUES
+    (1, 1, 2, 1, 101, 111, 201, 1.0, 1), (2, 1, 2, 1, 102, 0, 201, 1.0, 2), (3, 1, 2, 1, 103, 0, 202, 2.0, 3)
 GO
 
 -- The scores an audit gave (AuditManager.AuditEvent)

@@ -27,9 +27,9 @@ namespace UIControls
             {
                 foreach (Control mInnerCtrl in mCtrl.Controls)
                 {
-                    String mcaption = GetText(pFileName, mCtrl.ID).Item1.ToString();
-                    if (mcaption != "" && Convert.ToString(mCtrl.GetType()) == "System.Web.UI.WebControls.Label")
-                        ((Label)mCtrl).Text = mcaption;
+                    String mcaption = GetText(pFileName, mInnerCtrl.ID).Item1.ToString();
+                    if (mcaption != "" && Convert.ToString(mInnerCtrl.GetType()) == "System.Web.UI.WebControls.Label")
+                        ((Label)mInnerCtrl).Text = mcaption;
                 }
             }
 
