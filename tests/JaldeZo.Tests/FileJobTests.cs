@@ -1,0 +1,79 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using AnimalManager;
+using EnterpriseManager;
+using ExternalInterfaceManager;
+using LifecycleManager;
+using Xunit;
+
+namespace JaldeZo.Tests
+{
+    /// <summary>
+    /// The files the library writes for, and reads from, other software.
+    /// </summary>
+    [Collection("database")]
+    public class FileJobTests
+    {
+        public FileJobTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+        }
+
+        private static void record(Animal pAnimal, eBreedingEventType pType, DateTime pDate, string pResult = "Yes")
+        {
+            BreedingEvent e = new BreedingEvent(pType);
+            string date = pDate.ToString("dd/MM/yyyy");
+            if (pType == eBreedingEventType.Birth) e.AddBirthEventNoChildren(pAnimal.InternalAnimalID, date, "herdsman", "", "NoAssistance", "Yes");
+            if (pType == eBreedingEventType.AIService) e.AddAIServiceEvent(pAnimal.InternalAnimalID, date, "", "", "Bull X", "AI tech", true);
+            if (pType == eBreedingEventType.Scan) e.AddScanEvent(pAnimal.InternalAnimalID, date, "", "", pResult, "vet", "6", "0", true);
+            e.AddToDatabase();
+        }
+
+        [Fact]
+        public void DardFertilityFileListsTheServicesSinceEachCalvingAndTheLastScan()
+        {
+            Enterprise business = HerdStockTests.business("Dard Farm");
+            long herdID = HerdStockTests.herd(business.EnterpriseID, "Dairy");
+            SireStock semen = new SireStock(business.EnterpriseID, "UK", "1", "UK123", "HB1", "20", "", "01/01/2025", "", "Big Bull", "01/01/2028", 200);
+            semen.AddToDatabase();
+            long semenID = Convert.ToInt64(new SireStock().List(business.EnterpriseID).Tables[0].Rows[0]["SireStockID"]);
+
+            Animal served = LifecycleJobTests.cow(herdID, "301");
+            record(served, eBreedingEventType.Birth, new DateTime(2025, 2, 10));
+            // within 14 days of calving: not a service of this lactation
+            record(served, eBreedingEventType.AIService, new DateTime(2025, 2, 15));
+            BreedingEvent ai = new BreedingEvent(eBreedingEventType.AIService);
+            ai.AddAIServiceEvent(served.InternalAnimalID, "10/04/2025", "", "", semenID.ToString(), "AI tech", true, "1", business.EnterpriseID);
+            ai.AddToDatabase();
+            record(served, eBreedingEventType.AIService, new DateTime(2025, 5, 1));
+            record(served, eBreedingEventType.Scan, new DateTime(2025, 6, 20));
+
+            // calved before the carry-over date and not served since: left out
+            Animal carried = LifecycleJobTests.cow(herdID, "302");
+            record(carried, eBreedingEventType.Birth, new DateTime(2024, 3, 10));
+
+            // served again after the scan that found her in calf: not pregnant
+            Animal again = LifecycleJobTests.cow(herdID, "303");
+            record(again, eBreedingEventType.Birth, new DateTime(2025, 3, 1));
+            record(again, eBreedingEventType.AIService, new DateTime(2025, 4, 10));
+            record(again, eBreedingEventType.Scan, new DateTime(2025, 5, 1));
+            record(again, eBreedingEventType.AIService, new DateTime(2025, 5, 20));
+
+            new DardFertility().BuildRegFile(2025, herdID);
+            string xml = File.ReadAllText("C:\\Xml\\" + herdID + "\\2024_2025.xml").Replace("\r", "");
+
+            Assert.StartsWith("<?xml version=\"1.0\" standalone=\"yes\" ?>\n<DairyDataset>\n<DairyData>\n<CowID>301</CowID>\n<UK9>301</UK9>\n<Calving>2025-02-10</Calving>\n" +
+                "<Service1>\n<Date>2025-04-10</Date>\n<PedName>Big Bull</PedName>\n<PedNo>HB1</PedNo>\n<BreedCode>Holstein Friesian</BreedCode>\n</Service1>\n" +
+                "<Service2>\n<Date>2025-05-01</Date>\n<PedName>Bull X</PedName>\n<PedNo></PedNo>\n<BreedCode></BreedCode>\n</Service2>\n" +
+                "<Service3>\n<Date />\n<PedName />\n<PedNo />\n<BreedCode />\n</Service3>\n", xml);
+            Assert.Contains("</Service5>\n\n<Pregnant>1</Pregnant>\n", xml);
+            Assert.DoesNotContain("<CowID>302</CowID>", xml);
+            Assert.Contains("<CowID>303</CowID>", xml);
+            Assert.EndsWith("<Service2>\n<Date>2025-05-20</Date>\n<PedName>Bull X</PedName>\n<PedNo></PedNo>\n<BreedCode></BreedCode>\n</Service2>\n" +
+                "<Service3>\n<Date />\n<PedName />\n<PedNo />\n<BreedCode />\n</Service3>\n<Service4>\n<Date />\n<PedName />\n<PedNo />\n<BreedCode />\n</Service4>\n" +
+                "<Service5>\n<Date />\n<PedName />\n<PedNo />\n<BreedCode />\n</Service5>\n\n<Pregnant>0</Pregnant>\n<LactationNo>2</LactationNo>\n</DairyData>\n</DairyDataset>\n", xml);
+        }
+    }
+}
