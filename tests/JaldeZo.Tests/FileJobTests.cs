@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using AnimalManager;
 using EnterpriseManager;
@@ -74,6 +75,55 @@ namespace JaldeZo.Tests
             Assert.EndsWith("<Service2>\n<Date>2025-05-20</Date>\n<PedName>Bull X</PedName>\n<PedNo></PedNo>\n<BreedCode></BreedCode>\n</Service2>\n" +
                 "<Service3>\n<Date />\n<PedName />\n<PedNo />\n<BreedCode />\n</Service3>\n<Service4>\n<Date />\n<PedName />\n<PedNo />\n<BreedCode />\n</Service4>\n" +
                 "<Service5>\n<Date />\n<PedName />\n<PedNo />\n<BreedCode />\n</Service5>\n\n<Pregnant>0</Pregnant>\n<LactationNo>2</LactationNo>\n</DairyData>\n</DairyDataset>\n", xml);
+        }
+
+        /// <summary>A CDL record: its type, then the given fields at their column numbers.</summary>
+        private static string cdl(string pType, int pFields, params object[] pAt)
+        {
+            string[] fields = Enumerable.Repeat("", pFields).ToArray();
+            fields[0] = pType;
+            for (int i = 0; i < pAt.Length; i += 2)
+            {
+                fields[(int)pAt[i]] = pAt[i + 1].ToString();
+            }
+            return string.Join(",", fields);
+        }
+
+        [Fact]
+        public void TorrovelCdlFileGivesTheCowsCalvingServiceAndScan()
+        {
+            long herdID = HerdStockTests.herd("Dairy");
+            Animal cow = LifecycleJobTests.cow(herdID, "401");
+            Func<int, string> date = pDays => DateTime.Today.AddDays(pDays).ToString("yyyyMMdd");
+            string dir = Path.Combine(Path.GetTempPath(), "cdl" + herdID);
+            Directory.CreateDirectory(dir);
+            File.WriteAllLines(Path.Combine(dir, "cdl.dat"), new[]
+            {
+                cdl("091006", 18, 1, "H123", 17, "L1"),
+                cdl("990002", 29, 1, "0401", 10, "UK 123456 400401", 24, "L1", 25, "N401", 28, "1"),
+                // a cow of another herd of the recording: not this herd's
+                cdl("990002", 29, 1, "0402", 24, "L2", 25, "N402", 28, "1"),
+                cdl("990011", 15, 2, date(-200), 12, "3", 14, "N401"),
+                cdl("990009", 11, 2, date(-120), 3, "HOL123", 4, "Big Bull", 10, "N401"),
+                cdl("990009", 11, 2, date(-110), 3, "HOL123", 4, "Big Bull", 10, "N402"),
+                cdl("091005", 8, 2, "66", 3, date(-60), 7, "N401"),
+                cdl("091005", 8, 2, "55", 3, "", 7, "N401")
+            });
+
+            TorrovelCDL file = new TorrovelCDL(MilkRecordManager.eInformationSourceType.TORROVEL, dir, herdID, "H123");
+            Assert.Equal(1, file.LoadBreedingInfo(eBreedingEventType.Birth.ToString()));
+            Assert.Equal(1, file.LoadBreedingInfo(eBreedingEventType.AIService.ToString()));
+            Assert.Equal(1, file.LoadBreedingInfo(eBreedingEventType.Scan.ToString()));
+            Assert.Equal(0, file.LoadBreedingInfo(eBreedingEventType.DryOff.ToString()));
+
+            BreedingEvent service = BreedingEvent.FindMostRecentService(cow.InternalAnimalID);
+            Assert.Equal(DateTime.Today.AddDays(-120), service.DoneDate);
+            Assert.Contains("Big Bull(HOL123)", service.NameOfService);
+            Assert.Equal((int)eAnimalBreedingState.Pregnant, new Animal(cow.InternalAnimalID).BreedingState);
+
+            // a file without its herd record is refused
+            File.WriteAllLines(Path.Combine(dir, "cdl.dat"), new[] { cdl("990002", 29, 1, "0401", 24, "L1", 25, "N401", 28, "1") });
+            Assert.ThrowsAny<Exception>(() => new TorrovelCDL(MilkRecordManager.eInformationSourceType.TORROVEL, dir, herdID, "H123"));
         }
     }
 }
