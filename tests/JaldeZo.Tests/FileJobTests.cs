@@ -22,16 +22,6 @@ namespace JaldeZo.Tests
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
         }
 
-        private static void record(Animal pAnimal, eBreedingEventType pType, DateTime pDate, string pResult = "Yes")
-        {
-            BreedingEvent e = new BreedingEvent(pType);
-            string date = pDate.ToString("dd/MM/yyyy");
-            if (pType == eBreedingEventType.Birth) e.AddBirthEventNoChildren(pAnimal.InternalAnimalID, date, "herdsman", "", "NoAssistance", "Yes");
-            if (pType == eBreedingEventType.AIService) e.AddAIServiceEvent(pAnimal.InternalAnimalID, date, "", "", "Bull X", "AI tech", true);
-            if (pType == eBreedingEventType.Scan) e.AddScanEvent(pAnimal.InternalAnimalID, date, "", "", pResult, "vet", "6", "0", true);
-            e.AddToDatabase();
-        }
-
         [Fact]
         public void DardFertilityFileListsTheServicesSinceEachCalvingAndTheLastScan()
         {
@@ -42,25 +32,25 @@ namespace JaldeZo.Tests
             long semenID = Convert.ToInt64(new SireStock().List(business.EnterpriseID).Tables[0].Rows[0]["SireStockID"]);
 
             Animal served = LifecycleJobTests.cow(herdID, "301");
-            record(served, eBreedingEventType.Birth, new DateTime(2025, 2, 10));
+            ReportJobTests.record(served, eBreedingEventType.Birth, new DateTime(2025, 2, 10));
             // within 14 days of calving: not a service of this lactation
-            record(served, eBreedingEventType.AIService, new DateTime(2025, 2, 15));
+            ReportJobTests.record(served, eBreedingEventType.AIService, new DateTime(2025, 2, 15));
             BreedingEvent ai = new BreedingEvent(eBreedingEventType.AIService);
             ai.AddAIServiceEvent(served.InternalAnimalID, "10/04/2025", "", "", semenID.ToString(), "AI tech", true, "1", business.EnterpriseID);
             ai.AddToDatabase();
-            record(served, eBreedingEventType.AIService, new DateTime(2025, 5, 1));
-            record(served, eBreedingEventType.Scan, new DateTime(2025, 6, 20));
+            ReportJobTests.record(served, eBreedingEventType.AIService, new DateTime(2025, 5, 1));
+            ReportJobTests.record(served, eBreedingEventType.Scan, new DateTime(2025, 6, 20));
 
             // calved before the carry-over date and not served since: left out
             Animal carried = LifecycleJobTests.cow(herdID, "302");
-            record(carried, eBreedingEventType.Birth, new DateTime(2024, 3, 10));
+            ReportJobTests.record(carried, eBreedingEventType.Birth, new DateTime(2024, 3, 10));
 
             // served again after the scan that found her in calf: not pregnant
             Animal again = LifecycleJobTests.cow(herdID, "303");
-            record(again, eBreedingEventType.Birth, new DateTime(2025, 3, 1));
-            record(again, eBreedingEventType.AIService, new DateTime(2025, 4, 10));
-            record(again, eBreedingEventType.Scan, new DateTime(2025, 5, 1));
-            record(again, eBreedingEventType.AIService, new DateTime(2025, 5, 20));
+            ReportJobTests.record(again, eBreedingEventType.Birth, new DateTime(2025, 3, 1));
+            ReportJobTests.record(again, eBreedingEventType.AIService, new DateTime(2025, 4, 10));
+            ReportJobTests.record(again, eBreedingEventType.Scan, new DateTime(2025, 5, 1));
+            ReportJobTests.record(again, eBreedingEventType.AIService, new DateTime(2025, 5, 20));
 
             new DardFertility().BuildRegFile(2025, herdID);
             string xml = File.ReadAllText("C:\\Xml\\" + herdID + "\\2024_2025.xml").Replace("\r", "");

@@ -24,7 +24,7 @@ namespace JaldeZo.Tests
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
         }
 
-        private static void record(Animal pAnimal, eBreedingEventType pType, DateTime pDate, string pResult = "Yes")
+        internal static void record(Animal pAnimal, eBreedingEventType pType, DateTime pDate, string pResult = "Yes")
         {
             BreedingEvent e = new BreedingEvent(pType);
             string date = pDate.ToString("dd/MM/yyyy");
