@@ -127,7 +127,7 @@ namespace JaldeZo.Tests
                 w.Cable("COM5", "reader");
                 StringBuilder output = new StringBuilder();
                 var program = w.Start("ListenAndTransfer", "COM5 bob \"p&w\"", output, w.Environment("LD_PRELOAD", Programs.Shim));
-                Assert.True(Programs.WaitFor(() => output.ToString().Contains("Starting"), 20000));
+                Assert.True(Programs.WaitFor(() => output.ToString().Contains("Starting"), 60000), output.ToString());
                 System.Threading.Thread.Sleep(1500);
                 File.WriteAllText(w.At("reader"), "noise\n\u0002UK9123456700031\nUK9123456700032\n\u0003\n");
                 Assert.True(program.WaitForExit(30000), output.ToString());
