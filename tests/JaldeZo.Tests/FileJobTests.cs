@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -114,6 +115,57 @@ namespace JaldeZo.Tests
             // a file without its herd record is refused
             File.WriteAllLines(Path.Combine(dir, "cdl.dat"), new[] { cdl("990002", 29, 1, "0401", 24, "L1", 25, "N401", 28, "1") });
             Assert.ThrowsAny<Exception>(() => new TorrovelCDL(MilkRecordManager.eInformationSourceType.TORROVEL, dir, herdID, "H123"));
+        }
+
+        [Fact]
+        public void WestfaliaUploadAddsTheCowsEventsYieldAndTagAndTheHerdFileIsTranslated()
+        {
+            long herdID = HerdStockTests.herd("Dairy");
+            Animal cow = LifecycleJobTests.cow(herdID, "501");
+            Animal other = LifecycleJobTests.cow(herdID, "502");
+            ReportJobTests.record(cow, eBreedingEventType.Birth, DateTime.Today.AddDays(-300));
+            Func<int, string> date = pDays => DateTime.Today.AddDays(pDays).ToString("yyyyMMdd");
+            // VN201863: freeze brand, tag, birth, last calving, service, dry-off, heat; VN201866: a milking's time and yields
+            string upload = "VN201863000501826000000000501  " + DateTime.Today.AddYears(-3).ToString("yyyyMMdd") + date(-90) + date(-40) + "????????" + date(-61) + "\n" +
+                "VN201866000501" + date(-1) + "063000123004567\n" + "VN201863000999" + new string('?', 60) + "\n";
+            ParlourLink link = new ParlourLink(herdID, eParlourManufacturerType.Westfalia, eInterfaceProtocolType.Westfalia, CultureInfo.CurrentCulture.DateTimeFormat);
+            string debug;
+
+            // the switches SyncWithParlour sends: births, heats, services and dry-offs
+            Assert.True(link.SilentUpload(upload, out debug, true, true, true, true, false, false));
+            Assert.Contains("Cant locate cow no999", debug);
+            Assert.Contains("1 yields added. 0 yields updated,3 breeding events written", debug);
+            Assert.Equal(new[] { "AIService", "Birth", "Birth", "Heat" }, history(cow).Where(e => e.Item2 != "").Select(e => e.Item1).OrderBy(t => t));
+            Assert.Equal(DateTime.Today.AddDays(-40), BreedingEvent.FindMostRecentService(cow.InternalAnimalID).DoneDate);
+            YieldEvent milking = new YieldEvent(DateTime.Today.AddDays(-1).AddHours(6.5), cow.InternalAnimalID);
+            Assert.Equal(new[] { 12.3, 456.7 }, new[] { Math.Round(milking.Yield, 1), Math.Round(milking.CummulativeYield, 1) });
+            // sent again: no event twice, the yield updated and the tag written
+            Assert.True(link.SilentUpload(upload, out debug, true, true, true, true, false, false));
+            Assert.Contains("0 yields added. 1 yields updated,0 breeding events written", debug);
+            Assert.Equal(826000000000501, new Animal(cow.InternalAnimalID).ElectronicID);
+            Assert.ThrowsAny<Exception>(() => link.SilentUpload(upload, out debug, true, true, true, true, true, false));
+
+            Func<int, string> day = LifecycleJobTests.day;
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "CowNo,Calved,Heat,Served,Dry,Semen,CalfTag,Pregnant,Scanned,CalfSire,CalfSex",
+                "502," + day(-30) + "," + day(-5) + "," + day(-3) + ",,Big Bull,UK1234,Y," + day(-2) + ",Sire X,2", "502," + day(-1), "999,,," });
+            string warning;
+            DataTable grid = link.TranslateUploadedFile(file, true, true, true, true, false, DateTime.Today.AddDays(-60), DateTime.Today, out warning);
+            Assert.Equal("</br>Cant locate cow no999", warning);
+            Assert.Equal(new[] { "Note " + day(-1), "Birth " + day(-30) + " UK1234 Female Sire X", "Scan " + day(-2) + " 1" },
+                grid.Rows.Cast<DataRow>().Select(r => ((eBreedingEventType)(int)r["EventType"]) + " " + r["DoneDateText"] +
+                    ((int)r["EventType"] == (int)eBreedingEventType.Birth ? " " + r["CalfTag"] + " " + r["CalfSex"] + " " + r["CalfSire"] : "") +
+                    ((int)r["EventType"] == (int)eBreedingEventType.Scan ? " " + r["Pregnant"] : "")));
+            // the heat and the service are written at once, the service with its semen
+            Assert.Equal(new[] { "AIService", "Heat" }, history(other).Where(e => e.Item2 != "").Select(e => e.Item1).OrderBy(t => t));
+            Assert.Contains("Big Bull", BreedingEvent.FindMostRecentService(other.InternalAnimalID).NameOfService);
+        }
+
+        /// <summary>The cow's breeding events: their type and done date (empty for an event due).</summary>
+        internal static Tuple<string, string>[] history(Animal pAnimal)
+        {
+            return new BreedingEventList().ListBreedingHistory(pAnimal.InternalAnimalID).Tables[0].Rows.Cast<DataRow>()
+                .Select(r => Tuple.Create(r["TypeText"].ToString(), r["DoneDateText"].ToString())).ToArray();
         }
     }
 }
