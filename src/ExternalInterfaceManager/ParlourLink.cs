@@ -777,7 +777,7 @@ namespace ExternalInterfaceManager
 				{
 					addedCows.Add(dV[i]["FreezeBrand"].ToString().Trim());
 					
-					string date		= ((DateTime)dV[i]["DoneDate"]).ToString(T_DATE_FORMAT);
+					string date		= ((DateTime)dV[i]["DueDate"]).ToString(T_DATE_FORMAT);
 					int lactation	= int.Parse(dV[i]["CurrentBreedingStage"].ToString().Trim());
 					string BloodLine = "0301021";
 					string str		= String.Format("VN030585{0}{1}{2:D2}{3}????????????",
@@ -797,7 +797,7 @@ namespace ExternalInterfaceManager
 			for(int i=0;i<dV.Count;i++)
 			{			
 				
-				string date		= ((DateTime)dV[i]["DoneDate"]).ToString(T_DATE_FORMAT);
+				string date		= ((DateTime)dV[i]["DueDate"]).ToString(T_DATE_FORMAT);
 				string description			= "030050";
 				string str		= String.Format("VN030578{0}{1}{2}??????",
 					dV[i]["FreezeBrand"].ToString().Trim().PadLeft(6),	// 2-8
@@ -812,7 +812,7 @@ namespace ExternalInterfaceManager
 				writer.WriteLine(AF_INSEM_HDR);
 			for(int i=0;i<dV.Count;i++)
 			{			
-				string date		= ((DateTime)dV[i]["DoneDate"]).ToString(T_DATE_FORMAT);
+				string date		= ((DateTime)dV[i]["DueDate"]).ToString(T_DATE_FORMAT);
 				string sireTag = dV[i]["EarTagBullPresent"].ToString().Trim();
 				if(sireTag == "")
 					sireTag = dV[i]["NameofService"].ToString().Trim();
@@ -844,7 +844,7 @@ namespace ExternalInterfaceManager
 				writer.WriteLine(AF_DRY_HDR);
 			for(int i=0;i<dV.Count;i++)
 			{			
-				string date		= ((DateTime)dV[i]["DoneDate"]).ToString(T_DATE_FORMAT);
+				string date		= ((DateTime)dV[i]["DueDate"]).ToString(T_DATE_FORMAT);
 				string str		= String.Format("VN030584{0}{1}????????????",
 					dV[i]["FreezeBrand"].ToString().Trim().PadLeft(6),	// 2-8
 					date );												// 9-16 
@@ -857,7 +857,7 @@ namespace ExternalInterfaceManager
 				writer.WriteLine(AF_SCAN_HDR);
 			for(int i=0;i<dV.Count;i++)
 			{
-				string date		= ((DateTime)dV[i]["DoneDate"]).ToString(T_DATE_FORMAT);
+				string date		= ((DateTime)dV[i]["DueDate"]).ToString(T_DATE_FORMAT);
 				
 				string resultCode = "030240";
 				if(dV[i]["PregnancyResult"].ToString().Trim() == "1")

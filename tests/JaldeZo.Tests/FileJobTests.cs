@@ -161,6 +161,41 @@ namespace JaldeZo.Tests
             Assert.Contains("Big Bull", BreedingEvent.FindMostRecentService(other.InternalAnimalID).NameOfService);
         }
 
+        [Fact]
+        public void ParlourFilesGiveTheCowsDueCalvingHeatDryOffAndScan()
+        {
+            long herdID = HerdStockTests.herd("Dairy");
+            Animal cow = LifecycleJobTests.cow(herdID, "601");
+            LifecycleJobTests.cow(herdID, "602");
+            ReportJobTests.record(cow, eBreedingEventType.Birth, DateTime.Today.AddDays(-380));
+            ReportJobTests.record(cow, eBreedingEventType.AIService, DateTime.Today.AddDays(-290));
+            Func<eBreedingEventType, string> due = pType => new BreedingEvent(cow.InternalAnimalID, pType).DueDate.ToString("yyyyMMdd");
+            Func<eInterfaceProtocolType, ParlourLink> link = pProtocol => new ParlourLink(herdID, eParlourManufacturerType.Westfalia, pProtocol, CultureInfo.CurrentCulture.DateTimeFormat)
+                { IncludeBirths = true, IncludeServices = true, IncludeHeats = true, IncludeDryOffs = true, IncludeScans = true };
+            Func<string, string[]> file = pName => File.ReadAllLines("C:\\Parlour\\" + herdID + "\\" + pName).Where(l => l.StartsWith("VN")).ToArray();
+            DateTime from = DateTime.Today.AddYears(-1), to = DateTime.Today.AddYears(1);
+
+            // Taurus and Alpro: every cow in the herd, with the calving she is due (overdue here)
+            Assert.EndsWith("TAU_MS.3", link(eInterfaceProtocolType.Taurus3).BuildTaurusOutputFile());
+            Assert.Equal(new[] { "VN201863   601" + new string('?', 15) + "  020080101" + due(eBreedingEventType.Birth) + new string('?', 24) + " 2" + new string('?', 9) + " 0",
+                "VN201863   602" + new string('?', 15) + "  020080101" + new string('?', 32) + " 1" + new string('?', 11) }, file("TAU_MS.3"));
+            Assert.EndsWith("infile.txt", link(eInterfaceProtocolType.Alpro).BuildAlproOutputFile(false));
+            Assert.Equal("VN900007   601?" + due(eBreedingEventType.Birth) + new string('?', 16) + new string(' ', 15) + new string('?', 18), file("infile.txt")[0]);
+            // AFI: a block for each kind of event due
+            Assert.EndsWith("Afi_Ms.dat", link(eInterfaceProtocolType.AfiMilk).BuildAFIMilkOutputFile(from, to));
+            Assert.Equal(new[] { "VN030585   601" + due(eBreedingEventType.Birth) + "030301021????????????", "VN030578   601" + due(eBreedingEventType.Heat) + "030050??????",
+                "VN030584   601" + due(eBreedingEventType.DryOff) + "????????????", "VN031624   601" + due(eBreedingEventType.Scan) + "??????030240??????????????????" }, file("Afi_Ms.dat"));
+            ParlourLink heatsOnly = link(eInterfaceProtocolType.AfiMilk);
+            heatsOnly.IncludeBirths = heatsOnly.IncludeDryOffs = heatsOnly.IncludeScans = false;
+            heatsOnly.BuildAFIMilkOutputFile(from, to);
+            Assert.Equal(new[] { "VN030578   601" + due(eBreedingEventType.Heat) + "030050??????" }, file("Afi_Ms.dat"));
+            // DairyMaster and Crystal: the calving as their own event names
+            string calving = new BreedingEvent(cow.InternalAnimalID, eBreedingEventType.Birth).DueDate.ToString("dd/MM/yyyy");
+            Assert.EndsWith("Vet.csv", link(eInterfaceProtocolType.DairyMaster).BuildDairyMasterVetFile(from, to));
+            Assert.Equal("CowID,RecDate,Event,Comment\n601," + calving + ",Calved,,,\n", File.ReadAllText("C:\\Parlour\\" + herdID + "\\Vet.csv").Replace("\r", ""));
+            Assert.Equal("601," + calving + ",0,,\n", link(eInterfaceProtocolType.CrystalSDK).BuildCrystalSDKEvents(from, to));
+        }
+
         /// <summary>The cow's breeding events: their type and done date (empty for an event due).</summary>
         internal static Tuple<string, string>[] history(Animal pAnimal)
         {
