@@ -6,6 +6,8 @@ using System.Text;
 using System.Threading;
 using AnimalManager;
 using EnterpriseManager;
+using ExternalInterfaceManager;
+using LifecycleManager;
 using Xunit;
 
 namespace JaldeZo.Tests
@@ -100,6 +102,92 @@ namespace JaldeZo.Tests
             {
                 Environment.CurrentDirectory = current;
             }
+        }
+
+        /// <summary>An ABP kill-sheet e-mail: its heading tables, the kill date, two empty tables and the table of carcasses.</summary>
+        private static string killSheet(string pKillDate, params string[][] pCarcasses)
+        {
+            Func<string, string> cell = pText => "<td style='color:black'>" + pText + "</td>";
+            return "From: livestockinfo@processor.example\nSubject: Kill sheet\nContent-Type: text/html\n\n<html><body>\n<table><tr><td>ABP Food Group</td></tr></table>\n" +
+                "<table><tr>" + cell("Kill Date") + cell(pKillDate) + "</tr></table>\n<table><tr><td></td></tr></table>\n<table><tr><td></td></tr></table>\n" +
+                "<table>\n<tr><td>Carcasses</td></tr>\n<tr><td>Kill No</td><td>Tag</td><td>Grade</td><td>Origin</td><td>Group</td><td>Breed</td><td>Age</td><td>Weight</td></tr>\n" +
+                string.Concat(pCarcasses.Select(c => "<tr>" + string.Concat(c.Select(cell)) + "</tr>\n")) + "</table>\n</body></html>\n";
+        }
+
+        [Fact]
+        public void KillSheetMailsGiveEachKilledAnimalOnceAndTheMailboxIsCleared()
+        {
+            long enterpriseID = HerdStockTests.business("Mailed Kills").EnterpriseID;
+            AbattoirDetails details = new AbattoirDetails(enterpriseID);
+            details.SetValues(eBeefProcessorType.ABP, "kills", "secret", "P123");
+            details.AddToDatabase();
+            details = new AbattoirDetails(enterpriseID);
+            details.LoadFromDatabase();
+
+            string[] steer = { "101", "UK 123456 700011", "R3", "UK", "1", "LIM", "24", "310.5" };
+            using (Workspace w = new Workspace())
+            {
+                Action stop = Programs.StartPop3(w.Dir, "kills", "secret",
+                    killSheet("05/09/2025", steer, new[] { "102", "&nbsp;", "", "", "", "", "", "" }),
+                    killSheet("05/09/2025", new[] { "103", "UK 123456 700022", "O+4L", "UK", "2", "HOL", "30", "280.0" }, steer));
+                try
+                {
+                    AbattoirEventsLoader loader = new AbattoirEventsLoader();
+                    DataView kills;
+                    Assert.False(loader.LoadLatest(details.Username, "wrong", "127.0.0.1", eBeefProcessorType.ABP, details.ProducerCode, out kills));
+                    Assert.True(loader.LoadLatest(details.Username, details.Password, "127.0.0.1", (eBeefProcessorType)details.ProcessorName, details.ProducerCode, out kills));
+                    // a row without a tag is left out, and the steer sent in both mails is given once
+                    kills.Sort = "KillNo";
+                    Assert.Equal(new[] { "101 UK 123456 700011 R3 LIM 310.5 05/09/2025", "103 UK 123456 700022 O+4L HOL 280.0 05/09/2025" },
+                        kills.Cast<DataRowView>().Select(r => string.Join(" ", new[] { "KillNo", "NationalID", "Grade", "Breed", "Weight", "Date" }.Select(c => r[c]))));
+
+                    Assert.True(new AbattoirEventsLoader().ClearMailBox(details.Username, details.Password, "127.0.0.1"));
+                    Assert.True(new AbattoirEventsLoader().LoadLatest(details.Username, details.Password, "127.0.0.1", eBeefProcessorType.ABP, details.ProducerCode, out kills));
+                    Assert.Empty(kills);
+                    // a kill sheet without its kill date is refused
+                    System.IO.File.WriteAllText(System.IO.Path.Combine(w.Dir, "home", "kills", "Maildir", "new", "3.mail"), killSheet("05/09/2025", steer).Replace("Kill Date", "Date"));
+                    Assert.ThrowsAny<Exception>(() => new AbattoirEventsLoader().LoadLatest(details.Username, details.Password, "127.0.0.1", eBeefProcessorType.ABP, details.ProducerCode, out kills));
+                }
+                finally
+                {
+                    stop();
+                }
+            }
+        }
+
+        [Fact]
+        public void ContractKillUploadMovesTheAnimalOffAndAddsItsCarcassWeightAndPrice()
+        {
+            long managerID = HerdStockTests.business("Contract Manager").EnterpriseID;
+            long farmID = HerdStockTests.business("Contract Farm").EnterpriseID;
+            long herdID = HerdStockTests.herd(farmID, "Beef");
+            new AdminManager.Consultant(managerID).AddEnterprise(farmID, "C1");
+            Herd herd = new Herd(herdID);
+            herd.LoadFromDatabase();
+            Animal steer = new Animal("", "UK123456700033", (int)eAnimalSex.Male, 1, 1, herdID, new DateTime(2023, 3, 1), new DateTime(2023, 3, 1), "");
+            steer.AddToDatabase();
+            string upload = "Kill date,Herd,Tag,Live weight,Carcass weight,Kill out,Grade,Fat,Price\n" +
+                "05/09/2025," + herd.MinistryHerdNumber + ",UK 123456 700033,,320,,R-,4L,1200\n" + "05/09/2025," + herd.MinistryHerdNumber + ",UK 123456 799999,,300,,O,3,0";
+            string debug;
+            ContractManagementKillInfo kills = new ContractManagementKillInfo(managerID);
+            Assert.True(kills.ParseCarcassUploadString(upload, out debug, "Contract Abattoir"));
+            Assert.Contains("Unable to locate UK123456799999 lineNo 3", debug);
+            Assert.Contains("1 kills added 0 kills updated, 1 prices added, 0 prices updated", debug);
+            Animal killed = new Animal(steer.InternalAnimalID);
+            Assert.Equal(new object[] { (int)eAnimalState.Dead, new DateTime(2025, 9, 5), "Contract Abattoir" }, new object[] { killed.State, killed.DateOfMovement, killed.MarketPersonBought });
+            // no live weight known: a steer's is his carcass weight x 1.82
+            Assert.Equal(582.4, new BeefEvent(steer.InternalAnimalID, new DateTime(2025, 9, 5), eBeefEventType.Weigh).Weight, 6);
+            Assert.Equal(1200, new BeefEvent(steer.InternalAnimalID, new DateTime(2025, 9, 5), eBeefEventType.Price).Price);
+            CarcassInfo carcass = new CarcassInfo(steer.InternalAnimalID);
+            carcass.LoadFromDatabase();
+            Assert.Equal(582.4, carcass.ColdDeadWeight, 6);
+
+            // sent again: the carcass and price are updated
+            Assert.True(kills.ParseCarcassUploadString(upload, out debug, "Contract Abattoir"));
+            Assert.Contains("0 kills added 1 kills updated, 0 prices added, 1 prices updated", debug);
+            // a herd the manager does not manage is refused
+            Assert.False(kills.ParseCarcassUploadString(upload.Replace(herd.MinistryHerdNumber, "UK 999999"), out debug, ""));
+            Assert.Equal("Error, herd no UK 999999 is not configured to be one of your managed herds", debug);
         }
     }
 }

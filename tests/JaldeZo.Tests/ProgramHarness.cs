@@ -112,6 +112,27 @@ namespace JaldeZo.Tests
             return smtp;
         }
 
+        /// <summary>
+        /// Starts Debian's Dovecot as the POP3 server of localhost (port 110, the port the library calls) with one mailbox,
+        /// pUser with pPassword, holding pMails; the returned action stops it.
+        /// </summary>
+        public static Action StartPop3(string pWorkDir, string pUser, string pPassword, params string[] pMails)
+        {
+            string maildir = Path.Combine(pWorkDir, "home", pUser, "Maildir");
+            foreach (string sub in new[] { "new", "cur", "tmp" }) Directory.CreateDirectory(Path.Combine(maildir, sub));
+            for (int i = 0; i < pMails.Length; i++) File.WriteAllText(Path.Combine(maildir, "new", (i + 1) + ".mail"), pMails[i].Replace("\n", "\r\n"));
+            File.WriteAllText(Path.Combine(pWorkDir, "users"), pUser + ":{PLAIN}" + pPassword + "\n");
+            string conf = Path.Combine(pWorkDir, "dovecot.conf");
+            File.WriteAllText(conf, string.Format("protocols = pop3\nlisten = 127.0.0.1\nbase_dir = {0}/run\nstate_dir = {0}/run\nlog_path = {0}/dovecot.log\n" +
+                "ssl = no\ndisable_plaintext_auth = no\nfirst_valid_uid = 1\npop3_uidl_format = %08Xu%08Xv\nmail_location = maildir:~/Maildir\n" +
+                "passdb {{\n  driver = passwd-file\n  args = scheme=PLAIN {0}/users\n}}\nuserdb {{\n  driver = static\n  args = uid=mail gid=mail home={0}/home/%u\n}}\n" +
+                "service pop3-login {{\n  inet_listener pop3 {{\n    port = 110\n  }}\n}}\n", pWorkDir));
+            Run("chown", "-R mail:mail \"" + Path.Combine(pWorkDir, "home") + "\"", pWorkDir, null, null, 10000);
+            Process dovecot = Start("dovecot", "-F -c \"" + conf + "\"", pWorkDir, null, new StringBuilder());
+            WaitFor(() => Run("bash", "-c \"exec 3<>/dev/tcp/127.0.0.1/110\"", pWorkDir, null, null, 5000) == 0, 10000);
+            return () => { Run("doveadm", "-c \"" + conf + "\" stop", pWorkDir, null, null, 30000); dovecot.WaitForExit(10000); };
+        }
+
         public static bool WaitFor(Func<bool> pCondition, int pTimeout)
         {
             Stopwatch watch = Stopwatch.StartNew();
