@@ -8,6 +8,7 @@ using AnimalManager;
 using EnterpriseManager;
 using ExternalInterfaceManager;
 using LifecycleManager;
+using MilkRecordManager;
 using Xunit;
 
 namespace JaldeZo.Tests
@@ -194,6 +195,62 @@ namespace JaldeZo.Tests
             Assert.EndsWith("Vet.csv", link(eInterfaceProtocolType.DairyMaster).BuildDairyMasterVetFile(from, to));
             Assert.Equal("CowID,RecDate,Event,Comment\n601," + calving + ",Calved,,,\n", File.ReadAllText("C:\\Parlour\\" + herdID + "\\Vet.csv").Replace("\r", ""));
             Assert.Equal("601," + calving + ",0,,\n", link(eInterfaceProtocolType.CrystalSDK).BuildCrystalSDKEvents(from, to));
+        }
+
+        [Fact]
+        public void TorrovelDataStreamGivesTheHerdsRecordingTheCowsTestsLactationsAndBreeding()
+        {
+            long herdID = HerdStockTests.herd("Dairy");
+            Animal cow = LifecycleJobTests.cow(herdID, "701");
+            Func<int, string> date = pDays => DateTime.Today.AddDays(pDays).ToString("yyMMdd");
+            string dir = Path.Combine(Path.GetTempPath(), "dsmember" + herdID);
+            Directory.CreateDirectory(dir);
+            string[] lactation = { "2", "", "80000", "3200", "2700", "3800", "3050", "", "", date(-420), "1", "10", "180", "2" };
+            File.WriteAllLines(Path.Combine(dir, "DSMEMBER.DAT"), new[]
+            {
+                cdl("C1", 4, 1, "12", 2, "345", 3, "6"),
+                // the herd's recording: its date, cows, yield, fat, protein and lactose, and the bulk milk
+                cdl("HD", 14, 1, date(-10), 2, 1, 4, 2, 5, 1, 6, 1, 7, 280, 8, 400, 9, 330, 10, 470, 11, 3, 12, 2, 13, 0),
+                cdl("HE", 6, 1, 1, 2, 400, 3, 330, 4, 470, 5, 200),
+                // the cow in her second lactation: calving, service, dry-off, a test and the lactation's totals
+                cdl("S1", 15, 1, "0", 2, "0701", 5, 2, 8, 9000, 9, date(-500), 14, 60),
+                cdl("S5", 15, 1, date(-100), 4, "F", 5, "000000000000", 8, "1", 9, "1", 10, "000000000000", 12, "0", 14, "40"),
+                cdl("S4", 10, 1, date(-40), 4, "HOL123", 5, "Big Bull", 9, 2),
+                cdl("SC", 2, 1, date(-5)),
+                cdl("S3", 12, 1, date(-10), 3, 2, 5, 285, 6, 410, 7, 335, 8, 475, 11, 150),
+                cdl("SX", 13, 1, 900, 2, 25650, 3, 1050, 4, 860, 5, 1220, 6, 410, 7, 335, 8, 475, 9, 7000, 10, 2800, 11, "F", 12, 150),
+                // her first lactation, completed
+                cdl("L1", 9, 1, "0", 2, "0701", 3, 1, 8, 60),
+                cdl("L2", 4, 1, 380, 3, date(-800)),
+                "L4," + string.Join(",", lactation),
+                "L5," + string.Join(",", lactation)
+            });
+
+            for (int load = 0; load < 2; load++)
+            {
+                TorrovelDataStream stream = new TorrovelDataStream(MilkRecordManager.eInformationSourceType.TORROVEL, dir, herdID, "123456");
+                stream.LoadMilkRecordingList();
+                stream.LoadCurrentLactationList();
+                stream.LoadCompletedLactationInfo();
+                Assert.Equal(new object[] { 1, 1, 1, DateTime.Today.AddDays(-10) }, new object[] { stream.MilkRecordings, stream.MilkTests, stream.CowsTested, stream.LatestDate });
+                stream.WriteAll();
+            }
+            // loaded twice: the cow's test and lactation replaced, not doubled
+            Assert.True(new MilkRecording(DateTime.Today.AddDays(-10), herdID).EntryExists);
+            Assert.Equal(new[] { "150|28.5" }, new MilkTestAnimalReports(cow.InternalAnimalID).ViewAllForMobile().Cast<DataRowView>().Select(r => r["CellCount"] + "|" + r["MilkYield"]));
+            DataView previous = new MilkTestAnimalReports(cow.InternalAnimalID).ViewPreviousLactations();
+            Assert.Equal(new[] { "1|8000" }, previous.Cast<DataRowView>().Select(r => r["LactationNumber"] + "|" + r["Yield"]));
+
+            TorrovelDataStream breeding = new TorrovelDataStream(MilkRecordManager.eInformationSourceType.TORROVEL, dir, herdID, "123456");
+            Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { eBreedingEventType.Birth, eBreedingEventType.AIService, eBreedingEventType.Scan, eBreedingEventType.DryOff }.Select(breeding.LoadBreedingInfo));
+            BreedingEvent service = BreedingEvent.FindMostRecentService(cow.InternalAnimalID);
+            Assert.Equal(DateTime.Today.AddDays(-40), service.DoneDate);
+            Assert.Contains("Big Bull(HOL123)", service.NameOfService);
+            // the scan is dated 35 days after the service it follows
+            Assert.Contains(Tuple.Create("Scan", LifecycleJobTests.day(-5)), history(cow));
+
+            // another herd's file is refused
+            Assert.ThrowsAny<Exception>(() => new TorrovelDataStream(MilkRecordManager.eInformationSourceType.TORROVEL, dir, herdID, "999999"));
         }
 
         /// <summary>The cow's breeding events: their type and done date (empty for an event due).</summary>
