@@ -973,14 +973,14 @@ namespace ExternalInterfaceManager
 				DataTable allBreedingEvents = getCowBreedingEvents(pFrom, pTo);
 				DataView dV = new DataView(allBreedingEvents);
 				dV.RowFilter = String.Format("EventType = {0}", (int)eBreedingEventType.Birth);
-				dV.Sort = "DoneDate";
+				dV.Sort = "DueDate";
 				if(dV.Count > 0)
 					writer.WriteLine(ADAS_CALVING_BLOCK);			
 				for(int i=0;i<dV.Count;i++)
 				{
 					if(dryCows.Contains(dV[i]["FreezeBrand"].ToString().Trim()))
 						dryCows.Remove(dV[i]["FreezeBrand"].ToString().Trim());
-					string date		= ((DateTime)dV[i]["DoneDate"]).ToString(T_DATE_FORMAT);
+					string date		= ((DateTime)dV[i]["DueDate"]).ToString(T_DATE_FORMAT);
 					writer.WriteLine(String.Format("VN     0{0}{1}", dV[i]["FreezeBrand"].ToString().Trim().PadLeft(6), date));
 					if(i == dV.Count - 1)
 						writer.WriteLine("TN");
@@ -994,7 +994,7 @@ namespace ExternalInterfaceManager
 				for(int i=0;i<dV.Count;i++)
 				{			
 				
-					string date		= ((DateTime)dV[i]["DoneDate"]).ToString(T_DATE_FORMAT);
+					string date		= ((DateTime)dV[i]["DueDate"]).ToString(T_DATE_FORMAT);
 					writer.WriteLine(String.Format("VN     0{0}{1}", dV[i]["FreezeBrand"].ToString().Trim().PadLeft(6), date));
 					if(i == dV.Count - 1)
 						writer.WriteLine("TN");
@@ -1008,7 +1008,7 @@ namespace ExternalInterfaceManager
 				for(int i=0;i<dV.Count;i++)
 				{
 					dryCows.Add(dV[i]["FreezeBrand"].ToString().Trim());
-					string date		= ((DateTime)dV[i]["DoneDate"]).ToString(T_DATE_FORMAT);
+					string date		= ((DateTime)dV[i]["DueDate"]).ToString(T_DATE_FORMAT);
 					writer.WriteLine(String.Format("VN     0{0}{1}", dV[i]["FreezeBrand"].ToString().Trim().PadLeft(6), date));
 					if(i == dV.Count - 1)
 						writer.WriteLine("TN");
@@ -1032,7 +1032,7 @@ namespace ExternalInterfaceManager
 					sireName = sireName.Trim();
 					if(sireName.Length > 15)
 						sireName = sireName.Substring(0,15);
-					string date		= ((DateTime)dV[i]["DoneDate"]).ToString(T_DATE_FORMAT);
+					string date		= ((DateTime)dV[i]["DueDate"]).ToString(T_DATE_FORMAT);
 					writer.WriteLine(String.Format("VN     0{0}{1}{2}", dV[i]["FreezeBrand"].ToString().Trim().PadLeft(6), date, sireName.PadLeft(15)));
 					if(i == dV.Count - 1)
 						writer.WriteLine("TN");
@@ -1047,7 +1047,7 @@ namespace ExternalInterfaceManager
 				{			
 				
 					string resultCode = dV[i]["PregnancyResult"].ToString().Trim();
-					string date		= ((DateTime)dV[i]["DoneDate"]).ToString(T_DATE_FORMAT);
+					string date		= ((DateTime)dV[i]["DueDate"]).ToString(T_DATE_FORMAT);
 					writer.WriteLine(String.Format("VN     0{0}{1}{2}", dV[i]["FreezeBrand"].ToString().Trim().PadLeft(6), date, resultCode));
 					if(i == dV.Count - 1)
 						writer.WriteLine("TN");

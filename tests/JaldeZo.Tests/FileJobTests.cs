@@ -190,6 +190,10 @@ namespace JaldeZo.Tests
             heatsOnly.IncludeBirths = heatsOnly.IncludeDryOffs = heatsOnly.IncludeScans = false;
             heatsOnly.BuildAFIMilkOutputFile(from, to);
             Assert.Equal(new[] { "VN030578   601" + due(eBreedingEventType.Heat) + "030050??????" }, file("Afi_Ms.dat"));
+            // ADAS: a block for each kind of event due, the scan with its result
+            Assert.EndsWith("Vet.csv", link(eInterfaceProtocolType.ADAS).BuildADASVetFile(from, to));
+            Assert.Equal(new[] { "VN     0   601" + due(eBreedingEventType.Birth), "VN     0   601" + due(eBreedingEventType.Heat),
+                "VN     0   601" + due(eBreedingEventType.DryOff), "VN     0   601" + due(eBreedingEventType.Scan) + "0" }, file("Vet.csv"));
             // DairyMaster and Crystal: the calving as their own event names
             string calving = new BreedingEvent(cow.InternalAnimalID, eBreedingEventType.Birth).DueDate.ToString("dd/MM/yyyy");
             Assert.EndsWith("Vet.csv", link(eInterfaceProtocolType.DairyMaster).BuildDairyMasterVetFile(from, to));
