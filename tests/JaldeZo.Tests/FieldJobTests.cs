@@ -1,12 +1,18 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web.UI.WebControls;
 using AnimalManager;
 using DatabaseInteraction;
 using EnterpriseManager;
+using ExternalInterfaceManager;
 using FieldRecordManager;
 using Xunit;
 
@@ -173,6 +179,38 @@ namespace JaldeZo.Tests
             Assert.Equal(2, nvz.Items.Count);
             new FieldUI(enterpriseID).LoadFieldLearnListDropDowns(ref group);
             Assert.Equal("North", group.Items[0].Text);
+        }
+
+        [Fact]
+        public void AMapPointFindsTheFieldWhoseGeoServerFeatureHoldsIt()
+        {
+            long enterpriseID;
+            Field f = field(out enterpriseID);
+            StringBuilder output = new StringBuilder();
+            using (Process geoServer = Programs.Start("python3", "\"" + Path.Combine(Programs.Root, "stubs", "geoserver", "wfs.py") + "\" --port 18080", Programs.Root, null, output))
+            {
+                try
+                {
+                    Assert.True(Programs.WaitFor(() => { lock (output) return output.ToString().Contains("listening"); }, 10000));
+                    // the field drawn on the map: a WFS insert of its outline, as the map client makes it
+                    string inserted = new WebClient().UploadString("http://127.0.0.1:18080/geoserver/wfs",
+                        "<wfs:Transaction service=\"WFS\" version=\"1.0.0\" xmlns:wfs=\"http://www.opengis.net/wfs\" xmlns:gml=\"http://www.opengis.net/gml\" xmlns:topp=\"http://www.openplans.org/topp\">" +
+                        "<wfs:Insert><topp:GoogleTest3><topp:the_geom><gml:Polygon><gml:outerBoundaryIs><gml:LinearRing><gml:coordinates>-6.0,54.5 -5.9,54.5 -5.9,54.6 -6.0,54.6 -6.0,54.5</gml:coordinates>" +
+                        "</gml:LinearRing></gml:outerBoundaryIs></gml:Polygon></topp:the_geom></topp:GoogleTest3></wfs:Insert></wfs:Transaction>");
+                    f.GeoServerFid = Regex.Match(inserted, "fid=\"([^\"]+)\"").Groups[1].Value;
+                    f.UpdateDatabase();
+
+                    Field found = new Field("-5.95", "54.55", enterpriseID);
+                    Assert.Equal(new object[] { "GoogleTest3.1", f.InternalFieldID, "Long Meadow" }, new object[] { found.GeoServerFid, found.InternalFieldID, found.Name });
+                    // a point outside every field, and a point the service refuses
+                    Assert.Equal(new object[] { "", 0L }, new object[] { new GeoServer().ResolveCordinates("-5.0", "54.55"), new Field("-5.0", "54.55", enterpriseID).InternalFieldID });
+                    Assert.Throws<WebException>(() => new GeoServer().ResolveCordinates("west", "54.55"));
+                }
+                finally
+                {
+                    geoServer.Kill();
+                }
+            }
         }
     }
 }
