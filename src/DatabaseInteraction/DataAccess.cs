@@ -72,6 +72,19 @@ namespace DatabaseInteraction
 		private static readonly System.Configuration.ConnectionStringSettings configured = System.Configuration.ConfigurationManager.ConnectionStrings["JaldeZo"];
 
 		/// <summary>
+		/// The host program's appSettings (the outside services' URLs), read with the connection string for the same reason
+		/// </summary>
+		private static readonly System.Collections.Specialized.NameValueCollection appSettings = System.Configuration.ConfigurationManager.AppSettings;
+
+		/// <summary>
+		/// The setting pName of the host program's appSettings, else the one given
+		/// </summary>
+		public static string Setting(string pName, string pDefault)
+		{
+			return appSettings[pName] ?? pDefault;
+		}
+
+		/// <summary>
 		/// The configured connection string, else the one given
 		/// </summary>
 		private static string setting(string pDefault)

@@ -272,7 +272,7 @@ namespace ExternalInterfaceManager
 
 	public class GeoServer
 	{
-		private static readonly string url = System.Configuration.ConfigurationManager.AppSettings["GeoServerURL"] ?? "http://geo.example:8080/geoserver/wfs";
+		private static readonly string url = DatabaseInteraction.DataAccess.Setting("GeoServerURL", "http://geo.example:8080/geoserver/wfs");
 
 		public GeoServer()
 		{
