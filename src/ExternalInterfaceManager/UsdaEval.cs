@@ -15,7 +15,7 @@ namespace ExternalInterfaceManager
 	{
 		private CookieContainer cookies ;
 		private long internalHerdID ;
-		private string USDA_URL = "http://aipl.arsusda.gov/cgi-bin/general/Qpublic/proc.Q.cgi";
+		private string USDA_URL = DatabaseInteraction.DataAccess.Setting("UsdaURL", "http://aipl.arsusda.gov/cgi-bin/general/Qpublic/proc.Q.cgi");
 		private string USDA_START_TAG = "PUBRUN=";
 		private string USDA_END_TAG = "</pre>";
 		private string USDA_NOT_FOUND = "is not in system";

@@ -2,10 +2,8 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web.UI.WebControls;
@@ -186,12 +184,10 @@ namespace JaldeZo.Tests
         {
             long enterpriseID;
             Field f = field(out enterpriseID);
-            StringBuilder output = new StringBuilder();
-            using (Process geoServer = Programs.Start("python3", "\"" + Path.Combine(Programs.Root, "stubs", "geoserver", "wfs.py") + "\" --port 18080", Programs.Root, null, output))
+            using (Process geoServer = Programs.StartStandIn("geoserver/wfs.py", "--port 18080"))
             {
                 try
                 {
-                    Assert.True(Programs.WaitFor(() => { lock (output) return output.ToString().Contains("listening"); }, 10000));
                     // the field drawn on the map: a WFS insert of its outline, as the map client makes it
                     string inserted = new WebClient().UploadString("http://127.0.0.1:18080/geoserver/wfs",
                         "<wfs:Transaction service=\"WFS\" version=\"1.0.0\" xmlns:wfs=\"http://www.opengis.net/wfs\" xmlns:gml=\"http://www.opengis.net/gml\" xmlns:topp=\"http://www.openplans.org/topp\">" +

@@ -178,5 +178,42 @@ namespace JaldeZo.Tests
                 records.Rows.Cast<DataRow>().Select(r => r["TicketID"] + "|" + r["Weight"] + "|" + r["Scc"]).OrderBy(x => x));
             Assert.Equal(new DateTime(2025, 12, 1), records.Rows.Cast<DataRow>().Single(r => (long)r["TicketID"] == 1001)["PickUpDate"]);
         }
+
+        [Fact]
+        public void UsdaEvaluationsAreFetchedForTheCowsWithAHerdBookNumber()
+        {
+            long herdID = HerdStockTests.herd("Dairy");
+            Func<string, string, Animal> cow = (pFreezeBrand, pHerdBook) =>
+            {
+                Animal a = new Animal(pFreezeBrand, herdID);
+                a.HerdBookNumber = pHerdBook;
+                a.AddToDatabase();
+                return a;
+            };
+            cow("801", "HOUSA000012345678");
+            cow("802", "HOUSA000099999999");
+            cow("803", "");
+            string data = Path.GetTempFileName();
+            File.WriteAllLines(data, new[] { "HOUSA000012345678,2508,2019/03/14,HO,850,35,28,0.05,0.03,0.85", "BSUSA000000000001,2508,2019/03/14,BS,100,5,4,0.01,0.01,0.50" });
+            using (System.Diagnostics.Process usda = Programs.StartStandIn("usda/usda.py", "--port 18081 --data \"" + data + "\""))
+            {
+                try
+                {
+                    // the cow the service holds; the one it does not and the one without a number are left out
+                    DataTable evaluations = MilkRecordingConstants.BuildEvaluationTable();
+                    new ExternalInterfaceManager.UsdaEval(herdID).BuildEvaluationData(ref evaluations);
+                    Assert.Equal(new object[] { "801", new DateTime(2025, 8, 1), 850.0, 350.0, 280.0, 5.0, 3.0, 85, 1 },
+                        evaluations.Rows.Cast<DataRow>().Single().ItemArray.Where(v => v != DBNull.Value).Select(v => v is double ? Math.Round((double)v, 6) : v));
+
+                    // an evaluation of a breed the code does not know is refused
+                    cow("804", "BSUSA000000000001");
+                    Assert.ThrowsAny<Exception>(() => new ExternalInterfaceManager.UsdaEval(herdID).BuildEvaluationData(ref evaluations));
+                }
+                finally
+                {
+                    usda.Kill();
+                }
+            }
+        }
     }
 }

@@ -133,6 +133,15 @@ namespace JaldeZo.Tests
             return () => { Run("doveadm", "-c \"" + conf + "\" stop", pWorkDir, null, null, 30000); dovecot.WaitForExit(10000); };
         }
 
+        /// <summary>Starts a service stand-in of stubs/ (a Python listener) and waits for it to listen.</summary>
+        public static Process StartStandIn(string pScript, string pArguments)
+        {
+            StringBuilder output = new StringBuilder();
+            Process p = Start("python3", "\"" + Path.Combine(Root, "stubs", pScript) + "\" " + pArguments, Root, null, output);
+            WaitFor(() => { lock (output) return output.ToString().Contains("listening"); }, 10000);
+            return p;
+        }
+
         public static bool WaitFor(Func<bool> pCondition, int pTimeout)
         {
             Stopwatch watch = Stopwatch.StartNew();
