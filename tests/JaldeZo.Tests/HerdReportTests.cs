@@ -341,6 +341,30 @@ namespace JaldeZo.Tests
         }
 
         [Fact]
+        public void JerseySAAndScottishElitePedigreesAreKeptAndShown()
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            long herdID = herd("Dairy");
+            Animal cow = LifecycleJobTests.cow(herdID, "851");
+            // a Jersey SA pedigree is the tree the family-tree page shows under the Jersey SA plug-in
+            new ExternalInterfaceManager.JerseySAFamilyTree(cow.InternalAnimalID, "Sire", "PGS", "PGD", "PGSS", "PGSD", "PGDS", "PGDD",
+                "Dam", "MGS", "MGD", "MGDS", "MGDD", "MGSD", "MGSS").AddToDatabase();
+            UIControlTests.plugIn((long)new Herd(herdID).ViewHerd()["EnterpriseID"], UserManager.ePlugIns.TelnenoSA);
+            ArrayList tree = cow.BuildFamilyTree(cow.InternalAnimalID, 3, false, false, "");
+            Assert.Equal(new[] { "Sire", "Dam" }, (string[])tree[0]);
+            Assert.Equal(new[] { "PGS", "PGD", "MGS", "MGD" }, (string[])tree[1]);
+            Assert.Equal(new[] { "PGSS", "PGSD" }, ((string[])tree[2]).Take(2));
+
+            ExternalInterfaceManager.ScottishEliteFamilyTree elite = new ExternalInterfaceManager.ScottishEliteFamilyTree(cow.InternalAnimalID)
+                { sName = "Elite Sire", sTag = "UK 1 00201", sDOB = new DateTime(2015, 3, 1), sHerdBookNo = "HB9", sColour = "Black", dName = "Elite Dam" };
+            elite.AddToDatabase();
+            Assert.Equal("<b>Elite Sire</b> UK 1 00201</br>Black/01/03/2015/Herd Bk:HB9", new ExternalInterfaceManager.ScottishEliteFamilyTree(cow.InternalAnimalID).ShowHtmlDet("S"));
+            Assert.Equal("<b>Elite Dam</b> </br>//Herd Bk:", new ExternalInterfaceManager.ScottishEliteFamilyTree(cow.InternalAnimalID).ShowHtmlDet("D"));
+            // an animal without a Scottish Elite pedigree shows nothing
+            Assert.Equal("", new ExternalInterfaceManager.ScottishEliteFamilyTree(cow.InternalAnimalID + 1000).ShowHtmlDet("S"));
+        }
+
+        [Fact]
         public void AnnualFlockRegisterOpensWithTheFlockOnTheFirstOfJanuary()
         {
             // the register reads its year's dates as the product's servers do, in British form

@@ -59,7 +59,7 @@ namespace JaldeZo.Tests
             return html.ToString();
         }
 
-        private static void plugIn(long pEnterpriseID, ePlugIns pPlugIn)
+        internal static void plugIn(long pEnterpriseID, ePlugIns pPlugIn)
         {
             DataAccess da = new DataAccess();
             da.StartTransaction();
