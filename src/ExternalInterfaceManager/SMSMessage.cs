@@ -22,10 +22,10 @@ namespace ExternalInterfaceManager
         /// <summary>
         /// Array of SMS gateway URLs, tried in order
         /// </summary>
-        string[] smsURLs = { "http://gw1.sms2email.com/sms/postmsg.php" ,
+        string[] smsURLs = DatabaseInteraction.DataAccess.Setting("SMSGatewayURLs", string.Join(" ", new string[] { "http://gw1.sms2email.com/sms/postmsg.php" ,
                              "http://gw11.sms2email.com/sms/postmsg.php",
                              "http://gw2.sms2email.com/sms/postmsg.php" ,
-                             "http://gw22.sms2email.com/sms/postmsg.php" } ;                       
+                             "http://gw22.sms2email.com/sms/postmsg.php" })).Split(' ') ;                       
 
 
         /// <summary>

@@ -7,6 +7,7 @@ using System.Net;
 using System.Text;
 using AnimalManager;
 using DatabaseInteraction;
+using ExternalInterfaceManager;
 using IDManagement;
 using LifecycleManager;
 using Xunit;
@@ -300,16 +301,64 @@ namespace JaldeZo.Tests
         }
 
         /// <summary>A business with the contact details its notices go to, as its details page saves them, and its credits.</summary>
-        private static long notifiedBusiness(string pName, int pSmsCredits, int pFaxCredits)
+        private static long notifiedBusiness(string pName, int pSmsCredits, int pFaxCredits, string pMobile = "07700900123")
         {
             long enterpriseID = HerdStockTests.business(pName).EnterpriseID;
             DataAccess da = new DataAccess();
             da.StartTransaction();
-            new UserManager.ContactDetails("3 Hill", "", "Enniskillen", "", "BT74 1AA", "196", "028 2222", "07700900123", "02890123456",
+            new UserManager.ContactDetails("3 Hill", "", "Enniskillen", "", "BT74 1AA", "196", "028 2222", pMobile, "02890123456",
                 "farmer@farm.example", "", 0, enterpriseID, "Pat", "0").UpdateDatabase(da);
             da.CommitTransaction();
             new AdminManager.BillingControl(enterpriseID, pSmsCredits, pFaxCredits, DateTime.Today.AddYears(1), 100, 5);
             return enterpriseID;
+        }
+
+        [Fact]
+        public void TextsGoThroughTheFirstGatewayThatTakesThemAndAFarmersTextRecordsAHeat()
+        {
+            string mobile = "077009" + new Random().Next(10000, 99999);
+            long enterpriseID = notifiedBusiness("Texted Farm", 5, 0, mobile);
+            Animal bulling = cow(HerdStockTests.herd(enterpriseID, "Dairy"), "311");
+            Func<DataRow[]> kept = () =>
+            {
+                DataAccess da = new DataAccess();
+                da.LoadDatabaseTable("EnterpriseID", enterpriseID, "SMSMessage");
+                return da.ds.Tables[0].Rows.Cast<DataRow>().OrderBy(r => (long)r["SmsID"]).ToArray();
+            };
+            string account = "--port 18082 --username YOUR_SMS_USERNAME --password ";
+            using (Process gateway = Programs.StartStandIn("sms-gateway/gateway.py", account + "YOUR_SMS_PASSWORD"))
+            {
+                try
+                {
+                    // the first gateway does not answer: the text goes through the next, for a credit
+                    Assert.True(new SMSMessage(mobile, "Cow 311 due", enterpriseID).Send());
+                    Assert.Equal(mobile + "\tjaldezo\tCow 311 due\n", new WebClient().DownloadString("http://127.0.0.1:18082/sms/messages"));
+                    Assert.Equal(4, new AdminManager.BillingControl(enterpriseID).SMSRemaining);
+
+                    // the farmer texts "heat 311" from the business's mobile (in its international form): the heat is recorded today
+                    new SMSMessage("44" + mobile.Substring(1), "311", "heat").ProcessIncoming();
+                    Assert.Contains(Tuple.Create("Heat", DateTime.Today.ToString("dd/MM/yyyy")), FileJobTests.history(bulling));
+                    // both kept: the text sent, and the one received with its keyword
+                    Assert.Equal(new[] { "2|1|Cow 311 due|", "1|1|311|heat" }, kept().Select(r => r["Direction"] + "|" + r["Resolved"] + "|" + r["Message"].ToString().Trim() + "|" + r["Keyword"].ToString().Trim()));
+                }
+                finally
+                {
+                    gateway.Kill();
+                }
+            }
+            // gateways that refuse the account: the text is kept as failed
+            using (Process gateway = Programs.StartStandIn("sms-gateway/gateway.py", account + "another"))
+            {
+                try
+                {
+                    Assert.False(new SMSMessage(mobile, "Cow 311 served", enterpriseID).Send());
+                    Assert.Equal("Send Message failed", kept().Last()["Error"].ToString().Trim());
+                }
+                finally
+                {
+                    gateway.Kill();
+                }
+            }
         }
 
         [Fact]
@@ -331,8 +380,10 @@ namespace JaldeZo.Tests
             {
                 StringBuilder mail = new StringBuilder();
                 Process smtp = Programs.StartSmtp(w.Dir, mail);
-                IWebProxy proxy = WebRequest.DefaultWebProxy;
-                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + w.Port);
+                Process gateway = Programs.StartStandIn("sms-gateway/gateway.py", "--port 18082 --username YOUR_SMS_USERNAME --password YOUR_SMS_PASSWORD");
+                // the texts the gateway took: number, sender, message
+                Func<string[][]> sent = () => new WebClient().DownloadString("http://127.0.0.1:18082/sms/messages").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries)
+                    .Select(l => l.Replace("\\n", "\n").Split('\t')).ToArray();
                 // the code leaves its gateway responses open: as under ASP.NET, more than 2 connections to a host are allowed
                 ServicePointManager.DefaultConnectionLimit = 12;
                 try
@@ -343,11 +394,7 @@ namespace JaldeZo.Tests
                     Assert.True(Programs.WaitFor(() => mail.ToString().Contains("Ready for Service:"), 10000), mail.ToString());
                     Assert.Contains("farmer@farm.example", mail.ToString());
                     Assert.Contains(ready, mail.ToString());
-                    string text = w.Requests.Single().Key;
-                    Assert.StartsWith("GET /sms/postmsg.php?", text);
-                    Assert.Contains("&to_num=07700900123&", text);
-                    Func<string, string> message = r => Uri.UnescapeDataString(r.Substring(r.IndexOf("&message=") + 9).Replace("+", " "));
-                    Assert.Equal("\nReady:" + ready + " ", message(text));
+                    Assert.Equal(new[] { "07700900123", "jaldezo", "\nReady:" + ready + " " }, sent().Single());
                     Assert.Equal(4, new AdminManager.BillingControl(enterpriseID).SMSRemaining);
 
                     // the herd's due events by fax: a mail to the fax gateway's address for the number
@@ -360,11 +407,11 @@ namespace JaldeZo.Tests
                     texts.SendSingleMessage("Check cow 5");
                     texts.SendSingleMessage("Check cow 6");
                     Assert.Equal(new[] { "You have one notification credit remaining", "Check cow 5" },
-                        w.Requests.Skip(1).Select(r => message(r.Key)).Select(m => m.Length > 42 ? m.Substring(0, 42) : m));
+                        sent().Skip(1).Select(t => t[2]).Select(m => m.Length > 42 ? m.Substring(0, 42) : m));
                 }
                 finally
                 {
-                    WebRequest.DefaultWebProxy = proxy;
+                    gateway.Kill();
                     smtp.Kill();
                 }
             }

@@ -1,0 +1,54 @@
+#!/usr/bin/env python3
+"""Stand-in for the sms2email gateways (http://gw1.sms2email.com/sms/postmsg.php and its fall-backs) that
+ExternalInterfaceManager.SMSMessage.Send sends texts through. A plain HTTP server on 127.0.0.1 with one account:
+GET /sms/postmsg.php?username=&password=&to_num=&orig=&message= keeps the text it is sent and answers
+"OK <n>"; a wrong username or password is refused with 403, a text without a number or message with 400.
+GET /sms/messages lists the texts kept, one a line: number, sender and message (its line breaks as \\n), tab-separated.
+
+    python3 stubs/sms-gateway/gateway.py --port 18082 --username YOUR_SMS_USERNAME --password YOUR_SMS_PASSWORD
+"""
+import argparse, http.server, threading, urllib.parse
+
+parser = argparse.ArgumentParser()
+parser.add_argument("--port", type=int, default=18082)
+parser.add_argument("--username", required=True)
+parser.add_argument("--password", required=True)
+args = parser.parse_args()
+messages = []
+lock = threading.Lock()
+
+
+class Handler(http.server.BaseHTTPRequestHandler):
+    def do_GET(self):
+        url = urllib.parse.urlsplit(self.path)
+        query = urllib.parse.parse_qs(url.query)
+        get = lambda name: query.get(name, [""])[0]
+        if url.path == "/sms/messages":
+            with lock:
+                self.send(200, "".join("%s\t%s\t%s\n" % (n, o, m.replace("\n", "\\n")) for n, o, m in messages))
+        elif url.path != "/sms/postmsg.php":
+            self.send(404, "no such page")
+        elif get("username") != args.username or get("password") != args.password:
+            self.send(403, "Invalid account")
+        elif get("to_num").strip() == "" or get("message") == "":
+            self.send(400, "No number or message")
+        else:
+            with lock:
+                messages.append((get("to_num"), get("orig"), get("message")))
+                self.send(200, "OK %d" % len(messages))
+
+    def send(self, code, text):
+        data = text.encode("cp1252")
+        self.send_response(code)
+        self.send_header("Content-Type", "text/plain")
+        self.send_header("Content-Length", str(len(data)))
+        self.end_headers()
+        self.wfile.write(data)
+
+    def log_message(self, *a):
+        pass
+
+
+server = http.server.ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
+print("listening on %d" % args.port, flush=True)
+server.serve_forever()
