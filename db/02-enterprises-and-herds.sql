@@ -3,6 +3,8 @@ CREATE TABLE [Herd] (
     [InternalHerdID] bigint NOT NULL PRIMARY KEY,
     [EnterpriseID] bigint NOT NULL,
     [MinistryHerdNumber] nvarchar(50) NULL,
+    -- the herd mark tag orders quote after the herd number (ExternalInterfaceManager.TagOrdering)
+    [HerdMark] nvarchar(50) NULL,
     [ClientRefNo] nvarchar(50) NULL,
     [FriendlyName] nvarchar(100) NULL,
     [BTDeviceName] nvarchar(100) NULL,

@@ -508,6 +508,29 @@ CREATE TABLE [FreeTagList] (
 )
 GO
 
+-- Ear tags that can be ordered (ExternalInterfaceManager.TagOrdering): each type, whether it is a replacement, and
+-- whether DEFRA (GB) or DARD NI approves it; each supplier's product codes and prices by quantity ordered
+CREATE TABLE [TagTypes] (
+    [TagTypeID] int NOT NULL,
+    [Description] nvarchar(100) NULL,
+    [Replacement] int NOT NULL,
+    [DEFRA] int NOT NULL,
+    [DARDNI] int NOT NULL
+)
+GO
+
+CREATE TABLE [TagSuppliers] (
+    [TagTypeID] int NOT NULL,
+    [SupplierCode] int NOT NULL,
+    [OrderCodeGB] nvarchar(50) NULL,
+    [OrderCodeNI] nvarchar(50) NULL,
+    [<5] float NULL,
+    [<20] float NULL,
+    [<25] float NULL,
+    [25+] float NULL
+)
+GO
+
 -- The herd's reference lists: group moves, common breeds, drafting list, alert groups and pictures
 CREATE TABLE [GroupHistory] (
     [InternalAnimalID] bigint NOT NULL,

@@ -191,6 +191,41 @@ namespace JaldeZo.Tests
         }
 
         [Fact]
+        public void EarTagsAreQuotedByQuantityAndOrderedByMailToTheirSupplier()
+        {
+            Enterprise business = HerdStockTests.business("Tag Farm");
+            long herdID = HerdStockTests.herd(business.EnterpriseID, "Beef");
+            User farmer = user("tags" + business.EnterpriseID, business.EnterpriseID, (int)eRoles.RegisteredUser);
+            // the tag types and the suppliers' price lists are reference data the library reads and never writes
+            DataAccess reference = new DataAccess();
+            reference.InsertRow("INSERT INTO [TagTypes] ([TagTypeID], [Description], [Replacement], [DEFRA], [DARDNI]) VALUES (1, 'Cattle pair', 0, 1, 1)", false);
+            reference.InsertRow("INSERT INTO [TagTypes] ([TagTypeID], [Description], [Replacement], [DEFRA], [DARDNI]) VALUES (2, 'NI button', 0, 0, 1)", false);
+            reference.InsertRow("INSERT INTO [TagSuppliers] ([TagTypeID], [SupplierCode], [OrderCodeGB], [OrderCodeNI], [<5], [<20], [<25], [25+]) VALUES (1, 1, 'GB-CP', 'NI-CP', 3, 2.5, 2.2, 2)", false);
+
+            // a GB farmer is offered the types DEFRA approves
+            Assert.Equal(new[] { "Cattle pair" }, new ExternalInterfaceManager.TagOrdering(farmer.InternalUserID).ListTagTypes(0).Rows.Cast<DataRow>().Select(r => r["Description"].ToString().Trim()));
+            ExternalInterfaceManager.TagOrdering order = new ExternalInterfaceManager.TagOrdering(business.EnterpriseID, farmer.InternalUserID, herdID, "FarmRiteAllFlex");
+            Assert.Equal(new[] { 12.0, 25.0, 60.0 }, new[] { 4, 10, 30 }.Select(n => order.GetQuote(1, n)));
+
+            StringBuilder mail = new StringBuilder();
+            Process smtp = Programs.StartSmtp(System.IO.Path.GetTempPath(), mail);
+            try
+            {
+                Assert.True(order.PlaceOrder(10, 1, ""));
+                Assert.True(Programs.WaitFor(() => mail.ToString().Contains("Product Code - GB-CP"), 10000), mail.ToString());
+                Assert.Contains("orders@tagsupplier-one.example", mail.ToString());
+                Assert.Contains("10 new tags of type Cattle pair FarmRiteAllFlex", mail.ToString());
+                Assert.EndsWith(":10 Cattle pair ear tags ordered from FarmRiteAllFlex</br>", order.ShowPreviousHerdOrders(DateTime.Today));
+                // a type the supplier does not sell is not ordered
+                Assert.False(order.PlaceOrder(10, 2, ""));
+            }
+            finally
+            {
+                smtp.Kill();
+            }
+        }
+
+        [Fact]
         public void DeletingAHerdThenItsUserLeavesNoRowOfThem()
         {
             Enterprise business = EnterpriseJobTests.merchant("Closing Farm");
