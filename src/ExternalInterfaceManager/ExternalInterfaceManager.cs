@@ -208,7 +208,7 @@ namespace ExternalInterfaceManager
     /// </summary>
     public class HolsteinSocietyInterface
     {
-        private static String holsteinUKURL = @"http://dairyfacts.co.uk/CalfRegistration";
+        private static String holsteinUKURL = DataAccess.Setting("HolsteinUKURL", @"http://dairyfacts.co.uk/CalfRegistration");
         private static String holsteinPublicURL = @"http://195.153.22.85/holsteinUK/publicweb/";
 
         private static String ancestoryURL = @"http://ukcows.com/holsteinUK/publicweb/AnimalData/data/ASAncestrydetails.asp?AnimalID=";
@@ -637,7 +637,7 @@ namespace ExternalInterfaceManager
             // Sort out sire information
 
             // Natural Sire is by animal code
-            if (calf.SireNationalID == "")
+            if (string.IsNullOrEmpty(calf.SireNationalID))
             {
 
                 // AI_Sire is by search value since we need all info

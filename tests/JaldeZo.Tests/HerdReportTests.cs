@@ -365,6 +365,80 @@ namespace JaldeZo.Tests
         }
 
         [Fact]
+        public void ACalfBredFromHerdBookParentsIsRegisteredWithHolsteinUK()
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            long enterpriseID = LifecycleJobTests.notifiedBusiness("Pedigree Farm", 0, 0, "077008" + new Random().Next(10000, 99999));
+            long herdID = HerdStockTests.herd(enterpriseID, "Dairy");
+            ExternalInterfaceManager.BreedSocietyInfo society = new ExternalInterfaceManager.BreedSocietyInfo(herdID, "HUKI", "GLEN", "1234", "HolsteinUK");
+            society.AddToDatabase();
+            int holstein = new ListManager("AnimalBreeds").GetItemID("Holstein");
+            Func<string, string, Animal> dam = (pTag, pHerdBook) =>
+            {
+                Animal a = new Animal("", pTag, (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2019, 1, 1), new DateTime(2019, 1, 1), "");
+                a.Prefix = "GLEN";
+                a.Name = "Daisy";
+                a.HerdBookNumber = pHerdBook;
+                a.TORROVELBreedCode = 1;
+                a.SRGrade = "A";
+                a.AddToDatabase();
+                return a;
+            };
+            EnterpriseManager.SireStock semen = new EnterpriseManager.SireStock(enterpriseID, "COGENT", "1", "UK123", "200001", "20", "A", "01/01/2024", "", "Big Bull", "01/01/2028", 200);
+            semen.AddToDatabase();
+            long semenID = Convert.ToInt64(new EnterpriseManager.SireStock().List(enterpriseID).Tables[0].Rows[0]["SireStockID"]);
+            new TagList(herdID).AddFreeTagList(new ArrayList { "UK 123456 700862", "UK 123456 700872" }, true);
+            // calves born to AI on the farm, tagged from the herd's tags, to be registered with the society as the calving page asks
+            Action<Animal, string> calf = (pDam, pTag) =>
+            {
+                LifecycleManager.BreedingEvent calving = new LifecycleManager.BreedingEvent(LifecycleManager.eBreedingEventType.Birth);
+                calving.AddBirthEvent(pDam.InternalAnimalID, pTag, "Female", "Black and White", "Holstein", "01/09/2025", "Left", "Bella", "herdsman", "NoAssistance", "Yes", "Yes", "",
+                    "Big Bull", "", "Straw", true, false, false, false, true, "A", "N", semenID, "01/12/2024", "12", society.BreedSocietyInfoID, false, pTag.Substring(pTag.Length - 3));
+                calving.AddToDatabase();
+            };
+            calf(dam("UK 123456 700861", "100861"), "UK 123456 700862");
+
+            string book = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(book, "{\"members\": [{\"society\": \"1\", \"prefix\": \"GLEN\", \"pin\": \"1234\"}], " +
+                "\"bulls\": [{\"prefix\": \"COGENT\", \"name\": \"Big Bull\", \"hbn\": \"000000200001\", \"breed\": \"01\", \"srcode\": \"A\", \"eartag\": \"UK123\"}], " +
+                "\"cows\": [{\"id\": \"1\", \"prefix\": \"GLEN\", \"name\": \"Daisy\", \"hbn\": \"000000100861\", \"breed\": \"01\", \"srcode\": \"A\", " +
+                "\"eartag\": \"UK123456700861\", \"dob\": \"20190101\", \"lineno\": \"861\", \"member\": \"GLEN\"}]}");
+            using (System.Diagnostics.Process holsteinUK = Programs.StartStandIn("holstein/holstein.py", "--port 18084 --data \"" + book + "\""))
+            {
+                try
+                {
+                    DataRow waiting = new ExternalInterfaceManager.ExternalRegistration(herdID, 0).ListRegistrations().Rows.Cast<DataRow>().Single();
+                    ExternalInterfaceManager.ExternalRegistration registration = new ExternalInterfaceManager.ExternalRegistration((long)waiting["RegistrationID"]);
+                    Assert.True(registration.RegSingle());
+                    Assert.Equal("HUK000000200002", new ExternalInterfaceManager.ExternalRegistration(herdID, 1).ListRegistrations().Rows.Cast<DataRow>().Single()["Reply"].ToString().Trim());
+
+                    // the society's lists: its bulls, and the herd's cows with the calf just registered
+                    ExternalInterfaceManager.HolsteinSocietyInterface lists = new ExternalInterfaceManager.HolsteinSocietyInterface(society.BreedSocietyInfoID);
+                    DataTable bulls = new DataTable();
+                    foreach (string column in new[] { "Name", "HBN", "Breed", "SRCode", "NationalID" }) bulls.Columns.Add(column);
+                    lists.LoadBullList(ref bulls);
+                    Assert.Equal("COGENT Big Bull|000000200001", string.Join("|", bulls.Rows[0]["Name"], bulls.Rows[0]["HBN"]));
+                    Assert.Equal(new[] { "Daisy 000000100861", "Bella 000000200002" }, lists.LoadDamList().Rows.Cast<DataRow>().Select(r => r["Name"] + " " + r["HBN"]));
+
+                    // a calf whose dam the society does not know is refused with its reason
+                    calf(dam("UK 123456 700871", "100871"), "UK 123456 700872");
+                    waiting = new ExternalInterfaceManager.ExternalRegistration(herdID, 0).ListRegistrations().Rows.Cast<DataRow>().Single();
+                    Assert.False(new ExternalInterfaceManager.ExternalRegistration((long)waiting["RegistrationID"]).RegSingle());
+                    Assert.Equal(": Dam HBN 000000100871 not a cow of your herd", new ExternalInterfaceManager.ExternalRegistration(herdID, 0).ListRegistrations().Rows[0]["Reply"].ToString().Trim());
+                    // a wrong PIN is not let in
+                    ExternalInterfaceManager.BreedSocietyInfo wrong = new ExternalInterfaceManager.BreedSocietyInfo(herdID, "HUKI", "GLEN", "9999", "HolsteinUK");
+                    wrong.AddToDatabase();
+                    ExternalInterfaceManager.HolsteinSocietyInterface refused = new ExternalInterfaceManager.HolsteinSocietyInterface(wrong.BreedSocietyInfoID);
+                    Assert.Equal(new object[] { false, "Prefix or PIN not recognised" }, new object[] { refused.IsAuthenticated, refused.ErrorMessage });
+                }
+                finally
+                {
+                    holsteinUK.Kill();
+                }
+            }
+        }
+
+        [Fact]
         public void AnnualFlockRegisterOpensWithTheFlockOnTheFirstOfJanuary()
         {
             // the register reads its year's dates as the product's servers do, in British form

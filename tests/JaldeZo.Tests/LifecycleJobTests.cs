@@ -301,7 +301,7 @@ namespace JaldeZo.Tests
         }
 
         /// <summary>A business with the contact details its notices go to, as its details page saves them, and its credits.</summary>
-        private static long notifiedBusiness(string pName, int pSmsCredits, int pFaxCredits, string pMobile = "07700900123")
+        internal static long notifiedBusiness(string pName, int pSmsCredits, int pFaxCredits, string pMobile = "07700900123")
         {
             long enterpriseID = HerdStockTests.business(pName).EnterpriseID;
             DataAccess da = new DataAccess();
