@@ -270,7 +270,7 @@ namespace ExternalInterfaceManager
         private DataTable listWritesByHerd(long pInternalHerdID)
         {
             // Only list animals not superceded
-            string where = " AND Animal.Superceded = '0'";
+            string where = " AND A.Superceded = '0'";
             DataAccess da = new DataAccess();
             da.LoadJoinDatabaseTable("InternalAnimalID", "InternalHerdID", pInternalHerdID,
                 "Animal", "GovWrite", where);

@@ -257,6 +257,27 @@ namespace JaldeZo.Tests
             Assert.ThrowsAny<Exception>(() => new TorrovelDataStream(MilkRecordManager.eInformationSourceType.TORROVEL, dir, herdID, "999999"));
         }
 
+        [Fact]
+        public void BcmsRegistrationFileListsTheHerdsCalvesWaitingToBeRegistered()
+        {
+            long herdID = HerdStockTests.herd("Dairy");
+            Animal cow = new Animal("", "UK123456700901", (int)eAnimalSex.Female, 1, 1, herdID, new DateTime(2019, 1, 1), new DateTime(2019, 1, 1), "");
+            cow.AddToDatabase();
+            new TagList(herdID).AddFreeTagList(new System.Collections.ArrayList { "UK123456700902" }, true);
+            // a calving recorded for BCMS, as the calving page records it
+            BreedingEvent calving = new BreedingEvent(eBreedingEventType.Birth);
+            calving.AddBirthEvent(cow.InternalAnimalID, "UK123456700902", "Female", "Black and White", "Holstein", "01/09/2025", "Left", "", "herdsman", "NoAssistance", "Yes", "Yes", "",
+                "Big Bull", "", "Straw", true, false, false, false, false, "", "N", 0, "", "", 0, true, "902");
+            calving.AddToDatabase();
+
+            ExternalInterfaceManager.GovWrite writes = new ExternalInterfaceManager.GovWrite(ExternalInterfaceManager.eGovDatabaseType.BCMS, herdID);
+            DataView births = writes.ListWritesByHerdAndType(herdID, ExternalInterfaceManager.eGovWriteType.Birth, 0);
+            string file = writes.BuildRegFile(births, ExternalInterfaceManager.eGovWriteType.Birth);
+            string code = Path.GetFileNameWithoutExtension(file.Replace("\\", "/"));
+            Assert.Equal(new[] { code + ",H,RBI,1,,,,,,,,,,", code + ",D,1,ET,UK123456700902,ET,UK123456700901,,,,,01/09/2025,F,HOL" + new string(',', 20) },
+                File.ReadAllLines("C:\\Registrations\\" + code + ".txt"));
+        }
+
         /// <summary>The cow's breeding events: their type and done date (empty for an event due).</summary>
         internal static Tuple<string, string>[] history(Animal pAnimal)
         {
