@@ -8,7 +8,9 @@ with 400.
 
     python3 stubs/geoserver/wfs.py --port 18080
 """
-import argparse, http.server, re, threading
+import argparse, re, threading, os, sys
+sys.path.insert(0, os.path.join(os.path.dirname(os.path.abspath(__file__)), ".."))
+import standin
 
 parser = argparse.ArgumentParser()
 parser.add_argument("--port", type=int, default=18080)
@@ -29,7 +31,9 @@ def holds(polygon, x, y):
     return inside
 
 
-class Handler(http.server.BaseHTTPRequestHandler):
+class Handler(standin.Handler):
+    content_type = "text/xml"
+
     def do_POST(self):
         body = self.rfile.read(int(self.headers.get("Content-Length") or 0)).decode("cp1252")
         coordinates = re.findall(r"<gml:coordinates[^>]*>([^<]*)</gml:coordinates>", body)
@@ -59,18 +63,5 @@ class Handler(http.server.BaseHTTPRequestHandler):
             return
         self.send(400, "not a WFS request this stand-in knows")
 
-    def send(self, code, text):
-        data = text.encode("cp1252")
-        self.send_response(code)
-        self.send_header("Content-Type", "text/xml")
-        self.send_header("Content-Length", str(len(data)))
-        self.end_headers()
-        self.wfile.write(data)
 
-    def log_message(self, *a):
-        pass
-
-
-server = http.server.ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
-print("listening on %d" % args.port, flush=True)
-server.serve_forever()
+standin.serve(Handler, args.port)

@@ -16,8 +16,10 @@ Without a logged-in session a list or registration answers RC 2.
 
     python3 stubs/holstein/holstein.py --port 18084 --data herdbook.json
 """
-import argparse, http.cookies, http.server, json, threading, urllib.parse, uuid
+import argparse, http.cookies, json, threading, urllib.parse, uuid, os, sys
 import xml.etree.ElementTree as ET
+sys.path.insert(0, os.path.join(os.path.dirname(os.path.abspath(__file__)), ".."))
+import standin
 
 parser = argparse.ArgumentParser()
 parser.add_argument("--port", type=int, default=18084)
@@ -36,7 +38,9 @@ def same_hbn(a, b):
     return a.strip().lstrip("0") == b.strip().lstrip("0")
 
 
-class Handler(http.server.BaseHTTPRequestHandler):
+class Handler(standin.Handler):
+    content_type = "text/xml"
+
     def session(self):
         cookie = http.cookies.SimpleCookie(self.headers.get("Cookie", ""))
         key = cookie["HUKSESSION"].value if "HUKSESSION" in cookie else None
@@ -107,22 +111,7 @@ class Handler(http.server.BaseHTTPRequestHandler):
         self.answer(key, '<RC VALUE="0"/><ACCEPTCODE VALUE="HUK%s"/>' % hbn)
 
     def answer(self, key, inner):
-        self.send(200, '<?xml version="1.0" encoding="UTF-8"?><RESPONSE>%s</RESPONSE>' % inner, key)
-
-    def send(self, code, text, key=None):
-        data = text.encode("cp1252")
-        self.send_response(code)
-        if key:
-            self.send_header("Set-Cookie", "HUKSESSION=%s; Path=/" % key)
-        self.send_header("Content-Type", "text/xml")
-        self.send_header("Content-Length", str(len(data)))
-        self.end_headers()
-        self.wfile.write(data)
-
-    def log_message(self, *a):
-        pass
+        self.send(200, '<?xml version="1.0" encoding="UTF-8"?><RESPONSE>%s</RESPONSE>' % inner, [("Set-Cookie", "HUKSESSION=%s; Path=/" % key)])
 
 
-server = http.server.ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
-print("listening on %d" % args.port, flush=True)
-server.serve_forever()
+standin.serve(Handler, args.port)

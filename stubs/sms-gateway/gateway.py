@@ -7,7 +7,9 @@ GET /sms/messages lists the texts kept, one a line: number, sender and message (
 
     python3 stubs/sms-gateway/gateway.py --port 18082 --username YOUR_SMS_USERNAME --password YOUR_SMS_PASSWORD
 """
-import argparse, http.server, threading, urllib.parse
+import argparse, threading, urllib.parse, os, sys
+sys.path.insert(0, os.path.join(os.path.dirname(os.path.abspath(__file__)), ".."))
+import standin
 
 parser = argparse.ArgumentParser()
 parser.add_argument("--port", type=int, default=18082)
@@ -18,7 +20,7 @@ messages = []
 lock = threading.Lock()
 
 
-class Handler(http.server.BaseHTTPRequestHandler):
+class Handler(standin.Handler):
     def do_GET(self):
         url = urllib.parse.urlsplit(self.path)
         query = urllib.parse.parse_qs(url.query)
@@ -37,18 +39,5 @@ class Handler(http.server.BaseHTTPRequestHandler):
                 messages.append((get("to_num"), get("orig"), get("message")))
                 self.send(200, "OK %d" % len(messages))
 
-    def send(self, code, text):
-        data = text.encode("cp1252")
-        self.send_response(code)
-        self.send_header("Content-Type", "text/plain")
-        self.send_header("Content-Length", str(len(data)))
-        self.end_headers()
-        self.wfile.write(data)
 
-    def log_message(self, *a):
-        pass
-
-
-server = http.server.ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
-print("listening on %d" % args.port, flush=True)
-server.serve_forever()
+standin.serve(Handler, args.port)

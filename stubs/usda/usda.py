@@ -8,7 +8,9 @@ it does not hold with "<id> is not in system", and a query without qname=getcow 
 
     python3 stubs/usda/usda.py --port 18081 --data evaluations.csv
 """
-import argparse, http.server, urllib.parse
+import argparse, urllib.parse, os, sys
+sys.path.insert(0, os.path.join(os.path.dirname(os.path.abspath(__file__)), ".."))
+import standin
 
 parser = argparse.ArgumentParser()
 parser.add_argument("--port", type=int, default=18081)
@@ -28,7 +30,9 @@ def evaluation(cow):
                "%+.2f" % float(fat_pct), "%+.2f" % float(protein_pct), "%.2f" % float(rel), breed))
 
 
-class Handler(http.server.BaseHTTPRequestHandler):
+class Handler(standin.Handler):
+    content_type = "text/html"
+
     def do_POST(self):
         body = self.rfile.read(int(self.headers.get("Content-Length") or 0)).decode("cp1252")
         query = urllib.parse.parse_qs(body)
@@ -40,18 +44,5 @@ class Handler(http.server.BaseHTTPRequestHandler):
         else:
             self.send(200, "<html><body><pre>%s is not in system</pre></body></html>" % id)
 
-    def send(self, code, text):
-        data = text.encode("cp1252")
-        self.send_response(code)
-        self.send_header("Content-Type", "text/html")
-        self.send_header("Content-Length", str(len(data)))
-        self.end_headers()
-        self.wfile.write(data)
 
-    def log_message(self, *a):
-        pass
-
-
-server = http.server.ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
-print("listening on %d" % args.port, flush=True)
-server.serve_forever()
+standin.serve(Handler, args.port)

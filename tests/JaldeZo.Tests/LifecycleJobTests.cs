@@ -313,6 +313,13 @@ namespace JaldeZo.Tests
             return enterpriseID;
         }
 
+        /// <summary>The texts the SMS gateway stand-in took: number, sender, message.</summary>
+        private static string[][] sent()
+        {
+            return new WebClient().DownloadString("http://127.0.0.1:18082/sms/messages").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(l => l.Replace("\\n", "\n").Split('\t')).ToArray();
+        }
+
         [Fact]
         public void TextsGoThroughTheFirstGatewayThatTakesThemAndAFarmersTextRecordsAHeat()
         {
@@ -332,7 +339,7 @@ namespace JaldeZo.Tests
                 {
                     // the first gateway does not answer: the text goes through the next, for a credit
                     Assert.True(new SMSMessage(mobile, "Cow 311 due", enterpriseID).Send());
-                    Assert.Equal(mobile + "\tjaldezo\tCow 311 due\n", new WebClient().DownloadString("http://127.0.0.1:18082/sms/messages"));
+                    Assert.Equal(new[] { mobile, "jaldezo", "Cow 311 due" }, sent().Single());
                     Assert.Equal(4, new AdminManager.BillingControl(enterpriseID).SMSRemaining);
 
                     // the farmer texts "heat 311" from the business's mobile (in its international form): the heat is recorded today
@@ -381,9 +388,6 @@ namespace JaldeZo.Tests
                 StringBuilder mail = new StringBuilder();
                 Process smtp = Programs.StartSmtp(w.Dir, mail);
                 Process gateway = Programs.StartStandIn("sms-gateway/gateway.py", "--port 18082 --username YOUR_SMS_USERNAME --password YOUR_SMS_PASSWORD");
-                // the texts the gateway took: number, sender, message
-                Func<string[][]> sent = () => new WebClient().DownloadString("http://127.0.0.1:18082/sms/messages").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries)
-                    .Select(l => l.Replace("\\n", "\n").Split('\t')).ToArray();
                 // the code leaves its gateway responses open: as under ASP.NET, more than 2 connections to a host are allowed
                 ServicePointManager.DefaultConnectionLimit = 12;
                 try
