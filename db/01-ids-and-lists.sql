@@ -88,7 +88,9 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (44, 0, 'Not recorded', NULL, NULL), (44, 1, 'Standing heat', NULL, NULL), (44, 2, 'Tail paint rubbed', NULL, NULL),
     (45, 0, 'None', NULL, NULL), (45, 1, 'To be culled', NULL, NULL), (45, 2, 'Poor fertility', NULL, NULL),
     (46, 0, 'Not examined', NULL, NULL), (46, 1, 'Cystic', NULL, NULL), (46, 2, 'Inactive', NULL, NULL),
-    (48, 0, 'Not examined', NULL, NULL), (48, 1, 'Normal', NULL, NULL), (48, 2, 'Metritis', NULL, NULL)
+    (48, 0, 'Not examined', NULL, NULL), (48, 1, 'Normal', NULL, NULL), (48, 2, 'Metritis', NULL, NULL),
+    (6, 1, 'Enniskillen Mart', '0412', NULL), (7, 1, 'Dungannon Meats', 'A04999', NULL),
+    (14, 1, 'Died,Knackery', NULL, NULL), (14, 2, 'Slaughtered,Abattoir', NULL, NULL)
 GO
 
 -- The NI carcass deductions with the standard amount taken from each carcass (CarcassDeduction.DefaultDeductions)

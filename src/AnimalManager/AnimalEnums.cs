@@ -351,11 +351,12 @@ namespace AnimalManager
     }
 
     /// <summary>
-    /// Tag errors APHIS answers with
+    /// Tag errors APHIS answers with, numbered as APHIS_WS.CheckNumber returns them (3: a number APHIS holds without a
+    /// date of birth, as the legacy APHIS.RegisterEntries reads it)
     /// </summary>
     public enum eAphisTagStatus
     {
-        TP_Number = 1
+        TP_Number = 3
     }
 
     /// <summary>

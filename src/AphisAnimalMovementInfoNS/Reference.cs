@@ -13,7 +13,7 @@ namespace AphisAnimalMovementInfoNS {
     public class AphisAnimalMovementInfo : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public AphisAnimalMovementInfo() {
-            this.Url = "https://www2.dardni.gov.uk/AphisWebservices/AphisAnimalMovementInfo.asmx ";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/AphisWebservices/AphisAnimalMovementInfo.asmx ";
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.dardni.gov.uk/GetAnimalMovementInfo", RequestNamespace="http://www.dardni.gov.uk/", ResponseNamespace="http://www.dardni.gov.uk/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

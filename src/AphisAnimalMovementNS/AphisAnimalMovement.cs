@@ -15,7 +15,7 @@ namespace AphisAnimalMovementNS
     {
         public AphisAnimalMovement()
         {
-            this.Url = "https://www2.dardni.gov.uk/AphisWebservices/AphisAnimalMovement.asmx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/AphisWebservices/AphisAnimalMovement.asmx";
         }
         [SoapDocumentMethodAttribute("http://www.dardni.gov.uk/AnimalMovement", RequestNamespace="http://www.dardni.gov.uk/", ResponseNamespace="http://www.dardni.gov.uk/", Use=SoapBindingUse.Literal, ParameterStyle=SoapParameterStyle.Wrapped)]
         public NotificationOutput AnimalMovement(NotificationInput wsIn)

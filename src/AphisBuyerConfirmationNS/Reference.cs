@@ -13,7 +13,7 @@ namespace AphisBuyerConfirmationNS {
     public class AphisBuyerConfirmation : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public AphisBuyerConfirmation() {
-            this.Url = "https://www2.dardni.gov.uk/AphisWebservices/AphisBuyerConfirmation.asmx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/AphisWebservices/AphisBuyerConfirmation.asmx";
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.dardni.gov.uk/BuyerConfirmation", RequestNamespace="http://www.dardni.gov.uk/", ResponseNamespace="http://www.dardni.gov.uk/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

@@ -12,7 +12,7 @@ namespace AphisGetListOfAnimalsNS {
     [System.Web.Services.WebServiceBindingAttribute(Name="AphisGetListOfAnimalsSoap", Namespace="http://www.dardni.gov.uk/")]
     public partial class AphisGetListOfAnimals : System.Web.Services.Protocols.SoapHttpClientProtocol {
         public AphisGetListOfAnimals() {
-            this.Url = "https://www2.dardni.gov.uk/AphisWebservices/AphisGetListOfAnimals.asmx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/AphisWebservices/AphisGetListOfAnimals.asmx";
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.dardni.gov.uk/GetListOfAnimals", RequestNamespace="http://www.dardni.gov.uk/", ResponseNamespace="http://www.dardni.gov.uk/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

@@ -12,7 +12,7 @@ namespace AphisRegisterBirthInfoNS {
     [System.Web.Services.WebServiceBindingAttribute(Name="AphisGetRegisterBirthInfoSoap", Namespace="http://www.dardni.gov.uk/")]
     public partial class AphisGetRegisterBirthInfo : System.Web.Services.Protocols.SoapHttpClientProtocol {
         public AphisGetRegisterBirthInfo() {
-            this.Url = "https://www2.dardni.gov.uk/AphisWebservices/AphisRegisterBirthInfo.asmx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/AphisWebservices/AphisRegisterBirthInfo.asmx";
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.dardni.gov.uk/GetRegisterBirthInfo", RequestNamespace="http://www.dardni.gov.uk/", ResponseNamespace="http://www.dardni.gov.uk/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

@@ -12,7 +12,7 @@ namespace AphisRegisterBirthNS {
     [System.Web.Services.WebServiceBindingAttribute(Name="AphisRegisterBirthSoap", Namespace="http://www.dardni.gov.uk/")]
     public partial class AphisRegisterBirth : System.Web.Services.Protocols.SoapHttpClientProtocol {
         public AphisRegisterBirth() {
-            this.Url = "https://www2.dardni.gov.uk/AphisWebservices/AphisRegisterBirth.asmx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/AphisWebservices/AphisRegisterBirth.asmx";
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.dardni.gov.uk/RegisterBirth", RequestNamespace="http://www.dardni.gov.uk/", ResponseNamespace="http://www.dardni.gov.uk/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

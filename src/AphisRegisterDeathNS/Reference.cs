@@ -12,7 +12,7 @@ namespace AphisRegisterDeathNS {
     [System.Web.Services.WebServiceBindingAttribute(Name="AphisRegisterDeathSoap", Namespace="http://www.dardni.gov.uk/")]
     public partial class AphisRegisterDeath : System.Web.Services.Protocols.SoapHttpClientProtocol {
         public AphisRegisterDeath() {
-            this.Url = "https://www2.dardni.gov.uk/AphisWebservices/AphisRegisterDeath.asmx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/AphisWebservices/AphisRegisterDeath.asmx";
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.dardni.gov.uk/RegisterDeath", RequestNamespace="http://www.dardni.gov.uk/", ResponseNamespace="http://www.dardni.gov.uk/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

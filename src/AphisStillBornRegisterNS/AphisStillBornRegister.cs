@@ -17,7 +17,7 @@ namespace AphisStillBornRegisterNS {
         /// <remarks/>
         public AphisStillBornRegister() {
             // Not Update Reference against this code
-            this.Url = "https://www2.dardni.gov.uk/AphisWebservices/AphisStillBornRegister.asmx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/AphisWebservices/AphisStillBornRegister.asmx";
         }
         
         /// <remarks/>

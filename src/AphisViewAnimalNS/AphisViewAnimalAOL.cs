@@ -17,7 +17,7 @@ namespace AphisViewAnimalNS {
         /// <remarks/>
         public AphisViewAnimalAOL() {
             // Not Update Reference against this code
-            this.Url = "https://www2.dardni.gov.uk/aolmobilews/AphisViewAnimalAOL.asmx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/aolmobilews/AphisViewAnimalAOL.asmx";
         }
 
         /// <remarks/>

@@ -15,7 +15,7 @@ namespace DardGateway {
     public partial class Gateway : System.Web.Services.Protocols.SoapHttpClientProtocol {
         /// <remarks/>
         public Gateway() {
-            this.Url = "https://www2.dardni.gov.uk/GatewayWebServices/Gateway.asmx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/GatewayWebServices/Gateway.asmx";
         }
         
         /// <remarks/>

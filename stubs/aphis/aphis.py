@@ -1,0 +1,320 @@
+#!/usr/bin/env python3
+"""Stand-in for DARD's APHIS web services (https://www2.dardni.gov.uk: AphisWebservices/*.asmx,
+aolmobilews/AphisViewAnimalAOL.asmx) and the Government Gateway log-in (GatewayWebServices/Gateway.asmx) that
+ExternalInterfaceManager.APHIS_WS calls through the proxies of src/Aphis*NS and src/DardGateway. One HTTP server on
+127.0.0.1 answering the SOAP 1.1 (document/literal) operations the code calls, whatever the path:
+  Login                  the agent and password it was started with: true and a session cookie, else false;
+  GetListOfAnimals       the animals now in a herd;          GetRegisterBirthInfo  its unused tags and its cows;
+  ViewAnimalAOL          an animal, its moves and calves;    GetAnimalMovementInfo moves in or out between two dates;
+  RegisterBirth          calves on unused tags of the herd, of a cow in it;
+  RegisterDeath          a death of an animal in the herd (without a date: confirms a death registered elsewhere);
+  RegisterStillborn      a still-birth of a cow in the herd;
+  AnimalMovement         "Create": moves animals of the herd to a farm, market or abattoir (its number with an A),
+                         "Retrieve": the facilities of that kind;
+  BuyerConfirmation      the buyer confirms a movement notified to its herd.
+Every operation but Login wants the session; without it the answer is a SOAP fault. A herd is known by the customer
+number it belongs to; what is refused comes back in the answer's error fields. It starts from a JSON data file:
+"herds", each with herdNo, customer, type (Farm, Market or Abattoir), forename, surname, addressLine1-4, postcode,
+tags (unused) and animals (animalNo, DOB dd/mm/yyyy, sex M or F, breed, colour, damNo, inDate, FQAS), and keeps what
+it is told in memory.
+
+    python3 stubs/aphis/aphis.py --port 18085 --agent YOUR_GATEWAY_ID --password YOUR_PASSWORD --data aphis.json
+"""
+import argparse, datetime, http.cookies, json, threading, uuid, os, sys
+import xml.etree.ElementTree as ET
+from xml.sax.saxutils import escape
+sys.path.insert(0, os.path.join(os.path.dirname(os.path.abspath(__file__)), ".."))
+import standin
+
+parser = argparse.ArgumentParser()
+parser.add_argument("--port", type=int, default=18085)
+parser.add_argument("--agent", required=True)
+parser.add_argument("--password", required=True)
+parser.add_argument("--data", required=True)
+args = parser.parse_args()
+herds = {h["herdNo"]: h for h in json.load(open(args.data))["herds"]}
+animals = {}
+for h in herds.values():
+    for a in h.pop("animals", []):
+        a.update(herdNo=h["herdNo"], moves=[], stillborn=[])
+        animals[a["animalNo"]] = a
+notifications = {}
+sessions = set()
+counter = [0]
+lock = threading.Lock()
+ARRAYS = {"animalInfoList", "animalsInMovement", "animalsOnMovement"}
+KEEPER = ("forename", "surname", "addressLine1", "addressLine2", "addressLine3", "addressLine4", "postcode")
+
+
+def reference(prefix):
+    counter[0] += 1
+    return "%s%06d" % (prefix, counter[0])
+
+
+def date(text):
+    try:
+        return datetime.datetime.strptime((text or "").strip(), "%d/%m/%Y").date()
+    except ValueError:
+        return None
+
+
+def value(e):
+    """A request element as a string, a list (the arrays the code sends) or a dict of its children."""
+    name = e.tag.split("}")[-1]
+    if name in ARRAYS:
+        return [value(c) for c in e]
+    if len(e) == 0:
+        return None if e.get("{http://www.w3.org/2001/XMLSchema-instance}nil") == "true" else (e.text or "")
+    return {c.tag.split("}")[-1]: value(c) for c in e}
+
+
+def xml(name, v):
+    """An answer's member in the proxies' namespace: a list is an array of strings or of (type, fields)."""
+    if v is None:
+        return ""
+    if isinstance(v, bool):
+        v = "true" if v else "false"
+    if isinstance(v, dict):
+        return "<a:%s>%s</a:%s>" % (name, "".join(xml(k, x) for k, x in v.items()), name)
+    if isinstance(v, list):
+        items = "".join("<s:string>%s</s:string>" % escape(i) if isinstance(i, str) else xml(i[0], i[1]) for i in v)
+        return "<a:%s>%s</a:%s>" % (name, items, name)
+    return "<a:%s>%s</a:%s>" % (name, escape(str(v)), name)
+
+
+def age_months(a):
+    born = date(a["DOB"])
+    return 0 if born is None else (datetime.date.today() - born).days // 30
+
+
+def herd_animals(herd_no):
+    return sorted((a for a in animals.values() if a["herdNo"] == herd_no), key=lambda a: a["animalNo"])
+
+
+def own_herd(customer, herd_no):
+    h = herds.get((herd_no or "").strip())
+    return h if h is not None and str(h["customer"]) == str(customer).strip() else None
+
+
+def list_of_animals(p):
+    h = own_herd(p["customerId"], p["herdNo"])
+    if h is None:
+        return {"error": "Herd %s not found for customer %s" % (p["herdNo"], p["customerId"])}
+    herd = herd_animals(h["herdNo"])
+    ages = [age_months(a) for a in herd]
+    return {"animals": [("AnimalStatusInfo", {"DAMNo": a.get("damNo", ""), "DOB": a["DOB"], "FQASCode": a.get("FQAS", ""),
+                        "animalNo": a["animalNo"], "breed": a["breed"], "colour": a["colour"], "inDate": a["inDate"],
+                        "sex": a["sex"], "sireNo": a.get("sireNo", ""), "statusCode": "OTMS" if age_months(a) > 30 else ""})
+                        for a in herd],
+            "between6And24Months": sum(1 for m in ages if 6 <= m <= 24), "error": "", "herdNo": h["herdNo"],
+            "over24Months": sum(1 for m in ages if m > 24), "totalAnimals": len(herd),
+            "under6Months": sum(1 for m in ages if m < 6)}
+
+
+def birth_info(p):
+    h = own_herd(p["customerId"], p["herdNo"])
+    if h is None:
+        return {"error": "Herd %s not found for customer %s" % (p["herdNo"], p["customerId"])}
+    cows = [("DamInfo", {"damNo": a["animalNo"], "inDate": a["inDate"], "outDate": ""})
+            for a in herd_animals(h["herdNo"]) if a["sex"] == "F"]
+    return {"damInfo": cows, "error": "", "herdNo": h["herdNo"], "unusedTags": list(h["tags"]), "warning": ""}
+
+
+def view_animal(p):
+    if own_herd(p["customerId"], p["herdNo"]) is None:
+        return {"error": "Herd %s not found for customer %s" % (p["herdNo"], p["customerId"])}
+    a = animals.get((p["AnimalNo"] or "").strip())
+    if a is None:
+        return {"error": "Animal %s not found" % p["AnimalNo"]}
+    dam = animals.get(a.get("damNo", ""), {})
+    places = [herds[m[k]] for m in a["moves"] for k in ("fromHerd", "toHerd") if m[k] in herds]
+    return {"DOB": a["DOB"], "FQAS": a.get("FQAS", ""), "animalNo": a["animalNo"], "breed": a["breed"], "colour": a["colour"],
+            "damBreed": dam.get("breed", ""), "damColour": dam.get("colour", ""), "damDOB": dam.get("DOB", ""),
+            "damNo": a.get("damNo", ""), "error": "", "herdNo": a["herdNo"], "inDate": a["inDate"],
+            "movementDetails": {"herdAddressDetails": [("HerdView", dict((k, h[k]) for k in ("herdNo",) + KEEPER)) for h in places],
+                                "movementHistory": [("Movement", {k: v for k, v in m.items() if k != "document"}) for m in a["moves"]]},
+            "progenyList": [("Progeny", {"DOB": c["DOB"], "animalNo": c["animalNo"], "breed": c["breed"], "colour": c["colour"],
+                                         "sex": c["sex"]}) for c in animals.values() if c.get("damNo") == a["animalNo"]],
+            "sex": a["sex"], "sireName": a.get("sireName", ""),
+            "statusString": ["Dead"] if a["herdNo"] == "DEAD" else ["Alive in herd " + a["herdNo"]]}
+
+
+def movement_info(p):
+    ami = p["ami"]
+    h = own_herd(p["customerId"], p["herdNo"])
+    start, end = date(ami.get("startDate")), date(ami.get("endDate"))
+    if h is None or start is None or end is None or ami.get("direction") not in ("IN", "OUT"):
+        return {"error": "Invalid herd, dates or direction", "success": 0}
+    side = "toHerd" if ami["direction"] == "IN" else "fromHerd"
+    moves = [("AnimalMovement", {"DOB": a["DOB"], "animalNo": a["animalNo"], "breed": a["breed"], "colour": a["colour"],
+                                 "fromHerd": m["fromHerd"], "moveDate": m["moveDate"], "movementDocument": m["document"],
+                                 "sex": a["sex"], "toHerd": m["toHerd"]})
+             for a in animals.values() for m in a["moves"] if m[side] == h["herdNo"] and start <= date(m["moveDate"]) <= end]
+    return {"animalMovementInfo": moves, "direction": ami["direction"], "endDate": ami["endDate"], "error": "",
+            "startDate": ami["startDate"], "success": 1}
+
+
+def move(a, to_herd, when, kind, document):
+    a["moves"].append({"buyerConfirmed": "N", "fromHerd": a["herdNo"], "moveDate": when, "moveType": kind, "toHerd": to_herd,
+                       "document": document})
+    a["herdNo"] = to_herd
+
+
+def register_birth(p):
+    rbi = p["rbi"]
+    g = rbi.get("genericInput") or {}
+    h = own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+    if h is None:
+        return {"error": "Herd not found for customer"}
+    done, refused = [], []
+    for c in rbi.get("animalInfoList") or []:
+        tag, dam, born = (c.get("animalNo") or "").strip(), animals.get((c.get("damNo") or "").strip()), date(c.get("DOB"))
+        fault = ("Animal %s is already registered" % tag if tag in animals else
+                 "Tag %s is not issued to herd %s" % (tag, h["herdNo"]) if tag not in h["tags"] else
+                 "Date of birth is invalid" if born is None or born > datetime.date.today() else
+                 "Dam number entered is invalid" if dam is None or dam["herdNo"] != h["herdNo"] or dam["sex"] != "F" else
+                 "Sex, breed or colour is missing" if not (c.get("sex") in ("M", "F") and c.get("breed") and c.get("colour")) else "")
+        fields = {"DOB": c.get("DOB"), "animalNo": tag, "breed": c.get("breed"), "colour": c.get("colour"), "damNo": c.get("damNo"),
+                  "sex": c.get("sex"), "sireName": c.get("sireName"), "sireTag": c.get("sireMenu")}
+        if fault:
+            refused.append(("AnimalOutput", dict(fields, errorMessage=fault)))
+            continue
+        h["tags"].remove(tag)
+        calf = {"animalNo": tag, "herdNo": "BIRTH", "DOB": c["DOB"], "sex": c["sex"], "breed": c["breed"], "colour": c["colour"],
+                "damNo": dam["animalNo"], "sireNo": c.get("sireMenu") or "", "sireName": c.get("sireName") or "",
+                "inDate": c["DOB"], "FQAS": "", "moves": [], "stillborn": []}
+        animals[tag] = calf
+        confirmation = reference("B")
+        move(calf, h["herdNo"], c["DOB"], "Birth", confirmation)
+        late = date(c.get("dateInOffice")) and (date(c["dateInOffice"]) - born).days > 27
+        done.append(("AnimalOutput", dict(fields, confirmationId=confirmation,
+                                          warningMessage="Registered more than 27 days after birth" if late else "")))
+    return {"animalsSuccessful": done, "animalsUnSuccessful": refused, "error": ""}
+
+
+def register_death(p):
+    rdi = p["rdi"]
+    g = rdi.get("genericInput") or {}
+    h = own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+    a = animals.get((rdi.get("animalNo") or "").strip())
+    if h is None or a is None:
+        return {"error": "ANIMAL TAG INVALID"}
+    if rdi.get("deathDate") is None:
+        # no date: the keeper confirms a death that a knackery or abattoir registered
+        if not a.get("unconfirmedDeath") or a["moves"][-1]["fromHerd"] != h["herdNo"]:
+            return {"error": "Animal %s with unconfirmed death registration was not found" % a["animalNo"]}
+        a["unconfirmedDeath"] = False
+        return {"confirmationId": reference("D"), "error": "", "warning": ""}
+    died = date(rdi["deathDate"])
+    if a["herdNo"] != h["herdNo"]:
+        return {"error": "ANIMAL TAG INVALID: %s is not in herd %s" % (a["animalNo"], h["herdNo"])}
+    if died is None or died < date(a["DOB"]) or died > datetime.date.today() or not rdi.get("disposalManner") or not rdi.get("disposalPlace"):
+        return {"error": "Death date or disposal details invalid"}
+    confirmation = reference("D")
+    move(a, "DEAD", rdi["deathDate"], "Death", confirmation)
+    late = date(rdi.get("dateInOffice")) and (date(rdi["dateInOffice"]) - died).days > 7
+    return {"confirmationId": confirmation, "error": "", "warning": "Death notified more than 7 days after it" if late else ""}
+
+
+def register_stillborn(p):
+    rsi = p["rsi"]
+    g = rsi.get("genericInput") or {}
+    h = own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+    dam = animals.get((rsi.get("damNo") or "").strip())
+    if h is None or dam is None or dam["herdNo"] != h["herdNo"] or dam["sex"] != "F":
+        return {"error": "Dam number entered is invalid"}
+    if date(rsi.get("DOB")) is None:
+        return {"error": "Date of birth is invalid"}
+    confirmation = reference("S")
+    dam["stillborn"].append({"DOB": rsi["DOB"], "comment": rsi.get("comment") or "", "confirmationId": confirmation})
+    return {"confirmationId": confirmation, "error": ""}
+
+
+def animal_movement(p):
+    n = p["wsIn"]
+    g = n.get("genericInput") or {}
+    h = own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+    kind = n.get("facility")
+    if h is None or kind not in ("Farm", "Market", "Abattoir"):
+        return {"error": "Invalid herd or facility", "success": 0}
+    if n.get("mode") == "Retrieve":
+        return {"error": "", "success": 1, "facilities": [("FacilityInfo", dict([("herdNo", f["herdNo"]), ("enterType", f["type"])] +
+                [(k, f[k]) for k in KEEPER])) for f in herds.values() if f.get("type") == kind]}
+    to_herd = ("A" if kind == "Abattoir" else "") + (n.get("toHerd") or "").strip()
+    tags = [t.strip() for t in n.get("animalsInMovement") or [] if t and t.strip()]
+    alerts = ["Animal %s is not in herd %s" % (t, h["herdNo"]) for t in tags if t not in animals or animals[t]["herdNo"] != h["herdNo"]]
+    if n.get("mode") != "Create" or herds.get(to_herd, {}).get("type") != kind or date(n.get("moveDate")) is None or not tags or alerts:
+        return {"alerts": alerts, "error": "Movement refused: check the animals, the %s %s and the date" % (kind, to_herd), "success": 0}
+    document = reference("N")
+    for t in tags:
+        move(animals[t], to_herd, n["moveDate"], kind, document)
+    notifications[document] = {"from": h["herdNo"], "to": to_herd, "date": n["moveDate"], "animals": tags, "confirmed": False}
+    return {"alerts": [], "completionMessages": ["%d animal(s) notified moving to %s %s" % (len(tags), kind, to_herd)],
+            "error": "", "notification": document, "success": 1}
+
+
+def buyer_confirmation(p):
+    c = p["mci"]
+    g = c.get("genericInput") or {}
+    h = own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+    note = notifications.get((c.get("movementDocument") or "").strip())
+    blank = {"comments": "", "criticalAlerts": "", "error": "", "success": 0}
+    if h is None or note is None or note["to"] != h["herdNo"] or note["from"] != (c.get("sellersHerdNo") or "").strip():
+        return dict(blank, error="Movement document %s not found for herd %s" % (c.get("movementDocument"), g.get("herdNo")))
+    if note["confirmed"]:
+        return dict(blank, error="Movement document %s is already confirmed" % c["movementDocument"])
+    missing = [t for t in c.get("animalsOnMovement") or [] if t not in note["animals"]]
+    if missing:
+        return dict(blank, criticalAlerts="Not on the movement: " + ", ".join(missing))
+    note["confirmed"] = True
+    for t in note["animals"]:
+        animals[t]["moves"][-1]["buyerConfirmed"] = "Y"
+    return dict(blank, success=1, completionMessages=["Movement %s confirmed" % c["movementDocument"]],
+                confirmationStickers=[reference("C")], moveDate=note["date"])
+
+
+OPERATIONS = {"GetListOfAnimals": list_of_animals, "GetRegisterBirthInfo": birth_info, "ViewAnimalAOL": view_animal,
+              "GetAnimalMovementInfo": movement_info, "RegisterBirth": register_birth, "RegisterDeath": register_death,
+              "RegisterStillborn": register_stillborn, "AnimalMovement": animal_movement, "BuyerConfirmation": buyer_confirmation}
+
+
+class Handler(standin.Handler):
+    content_type = "text/xml; charset=utf-8"
+
+    def answer(self, code, body, headers=()):
+        self.send(code, '<?xml version="1.0" encoding="utf-8"?><soap:Envelope xmlns:soap="http://schemas.xmlsoap.org/soap/envelope/" '
+                  'xmlns:a="http://InfoObjects.aphis.amtsybex.com" xmlns:s="services.AphisServices"><soap:Body>%s</soap:Body></soap:Envelope>'
+                  % body, headers)
+
+    def fault(self, text):
+        self.answer(500, "<soap:Fault><faultcode>soap:Client</faultcode><faultstring>%s</faultstring></soap:Fault>" % escape(text))
+
+    def do_POST(self):
+        try:
+            body = ET.fromstring(self.rfile.read(int(self.headers.get("Content-Length", 0))))
+            call = body.find("{http://schemas.xmlsoap.org/soap/envelope/}Body")[0]
+        except (ET.ParseError, TypeError, IndexError):
+            return self.fault("Malformed SOAP request")
+        name, p = call.tag.split("}")[-1], {c.tag.split("}")[-1]: value(c) for c in call}
+        cookie = http.cookies.SimpleCookie(self.headers.get("Cookie", ""))
+        with lock:
+            if name == "Login":
+                ok = p.get("userId") == args.agent and p.get("password") == args.password
+                key = uuid.uuid4().hex
+                if ok:
+                    sessions.add(key)
+                return self.answer(200, '<LoginResponse xmlns="http://tempuri.org/"><LoginResult>%s</LoginResult></LoginResponse>'
+                                   % ("true" if ok else "false"), [("Set-Cookie", "APHISSESSION=%s; path=/" % key)] if ok else [])
+            if name not in OPERATIONS:
+                return self.fault("No operation " + name)
+            if "APHISSESSION" not in cookie or cookie["APHISSESSION"].value not in sessions:
+                return self.fault("Not logged in through the Government Gateway")
+            try:
+                result = OPERATIONS[name](p)
+            except (KeyError, AttributeError, TypeError) as e:
+                return self.fault("Malformed %s request: %s" % (name, e))
+            self.answer(200, '<%sResponse xmlns="http://www.dardni.gov.uk/"><%sResult>%s</%sResult></%sResponse>'
+                        % (name, name, "".join(xml(k, v) for k, v in result.items()), name, name))
+
+
+standin.serve(Handler, args.port)
