@@ -183,7 +183,7 @@ namespace JaldeZo.Tests
         {
             string seller = numbers.Next(300000, 349999).ToString(), buyer = numbers.Next(350000, 399999).ToString(), today = DateTime.Today.ToString("dd/MM/yyyy");
             long sellerID = aphisHerd(seller, "4401"), buyerID = aphisHerd(buyer, "4402");
-            string[] cows = { "UK 9 " + seller + " 00001", "UK 9 " + seller + " 00002", "UK 9 " + seller + " 00003" };
+            string[] cows = { "UK 9 " + seller + " 00001", "UK 9 " + seller + " 00002" };
             foreach (string c in cows)
                 farmCow(sellerID, c);
             Directory.CreateDirectory("C:\\pdf");
@@ -213,12 +213,15 @@ namespace JaldeZo.Tests
                     Assert.Contains("already confirmed", buyerWs.ErrorMessage);
                     Assert.Equal(buyer, buyerWs.GetAnimalMoves(cows[0]).Rows.Cast<DataRow>().Single()["ToHerd"]);
 
-                    // the third to the abattoir (its address on the MC2), then a cow that has left is refused
-                    mc2 = sellerWs.NotifyMovement("04999", 1, "|" + cows[2], today, "A", false, out done);
-                    Assert.True(done, sellerWs.ErrorMessage);
+                    // the buyer, who has the cow on its records, sends her to the abattoir (its address on that MC2); the seller
+                    // sees both cows gone to the buyer, and a cow that has left is refused
+                    farmCow(buyerID, cows[0]);
+                    mc2 = buyerWs.NotifyMovement("04999", 1, "|" + cows[0], today, "A", false, out done);
+                    Assert.True(done, buyerWs.ErrorMessage);
                     Assert.Contains("Dungannon Meats", AnimalJobTests.PageText(mc2, 1));
-                    Assert.Equal(new[] { "A04999, Dungannon Meats", "HerdNo: " + buyer, "HerdNo: " + buyer },
-                        sellerWs.GetMovements(false, DateTime.Today, DateTime.Today, false).Rows.Cast<DataRow>().Select(r => r["FromTo"].ToString()).OrderBy(t => t));
+                    Assert.Equal("A04999, Dungannon Meats", buyerWs.GetMovements(false, DateTime.Today, DateTime.Today, false).Rows[0]["FromTo"]);
+                    Assert.Equal(new[] { "HerdNo: " + buyer, "HerdNo: " + buyer },
+                        sellerWs.GetMovements(false, DateTime.Today, DateTime.Today, false).Rows.Cast<DataRow>().Select(r => r["FromTo"].ToString()));
                     sellerWs.NotifyMovement(buyer, 1, "|" + cows[0], today, "F", false, out done);
                     Assert.False(done);
                     Assert.Contains("is not in herd", sellerWs.ErrorMessage);
