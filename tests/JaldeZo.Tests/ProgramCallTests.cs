@@ -20,7 +20,7 @@ namespace JaldeZo.Tests
                 var process = Programs.Start("faketime", "'2026-12-11 10:15:00' mono \"" + Programs.Exe("AphisReg") + "\"", w.Dir, w.Environment(), output);
                 try
                 {
-                    Assert.True(Programs.WaitFor(() => w.Requests.Count >= 1, 30000), output.ToString());
+                    Assert.True(Programs.WaitFor(() => w.Requests.Count >= 1, 30000), Programs.Text(output));
                 }
                 finally
                 {
@@ -39,7 +39,7 @@ namespace JaldeZo.Tests
                 var process = Programs.Start("faketime", "'2026-12-11 09:15:00' mono \"" + Programs.Exe("AphisReg") + "\"", w.Dir, w.Environment(), output);
                 try
                 {
-                    Assert.True(Programs.WaitFor(() => output.ToString().Contains("Waking up to check"), 30000));
+                    Assert.True(Programs.WaitFor(() => Programs.Text(output).Contains("Waking up to check"), 30000));
                     System.Threading.Thread.Sleep(2000);
                     Assert.Empty(w.Requests);
                 }
@@ -127,10 +127,10 @@ namespace JaldeZo.Tests
                 w.Cable("COM5", "reader");
                 StringBuilder output = new StringBuilder();
                 var program = w.Start("ListenAndTransfer", "COM5 bob \"p&w\"", output, w.Environment("LD_PRELOAD", Programs.Shim));
-                Assert.True(Programs.WaitFor(() => output.ToString().Contains("Starting"), 60000), output.ToString());
+                Assert.True(Programs.WaitFor(() => Programs.Text(output).Contains("Starting"), 60000), Programs.Text(output));
                 System.Threading.Thread.Sleep(1500);
                 File.WriteAllText(w.At("reader"), "noise\n\u0002UK9123456700031\nUK9123456700032\n\u0003\n");
-                Assert.True(program.WaitForExit(30000), output.ToString());
+                Assert.True(program.WaitForExit(30000), Programs.Text(output));
                 var request = w.Requests.Single();
                 Assert.Equal("POST /public/ListenAndTransfer.aspx?Username=bob&Password=p%26w", request.Key);
                 Assert.Equal("UK9123456700031UK9123456700032", request.Value);
@@ -175,7 +175,7 @@ port.Close();
                 var script = Programs.Start("csharp", "handler.cs", w.Dir, new Dictionary<string, string> { { "LD_PRELOAD", Programs.Shim } }, output);
                 System.Threading.Thread.Sleep(3000);
                 File.WriteAllText(w.At("receiver"), "-ABC123  38.50 C \r-XYZ789  39.10 C \r");
-                Assert.True(script.WaitForExit(30000), output.ToString());
+                Assert.True(script.WaitForExit(30000), Programs.Text(output));
                 string file = Directory.GetFiles(w.At("C:/JaldeZo/PrecisionMeasurements"), "COM7*.csv").Single();
                 string[] lines = File.ReadAllText(file).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 Assert.Equal(2, lines.Length);

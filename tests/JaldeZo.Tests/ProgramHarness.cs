@@ -142,6 +142,12 @@ namespace JaldeZo.Tests
             return p;
         }
 
+        /// <summary>What a started program has written so far (its output is gathered on other threads).</summary>
+        public static string Text(StringBuilder pOutput)
+        {
+            lock (pOutput) return pOutput.ToString();
+        }
+
         public static bool WaitFor(Func<bool> pCondition, int pTimeout)
         {
             Stopwatch watch = Stopwatch.StartNew();

@@ -92,7 +92,7 @@ namespace JaldeZo.Tests
                 w.Start("SyncWithAbattoir", "abattoir pw COM9", output, w.Environment("LD_PRELOAD", Programs.Shim));
                 using (FileStream printer = new FileStream(w.At("printer"), FileMode.Open, FileAccess.Read))
                 {
-                    Assert.True(Programs.WaitFor(() => w.Requests.Count == 1, 30000), output.ToString());
+                    Assert.True(Programs.WaitFor(() => w.Requests.Count == 1, 30000), Programs.Text(output));
                     byte[] buffer = new byte[64];
                     int n = printer.Read(buffer, 0, buffer.Length);
                     Assert.Equal("^XA^FDUK9123456700031^FS^XZ", Encoding.ASCII.GetString(buffer, 0, n));
