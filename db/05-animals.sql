@@ -176,6 +176,20 @@ CREATE TABLE [AphisWrite] (
 )
 GO
 
+-- Requests to the BCMS agent (ExternalInterfaceManager.AARequest): RequestType 1 move in, 2 move off, 3 tags, 4 calving
+-- history; State 0 outstanding, 1 answered with Answer
+CREATE TABLE [AARequest] (
+    [AARequestID] bigint NULL,
+    [InternalHerdID] bigint NULL,
+    [RequestType] int NULL,
+    [NationalID] nvarchar(50) NULL,
+    [SearchMarket] int NULL,
+    [DateRequested] datetime NULL,
+    [State] int NULL,
+    [Answer] nvarchar(max) NULL
+)
+GO
+
 -- Sheep and flock movements (AnimalManager.SheepMovement; MoveType: eSheepMovementType)
 CREATE TABLE [SheepMovement] (
     [MovementID] bigint NULL,

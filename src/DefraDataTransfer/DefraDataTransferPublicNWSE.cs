@@ -13,8 +13,8 @@ namespace DefraDataTransfer {
     public class DefraDataTransferPublicNWSE : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public DefraDataTransferPublicNWSE() {
-            this.Url = "https://webservice.secure.ddts.defra.gov.uk/DefraDataTransferPublicNWSE.a" +
-                "smx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("DefraDataTransferURL", "https://webservice.secure.ddts.defra.gov.uk/DefraDataTransferPublicNWSE.a" +
+                "smx");
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.defra.gov.uk/ReceiveData", RequestNamespace="http://www.defra.gov.uk", ResponseNamespace="http://www.defra.gov.uk", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

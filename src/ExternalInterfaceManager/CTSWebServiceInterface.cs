@@ -35,6 +35,10 @@ namespace ExternalInterfaceManager
 		{
 			string request = string.Format("<Request><Holding>{0}</Holding></Request>", escape(holdingNo));
 			XmlDocument answer = call(eCTSServiceType.Get_Cattle_On_Holding, request);
+			if (answer.DocumentElement == null || answer.DocumentElement.Name == "Error")
+			{
+				new ErrorLog(new Exception(), "CTS refused the cattle on holding " + holdingNo + ": " + answer.OuterXml);
+			}
 			foreach (XmlNode animal in answer.SelectNodes("//Animal"))
 			{
 				DataRow row = pTable.NewRow();

@@ -21,7 +21,6 @@ it is told in memory.
     python3 stubs/aphis/aphis.py --port 18085 --agent YOUR_GATEWAY_ID --password YOUR_PASSWORD --data aphis.json
 """
 import argparse, datetime, http.cookies, json, threading, uuid, os, sys
-import xml.etree.ElementTree as ET
 from xml.sax.saxutils import escape
 sys.path.insert(0, os.path.join(os.path.dirname(os.path.abspath(__file__)), ".."))
 import standin
@@ -56,16 +55,6 @@ def date(text):
         return datetime.datetime.strptime((text or "").strip(), "%d/%m/%Y").date()
     except ValueError:
         return None
-
-
-def value(e):
-    """A request element as a string, a list (the arrays the code sends) or a dict of its children."""
-    name = e.tag.split("}")[-1]
-    if name in ARRAYS:
-        return [value(c) for c in e]
-    if len(e) == 0:
-        return None if e.get("{http://www.w3.org/2001/XMLSchema-instance}nil") == "true" else (e.text or "")
-    return {c.tag.split("}")[-1]: value(c) for c in e}
 
 
 def xml(name, v):
@@ -281,21 +270,13 @@ OPERATIONS = {"GetListOfAnimals": list_of_animals, "GetRegisterBirthInfo": birth
 class Handler(standin.Handler):
     content_type = "text/xml; charset=utf-8"
 
-    def answer(self, code, body, headers=()):
-        self.send(code, '<?xml version="1.0" encoding="utf-8"?><soap:Envelope xmlns:soap="http://schemas.xmlsoap.org/soap/envelope/" '
-                  'xmlns:a="http://InfoObjects.aphis.amtsybex.com" xmlns:s="services.AphisServices"><soap:Body>%s</soap:Body></soap:Envelope>'
-                  % body, headers)
-
-    def fault(self, text):
-        self.answer(500, "<soap:Fault><faultcode>soap:Client</faultcode><faultstring>%s</faultstring></soap:Fault>" % escape(text))
+    def answer(self, body, headers=()):
+        self.soap_answer(200, body, ' xmlns:a="http://InfoObjects.aphis.amtsybex.com" xmlns:s="services.AphisServices"', headers)
 
     def do_POST(self):
-        try:
-            body = ET.fromstring(self.rfile.read(int(self.headers.get("Content-Length", 0))))
-            call = body.find("{http://schemas.xmlsoap.org/soap/envelope/}Body")[0]
-        except (ET.ParseError, TypeError, IndexError):
-            return self.fault("Malformed SOAP request")
-        name, p = call.tag.split("}")[-1], {c.tag.split("}")[-1]: value(c) for c in call}
+        name, p = self.soap_request(ARRAYS)
+        if name is None:
+            return self.soap_fault("Malformed SOAP request")
         cookie = http.cookies.SimpleCookie(self.headers.get("Cookie", ""))
         with lock:
             if name == "Login":
@@ -303,17 +284,17 @@ class Handler(standin.Handler):
                 key = uuid.uuid4().hex
                 if ok:
                     sessions.add(key)
-                return self.answer(200, '<LoginResponse xmlns="http://tempuri.org/"><LoginResult>%s</LoginResult></LoginResponse>'
+                return self.answer('<LoginResponse xmlns="http://tempuri.org/"><LoginResult>%s</LoginResult></LoginResponse>'
                                    % ("true" if ok else "false"), [("Set-Cookie", "APHISSESSION=%s; path=/" % key)] if ok else [])
             if name not in OPERATIONS:
-                return self.fault("No operation " + name)
+                return self.soap_fault("No operation " + name)
             if "APHISSESSION" not in cookie or cookie["APHISSESSION"].value not in sessions:
-                return self.fault("Not logged in through the Government Gateway")
+                return self.soap_fault("Not logged in through the Government Gateway")
             try:
                 result = OPERATIONS[name](p)
             except (KeyError, AttributeError, TypeError) as e:
-                return self.fault("Malformed %s request: %s" % (name, e))
-            self.answer(200, '<%sResponse xmlns="http://www.dardni.gov.uk/"><%sResult>%s</%sResult></%sResponse>'
+                return self.soap_fault("Malformed %s request: %s" % (name, e))
+            self.answer('<%sResponse xmlns="http://www.dardni.gov.uk/"><%sResult>%s</%sResult></%sResponse>'
                         % (name, name, "".join(xml(k, v) for k, v in result.items()), name, name))
 
 

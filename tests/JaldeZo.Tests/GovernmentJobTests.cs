@@ -15,7 +15,8 @@ using Xunit;
 namespace JaldeZo.Tests
 {
     /// <summary>
-    /// ExternalInterfaceManager's government registrations: the APHIS web services (stubs/aphis) for NI herds.
+    /// ExternalInterfaceManager's government registrations: the APHIS web services (stubs/aphis) for NI herds, BCMS's
+    /// CTS web service and agent (stubs/bcms) for GB herds.
     /// </summary>
     [Collection("database")]
     public class GovernmentJobTests
@@ -75,12 +76,13 @@ namespace JaldeZo.Tests
             return cow;
         }
 
-        private static void calving(Animal pCow, string pCalf, string pBorn)
+        /// <summary>A calving recorded, as the calving page records it, for APHIS (or for BCMS)</summary>
+        private static void calving(Animal pCow, string pCalf, string pBorn, bool pForBcms = false)
         {
             new TagList(pCow.InternalHerdID).AddFreeTagList(new ArrayList { pCalf }, true);
             BreedingEvent calving = new BreedingEvent(eBreedingEventType.Birth);
             calving.AddBirthEvent(pCow.InternalAnimalID, pCalf, "Female", "Black and White", "Holstein", pBorn, "Left", "", "herdsman", "NoAssistance",
-                "Yes", "Yes", "", "Big Bull", "", "Straw", true, false, true, false, false, "", "N", 0, "", "", 0, false, "");
+                "Yes", "Yes", "", "Big Bull", "", "Straw", true, false, !pForBcms, false, false, "", "N", 0, "", "", 0, pForBcms, "");
             calving.AddToDatabase();
         }
 
@@ -276,6 +278,83 @@ namespace JaldeZo.Tests
                 finally
                 {
                     aphis.Kill();
+                }
+            }
+        }
+
+        private static string bcmsCow(string pTag, string pFrom)
+        {
+            return "{\"AnimalNumber\": \"" + pTag + "\", \"Col\": \"BW\", \"Brd\": \"HOL\", \"Sex\": \"F\", \"DOB\": \"01/01/2019\", " +
+                "\"InDate\": \"01/01/2019\", \"GenDamNo\": \"\", \"SurDamNo\": \"\", \"Sire\": \"\", \"from\": \"" + pFrom + "\"}";
+        }
+
+        private static string[] govWrites(long pHerdID, eGovWriteType pType, bool pWritten)
+        {
+            return new GovWrite(eGovDatabaseType.BCMS, pHerdID).ListWrites(pWritten, pType).Rows.Cast<DataRow>()
+                .Select(r => r["NationalID"].ToString().Trim() + " " + r["Reply"].ToString().Trim()).OrderBy(t => t).ToArray();
+        }
+
+        [Fact]
+        public void BcmsRegistrationsAndTheHerdSyncGoThroughTheCtsServiceAndItsAgent()
+        {
+            string n = numbers.Next(1000, 9999).ToString(), holding = "12/345/" + n, other = "12/346/" + n;
+            long herdID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Vale Farm").EnterpriseID, "", "", "", "", "", "", "", "", "2025",
+                "0", "0", "0", "0", "", "", "40", "0", false).AddHerd(holding, "Dairy", false, "4", "vale", "secret", eGovRegType.BCMS, false, "");
+            string[] tags = { "UK12345" + n + "1", "UK12345" + n + "2", "UK12346" + n + "3", "UK12346" + n + "4", "UK12345" + n + "5", "UK12345" + n + "6", "UK12346" + n + "7" };
+            Animal mother = farmCow(herdID, tags[0]), sold = farmCow(herdID, tags[1]);
+            string data = Path.GetTempFileName();
+            File.WriteAllText(data, "{\"holdings\": [{\"holding\": \"" + holding + "\", \"username\": \"vale\", \"password\": \"secret\", \"tags\": [\"" + tags[4] + "\"], " +
+                "\"animals\": [" + bcmsCow(tags[0], "") + ", " + bcmsCow(tags[1], "") + ", " + bcmsCow(tags[5], other) + "]}, " +
+                "{\"holding\": \"" + other + "\", \"username\": \"hill\", \"password\": \"x\", \"animals\": [" + bcmsCow(tags[2], "") + ", " + bcmsCow(tags[6], "") + "]}]}");
+            using (Process bcms = Programs.StartStandIn("bcms/bcms.py", "--port 18086 --data \"" + data + "\""))
+            {
+                try
+                {
+                    // a calving, a sale and two purchases (one of a cow BCMS does not know) registered through the CTS service
+                    calving(mother, tags[4], DateTime.Today.AddDays(-2).ToString("dd/MM/yyyy"), true);
+                    DataAccess da = new DataAccess();
+                    da.StartTransaction();
+                    sold.Move(eDisposalType.Sale, "Mart One", DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), da, false, 0, true);
+                    foreach (string bought in new[] { tags[2], tags[3] })
+                    {
+                        Animal a = new Animal("", bought, (int)eAnimalSex.Female, 2, 1, herdID, new DateTime(2019, 1, 1), DateTime.Today, "");
+                        a.SetUpdateBcmsMove();
+                        a.AddToDatabaseTransaction(da);
+                    }
+                    da.CommitTransaction();
+                    GovWrite writes = new GovWrite(eGovDatabaseType.BCMS, herdID);
+                    foreach (eGovWriteType type in new[] { eGovWriteType.Birth, eGovWriteType.MoveOff, eGovWriteType.MoveOn })
+                        writes.RegisterEntries(type, herdID);
+                    Assert.Equal(new[] { tags[1] + " Movement off " + holding + " registered", tags[4] + " Birth of " + tags[4] + " registered",
+                        tags[2] + " Movement on " + holding + " registered" },
+                        govWrites(herdID, eGovWriteType.Birth, true).Concat(govWrites(herdID, eGovWriteType.MoveOff, true)).Concat(govWrites(herdID, eGovWriteType.MoveOn, true)).OrderBy(t => t));
+                    Assert.Equal(new[] { tags[3] + " Animal " + tags[3] + " is not known to BCMS" }, govWrites(herdID, eGovWriteType.MoveOn, false));
+
+                    // the sync: the cow only BCMS holds came in from the other holding, as the agent reads it; the one BCMS does
+                    // not know stays unanswered
+                    DataSet bcmsOnly, farmOnly, differing;
+                    Assert.True(new BCMS(holding, "vale", "secret").CheckInconsistancies(herdID, out bcmsOnly, out farmOnly, out differing));
+                    Assert.Equal(tags[5], bcmsOnly.Tables[0].Rows.Cast<DataRow>().Single()["NationalID"]);
+                    Assert.Equal(tags[3], farmOnly.Tables[0].Rows.Cast<DataRow>().Single()["NationalID"]);
+                    Assert.Empty(differing.Tables[0].Rows);
+                    DataTable moves = null;
+                    Assert.True(Programs.WaitFor(() => new BCMS(holding, "vale", "secret").GetMovements(true, herdID, out moves, "", false, 50, false), 15000));
+                    Assert.Equal(new object[] { new DateTime(2019, 1, 1), other }, new[] { moves.Rows[0]["MoveDate"], moves.Rows[0]["FromTo"] });
+                    Assert.False(new BCMS(holding, "vale", "secret").GetMovements(false, herdID, out moves, "", false, 50, false));
+                    Thread.Sleep(1500);
+                    Assert.False(new BCMS(holding, "vale", "secret").GetMovements(false, herdID, out moves, "", false, 50, false));
+
+                    // the other holding downloaded into an empty herd; a wrong password is refused
+                    long otherID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Hill Farm").EnterpriseID).AddHerd(other, "Dairy", false, "4", "hill", "x",
+                        eGovRegType.BCMS, false, "");
+                    Assert.True(new BCMS(other, "hill", "x").InitialDownload(otherID, false));
+                    Assert.Equal(tags[6], new Herd(otherID).ListAllHerd().Tables[0].Rows.Cast<DataRow>().Single()["NationalID"].ToString().Trim());
+                    Exception refused = Assert.ThrowsAny<Exception>(() => new BCMS(other, "hill", "wrong").InitialDownload(otherID, true));
+                    Assert.Contains("Invalid username or password", refused.Message);
+                }
+                finally
+                {
+                    bcms.Kill();
                 }
             }
         }
