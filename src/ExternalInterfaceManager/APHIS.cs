@@ -57,12 +57,12 @@ namespace ExternalInterfaceManager
 		private const string DEAD_ANIMAL_TAG = "<td>dead</td>";
 		private const string APHIS_DAM_PROBLEM = "UNDEFINED ERROR WHILST PROCESSING ANIMAL"; 
 
-		private static string aphisURL = "https://eservices.ruralni.gov.uk/eservices/aphis/";
+		private static string aphisURL = DatabaseInteraction.DataAccess.Setting("AphisSiteURL", "https://eservices.ruralni.gov.uk/eservices/aphis/");
 		private static string aphisMarketURL = "https://www2.dardni.gov.uk/AphisPortals/eservices/elivestock/";
 
 
 		// Aphis URLs
-		private string verifyURL = "https://www2.dardni.gov.uk/AphisPortals/Login.aspx";
+		private string verifyURL = DatabaseInteraction.DataAccess.Setting("AphisURL", "https://www2.dardni.gov.uk") + "/AphisPortals/Login.aspx";
 		private string movementNotifyURL = aphisURL + "MV-Move-Nav.asp";
 		private string movementNavURL = aphisURL + "MV-CheckODT-Process.asp";
 		private string movementFacilityURL = aphisURL + "MV-Process.asp";

@@ -96,7 +96,9 @@ namespace ExternalInterfaceManager
     {
         ScreenScrape = 0,
         XmlFile = 1,
-        Browser = 2
+        // the web pages' forms, posted as a browser would: the screen-scraping method APHIS.RegisterEntries takes when
+        // none is set
+        Browser = ScreenScrape
     }
 
     public enum eTagType

@@ -12,15 +12,25 @@ ExternalInterfaceManager.APHIS_WS calls through the proxies of src/Aphis*NS and 
   AnimalMovement         "Create": moves animals of the herd to a farm, market or abattoir (its number with an A),
                          "Retrieve": the facilities of that kind;
   BuyerConfirmation      the buyer confirms a movement notified to its herd.
+It also serves the pages of the legacy APHIS Online site (eservices/aphis/*.asp, and AphisPortals/Login.aspx) that
+ExternalInterfaceManager.APHIS posts forms to and reads back, built from the same herds in the shape its parser reads:
+  Login.aspx (PortalID, password: a herd's portal account) "You have successfully logged in" and a session cookie;
+  RB-Process.asp, RD-Process.asp, RS-Process.asp  a birth, death or still-birth of the session's herd: a "Confirmation
+                         ID" table with the confirmation in bold, else a cell "ERROR: <why>";
+  AN-Process.asp (txtNumber)  the animal's details (its herd, "Dead" when dead), else a cell "ERROR: ...";
+  MV-Animal-Nav.asp?Direction=IN|OUT then MV-Animal-Process.asp (dayFrom, monthFrom, yearFrom, dayTo, ...)
+                         the herd's moves in or out: under "Animals Moved In" (or Out) a table whose rows after its
+                         title and heading rows hold tag, colour, sex, breed, DOB, move date, document and from (to);
+  other pages: an empty page of the site.
 Every operation but Login wants the session; without it the answer is a SOAP fault. A herd is known by the customer
 number it belongs to; what is refused comes back in the answer's error fields. It starts from a JSON data file:
 "herds", each with herdNo, customer, type (Farm, Market or Abattoir), forename, surname, addressLine1-4, postcode,
-tags (unused) and animals (animalNo, DOB dd/mm/yyyy, sex M or F, breed, colour, damNo, inDate, FQAS), and keeps what
+portal and portalPassword (the keeper's legacy site account), tags (unused) and animals (animalNo, DOB dd/mm/yyyy, sex M or F, breed, colour, damNo, inDate, FQAS), and keeps what
 it is told in memory.
 
     python3 stubs/aphis/aphis.py --port 18085 --agent YOUR_GATEWAY_ID --password YOUR_PASSWORD --data aphis.json
 """
-import argparse, datetime, http.cookies, json, threading, uuid, os, sys
+import argparse, datetime, http.cookies, json, threading, urllib.parse, uuid, os, sys
 from xml.sax.saxutils import escape
 sys.path.insert(0, os.path.join(os.path.dirname(os.path.abspath(__file__)), ".."))
 import standin
@@ -39,6 +49,7 @@ for h in herds.values():
         animals[a["animalNo"]] = a
 notifications = {}
 sessions = set()
+portal_sessions = {}  # legacy site cookie -> {"herd": herdNo, "direction": IN or OUT}
 counter = [0]
 lock = threading.Lock()
 ARRAYS = {"animalInfoList", "animalsInMovement", "animalsOnMovement"}
@@ -267,13 +278,92 @@ OPERATIONS = {"GetListOfAnimals": list_of_animals, "GetRegisterBirthInfo": birth
               "RegisterStillborn": register_stillborn, "AnimalMovement": animal_movement, "BuyerConfirmation": buyer_confirmation}
 
 
+def page(body):
+    return "<html><head><title>APHIS Online</title></head><body>%s</body></html>" % body
+
+
+def confirmation(result, key):
+    """A registration's answer page: the confirmation table, or the error cell."""
+    if result.get("error") or not result.get(key, "x"):
+        return page("<table><tr><td>ERROR: %s</td></tr></table>" % escape(result.get("error") or "Not registered"))
+    return page("<table><tr><th>Confirmation ID</th></tr><tr><td>Confirmation ID</td><td><b>%s</b></td></tr></table>" % escape(result[key]))
+
+
+def site_page(name, form, session):
+    """A page of the legacy APHIS Online site for the herd the session's keeper logged in to."""
+    h = herds[session["herd"]]
+    g = {"clntRefNo_BusId": str(h["customer"]), "herdNo": h["herdNo"]}
+    when = lambda prefix="": "%s/%s/%s" % (form.get("day" + prefix, "").zfill(2), form.get("month" + prefix, "").zfill(2), form.get("year" + prefix, ""))
+    if name in ("RB-Process.asp", "RD-Process.asp", "RS-Process.asp") and form.get("txtPassword") != h.get("portalPassword"):
+        return page("<table><tr><td>ERROR: Password incorrect</td></tr></table>")
+    if name == "RB-Process.asp":
+        result = register_birth({"rbi": {"genericInput": g, "animalInfoList": [{"animalNo": form.get("selTagNo"), "sex": form.get("selSex"),
+                                 "colour": form.get("selColour"), "breed": form.get("selBreed"), "DOB": when(), "damNo": form.get("hidDamNo")}]}})
+        done = result.get("animalsSuccessful") or []
+        refused = result.get("animalsUnSuccessful") or []
+        return confirmation({"confirmationId": done[0][1]["confirmationId"]} if done else {"error": refused[0][1]["errorMessage"] if refused else result["error"]},
+                            "confirmationId")
+    if name == "RD-Process.asp":
+        return confirmation(register_death({"rdi": {"genericInput": g, "animalNo": form.get("selTagNo"), "deathDate": when(),
+                                                    "disposalManner": form.get("hidManner"), "disposalPlace": form.get("hidPlace")}}), "confirmationId")
+    if name == "RS-Process.asp":
+        return confirmation(register_stillborn({"rsi": {"genericInput": g, "damNo": form.get("hidDamNo"), "DOB": when(),
+                                                        "comment": form.get("hidComment")}}), "confirmationId")
+    if name == "AN-Process.asp":
+        a = animals.get((form.get("txtNumber") or "").strip())
+        if a is None:
+            return page("<table><tr><td>ERROR: Animal number %s not found</td></tr></table>" % escape(form.get("txtNumber", "")))
+        return page("<table><tr><td>Animal No</td><td>%s</td></tr><tr><td>DOB</td><td>%s</td></tr><tr><td>Herd</td><td>%s</td></tr>"
+                    "<tr><td>Status</td><td>%s</td></tr></table>" % (escape(a["animalNo"]), a["DOB"], a["herdNo"], "Dead" if a["herdNo"] == "DEAD" else "Alive"))
+    if name == "MV-Animal-Process.asp":
+        into = session.get("direction") == "IN"
+        result = movement_info({"customerId": h["customer"], "herdNo": h["herdNo"], "ami": {"direction": session.get("direction"),
+                                "startDate": when("From"), "endDate": when("To")}})
+        if result["error"]:
+            return page("<table><tr><td>ERROR: %s</td></tr></table>" % escape(result["error"]))
+        title = "Animals Moved In" if into else "Animals Moved Out"
+        rows = "".join("<tr>%s</tr>" % "".join("<td>%s</td>" % escape(m[k]) for k in ("animalNo", "colour", "sex", "breed", "DOB", "moveDate",
+                       "movementDocument", "fromHerd" if into else "toHerd")) for _, m in result["animalMovementInfo"])
+        return page("<h1>%s</h1><h2>%s</h2><table><tr><td>Herd %s</td></tr><tr><th>Animal No</th><th>Colour</th><th>Sex</th><th>Breed</th>"
+                    "<th>DOB</th><th>Move Date</th><th>Document</th><th>%s</th></tr>%s</table>" % (title, title, h["herdNo"], "From" if into else "To", rows))
+    return page("")
+
+
 class Handler(standin.Handler):
     content_type = "text/xml; charset=utf-8"
 
     def answer(self, body, headers=()):
         self.soap_answer(200, body, ' xmlns:a="http://InfoObjects.aphis.amtsybex.com" xmlns:s="services.AphisServices"', headers)
 
+    def site(self):
+        """The legacy site's pages: the log-in, then the session's pages."""
+        url = urllib.parse.urlsplit(self.path)
+        name = url.path.rsplit("/", 1)[-1]
+        length = int(self.headers.get("Content-Length", 0) or 0)
+        form = {k: v[0] for k, v in urllib.parse.parse_qs(self.rfile.read(length).decode("cp1252") if length else "").items()}
+        cookie = http.cookies.SimpleCookie(self.headers.get("Cookie", ""))
+        self.content_type = "text/html"
+        with lock:
+            if name == "Login.aspx":
+                h = next((h for h in herds.values() if h.get("portal") and h["portal"] == form.get("PortalID") and h.get("portalPassword") == form.get("password")), None)
+                key = uuid.uuid4().hex
+                if h is not None:
+                    portal_sessions[key] = {"herd": h["herdNo"]}
+                return self.send(200, page("You have successfully logged in" if h else "Login failed: check your Portal ID and password"),
+                                 [("Set-Cookie", "ASPSESSION=%s; path=/" % key)])
+            session = portal_sessions.get(cookie["ASPSESSION"].value) if "ASPSESSION" in cookie else None
+            if session is None:
+                return self.send(200, page("Your session has expired, please log in"))
+            if name == "MV-Animal-Nav.asp":
+                session["direction"] = urllib.parse.parse_qs(url.query).get("Direction", [""])[0]
+            self.send(200, site_page(name, form, session))
+
+    def do_GET(self):
+        self.site()
+
     def do_POST(self):
+        if not self.headers.get("Content-Type", "").startswith("text/xml"):
+            return self.site()
         name, p = self.soap_request(ARRAYS)
         if name is None:
             return self.soap_fault("Malformed SOAP request")

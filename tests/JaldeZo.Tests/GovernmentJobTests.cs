@@ -28,7 +28,8 @@ namespace JaldeZo.Tests
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
         }
 
-        /// <summary>A farm with an NI herd registered for the APHIS web services under its customer number.</summary>
+        /// <summary>A farm with an NI herd registered for the APHIS web services under its customer number (without one, the
+        /// keeper's portal account u, p reaches the legacy APHIS site).</summary>
         private static long aphisHerd(string pHerdNo, string pCustomer)
         {
             // the farm's details, as the sign-up records them, and its herd
@@ -36,7 +37,7 @@ namespace JaldeZo.Tests
                 "0", "0", "0", "", "", "40", "0", false).AddHerd(pHerdNo, "Dairy", false, "4", "u", "p", eGovRegType.APHIS, false, "");
             Herd herd = new Herd(herdID);
             herd.LoadFromDatabase();
-            herd.ClientRefNo = pCustomer;
+            herd.ClientRefNo = pCustomer == "" ? null : pCustomer;
             herd.UpdateDatabase();
             return herdID;
         }
@@ -53,7 +54,7 @@ namespace JaldeZo.Tests
         {
             return "{\"herdNo\": \"" + pHerdNo + "\", \"customer\": " + pCustomer + ", \"type\": \"Farm\", \"forename\": \"Sam\", \"surname\": \"Glen\", " +
                 "\"addressLine1\": \"3 Hill\", \"addressLine2\": \"\", \"addressLine3\": \"Enniskillen\", \"addressLine4\": \"\", \"postcode\": \"BT74 1AA\", " +
-                "\"tags\": [" + pTags + "], \"animals\": [" + pAnimals + "]}";
+                "\"portal\": \"u\", \"portalPassword\": \"p\", \"tags\": [" + pTags + "], \"animals\": [" + pAnimals + "]}";
         }
 
         private static string aphisCow(string pTag, string pBorn)
@@ -134,6 +135,52 @@ namespace JaldeZo.Tests
                     // (the batch's last answer stands as the reply of each still-birth)
                     Assert.Equal(new[] { dam2 + " Success" }, writes(herdID, eAphisUpdateType.StillBorn, true));
                     Assert.Equal(stranger, writes(herdID, eAphisUpdateType.StillBorn, false).Single().Substring(0, stranger.Length));
+                }
+                finally
+                {
+                    aphis.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void LegacyAphisSiteTakesTheQueuedCalfDeathAndStillBirthAndListsTheMoves()
+        {
+            string herdNo = numbers.Next(300000, 399999).ToString();
+            long herdID = aphisHerd(herdNo, "");
+            string dam = "UK 9 " + herdNo + " 00001", dam2 = "UK 9 " + herdNo + " 00002", calf = "UK 9 " + herdNo + " 00012";
+            Animal cow = farmCow(herdID, dam), cow2 = farmCow(herdID, dam2);
+            string born = DateTime.Today.AddDays(-3).ToString("dd/MM/yyyy");
+            calving(cow, calf, born);
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            new Animal(cow2.InternalAnimalID).Move(eDisposalType.Death, "1", DateTime.Today.AddDays(-1).ToString("dd/MM/yyyy"), da, true, 0, false);
+            da.CommitTransaction();
+            BreedingEvent abortion = new BreedingEvent(eBreedingEventType.Abortion);
+            abortion.AddAbortionEvent(cow.InternalAnimalID, born, "born dead", "herdsman", true);
+            abortion.AddToDatabase();
+            using (Process aphis = startAphis("YOUR_GATEWAY_ID", aphisFarm(herdNo, "4405", "\"" + calf + "\"", aphisCow(dam, "01/01/2019") + ", " + aphisCow(dam2, "01/01/2019"))))
+            {
+                try
+                {
+                    // the batch run posts each to the site's forms with the keeper's portal account (the herd has no customer number)
+                    foreach (eAphisUpdateType type in new[] { eAphisUpdateType.Birth, eAphisUpdateType.Death, eAphisUpdateType.StillBorn })
+                        new AphisWrite(0, herdID).RegisterEntries(type, herdID);
+                    Assert.Equal(new[] { calf + " B000001", dam2 + " D000002", dam + " S000003" },
+                        writes(herdID, eAphisUpdateType.Birth, true).Concat(writes(herdID, eAphisUpdateType.Death, true)).Concat(writes(herdID, eAphisUpdateType.StillBorn, true)));
+
+                    APHIS site = new APHIS(herdNo);
+                    site.Authenticate("u", "p");
+                    Assert.Equal(2, site.CheckNumber(dam2));
+                    Assert.Equal(0, site.CheckNumber("UK 9 " + herdNo + " 00099"));
+                    DataRow moved = site.GetMovements(herdNo, true, DateTime.Today.AddDays(-5), DateTime.Today, true, false).Rows.Cast<DataRow>().Single();
+                    Assert.Equal(new[] { calf, born, "B000001" }, new[] { moved["NationalID"], moved["MoveDate"], moved["MoveDocument"] });
+                    Assert.Equal("DEAD", site.GetMovements(herdNo, false, DateTime.Today.AddDays(-5), DateTime.Today, true, false).Rows[0]["FromTo"]);
+
+                    // a wrong portal password is not let in
+                    APHIS stranger = new APHIS(herdNo);
+                    stranger.Authenticate("u", "wrong");
+                    Assert.False(stranger.IsAuthenticated);
                 }
                 finally
                 {
