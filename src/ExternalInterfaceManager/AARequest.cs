@@ -89,12 +89,16 @@ namespace ExternalInterfaceManager
 		}
 
 		/// <summary>
-		/// The herd's free tags, one a line, once answered; requests them when not asked yet
+		/// The herd's free tags, one a line: requests them when not asked yet and waits up to a minute for the answer
+		/// (BCMS.GetFreeTags clears the request once it has read it)
 		/// </summary>
 		public string RequestBCMSTags()
 		{
 			string answer;
-			getAnswer(REQUEST_TAGS, out answer);
+			for (int wait = 0; !getAnswer(REQUEST_TAGS, out answer) && wait < 120; wait++)
+			{
+				System.Threading.Thread.Sleep(500);
+			}
 			return answer;
 		}
 

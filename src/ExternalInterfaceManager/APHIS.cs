@@ -2273,6 +2273,7 @@ namespace ExternalInterfaceManager
 			
 			StreamReader readStream= new StreamReader(webResponse.GetResponseStream(), enc);
 			string aphisHtml = readStream.ReadToEnd();
+			webResponse.Close();
 
 			webRequest = (HttpWebRequest)WebRequest.Create(this.movementFacility2URL);
             webRequest.Timeout = APHIS_REQUEST_TIMEOUT_LONG;
@@ -2295,6 +2296,7 @@ namespace ExternalInterfaceManager
 
 			readStream= new StreamReader(webResponse.GetResponseStream(), enc);
 			aphisHtml = readStream.ReadToEnd();
+			webResponse.Close();
 			
 			// Reverse engineer Aphis list
 			char[] sep = "|".ToCharArray();

@@ -21,7 +21,14 @@ ExternalInterfaceManager.APHIS posts forms to and reads back, built from the sam
   MV-Animal-Nav.asp?Direction=IN|OUT then MV-Animal-Process.asp (dayFrom, monthFrom, yearFrom, dayTo, ...)
                          the herd's moves in or out: under "Animals Moved In" (or Out) a table whose rows after its
                          title and heading rows hold tag, colour, sex, breed, DOB, move date, document and from (to);
+  MV-Process.asp, MV-Process-Nav.asp (hidFacility ABAT or MARK, hidToHerd)  the herd's animals to choose from;
+  MV-Move-Nav.asp (hidToHerd, hidAddedAnimals |tag|tag, hidMoveDate)  notifies the movement to the abattoir (its
+                         number with an A) or market: a page of hidden fields naming the movement document and, in
+                         hidBase, the address of the MC2 print page (MV-MC2a.asp) on its HTTPS port, else a cell
+                         "ERROR: ..."; MV-MC2a.asp (PrintInfo: the document) the MC2 of the movement;
   other pages: an empty page of the site.
+With --tls-port it also listens there over HTTPS (a certificate for 127.0.0.1 made with openssl when it starts), as
+the site sends the MC2 print to https://<hidBase>.
 Every operation but Login wants the session; without it the answer is a SOAP fault. A herd is known by the customer
 number it belongs to; what is refused comes back in the answer's error fields. It starts from a JSON data file:
 "herds", each with herdNo, customer, type (Farm, Market or Abattoir), forename, surname, addressLine1-4, postcode,
@@ -40,6 +47,7 @@ parser.add_argument("--port", type=int, default=18085)
 parser.add_argument("--agent", required=True)
 parser.add_argument("--password", required=True)
 parser.add_argument("--data", required=True)
+parser.add_argument("--tls-port", type=int)
 args = parser.parse_args()
 herds = {h["herdNo"]: h for h in json.load(open(args.data))["herds"]}
 animals = {}
@@ -315,6 +323,24 @@ def site_page(name, form, session):
             return page("<table><tr><td>ERROR: Animal number %s not found</td></tr></table>" % escape(form.get("txtNumber", "")))
         return page("<table><tr><td>Animal No</td><td>%s</td></tr><tr><td>DOB</td><td>%s</td></tr><tr><td>Herd</td><td>%s</td></tr>"
                     "<tr><td>Status</td><td>%s</td></tr></table>" % (escape(a["animalNo"]), a["DOB"], a["herdNo"], "Dead" if a["herdNo"] == "DEAD" else "Alive"))
+    if name in ("MV-Process.asp", "MV-Process-Nav.asp"):
+        return page("<table>%s</table>" % "".join("<tr><td>%s</td></tr>" % escape(a["animalNo"]) for a in herd_animals(h["herdNo"])))
+    if name == "MV-Move-Nav.asp":
+        kind = {"ABAT": "Abattoir", "MARK": "Market"}.get(form.get("hidFacility"))
+        result = animal_movement({"wsIn": {"genericInput": g, "mode": "Create", "facility": kind, "toHerd": form.get("hidToHerd"),
+                                           "moveDate": form.get("hidMoveDate"), "animalsInMovement": (form.get("hidAddedAnimals") or "").split("|")}})
+        if not result["success"]:
+            return page("<table><tr><td>ERROR: %s %s</td></tr></table>" % (escape(result["error"]), escape(" ".join(result.get("alerts", [])))))
+        fields = {"hidType": "MC2", "hidDBEnv": "", "hidClient": str(h["customer"]), "hidPortalID": h.get("portal", ""), "hidCode": "MV",
+                  "hidDocNo": result["notification"], "hidFromHerdNo": h["herdNo"], "hidToHerdNo": notifications[result["notification"]]["to"],
+                  "hidBase": "127.0.0.1:%s/eservices/aphis/MV-MC2a.asp" % args.tls_port}
+        return page("<form>%s</form>" % "".join('<input type="hidden" id="%s" value="%s">' % (k, escape(v)) for k, v in fields.items()))
+    if name == "MV-MC2a.asp":
+        note = notifications.get(form.get("PrintInfo", ""))
+        if note is None or note["from"] != h["herdNo"]:
+            return page("<table><tr><td>ERROR: No movement document %s</td></tr></table>" % escape(form.get("PrintInfo", "")))
+        return page("<h1>MC2 %s</h1><p>From herd %s to %s on %s</p><table>%s</table>" % (escape(form["PrintInfo"]), note["from"], note["to"], note["date"],
+                    "".join("<tr><td>%s</td></tr>" % escape(t) for t in note["animals"])))
     if name == "MV-Animal-Process.asp":
         into = session.get("direction") == "IN"
         result = movement_info({"customerId": h["customer"], "herdNo": h["herdNo"], "ami": {"direction": session.get("direction"),
@@ -388,4 +414,14 @@ class Handler(standin.Handler):
                         % (name, name, "".join(xml(k, v) for k, v in result.items()), name, name))
 
 
+if args.tls_port:
+    import http.server, ssl, subprocess, tempfile
+    folder = tempfile.mkdtemp()
+    subprocess.run(["openssl", "req", "-x509", "-newkey", "rsa:2048", "-nodes", "-days", "2", "-subj", "/CN=127.0.0.1", "-keyout",
+                    folder + "/key.pem", "-out", folder + "/cert.pem"], check=True, capture_output=True)
+    tls = http.server.ThreadingHTTPServer(("127.0.0.1", args.tls_port), Handler)
+    context = ssl.SSLContext(ssl.PROTOCOL_TLS_SERVER)
+    context.load_cert_chain(folder + "/cert.pem", folder + "/key.pem")
+    tls.socket = context.wrap_socket(tls.socket, server_side=True)
+    threading.Thread(target=tls.serve_forever, daemon=True).start()
 standin.serve(Handler, args.port)

@@ -13,7 +13,7 @@ CTSWebServiceInterface calls, and the BCMS agent that answers the AARequest rows
   Get_Register_*_Validation_Results  <Request><RequestID/></Request>: <Result WriteID= Written=1|0>text</Result> each.
 A wrong username or password for the holding is answered <Error>. Every half second the agent answers the outstanding
 AARequest rows (through psql) of herds whose MinistryHerdNumber is a holding it keeps: a movement in "date,from", a
-movement off "date,to", the holding's unused tags and its births one a line; a request it cannot answer stays
+movement off "date,to", the holding's unused tags (a calf registered takes its tag) and its births one a line; a request it cannot answer stays
 outstanding. It starts from a JSON data file: "holdings", each with holding, username, password, tags and animals
 (the columns above, Sex M or F, dates dd/mm/yyyy, and the holding it came from), and keeps what it is told in memory.
 
@@ -63,6 +63,8 @@ def register(holding, r):
             return 0, "Dam %s is not a female on holding %s" % (r.get("DamNationalID", ""), holding)
         if r.get("SexText") not in SEX or not r.get("BcmsBreedText"):
             return 0, "Sex or breed invalid"
+        if tag in holdings[holding].get("tags", []):
+            holdings[holding]["tags"].remove(tag)
         born = born.strftime("%d/%m/%Y")
         cattle[tag] = {"AnimalNumber": tag, "Col": "", "Brd": r["BcmsBreedText"], "Sex": SEX[r["SexText"]], "DOB": born, "InDate": born,
                        "GenDamNo": dam["AnimalNumber"], "SurDamNo": "", "Sire": "", "holding": holding,

@@ -47,7 +47,7 @@ namespace JaldeZo.Tests
         {
             string data = Path.GetTempFileName();
             File.WriteAllText(data, "{\"herds\": [" + string.Join(", ", pHerds) + "]}");
-            return Programs.StartStandIn("aphis/aphis.py", "--port 18085 --agent " + pAgent + " --password YOUR_PASSWORD --data \"" + data + "\"");
+            return Programs.StartStandIn("aphis/aphis.py", "--port 18085 --tls-port 18443 --agent " + pAgent + " --password YOUR_PASSWORD --data \"" + data + "\"");
         }
 
         private static string aphisFarm(string pHerdNo, string pCustomer, string pTags, string pAnimals)
@@ -69,6 +69,10 @@ namespace JaldeZo.Tests
             ws.Authenticate();
             return ws;
         }
+
+        /// <summary>The abattoir APHIS holds as a facility</summary>
+        private const string abattoir = "{\"herdNo\": \"A04999\", \"customer\": 9, \"type\": \"Abattoir\", \"forename\": \"\", \"surname\": \"Dungannon Meats\", " +
+            "\"addressLine1\": \"Quarry Road\", \"addressLine2\": \"\", \"addressLine3\": \"Dungannon\", \"addressLine4\": \"\", \"postcode\": \"BT70 1AA\", \"tags\": []}";
 
         private static Animal farmCow(long pHerdID, string pTag)
         {
@@ -159,7 +163,8 @@ namespace JaldeZo.Tests
             BreedingEvent abortion = new BreedingEvent(eBreedingEventType.Abortion);
             abortion.AddAbortionEvent(cow.InternalAnimalID, born, "born dead", "herdsman", true);
             abortion.AddToDatabase();
-            using (Process aphis = startAphis("YOUR_GATEWAY_ID", aphisFarm(herdNo, "4405", "\"" + calf + "\"", aphisCow(dam, "01/01/2019") + ", " + aphisCow(dam2, "01/01/2019"))))
+            using (Process aphis = startAphis("YOUR_GATEWAY_ID", aphisFarm(herdNo, "4405", "\"" + calf + "\"", aphisCow(dam, "01/01/2019") + ", " + aphisCow(dam2, "01/01/2019")),
+                abattoir))
             {
                 try
                 {
@@ -176,6 +181,23 @@ namespace JaldeZo.Tests
                     DataRow moved = site.GetMovements(herdNo, true, DateTime.Today.AddDays(-5), DateTime.Today, true, false).Rows.Cast<DataRow>().Single();
                     Assert.Equal(new[] { calf, born, "B000001" }, new[] { moved["NationalID"], moved["MoveDate"], moved["MoveDocument"] });
                     Assert.Equal("DEAD", site.GetMovements(herdNo, false, DateTime.Today.AddDays(-5), DateTime.Today, true, false).Rows[0]["FromTo"]);
+
+                    // the cow to the abattoir, and its MC2 from the site's print page (the stand-in's HTTPS certificate trusted); then
+                    // a cow that has left is refused
+                    bool done;
+                    System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => true;
+                    try
+                    {
+                        string mc2 = site.NotifyMovement("04999", "1", "|" + dam, DateTime.Today.ToString("dd/MM/yyyy"), "A", out done);
+                        Assert.True(done);
+                        Assert.Contains("From herd " + herdNo + " to A04999", mc2);
+                        Assert.Contains(dam, mc2);
+                        Assert.ThrowsAny<Exception>(() => site.NotifyMovement("04999", "1", "|" + dam, DateTime.Today.ToString("dd/MM/yyyy"), "A", out done));
+                    }
+                    finally
+                    {
+                        System.Net.ServicePointManager.ServerCertificateValidationCallback = null;
+                    }
 
                     // a wrong portal password is not let in
                     APHIS stranger = new APHIS(herdNo);
@@ -237,8 +259,6 @@ namespace JaldeZo.Tests
                 farmCow(sellerID, c);
             Directory.CreateDirectory("C:\\pdf");
             File.WriteAllBytes("C:\\pdf\\pdfLogo.jpg", Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACwAAAAAAQABAAACAkQBADs="));
-            string abattoir = "{\"herdNo\": \"A04999\", \"customer\": 9, \"type\": \"Abattoir\", \"forename\": \"\", \"surname\": \"Dungannon Meats\", " +
-                "\"addressLine1\": \"Quarry Road\", \"addressLine2\": \"\", \"addressLine3\": \"Dungannon\", \"addressLine4\": \"\", \"postcode\": \"BT70 1AA\", \"tags\": []}";
             using (Process aphis = startAphis("YOUR_GATEWAY_ID", aphisFarm(seller, "4401", "", string.Join(", ", cows.Select(c => aphisCow(c, "01/01/2019")))),
                 aphisFarm(buyer, "4402", "", ""), abattoir))
             {
@@ -350,7 +370,7 @@ namespace JaldeZo.Tests
             string[] tags = { "UK12345" + n + "1", "UK12345" + n + "2", "UK12346" + n + "3", "UK12346" + n + "4", "UK12345" + n + "5", "UK12345" + n + "6", "UK12346" + n + "7" };
             Animal mother = farmCow(herdID, tags[0]), sold = farmCow(herdID, tags[1]);
             string data = Path.GetTempFileName();
-            File.WriteAllText(data, "{\"holdings\": [{\"holding\": \"" + holding + "\", \"username\": \"vale\", \"password\": \"secret\", \"tags\": [\"" + tags[4] + "\"], " +
+            File.WriteAllText(data, "{\"holdings\": [{\"holding\": \"" + holding + "\", \"username\": \"vale\", \"password\": \"secret\", \"tags\": [\"" + tags[4] + "\", \"UK12345" + n + "9\"], " +
                 "\"animals\": [" + bcmsCow(tags[0], "") + ", " + bcmsCow(tags[1], "") + ", " + bcmsCow(tags[5], other) + "]}, " +
                 "{\"holding\": \"" + other + "\", \"username\": \"hill\", \"password\": \"x\", \"animals\": [" + bcmsCow(tags[2], "") + ", " + bcmsCow(tags[6], "") + "]}]}");
             using (Process bcms = Programs.StartStandIn("bcms/bcms.py", "--port 18086 --data \"" + data + "\""))
@@ -390,6 +410,10 @@ namespace JaldeZo.Tests
                     Assert.False(new BCMS(holding, "vale", "secret").GetMovements(false, herdID, out moves, "", false, 50, false));
                     Thread.Sleep(1500);
                     Assert.False(new BCMS(holding, "vale", "secret").GetMovements(false, herdID, out moves, "", false, 50, false));
+
+                    ArrayList free;
+                    Assert.True(new BCMS(herdID).GetFreeTags(out free));
+                    Assert.Equal(new object[] { "UK12345" + n + "9" }, free.ToArray());
 
                     // the other holding downloaded into an empty herd; a wrong password is refused
                     long otherID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Hill Farm").EnterpriseID).AddHerd(other, "Dairy", false, "4", "hill", "x",
