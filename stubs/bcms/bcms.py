@@ -13,8 +13,8 @@ CTSWebServiceInterface calls, and the BCMS agent that answers the AARequest rows
   Get_Register_*_Validation_Results  <Request><RequestID/></Request>: <Result WriteID= Written=1|0>text</Result> each.
 A wrong username or password for the holding is answered <Error>. Every half second the agent answers the outstanding
 AARequest rows (through psql) of herds whose MinistryHerdNumber is a holding it keeps: a movement in "date,from", a
-movement off "date,to", the holding's unused tags (a calf registered takes its tag) and its births one a line; a request it cannot answer stays
-outstanding. It starts from a JSON data file: "holdings", each with holding, username, password, tags and animals
+movement off "date,to", the holding's unused tags (a calf registered takes its tag) and its births one a line; a
+request it cannot answer stays outstanding. It starts from a JSON data file: "holdings", each with holding, username, password, tags and animals
 (the columns above, Sex M or F, dates dd/mm/yyyy, and the holding it came from), and keeps what it is told in memory.
 
     python3 stubs/bcms/bcms.py --port 18086 --database jaldezo --data bcms.json
