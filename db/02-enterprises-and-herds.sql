@@ -24,7 +24,11 @@ CREATE TABLE [Herd] (
     [GovType] int NULL,
     [Capacity] int NULL,
     -- a herd a consultant no longer follows (Consultant.ListInUseHerds, ListInUseLiveAnimals)
-    [Hidden] int NOT NULL DEFAULT 0
+    [Hidden] int NOT NULL DEFAULT 0,
+    -- a sheep flock's export (EAC) country and trade, and whether it uses DARD's test services (DARDWebServiceInterface)
+    [EacCountry] nvarchar(50) NULL,
+    [TypeOfTrade] nvarchar(50) NULL,
+    [IsTest] int NULL
 )
 GO
 

@@ -12,7 +12,7 @@ namespace AphisSccDownloadDoc {
     public class WS_SheepDocumentRequestClass : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public WS_SheepDocumentRequestClass() {
-            this.Url = "https://ws-www2.dardni.gov.uk/AphisSheepServices/services/WS_SheepDocumentRequest";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisSheepServices/services/WS_SheepDocumentRequest";
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="services.AphisSheepServices", ResponseNamespace="services.AphisSheepServices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

@@ -16,7 +16,7 @@ namespace JaldeZo.Tests
 {
     /// <summary>
     /// ExternalInterfaceManager's government registrations: the APHIS web services (stubs/aphis) for NI herds, BCMS's
-    /// CTS web service and agent (stubs/bcms) for GB herds.
+    /// CTS web service and agent (stubs/bcms) for GB herds, DARD's sheep services (stubs/dard-sheep).
     /// </summary>
     [Collection("database")]
     public class GovernmentJobTests
@@ -426,6 +426,37 @@ namespace JaldeZo.Tests
                 finally
                 {
                     bcms.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void SheepMovementDocumentsAreHandedOutByDardOnceEach()
+        {
+            string flockNo = numbers.Next(700000, 799999).ToString();
+            EnterpriseManager.FarmEnterprise farm = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID);
+            long flockID = farm.AddHerd(flockNo, "Sheep", false, "4", "fell", "secret", eGovRegType.APHIS, false, "");
+            long strangerID = farm.AddHerd(numbers.Next(700000, 799999).ToString(), "Sheep", false, "4", "fell", "wrong", eGovRegType.APHIS, false, "");
+            string data = Path.GetTempFileName();
+            File.WriteAllText(data, "{\"flocks\": [{\"herdNo\": \"" + flockNo + "\", \"username\": \"fell\", \"password\": \"secret\"}]}");
+            using (Process dard = Programs.StartStandIn("dard-sheep/sheep.py", "--port 18087 --data \"" + data + "\""))
+            {
+                try
+                {
+                    DARDWebServiceInterface scc = new DARDWebServiceInterface(flockID, eDardWebServiceType.Scc);
+                    Assert.Equal(new object[] { "S000000001", "S000000002", "S000000003" }, scc.LoadDocumentList(3, "S").ToArray());
+                    Assert.Equal(new object[] { "S000000004" }, scc.LoadDocumentList(1, "S").ToArray());
+
+                    // another flock's account, and too many documents at once, are refused
+                    DARDWebServiceInterface stranger = new DARDWebServiceInterface(strangerID, eDardWebServiceType.Scc);
+                    Assert.Empty(stranger.LoadDocumentList(3, "S"));
+                    Assert.Equal("1", stranger.ErrorCode);
+                    Assert.Empty(scc.LoadDocumentList(501, "S"));
+                    Assert.Equal("2", scc.ErrorCode);
+                }
+                finally
+                {
+                    dard.Kill();
                 }
             }
         }
