@@ -1,7 +1,6 @@
 """Plumbing shared by the HTTP stand-ins of stubs/<name>/ (geoserver, usda, sms-gateway, holstein, aphis, bcms,
-dard-sheep): a
-request handler that answers with a cp1252 body and logs nothing, SOAP 1.1 requests read and answered, and a server on
-127.0.0.1 that says when it is listening."""
+dard-sheep): a request handler that answers with a cp1252 body and logs nothing, SOAP 1.1 requests read and answered,
+and a server on 127.0.0.1 that says when it is listening."""
 import http.server
 import xml.etree.ElementTree as ET
 from xml.sax.saxutils import escape
