@@ -18,7 +18,7 @@ namespace AphisSccUploadMove {
     public class WS_SheepMoveToSccImplService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public WS_SheepMoveToSccImplService() {
-            this.Url = "https://ws-www2.dardni.gov.uk/AphisSccServices/services/WS_SheepFM2SCC";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisSccServices/services/WS_SheepFM2SCC";
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://sheepFM2SCC.aphisSccServices.services", ResponseNamespace="http://sheepFM2SCC.aphisSccServices.services", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

@@ -431,7 +431,7 @@ namespace JaldeZo.Tests
         }
 
         [Fact]
-        public void SheepMovementDocumentsAreHandedOutByDardOnceEach()
+        public void SheepMovementDocumentsAreHandedOutByDardOnceEachAndALotGoesToTheSccUnderOne()
         {
             string flockNo = numbers.Next(700000, 799999).ToString();
             EnterpriseManager.FarmEnterprise farm = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID);
@@ -446,6 +446,22 @@ namespace JaldeZo.Tests
                     DARDWebServiceInterface scc = new DARDWebServiceInterface(flockID, eDardWebServiceType.Scc);
                     Assert.Equal(new object[] { "S000000001", "S000000002", "S000000003" }, scc.LoadDocumentList(3, "S").ToArray());
                     Assert.Equal(new object[] { "S000000004" }, scc.LoadDocumentList(1, "S").ToArray());
+
+                    // a lot presented at the SCC under the first document, with its EIDs; that document once only
+                    Herd flock = new Herd(flockID);
+                    flock.LoadFromDatabase();
+                    SheepMovement presented = new SheepMovement(flock.EnterpriseID, eSheepMovementType.Presented);
+                    presented.InternalHerdID = flockID;
+                    presented.SetCommonValues(DateTime.Today, "TP1", "J Haulier", "Lorry", "AB12 CDE", "");
+                    presented.SetPresentedValues(0, 0, 2, 0, flockNo, "S000000001");
+                    presented.AddToDatabase();
+                    foreach (long eid in new[] { 826000222222001, 826000222222002 })
+                        new AnimalMovementNumber(eid, presented.MovementID, "Ewe").AddToDatabase();
+                    scc.UploadSCCMovementIn(presented.MovementID, flock.EnterpriseID);
+                    Assert.True(scc.Confirmation == "1", scc.ErrorMessage);
+                    scc.UploadSCCMovementIn(presented.MovementID, flock.EnterpriseID);
+                    Assert.Equal("0", scc.Confirmation);
+                    Assert.Contains("already used", scc.ErrorMessage);
 
                     // another flock's account, and too many documents at once, are refused
                     DARDWebServiceInterface stranger = new DARDWebServiceInterface(strangerID, eDardWebServiceType.Scc);
