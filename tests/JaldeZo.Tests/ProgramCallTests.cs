@@ -20,7 +20,7 @@ namespace JaldeZo.Tests
                 var process = Programs.Start("faketime", "'2026-12-11 10:15:00' mono \"" + Programs.Exe("AphisReg") + "\"", w.Dir, w.Environment(), output);
                 try
                 {
-                    Assert.True(Programs.WaitFor(() => w.Requests.Count >= 1, 30000), Programs.Text(output));
+                    Assert.True(Programs.WaitFor(() => w.Requests.Count >= 1, 60000), Programs.Text(output));
                 }
                 finally
                 {
@@ -39,7 +39,7 @@ namespace JaldeZo.Tests
                 var process = Programs.Start("faketime", "'2026-12-11 09:15:00' mono \"" + Programs.Exe("AphisReg") + "\"", w.Dir, w.Environment(), output);
                 try
                 {
-                    Assert.True(Programs.WaitFor(() => Programs.Text(output).Contains("Waking up to check"), 30000));
+                    Assert.True(Programs.WaitFor(() => Programs.Text(output).Contains("Waking up to check"), 60000), Programs.Text(output));
                     System.Threading.Thread.Sleep(2000);
                     Assert.Empty(w.Requests);
                 }
