@@ -104,16 +104,27 @@ def own_herd(customer, herd_no):
     return h if h is not None and str(h["customer"]) == str(customer).strip() else None
 
 
+def caller_herd(request):
+    """The herd a request's genericInput names, when it is its customer's."""
+    g = request.get("genericInput") or {}
+    return own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+
+
+def unknown_herd(p):
+    """The answer to a query naming a herd that is not its customer's."""
+    return {"error": "Herd %s not found for customer %s" % (p["herdNo"], p["customerId"])}
+
+
 def list_of_animals(p):
     h = own_herd(p["customerId"], p["herdNo"])
     if h is None:
-        return {"error": "Herd %s not found for customer %s" % (p["herdNo"], p["customerId"])}
+        return unknown_herd(p)
     herd = herd_animals(h["herdNo"])
     ages = [age_months(a) for a in herd]
     return {"animals": [("AnimalStatusInfo", {"DAMNo": a.get("damNo", ""), "DOB": a["DOB"], "FQASCode": a.get("FQAS", ""),
                         "animalNo": a["animalNo"], "breed": a["breed"], "colour": a["colour"], "inDate": a["inDate"],
-                        "sex": a["sex"], "sireNo": a.get("sireNo", ""), "statusCode": "OTMS" if age_months(a) > 30 else ""})
-                        for a in herd],
+                        "sex": a["sex"], "sireNo": a.get("sireNo", ""), "statusCode": "OTMS" if m > 30 else ""})
+                        for a, m in zip(herd, ages)],
             "between6And24Months": sum(1 for m in ages if 6 <= m <= 24), "error": "", "herdNo": h["herdNo"],
             "over24Months": sum(1 for m in ages if m > 24), "totalAnimals": len(herd),
             "under6Months": sum(1 for m in ages if m < 6)}
@@ -122,7 +133,7 @@ def list_of_animals(p):
 def birth_info(p):
     h = own_herd(p["customerId"], p["herdNo"])
     if h is None:
-        return {"error": "Herd %s not found for customer %s" % (p["herdNo"], p["customerId"])}
+        return unknown_herd(p)
     cows = [("DamInfo", {"damNo": a["animalNo"], "inDate": a["inDate"], "outDate": ""})
             for a in herd_animals(h["herdNo"]) if a["sex"] == "F"]
     return {"damInfo": cows, "error": "", "herdNo": h["herdNo"], "unusedTags": list(h["tags"]), "warning": ""}
@@ -130,7 +141,7 @@ def birth_info(p):
 
 def view_animal(p):
     if own_herd(p["customerId"], p["herdNo"]) is None:
-        return {"error": "Herd %s not found for customer %s" % (p["herdNo"], p["customerId"])}
+        return unknown_herd(p)
     a = animals.get((p["AnimalNo"] or "").strip())
     if a is None:
         return {"error": "Animal %s not found" % p["AnimalNo"]}
@@ -170,8 +181,7 @@ def move(a, to_herd, when, kind, document):
 
 def register_birth(p):
     rbi = p["rbi"]
-    g = rbi.get("genericInput") or {}
-    h = own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+    h = caller_herd(rbi)
     if h is None:
         return {"error": "Herd not found for customer"}
     done, refused = [], []
@@ -202,8 +212,7 @@ def register_birth(p):
 
 def register_death(p):
     rdi = p["rdi"]
-    g = rdi.get("genericInput") or {}
-    h = own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+    h = caller_herd(rdi)
     a = animals.get((rdi.get("animalNo") or "").strip())
     if h is None or a is None:
         return {"error": "ANIMAL TAG INVALID"}
@@ -226,8 +235,7 @@ def register_death(p):
 
 def register_stillborn(p):
     rsi = p["rsi"]
-    g = rsi.get("genericInput") or {}
-    h = own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+    h = caller_herd(rsi)
     dam = animals.get((rsi.get("damNo") or "").strip())
     if h is None or dam is None or dam["herdNo"] != h["herdNo"] or dam["sex"] != "F":
         return {"error": "Dam number entered is invalid"}
@@ -240,8 +248,7 @@ def register_stillborn(p):
 
 def animal_movement(p):
     n = p["wsIn"]
-    g = n.get("genericInput") or {}
-    h = own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+    h = caller_herd(n)
     kind = n.get("facility")
     if h is None or kind not in ("Farm", "Market", "Abattoir"):
         return {"error": "Invalid herd or facility", "success": 0}
@@ -263,12 +270,11 @@ def animal_movement(p):
 
 def buyer_confirmation(p):
     c = p["mci"]
-    g = c.get("genericInput") or {}
-    h = own_herd(g.get("clntRefNo_BusId"), g.get("herdNo"))
+    h = caller_herd(c)
     note = notifications.get((c.get("movementDocument") or "").strip())
     blank = {"comments": "", "criticalAlerts": "", "error": "", "success": 0}
     if h is None or note is None or note["to"] != h["herdNo"] or note["from"] != (c.get("sellersHerdNo") or "").strip():
-        return dict(blank, error="Movement document %s not found for herd %s" % (c.get("movementDocument"), g.get("herdNo")))
+        return dict(blank, error="Movement document %s not found for herd %s" % (c.get("movementDocument"), (c.get("genericInput") or {}).get("herdNo")))
     if note["confirmed"]:
         return dict(blank, error="Movement document %s is already confirmed" % c["movementDocument"])
     missing = [t for t in c.get("animalsOnMovement") or [] if t not in note["animals"]]

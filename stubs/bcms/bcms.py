@@ -97,7 +97,6 @@ def register(holding, r):
 
 
 def transfer(p):
-    holding_no = None
     try:
         data = ET.fromstring(p.get("data") or "")
     except ET.ParseError:

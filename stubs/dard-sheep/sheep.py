@@ -30,11 +30,17 @@ moves = {}  # document -> (flock, EIDs)
 lock = threading.Lock()
 
 
-def document_request(p):
-    spin = p.get("pobjInput") or {}
+def account_flock(spin):
+    """The flock a request's genericInput names, when its username and password are the flock's."""
     g = spin.get("genericInput") or {}
     flock = flocks.get((g.get("herdNo") or "").strip())
-    if flock is None or flock["username"] != g.get("username") or flock["password"] != g.get("password"):
+    return flock if flock is not None and flock["username"] == g.get("username") and flock["password"] == g.get("password") else None
+
+
+def document_request(p):
+    spin = p.get("pobjInput") or {}
+    flock = account_flock(spin)
+    if flock is None:
         return {"error": "Flock or password not recognised", "errorCode": 1, "success": 0}
     kind, count = (spin.get("documentType") or "").strip(), (spin.get("documentsRequested") or "").strip()
     if len(kind) != 1 or not count.isdigit() or not 1 <= int(count) <= 500:
@@ -43,27 +49,25 @@ def document_request(p):
     issued[kind] = first + int(count) - 1
     requests.append((flock["herdNo"], kind, first, issued[kind]))
     return {"endNumber": "%s%09d" % (kind, issued[kind]), "error": "", "errorCode": 0, "requestDate": datetime.date.today().strftime("%d/%m/%Y"),
-            "requestId": len(requests), "startNumber": "%s%09d" % (kind, first), "success": 1}
+            "requestId": len(requests) + len(moves), "startNumber": "%s%09d" % (kind, first), "success": 1}
 
 
 def move_to_scc(p):
     spin = p.get("WS_SheepFM2SCCInput") or {}
-    g = spin.get("genericInput") or {}
-    flock = flocks.get((g.get("herdNo") or "").strip())
-    if flock is None or flock["username"] != g.get("username") or flock["password"] != g.get("password"):
+    flock = account_flock(spin)
+    if flock is None:
         return {"error": "Flock or password not recognised", "errorCode": 1, "requestId": 0, "success": 0, "warningCount": 0}
     document = (spin.get("documentNumber") or "").strip()
     mine = any(f == flock["herdNo"] and k == document[:1] and document[1:].isdigit() and a <= int(document[1:]) <= b for f, k, a, b in requests)
     if not mine or document in moves:
         return {"error": "Document %s not issued to flock %s or already used" % (document, flock["herdNo"]), "errorCode": 3, "requestId": 0,
                 "success": 0, "warningCount": 0}
-    eids = [e if isinstance(e, str) else (e or {}).get("#text", "") for b in spin.get("sheepBatchList") or [] for e in (b or {}).get("eidList") or []]
+    eids = [e or "" for b in spin.get("sheepBatchList") or [] for e in (b or {}).get("eidList") or []]
     if not eids or str(len(eids)) != (spin.get("animalCount") or "").strip() or any(not re.match(r"^[A-Z]{2} \d{7} \d{5}$", e) for e in eids):
         return {"error": "Animal count or EIDs invalid", "errorCode": 4, "requestId": 0, "success": 0, "warningCount": 0}
     moves[document] = (flock["herdNo"], eids)
-    requests.append((flock["herdNo"], "SCC", 0, 0))
     twice = sorted(set(e for e in eids if eids.count(e) > 1))
-    return {"error": "", "errorCode": 0, "requestId": len(requests), "success": 1, "warningCount": len(twice),
+    return {"error": "", "errorCode": 0, "requestId": len(requests) + len(moves), "success": 1, "warningCount": len(twice),
             "warnings": ["EID %s given twice" % e for e in twice]}
 
 

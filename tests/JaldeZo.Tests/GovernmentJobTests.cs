@@ -28,13 +28,18 @@ namespace JaldeZo.Tests
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
         }
 
+        /// <summary>A business with its farm's details, as the sign-up records them (the government write lists join them)</summary>
+        private static EnterpriseManager.FarmEnterprise farm(string pName)
+        {
+            return new EnterpriseManager.FarmEnterprise(HerdStockTests.business(pName).EnterpriseID, "", "", "", "", "", "", "", "", "2025", "0",
+                "0", "0", "0", "", "", "40", "0", false);
+        }
+
         /// <summary>A farm with an NI herd registered for the APHIS web services under its customer number (without one, the
         /// keeper's portal account u, p reaches the legacy APHIS site).</summary>
         private static long aphisHerd(string pHerdNo, string pCustomer)
         {
-            // the farm's details, as the sign-up records them, and its herd
-            long herdID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Glen Farm").EnterpriseID, "", "", "", "", "", "", "", "", "2025", "0",
-                "0", "0", "0", "", "", "40", "0", false).AddHerd(pHerdNo, "Dairy", false, "4", "u", "p", eGovRegType.APHIS, false, "");
+            long herdID = farm("Glen Farm").AddHerd(pHerdNo, "Dairy", false, "4", "u", "p", eGovRegType.APHIS, false, "");
             Herd herd = new Herd(herdID);
             herd.LoadFromDatabase();
             herd.ClientRefNo = pCustomer == "" ? null : pCustomer;
@@ -365,8 +370,7 @@ namespace JaldeZo.Tests
         public void BcmsRegistrationsAndTheHerdSyncGoThroughTheCtsServiceAndItsAgent()
         {
             string n = numbers.Next(1000, 9999).ToString(), holding = "12/345/" + n, other = "12/346/" + n;
-            long herdID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Vale Farm").EnterpriseID, "", "", "", "", "", "", "", "", "2025",
-                "0", "0", "0", "0", "", "", "40", "0", false).AddHerd(holding, "Dairy", false, "4", "vale", "secret", eGovRegType.BCMS, false, "");
+            long herdID = farm("Vale Farm").AddHerd(holding, "Dairy", false, "4", "vale", "secret", eGovRegType.BCMS, false, "");
             string[] tags = { "UK12345" + n + "1", "UK12345" + n + "2", "UK12346" + n + "3", "UK12346" + n + "4", "UK12345" + n + "5", "UK12345" + n + "6", "UK12346" + n + "7" };
             Animal mother = farmCow(herdID, tags[0]), sold = farmCow(herdID, tags[1]);
             string data = Path.GetTempFileName();
@@ -434,9 +438,9 @@ namespace JaldeZo.Tests
         public void SheepMovementDocumentsAreHandedOutByDardOnceEachAndALotGoesToTheSccUnderOne()
         {
             string flockNo = numbers.Next(700000, 799999).ToString();
-            EnterpriseManager.FarmEnterprise farm = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID);
-            long flockID = farm.AddHerd(flockNo, "Sheep", false, "4", "fell", "secret", eGovRegType.APHIS, false, "");
-            long strangerID = farm.AddHerd(numbers.Next(700000, 799999).ToString(), "Sheep", false, "4", "fell", "wrong", eGovRegType.APHIS, false, "");
+            EnterpriseManager.FarmEnterprise fell = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID);
+            long flockID = fell.AddHerd(flockNo, "Sheep", false, "4", "fell", "secret", eGovRegType.APHIS, false, "");
+            long strangerID = fell.AddHerd(numbers.Next(700000, 799999).ToString(), "Sheep", false, "4", "fell", "wrong", eGovRegType.APHIS, false, "");
             string data = Path.GetTempFileName();
             File.WriteAllText(data, "{\"flocks\": [{\"herdNo\": \"" + flockNo + "\", \"username\": \"fell\", \"password\": \"secret\"}]}");
             using (Process dard = Programs.StartStandIn("dard-sheep/sheep.py", "--port 18087 --data \"" + data + "\""))
