@@ -17,7 +17,7 @@ namespace AphisEacBatch {
     public class WS_SheepEacEidBatchClass : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public WS_SheepEacEidBatchClass() {
-            this.Url = "https://ws-www2.dardni.gov.uk/AphisEacEidServices/services/WS_SheepEacEidBatc" +
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisEacEidServices/services/WS_SheepEacEidBatc" +
                 "h";
         }
         

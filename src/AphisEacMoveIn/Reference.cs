@@ -17,7 +17,7 @@ namespace AphisEacMoveIn {
     public class WS_SheepMoveIntoEacClass : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public WS_SheepMoveIntoEacClass() {
-            this.Url = "https://ws-www2.dardni.gov.uk/AphisEacEidServices/services/WS_SheepMoveIntoEac" +
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisEacEidServices/services/WS_SheepMoveIntoEac" +
                 "";
         }
         

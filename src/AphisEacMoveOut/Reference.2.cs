@@ -18,7 +18,7 @@ namespace AphisEacMoveOut {
     {
         public WS_EIDMoveOutOfEACClass()
         {
-            this.Url = "https://ws-www2.dardni.gov.uk/AphisEacEidServices/services/WS_EIDMoveOutOfEAC";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisEacEidServices/services/WS_EIDMoveOutOfEAC";
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]

@@ -19,7 +19,7 @@ namespace AphisSccToLairage {
     public class WS_SheepSccToLairageImplService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public WS_SheepSccToLairageImplService() {
-            this.Url = "https://ws-www2.dardni.gov.uk/AphisSccServices/services/WS_SheepSCC2Lairage";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisSccServices/services/WS_SheepSCC2Lairage";
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://sheepSCC2Lairage.aphisSccServices.services", ResponseNamespace="http://sheepSCC2Lairage.aphisSccServices.services", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

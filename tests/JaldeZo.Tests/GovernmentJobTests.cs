@@ -434,38 +434,67 @@ namespace JaldeZo.Tests
             }
         }
 
-        [Fact]
-        public void SheepMovementDocumentsAreHandedOutByDardOnceEachAndALotGoesToTheSccUnderOne()
+        /// <summary>A sheep movement of a flock with its EIDs, as the mart's screens record it.</summary>
+        private static SheepMovement sheepMove(long pHerdID, eSheepMovementType pType, Action<SheepMovement> pValues, params long[] pEids)
         {
-            string flockNo = numbers.Next(700000, 799999).ToString();
-            EnterpriseManager.FarmEnterprise fell = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID);
-            long flockID = fell.AddHerd(flockNo, "Sheep", false, "4", "fell", "secret", eGovRegType.APHIS, false, "");
-            long strangerID = fell.AddHerd(numbers.Next(700000, 799999).ToString(), "Sheep", false, "4", "fell", "wrong", eGovRegType.APHIS, false, "");
+            Herd flock = new Herd(pHerdID);
+            flock.LoadFromDatabase();
+            SheepMovement move = new SheepMovement(flock.EnterpriseID, pType);
+            move.InternalHerdID = pHerdID;
+            move.SetCommonValues(DateTime.Today, "TP1", "J Haulier", "Lorry", "AB12 CDE", "");
+            pValues(move);
+            move.AddToDatabase();
+            foreach (long eid in pEids)
+                new AnimalMovementNumber(eid, move.MovementID, "Ewe").AddToDatabase();
+            return move;
+        }
+
+        /// <summary>Starts stubs/dard-sheep with the flocks given as herd number, username and password.</summary>
+        private static Process startDard(params string[] pFlocks)
+        {
             string data = Path.GetTempFileName();
-            File.WriteAllText(data, "{\"flocks\": [{\"herdNo\": \"" + flockNo + "\", \"username\": \"fell\", \"password\": \"secret\"}]}");
-            using (Process dard = Programs.StartStandIn("dard-sheep/sheep.py", "--port 18087 --data \"" + data + "\""))
+            File.WriteAllText(data, "{\"flocks\": [" + string.Join(", ", Enumerable.Range(0, pFlocks.Length / 3).Select(i => "{\"herdNo\": \"" + pFlocks[3 * i] +
+                "\", \"username\": \"" + pFlocks[3 * i + 1] + "\", \"password\": \"" + pFlocks[3 * i + 2] + "\"}")) + "]}");
+            return Programs.StartStandIn("dard-sheep/sheep.py", "--port 18087 --data \"" + data + "\"");
+        }
+
+        [Fact]
+        public void SheepMovementDocumentsAreHandedOutByDardOnceEachAndALotGoesThroughTheSccToALairage()
+        {
+            string farmNo = numbers.Next(700000, 799999).ToString(), sccNo = numbers.Next(800000, 899999).ToString();
+            long farmID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID).AddHerd(farmNo, "Sheep", false, "4", "fell",
+                "secret", eGovRegType.APHIS, false, "");
+            EnterpriseManager.FarmEnterprise dealer = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Dealer").EnterpriseID);
+            long sccID = dealer.AddHerd(sccNo, "Sheep", false, "4", "dealer", "secret", eGovRegType.APHIS, false, "");
+            long strangerID = dealer.AddHerd(numbers.Next(700000, 799999).ToString(), "Sheep", false, "4", "fell", "wrong", eGovRegType.APHIS, false, "");
+            using (Process dard = startDard(farmNo, "fell", "secret", sccNo, "dealer", "secret"))
             {
                 try
                 {
-                    DARDWebServiceInterface scc = new DARDWebServiceInterface(flockID, eDardWebServiceType.Scc);
-                    Assert.Equal(new object[] { "S000000001", "S000000002", "S000000003" }, scc.LoadDocumentList(3, "S").ToArray());
-                    Assert.Equal(new object[] { "S000000004" }, scc.LoadDocumentList(1, "S").ToArray());
+                    DARDWebServiceInterface farmer = new DARDWebServiceInterface(farmID, eDardWebServiceType.SheepMarket);
+                    Assert.Equal(new object[] { "S000000001", "S000000002", "S000000003" }, farmer.LoadDocumentList(3, "S").ToArray());
+                    Assert.Equal(new object[] { "S000000004" }, farmer.LoadDocumentList(1, "S").ToArray());
 
-                    // a lot presented at the SCC under the first document, with its EIDs; that document once only
-                    Herd flock = new Herd(flockID);
-                    flock.LoadFromDatabase();
-                    SheepMovement presented = new SheepMovement(flock.EnterpriseID, eSheepMovementType.Presented);
-                    presented.InternalHerdID = flockID;
-                    presented.SetCommonValues(DateTime.Today, "TP1", "J Haulier", "Lorry", "AB12 CDE", "");
-                    presented.SetPresentedValues(0, 0, 2, 0, flockNo, "S000000001");
-                    presented.AddToDatabase();
-                    foreach (long eid in new[] { 826000222222001, 826000222222002 })
-                        new AnimalMovementNumber(eid, presented.MovementID, "Ewe").AddToDatabase();
-                    scc.UploadSCCMovementIn(presented.MovementID, flock.EnterpriseID);
+                    // the farm's lot presented at the SCC under its first document, with its EIDs; that document once only
+                    DARDWebServiceInterface scc = new DARDWebServiceInterface(sccID, eDardWebServiceType.Scc);
+                    SheepMovement presented = sheepMove(sccID, eSheepMovementType.Presented, m => m.SetPresentedValues(0, 0, 2, 0, farmNo, "S000000001"),
+                        826000222222001, 826000222222002);
+                    scc.UploadSCCMovementIn(presented.MovementID, dealer.EnterpriseID);
                     Assert.True(scc.Confirmation == "1", scc.ErrorMessage);
-                    scc.UploadSCCMovementIn(presented.MovementID, flock.EnterpriseID);
+                    scc.UploadSCCMovementIn(presented.MovementID, dealer.EnterpriseID);
                     Assert.Equal("0", scc.Confirmation);
                     Assert.Contains("already used", scc.ErrorMessage);
+
+                    // on to a lairage under the SCC's own document: a sheep the SCC does not hold keeps the lot back
+                    string document = scc.LoadDocumentList(1, "G")[0].ToString();
+                    SheepMovement stray = sheepMove(sccID, eSheepMovementType.Out, m => m.SetOutValues("INV1", document, 0, 0, "", "A4321"), 826000222222009);
+                    scc.UploadSCCMovementOut(stray.MovementID, dealer.EnterpriseID);
+                    Assert.Equal("0", scc.Confirmation);
+                    Assert.Contains("UK 0002222 22009 not at " + sccNo, scc.ErrorMessage);
+                    SheepMovement lairage = sheepMove(sccID, eSheepMovementType.Out, m => m.SetOutValues("INV1", document, 0, 0, "", "A4321"),
+                        826000222222001, 826000222222002);
+                    scc.UploadSCCMovementOut(lairage.MovementID, dealer.EnterpriseID);
+                    Assert.True(scc.Confirmation == "1", scc.ErrorMessage);
 
                     // another flock's account, and too many documents at once, are refused
                     DARDWebServiceInterface stranger = new DARDWebServiceInterface(strangerID, eDardWebServiceType.Scc);
@@ -473,6 +502,54 @@ namespace JaldeZo.Tests
                     Assert.Equal("1", stranger.ErrorCode);
                     Assert.Empty(scc.LoadDocumentList(501, "S"));
                     Assert.Equal("2", scc.ErrorCode);
+                }
+                finally
+                {
+                    dard.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void SheepGoIntoAnExportAssemblyCentreAreBatchedThereAndLeaveUnderItsDocument()
+        {
+            string farmNo = numbers.Next(700000, 799999).ToString(), eacNo = numbers.Next(800000, 899999).ToString();
+            long farmID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID).AddHerd(farmNo, "Sheep", false, "4", "fell",
+                "secret", eGovRegType.APHIS, false, "");
+            EnterpriseManager.FarmEnterprise exporter = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Exporter").EnterpriseID);
+            long eacID = exporter.AddHerd(eacNo, "Sheep", false, "4", "eac", "secret", eGovRegType.APHIS, false, "");
+            using (Process dard = startDard(farmNo, "fell", "secret", eacNo, "eac", "secret"))
+            {
+                try
+                {
+                    DARDWebServiceInterface eac = new DARDWebServiceInterface(eacID, eDardWebServiceType.Eac);
+                    new DARDWebServiceInterface(farmID, eDardWebServiceType.SheepMarket).LoadDocumentList(2, "E");
+                    SheepMovement arrived = sheepMove(eacID, eSheepMovementType.Presented, m => m.SetPresentedValues(0, 0, 2, 0, farmNo, "E000000001"),
+                        826000333333001, 826000333333002);
+                    eac.UploadEACMovementIn(arrived.MovementID, exporter.EnterpriseID);
+                    Assert.True(eac.Confirmation == "1", eac.ErrorMessage);
+                    // a sheep already in an EAC is refused with its tag
+                    SheepMovement again = sheepMove(eacID, eSheepMovementType.Presented, m => m.SetPresentedValues(0, 0, 1, 0, farmNo, "E000000002"), 826000333333001);
+                    eac.UploadEACMovementIn(again.MovementID, exporter.EnterpriseID);
+                    Assert.Equal("0", eac.Confirmation);
+                    Assert.Contains("Already in an EAC: UK 0003333 33001", eac.ErrorMessage);
+
+                    // the sheep put in a batch; one the EAC never took in is refused
+                    SheepMovement stray = sheepMove(eacID, eSheepMovementType.In, m => m.SetInValues("13", "", "", "", 1, 0, 1, 0, again.MovementID), 826000333333009);
+                    eac.UploadEACBatchAssign(stray.MovementID, exporter.EnterpriseID);
+                    Assert.Contains("Not in this EAC: UK 0003333 33009", eac.ErrorMessage);
+                    SheepMovement batch = sheepMove(eacID, eSheepMovementType.In, m => m.SetInValues("12", "", "", "", 2, 0, 2, 0, arrived.MovementID), 826000333333001, 826000333333002);
+                    eac.UploadEACBatchAssign(batch.MovementID, exporter.EnterpriseID);
+                    Assert.True(eac.Confirmation == "1", eac.ErrorMessage);
+
+                    // out of the EAC under its own document, once
+                    string document = eac.LoadDocumentList(1, "G")[0].ToString();
+                    SheepMovement shipped = sheepMove(eacID, eSheepMovementType.Out, m => m.SetOutValues("INV2", document, 0, 0, "France", "FR123"),
+                        826000333333001, 826000333333002);
+                    eac.UploadEACMovementOut(shipped.MovementID, exporter.EnterpriseID);
+                    Assert.True(eac.Confirmation == "1", eac.ErrorMessage);
+                    eac.UploadEACMovementOut(shipped.MovementID, exporter.EnterpriseID);
+                    Assert.Contains("already used", eac.ErrorMessage);
                 }
                 finally
                 {
