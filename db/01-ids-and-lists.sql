@@ -73,6 +73,7 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (19, 1, 'Lamb', NULL, NULL), (19, 2, 'Ewe', NULL, NULL), (19, 3, 'Ram', NULL, NULL), (19, 4, 'Goat', NULL, NULL),
     (38, 1, 'Saanen', 'SAA', NULL),
     (32, 1, 'Ewes', NULL, NULL), (32, 2, 'Lambs', NULL, NULL), (32, 3, 'Rams', NULL, NULL), (32, 4, 'Goats', NULL, NULL),
+    (33, 1, 'Red', NULL, NULL), (33, 2, 'Blue', NULL, NULL), (33, 3, 'Green', NULL, NULL),
     (31, 1, 'Vet', NULL, NULL), (31, 2, 'General Medicine', NULL, NULL), (31, 3, 'Contractor', NULL, NULL), (31, 4, 'Feed', NULL, NULL),
     (54, 1, 'Scald', NULL, NULL), (54, 2, 'Shelly hoof', NULL, NULL), (54, 3, 'Footrot', NULL, NULL), (54, 4, 'CODD', NULL, NULL),
     (55, 1, 'Scald', NULL, NULL), (55, 2, 'Footrot', NULL, NULL), (55, 3, 'CODD', NULL, NULL),

@@ -28,7 +28,9 @@ CREATE TABLE [Herd] (
     -- a sheep flock's export (EAC) country and trade, and whether it uses DARD's test services (DARDWebServiceInterface)
     [EacCountry] nvarchar(50) NULL,
     [TypeOfTrade] nvarchar(50) NULL,
-    [IsTest] int NULL
+    [IsTest] int NULL,
+    -- an abattoir's PIN for DARD's meat services (WebServiceInterface)
+    [PinNumber] nvarchar(50) NULL
 )
 GO
 

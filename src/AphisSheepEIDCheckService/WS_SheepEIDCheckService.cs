@@ -16,7 +16,7 @@ namespace AphisSheepEIDCheckService {
         
         /// <remarks/>
         public WS_SheepEIDCheckService() {
-            this.Url = "https://ws-www2.dardni.gov.uk/AphisSheepEIDServices/services/WS_SheepEIDCheckService";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisSheepEIDServices/services/WS_SheepEIDCheckService";
         }
         
         /// <remarks/>

@@ -22,7 +22,7 @@ namespace AphisSheepMarketList {
         
         /// <remarks/>
         public WS_SheepMarketList() {
-            this.Url = "https://ws-www2.dardni.gov.uk/AphisSheepEIDServices/services/WS_SheepMarketList";
+            this.Url = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisSheepEIDServices/services/WS_SheepMarketList";
         }
         
         /// <remarks/>

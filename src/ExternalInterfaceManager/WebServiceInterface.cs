@@ -43,7 +43,7 @@ namespace ExternalInterfaceManager
         private String callingLocation = "";
         private String channel = "";
         private String environment = "";
-        private String aphisSheepWSURL = "https://ws-www2.dardni.gov.uk/AphisSheepServices/services/";
+        private String aphisSheepWSURL = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisSheepServices/services/";
         private String XML_DEF = "http://InfoObjects.aphisSheep.amtsybex.com";
 
         Encoding enc = Encoding.GetEncoding(1252);
@@ -87,7 +87,7 @@ namespace ExternalInterfaceManager
                 else
                 {
                     environment = "Live";
-                    aphisSheepWSURL = "https://ws-www2.dardni.gov.uk/AphisMeatServices/services/";
+                    aphisSheepWSURL = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisMeatServices/services/";
                     isTest = false;
                 } 
                 // Abattoir ones
@@ -355,7 +355,7 @@ namespace ExternalInterfaceManager
             String buffer;
             ArrayList dList = new ArrayList();
             environment = "LIVE";
-                aphisSheepWSURL = "https://ws-www2.dardni.gov.uk/AphisSheepEIDServices/services/";
+                aphisSheepWSURL = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisSheepEIDServices/services/";
 
 
             // Webservice URL and name
@@ -1176,7 +1176,7 @@ namespace ExternalInterfaceManager
         public void UploadEIDMovementIn(long pMovementInID, long pEnterpriseID,int pOverWrite)
         {
             environment = "LIVE";
-            aphisSheepWSURL = "https://ws-www2.dardni.gov.uk/AphisSheepEIDServices/services/";
+            aphisSheepWSURL = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisSheepEIDServices/services/";
             if (isTest)
             {
                 environment = "TEST";
@@ -1410,7 +1410,7 @@ namespace ExternalInterfaceManager
             String buffer;
 
             environment = "LIVE";
-            aphisSheepWSURL = "https://ws-www2.dardni.gov.uk/AphisSheepEIDServices/services/";
+            aphisSheepWSURL = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisSheepEIDServices/services/";
             if (isTest)
             {
                 environment = "TEST";

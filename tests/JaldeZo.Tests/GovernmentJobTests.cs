@@ -557,5 +557,113 @@ namespace JaldeZo.Tests
                 }
             }
         }
+
+        /// <summary>A sheep's EID of a flock, its designator the flock number.</summary>
+        private static long sheepEid(string pFlockNo, int pSerial)
+        {
+            return long.Parse("8260" + pFlockNo + pSerial.ToString("00000"));
+        }
+
+        [Fact]
+        public void AMarketTakesLotsInFromAFarmAndSellsThemOnAndAphisListsTheDay()
+        {
+            string farmNo = numbers.Next(700000, 799999).ToString(), martNo = numbers.Next(800000, 899999).ToString(), buyerNo = "654321";
+            var farm = HerdStockTests.business("Fell Farm");
+            var mart = HerdStockTests.business("Hill Mart");
+            long farmID = new EnterpriseManager.FarmEnterprise(farm.EnterpriseID).AddHerd(farmNo, "Sheep", false, "4", "fell", "secret", eGovRegType.APHIS, false, "");
+            long pensID = new EnterpriseManager.FarmEnterprise(mart.EnterpriseID).AddHerd(martNo, "Sheep", false, "4", "mart", "secret", eGovRegType.APHIS, false, "");
+            new AdminManager.Consultant(mart.EnterpriseID).AddEnterprise(farm.EnterpriseID, "F1");
+            using (Process dard = startDard(farmNo, "fell", "secret", martNo, "mart", "secret"))
+            {
+                try
+                {
+                    new DARDWebServiceInterface(farmID, eDardWebServiceType.SheepMarket).LoadDocumentList(2, "S");
+                    WebServiceInterface aphis = new WebServiceInterface(pensID, eDardWebServiceType.SheepMarket);
+                    // the lot presented, then its sheep read in at the pens (the tag check shows the one tagged in another flock)
+                    SheepMovement presented = sheepMove(pensID, eSheepMovementType.Presented, m => m.SetPresentedValues(0, 0, 3, 0, farmNo, "S000000001"));
+                    aphis.UploadEIDMovementIn(presented.MovementID, mart.EnterpriseID, 0);
+                    Assert.True(aphis.Confirmation == "1", aphis.ErrorMessage);
+                    SheepMovement lot = sheepMove(pensID, eSheepMovementType.In, m => { m.SetInValues("7", "", "", "", 3, 1, 3, 1, presented.MovementID); m.IsEid = 1; },
+                        sheepEid(farmNo, 1), sheepEid(farmNo, 2), sheepEid("999999", 3));
+                    string check = aphis.CheckMarketTagsOnMove(lot.MovementID, mart.EnterpriseID);
+                    Assert.Contains("EID UK 0999999 00003 - Status VALID - Valid? 1", check);
+                    Assert.DoesNotContain("00001", check);
+                    aphis.UploadEIDMovementIn(lot.MovementID, mart.EnterpriseID, 1);
+                    Assert.True(aphis.Confirmation == "1", aphis.ErrorMessage);
+
+                    // sold on to a buyer under the market's G document, once
+                    string document = aphis.LoadGDocumentList(1)[0].ToString();
+                    SheepMovement sold = sheepMove(pensID, eSheepMovementType.Out, m => m.SetOutValues("INV9", document, 0, 0, "0", buyerNo));
+                    lot.SetAssociatedMovementID(sold.MovementID);
+                    lot.UpdateDatabase();
+                    aphis.UploadEIDMovement(sold.MovementID, mart.EnterpriseID);
+                    Assert.True(aphis.Confirmation == "1", aphis.ErrorMessage);
+                    aphis.UploadEIDMovement(sold.MovementID, mart.EnterpriseID);
+                    Assert.Equal("0", aphis.Confirmation);
+                    Assert.Contains("already used", aphis.ErrorMessage);
+                    Assert.Contains("Error from flock " + martNo, aphis.ErrorMessage);
+
+                    // a lot of tag ranges through the older movement upload
+                    SheepMovement ranged = sheepMove(pensID, eSheepMovementType.Presented, m => m.SetPresentedValues(0, 0, 5, 0, farmNo, "S000000002"));
+                    SheepMovement rangedIn = sheepMove(pensID, eSheepMovementType.In, m => m.SetInValues("8", "", "UK0" + farmNo + " 00010", "UK0" + farmNo + " 00014",
+                        5, 1, 5, 1, ranged.MovementID));
+                    SheepMovement rangedOut = sheepMove(pensID, eSheepMovementType.Out, m => m.SetOutValues("INV10", aphis.LoadGDocumentList(1)[0].ToString(), 0, 0, "0", buyerNo));
+                    rangedIn.SetAssociatedMovementID(rangedOut.MovementID);
+                    rangedIn.UpdateDatabase();
+                    aphis.UploadMovement(rangedOut.MovementID, mart.EnterpriseID);
+                    Assert.True(aphis.Confirmation == "1", aphis.ErrorMessage);
+
+                    string day = aphis.RunEndOfDayMarketService(DateTime.Today, true);
+                    Assert.Contains("Total Animals Moved in:8", day);
+                    Assert.Contains("Lot No:7 From Flock:" + farmNo + " No of Animals:3 DocNo:S000000001", day);
+                    Assert.Contains("Flock No:" + buyerNo + " Doc No:" + document + " Total:3</br>UK 0" + farmNo + " 00001", day);
+                    Assert.Contains("Lot No:8 From Flock:" + farmNo + " No of Animals:5 DocNo:S000000002", day);
+                }
+                finally
+                {
+                    dard.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void AnAbattoirTakesABatchIntoItsLairageAndKillsItOnce()
+        {
+            string farmNo = numbers.Next(700000, 799999).ToString(), abattoirNo = numbers.Next(800000, 899999).ToString();
+            long farmID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID).AddHerd(farmNo, "Sheep", false, "4", "fell",
+                "secret", eGovRegType.APHIS, false, "");
+            var abattoir = HerdStockTests.business("Meats Ltd");
+            long lairageID = new EnterpriseManager.FarmEnterprise(abattoir.EnterpriseID).AddHerd(abattoirNo, "Sheep", false, "4", "meats", "secret",
+                eGovRegType.APHIS, false, "");
+            using (Process dard = startDard(farmNo, "fell", "secret", abattoirNo, "meats", "secret"))
+            {
+                try
+                {
+                    new DARDWebServiceInterface(farmID, eDardWebServiceType.SheepMarket).LoadDocumentList(1, "S");
+                    WebServiceInterface meat = new WebServiceInterface(lairageID, eDardWebServiceType.Abattoir);
+                    SheepMovement batch = sheepMove(lairageID, eSheepMovementType.FarmAbattoir, m => {
+                        m.SetAbattoirValues(DateTime.Today, 21, "HC1", "", farmNo, "S000000001", "", "", 0, 3, 2); m.IsEid = 1; },
+                        sheepEid(farmNo, 1), sheepEid(farmNo, 2), sheepEid("999999", 9));
+                    // the sheep tagged in another flock is an inferred move
+                    Assert.Equal("UK 0999999 00009 INFERRED Last recorded at flock 999999</br>", meat.CheckTagsOnMove(batch.MovementID, abattoir.EnterpriseID));
+                    meat.UploadLairageMovement(batch.MovementID, abattoir.EnterpriseID);
+                    Assert.Equal("Move to abattoir may proceed", meat.ErrorMessage);
+                    meat.AssignBatchNoTags(batch.MovementID, abattoir.EnterpriseID);
+                    Assert.True(meat.Confirmation == "1", meat.ErrorMessage);
+                    meat.UploadAbattoirMovement(batch.MovementID, abattoir.EnterpriseID);
+                    Assert.True(meat.Confirmation == "1", meat.ErrorMessage);
+
+                    // the batch is killed once, and its permit is spent
+                    meat.UploadAbattoirMovement(batch.MovementID, abattoir.EnterpriseID);
+                    Assert.Contains("Batch 21 not in the lairage", meat.ErrorMessage);
+                    meat.UploadLairageMovement(batch.MovementID, abattoir.EnterpriseID);
+                    Assert.Contains("already used", meat.ErrorMessage);
+                }
+                finally
+                {
+                    dard.Kill();
+                }
+            }
+        }
     }
 }
