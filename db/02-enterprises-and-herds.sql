@@ -30,7 +30,9 @@ CREATE TABLE [Herd] (
     [TypeOfTrade] nvarchar(50) NULL,
     [IsTest] int NULL,
     -- an abattoir's PIN for DARD's meat services (WebServiceInterface)
-    [PinNumber] nvarchar(50) NULL
+    [PinNumber] nvarchar(50) NULL,
+    -- the flock's TORROVEL customer number; flocks with one are uploaded (TagTORROVELInterface.UploadAll)
+    [TagProjectID] int NULL
 )
 GO
 

@@ -8,7 +8,7 @@ namespace SybeTix {
     public class Torrovel_BizTalk_EventCapture_TagData_Events : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public Torrovel_BizTalk_EventCapture_TagData_Events() {
-            this.Url = "http://www.eventcapture.example/Torrovel_BizTalk_EventCapture_TagData_Events.asmx";
+            this.Url = DatabaseInteraction.DataAccess.Setting("TorrovelURL", "http://www.eventcapture.example/Torrovel_BizTalk_EventCapture_TagData_Events.asmx");
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.eventcapture.example/Torrovel_BizTalk_EventCapture_TagData_Events/Tag", RequestNamespace="http://www.eventcapture.example/", ResponseNamespace="http://www.eventcapture.example/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

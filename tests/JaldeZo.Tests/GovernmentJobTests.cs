@@ -665,5 +665,68 @@ namespace JaldeZo.Tests
                 }
             }
         }
+
+        /// <summary>A sheep of a flock with its EID, tagged (joined) on the day given.</summary>
+        private static Animal flockSheep(long pHerdID, string pFlockNo, int pSerial, string pSex, string pCategory, DateTime pBorn, DateTime pJoined)
+        {
+            Animal sheep = new Animal();
+            sheep.SetSheepValues(pSex, pCategory, "1", pHerdID, pBorn, pJoined, "", "UK0" + pFlockNo + " " + pSerial.ToString("00000"),
+                sheepEid(pFlockNo, pSerial).ToString(), 0);
+            return sheep;
+        }
+
+        [Fact]
+        public void AFlocksTagEventsGoToTorrovelAndAnAnimalItDoesNotKnowIsRefused()
+        {
+            string flockNo = numbers.Next(100000, 999999).ToString();
+            int customer = numbers.Next(10000, 99999);
+            long flockID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Dale Farm").EnterpriseID).AddHerd("UK" + flockNo, "Sheep", false, "4",
+                "dale", "x", eGovRegType.APHIS, false, "");
+            new DataAccess().UpdateTable(string.Format("UPDATE [Herd] SET [TagProjectID] = {0} WHERE [InternalHerdID] = {1}", customer, flockID), false, true);
+            // a ewe tagged this year, scanned and lambed; her lamb weighed; a ewe bought in that died
+            DateTime lambed = DateTime.Today.AddDays(-20);
+            Animal ewe = flockSheep(flockID, flockNo, 1, "Female", "Ewe", new DateTime(2023, 3, 1), DateTime.Today.AddMonths(-2));
+            ewe.AddToDatabase();
+            ReportJobTests.record(ewe, eBreedingEventType.Scan, lambed.AddDays(-90));
+            BreedingEvent lambing = new BreedingEvent(eBreedingEventType.Birth);
+            lambing.AddHistoricBirthEvent(ewe.InternalAnimalID, lambed.ToString("dd/MM/yyyy"), "shepherd", "", false);
+            lambing.AddToDatabase();
+            Animal lamb = flockSheep(flockID, flockNo, 2, "Male", "Lamb", lambed, lambed);
+            lamb.DamNationalID = ewe.NationalID;
+            lamb.AddToDatabase();
+            new BeefEvent(eBeefEventType.Weigh, "12", DateTime.Today.ToString("dd/MM/yyyy"), "shepherd", "", lamb.InternalAnimalID).AddToDatabase();
+            SheepMovement bought = sheepMove(flockID, eSheepMovementType.In, m => { });
+            Animal boughtEwe = new Animal("Female", "Ewe", "Texel", flockID, "Fell Farm", new DateTime(2022, 3, 1), DateTime.Today, false, "UK0" + flockNo + "00003",
+                bought.MovementID);
+            boughtEwe.AddToDatabase();
+            DataAccess da = new DataAccess();
+            da.StartTransaction();
+            boughtEwe.Move(eDisposalType.Death, "Knackery", DateTime.Today.ToString("dd/MM/yyyy"), da, false, 0, false);
+            da.CommitTransaction();
+
+            string data = Path.GetTempFileName();
+            File.WriteAllText(data, "{\"customers\": [{\"id\": " + customer + ", \"cph\": \"UK" + flockNo + "\"}]}");
+            using (Process torrovel = Programs.StartStandIn("torrovel/torrovel.py", "--port 18088 --data \"" + data + "\""))
+            {
+                try
+                {
+                    Assert.Contains("Transferring flock ID " + customer + "</br>\nTAG events success</br>\nLambing events success</br>\nWeight events success" +
+                        "</br>\nMoves in events success</br>\nMoves out events success</br>\nPDs events success</br>\nHealth events success",
+                        TagTORROVELInterface.UploadAll());
+
+                    // a ewe on the farm since before the ten months uploaded is unknown to TORROVEL: its weighing is refused
+                    Animal old = flockSheep(flockID, flockNo, 4, "Female", "Ewe", new DateTime(2019, 3, 1), DateTime.Today.AddYears(-2));
+                    old.AddToDatabase();
+                    new BeefEvent(eBeefEventType.Weigh, "70", DateTime.Today.ToString("dd/MM/yyyy"), "shepherd", "", old.InternalAnimalID).AddToDatabase();
+                    TagTORROVELInterface flock = new TagTORROVELInterface(flockID);
+                    Assert.False(flock.UploadWeighEvents(DateTime.Today.AddMonths(-10), DateTime.Now));
+                    Assert.Equal("</br>Animal not known on holding UK" + flockNo + "</br>Field EID</br>Value " + sheepEid(flockNo, 4), flock.ErrorMessage);
+                }
+                finally
+                {
+                    torrovel.Kill();
+                }
+            }
+        }
     }
 }
