@@ -449,6 +449,13 @@ namespace JaldeZo.Tests
             return move;
         }
 
+        /// <summary>The flock of Fell Farm, whose keeper's DARD account is fell, secret.</summary>
+        private static long fellFlock(string pFlockNo)
+        {
+            return new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID).AddHerd(pFlockNo, "Sheep", false, "4", "fell", "secret",
+                eGovRegType.APHIS, false, "");
+        }
+
         /// <summary>Starts stubs/dard-sheep with the flocks given as herd number, username and password.</summary>
         private static Process startDard(params string[] pFlocks)
         {
@@ -462,8 +469,7 @@ namespace JaldeZo.Tests
         public void SheepMovementDocumentsAreHandedOutByDardOnceEachAndALotGoesThroughTheSccToALairage()
         {
             string farmNo = numbers.Next(700000, 799999).ToString(), sccNo = numbers.Next(800000, 899999).ToString();
-            long farmID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID).AddHerd(farmNo, "Sheep", false, "4", "fell",
-                "secret", eGovRegType.APHIS, false, "");
+            long farmID = fellFlock(farmNo);
             EnterpriseManager.FarmEnterprise dealer = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Dealer").EnterpriseID);
             long sccID = dealer.AddHerd(sccNo, "Sheep", false, "4", "dealer", "secret", eGovRegType.APHIS, false, "");
             long strangerID = dealer.AddHerd(numbers.Next(700000, 799999).ToString(), "Sheep", false, "4", "fell", "wrong", eGovRegType.APHIS, false, "");
@@ -514,8 +520,7 @@ namespace JaldeZo.Tests
         public void SheepGoIntoAnExportAssemblyCentreAreBatchedThereAndLeaveUnderItsDocument()
         {
             string farmNo = numbers.Next(700000, 799999).ToString(), eacNo = numbers.Next(800000, 899999).ToString();
-            long farmID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID).AddHerd(farmNo, "Sheep", false, "4", "fell",
-                "secret", eGovRegType.APHIS, false, "");
+            long farmID = fellFlock(farmNo);
             EnterpriseManager.FarmEnterprise exporter = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Exporter").EnterpriseID);
             long eacID = exporter.AddHerd(eacNo, "Sheep", false, "4", "eac", "secret", eGovRegType.APHIS, false, "");
             using (Process dard = startDard(farmNo, "fell", "secret", eacNo, "eac", "secret"))
@@ -630,8 +635,7 @@ namespace JaldeZo.Tests
         public void AnAbattoirTakesABatchIntoItsLairageAndKillsItOnce()
         {
             string farmNo = numbers.Next(700000, 799999).ToString(), abattoirNo = numbers.Next(800000, 899999).ToString();
-            long farmID = new EnterpriseManager.FarmEnterprise(HerdStockTests.business("Fell Farm").EnterpriseID).AddHerd(farmNo, "Sheep", false, "4", "fell",
-                "secret", eGovRegType.APHIS, false, "");
+            long farmID = fellFlock(farmNo);
             var abattoir = HerdStockTests.business("Meats Ltd");
             long lairageID = new EnterpriseManager.FarmEnterprise(abattoir.EnterpriseID).AddHerd(abattoirNo, "Sheep", false, "4", "meats", "secret",
                 eGovRegType.APHIS, false, "");
