@@ -150,11 +150,6 @@ def eac_move(name, spin):
     return {"requestId": len(requests) + len(used), "success": 1, "errorCode": 0, "errorMessage": ""}
 
 
-def unit(v):
-    """A one-element list the code sent as an array, or the element itself."""
-    return [v] if isinstance(v, dict) else v or []
-
-
 def market_upload(spin, eid_moves):
     """WS_SheepEIDUpload (eid_moves) or WS_Sheep_Upload from a market: its moves in (each lot from a flock under the flock's
     document; a lot already taken in under that document stands, EDIT replaces its sheep) and out (under the market's own
@@ -164,15 +159,16 @@ def market_upload(spin, eid_moves):
         return 0, "Flock or password not recognised", "", [], []
     mart, date = flock["herdNo"], (spin.get("moveDate") or "").strip()
     if eid_moves:
-        ins, outs = unit(spin.get("movementInList")), unit(spin.get("movementOutList"))
+        ins, outs = spin.get("movementInList") or [], spin.get("movementOutList") or []
     else:
-        move = (unit(spin.get("movementList")) or [{}])[0] or {}
-        ins, outs = unit(move.get("moveInList")), [dict(move, moveOutDoc=move.get("moveOutDocument"), animalsOnMove=[])]
+        move = (spin.get("movementList") or [{}])[0] or {}
+        ins, outs = move.get("moveInList") or [], [dict(move, moveOutDoc=move.get("moveOutDocument"), animalsOnMove=[])]
     warnings, faults, taken = [], [], {}
+    in_documents = [(i.get("moveInDoc") or "").strip() for i in ins]
     for m in ins:
         document, source = (m.get("moveInDoc") or "").strip(), (m.get("fromFlock") or "").strip()
-        lots = [s or {} for s in unit(m.get("animalsOnMove"))]
-        eids = [e or "" for s in lots for e in unit(s.get("eidList"))]
+        lots = [s or {} for s in (m.get("animalsOnMove") or [])]
+        eids = [e or "" for s in lots for e in (s.get("eidList") or [])]
         lot = (lots[0].get("lotNumber") or "").strip() if lots else (m.get("lotNo") or "").strip()
         count = len(eids) if eid_moves else int(m.get("numInBatch") or 0)
         known = [l for l in marts if l["mart"] == mart and l["document"] == document and l["fromFlock"] == source]
@@ -189,12 +185,12 @@ def market_upload(spin, eid_moves):
         document, to = (m.get("moveOutDoc") or "").strip(), (m.get("toFlock") or m.get("eac") or "").strip()
         if not unused_document(document, mart) or not to:
             return 0, "Document %s not issued to market %s or already used, or no destination" % (document, mart), mart, [], []
-        eids = [e or "" for s in unit(m.get("animalsOnMove")) for e in unit((s or {}).get("eidList"))]
+        eids = [e or "" for s in (m.get("animalsOnMove") or []) for e in ((s or {}).get("eidList") or [])]
         here = set(e for v in taken.values() for e in v[3]) | set(e for e, w in at.items() if w["flock"] == mart)
         away = [e for e in eids if e not in here]
         if away:
             faults.append(("Not at market %s" % mart, away))
-        if not eid_moves and not all(d in taken or any(l["document"] == d for l in marts) for d in [(i.get("moveInDoc") or "").strip() for i in ins]):
+        if not eid_moves and not all(d in taken or any(l["document"] == d for l in marts) for d in in_documents):
             return 0, "Lots not taken into market %s" % mart, mart, [], []
     if faults:
         return 0, "Animals refused", mart, warnings, faults
@@ -208,9 +204,9 @@ def market_upload(spin, eid_moves):
     for m in outs:
         document, to = m["moveOutDoc"].strip(), (m.get("toFlock") or m.get("eac")).strip()
         used.add(document)
-        eids = [e for s in unit(m.get("animalsOnMove")) for e in unit(s.get("eidList"))]
+        eids = [e for s in (m.get("animalsOnMove") or []) for e in (s.get("eidList") or [])]
         for l in marts:
-            if l["mart"] == mart and (set(eids) & set(l["eids"]) or not eid_moves and l["document"] in [(i.get("moveInDoc") or "").strip() for i in ins]):
+            if l["mart"] == mart and (set(eids) & set(l["eids"]) or not eid_moves and l["document"] in in_documents):
                 l["outs"].append((to, document, [e for e in eids if e in l["eids"]] if eid_moves else [], len(set(eids) & set(l["eids"])) if eid_moves else l["count"]))
         for e in eids:
             at[e] = {"flock": to, "document": document}
@@ -232,8 +228,14 @@ def market_list(spin):
                                                            element("totalAnimalsMovedOut", sum(n for l in lots for *_, n in l["outs"]), ""), moves)
 
 
-def designator(eid):
-    return int(eid[3:10]) if EID.match(eid) else None
+def last_flock(eid):
+    """The flock a tag was last recorded in: where a move took it, else the flock its designator names."""
+    return at.get(eid, {}).get("flock") or (str(int(eid[3:10])) if EID.match(eid) else "")
+
+
+def recorded_in(eid, flockNo, document):
+    """True when a tag presented by a flock under a document is recorded there: its last flock, or it came under the document."""
+    return last_flock(eid).lstrip("0") == flockNo.lstrip("0") or at.get(eid, {}).get("document") == document
 
 
 def tag_check(spin):
@@ -242,15 +244,15 @@ def tag_check(spin):
     if flock is None:
         return "<success>false</success><requestId>0</requestId>" + element("error", "Flock or password not recognised", "")
     source, document = (spin.get("flockNo") or "").strip(), (spin.get("moveDocNo") or "").strip()
-    tags = [e or "" for e in unit(spin.get("tagList"))]
+    tags = [e or "" for e in (spin.get("tagList") or [])]
     infos, formats = "", {}
     for e in tags:
-        where = at.get(e, {}).get("flock") or (str(designator(e)) if EID.match(e) else "")
+        where = last_flock(e)
         kind = "EID" if EID.match(e) else "UNKNOWN"
         formats[kind] = formats.get(kind, 0) + 1
         keeper = flocks.get(where, {})
         infos += "<m:EIDInfo>%s</m:EIDInfo>" % "".join(element(k, v, "") for k, v in (
-            ("eid", e), ("status", "VALID" if EID.match(e) else "INVALID"), ("validFlockFlag", 0 if where.lstrip("0") == source.lstrip("0") or at.get(e, {}).get("document") == document else 1),
+            ("eid", e), ("status", "VALID" if EID.match(e) else "INVALID"), ("validFlockFlag", 0 if recorded_in(e, source, document) else 1),
             ("format", kind), ("colour", ""), ("moveDocNo", at.get(e, {}).get("document", "")), ("presentingFlockNo", where),
             ("presentingSurname", keeper.get("surname", "")), ("presentingAddress", keeper.get("address", ""))))
     errors = "" if unused_document(document, source) or any(l["document"] == document and l["fromFlock"] == source for l in marts) else \
@@ -268,14 +270,10 @@ def meat(name, spin):
         return {"success": 0, "confirmationStatus": 0, "error": "Abattoir, password or PIN not recognised"}
     abattoir = flock["herdNo"]
     if name == "WS_SheepEIDCheck":
-        check = (unit(spin.get("inferredMoveCheck")) or [{}])[0] or {}
+        check = (spin.get("inferredMoveCheck") or [{}])[0] or {}
         source, document = (check.get("flockNo") or "").strip(), (check.get("moveDocNo") or "").strip()
-        inferred = []
-        for e in unit(check.get("tagNoList")):
-            where = at.get(e, {})
-            if where.get("document") != document and (where.get("flock") or str(designator(e))).lstrip("0") != source.lstrip("0"):
-                inferred.append((e, "INFERRED", "Last recorded at flock %s" % (where.get("flock") or designator(e))))
-        return {"checks": inferred}
+        return {"checks": [(e, "INFERRED", "Last recorded at flock %s" % last_flock(e)) for e in check.get("tagNoList") or []
+                           if not recorded_in(e, source, document)]}
     if name == "WS_SheepMoveToAbat":
         lot = lairages.get((abattoir, (spin.get("batchNo") or "").strip()))
         if lot is None or lot["killed"]:
@@ -285,16 +283,16 @@ def meat(name, spin):
             at[e] = {"flock": abattoir, "document": lot["document"]}
         return {"success": 1, "error": ""}
     source, document = (spin.get("fromFlockNo") or "").strip(), (spin.get("permitNo") or "").strip()
-    batches = [b or {} for b in unit(spin.get("sheepBatchList") or spin.get("sheepBatches"))]
+    batches = [b or {} for b in spin.get("sheepBatchList") or []]
     if name == "WS_SheepAssignBatchNo":
         batch = batches[0] if batches else {}
         lot = lairages.get((abattoir, (batch.get("batchNo") or "").strip()))
-        eids = [e or "" for e in unit(batch.get("eidList"))]
+        eids = [e or "" for e in (batch.get("eidList") or [])]
         if lot is None or lot["flock"] != source or str(len(eids)) != (batch.get("noOfAnimals") or "").strip():
             return {"success": 0, "error": "Batch %s of flock %s not in the lairage or count wrong" % (batch.get("batchNo"), source)}
         lot["eids"] = eids
         return {"success": 1, "error": ""}
-    eids = [e or "" for d in unit(spin.get("sheepDetailList")) for e in unit((d or {}).get("eidList"))]
+    eids = [e or "" for d in (spin.get("sheepDetailList") or []) for e in ((d or {}).get("eidList") or [])]
     batch = (batches[0].get("batchNo") or "").strip() if batches else ""
     if not unused_document(document, source) or not batch or (abattoir, batch) in lairages:
         return {"confirmationStatus": 0, "error": "Permit %s not issued to flock %s or already used, or batch %s taken" % (document, source, batch)}
