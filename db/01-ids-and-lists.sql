@@ -91,6 +91,7 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (46, 0, 'Not examined', NULL, NULL), (46, 1, 'Cystic', NULL, NULL), (46, 2, 'Inactive', NULL, NULL),
     (48, 0, 'Not examined', NULL, NULL), (48, 1, 'Normal', NULL, NULL), (48, 2, 'Metritis', NULL, NULL),
     (6, 1, 'Enniskillen Mart', '0412', NULL), (7, 1, 'Dungannon Meats', 'A04999', NULL),
+    (40, 1, 'Dispatch', NULL, NULL),
     (14, 1, 'Died,Knackery', NULL, NULL), (14, 2, 'Slaughtered,Abattoir', NULL, NULL)
 GO
 
@@ -105,7 +106,8 @@ GO
 INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [NitrogenContent], [AvailableNitrogen], [AvailableP]) VALUES
     (22, 1, 'Clay', NULL, NULL, NULL), (22, 2, 'Loam', NULL, NULL, NULL), (22, 3, 'Sandy', NULL, NULL, NULL),
     (23, 1, 'NVZ 2019-2022', NULL, NULL, NULL), (23, 2, 'NVZ 2023-2026', NULL, NULL, NULL),
-    (24, 1, 'Grass silage', NULL, NULL, NULL), (24, 2, 'Grazing', NULL, NULL, NULL), (24, 3, 'Spring barley', NULL, NULL, NULL),
+    (24, 1, 'Grass silage', NULL, NULL, NULL), (24, 2, 'Grazed grass', NULL, NULL, NULL), (24, 3, 'Grazed grass/clover', NULL, NULL, NULL),
+    (24, 4, 'Grazed aftermath', NULL, NULL, NULL), (24, 5, 'Spring barley', NULL, NULL, NULL), (24, 7, 'Grazing', NULL, NULL, NULL),
     (25, 0, 'None', NULL, NULL, NULL), (25, 1, 'Ploughing', NULL, NULL, NULL), (25, 2, 'Grazing', NULL, NULL, NULL), (25, 3, 'Cutting', NULL, NULL, NULL),
     (26, 0, 'None', NULL, NULL, NULL), (26, 1, 'Within 24 hours', NULL, NULL, NULL), (26, 2, 'Not incorporated', NULL, NULL, NULL),
     (27, 0, 'None', NULL, NULL, NULL), (27, 1, 'Herbicide', NULL, NULL, NULL), (27, 2, 'Fungicide', NULL, NULL, NULL),

@@ -47,6 +47,26 @@ CREATE TABLE [ConsultantMapper] (
 )
 GO
 
+-- The GaldaTor scheme's calf prices (AdminManager.Consultant.SetGaldaTorPrice): each breed's category, and the
+-- category's price by sex (B bull, F heifer) as a share of the average carcass weight for a calf of 45-50 kg and an
+-- amount added for a calf of each other weight
+CREATE TABLE [CalfPaymentBreedCategory] (
+    [BreedCategory] int NOT NULL,
+    [BreedName] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [CalfPayment] (
+    [BreedCategory] int NOT NULL,
+    [Sex] nvarchar(1) NULL,
+    [45_50_Percentage] float NULL,
+    [40_Deviation] float NULL,
+    [55_Deviation] float NULL,
+    [60_Deviation] float NULL,
+    [65_Deviation] float NULL
+)
+GO
+
 -- Planned finishing and transfer of beef animals (AnimalManager.AnimalPrediction)
 CREATE TABLE [AnimalPrediction] (
     [InternalAnimalID] bigint NULL,

@@ -67,6 +67,7 @@ CREATE TABLE [BatchProcess] (
     [Type] int NOT NULL,
     [State] int NULL,
     [ConfigState] int NULL,
-    [WaitPeriod] int NULL
+    [WaitPeriod] int NULL,
+    [RunTimes] int NULL
 )
 GO

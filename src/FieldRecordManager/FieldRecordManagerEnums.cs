@@ -20,7 +20,7 @@ namespace FieldRecordManager
         CwtBagsPerAcre = 3,
         LitresPerAcre = 4,
         LitresPerHectare = 5,
-        DRY = 6,
+        DRY = 1,    // the stock unit dry fertiliser is held in (eApplicationStockUnitType.Tonnes)
     }
 
     public enum eApplicationStockUnitType

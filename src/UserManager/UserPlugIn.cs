@@ -45,12 +45,17 @@ namespace UserManager
 		}
 
 		/// <summary>
-		/// Has the enterprise that owns the herd taken the plug-in; gives that enterprise back
+		/// Has the enterprise that owns the herd taken the plug-in; gives that enterprise back (0, and false, for no herd)
 		/// </summary>
 		public static bool CheckForPlugInFromHerdID(long pInternalHerdID, ePlugIns pPlugIn, out long pEnterpriseID)
 		{
 			DataAccess da = new DataAccess();
 			da.LoadDatabaseTable("InternalHerdID", pInternalHerdID, "Herd");
+			if (da.ds.Tables[0].Rows.Count == 0)
+			{
+				pEnterpriseID = 0;
+				return false;
+			}
 			da.CheckSingleRow(string.Format("Herd {0} for plug-in check", pInternalHerdID));
 			pEnterpriseID = (long)da.ds.Tables[0].Rows[0]["EnterpriseID"];
 			return CheckForPlugIn(pEnterpriseID, pPlugIn);

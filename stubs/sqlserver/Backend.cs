@@ -53,7 +53,7 @@ namespace SqlServerStandIn
 
     static class Dialect
     {
-        // PostgreSQL reserved words the schema uses as names: they are quoted in lower case wherever they appear bracketed
+        // PostgreSQL reserved words the schema uses as names, and names that start with a digit: they are quoted in lower case wherever they appear bracketed
         private static readonly HashSet<string> RESERVED = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "group", "order", "user", "desc", "asc", "to", "from", "table", "column", "check", "default", "end", "limit",
@@ -109,7 +109,7 @@ namespace SqlServerStandIn
         {
             string sql = outsideLiterals(pSql, part =>
             {
-                part = Regex.Replace(part, @"\[([^\]]+)\]", m => RESERVED.Contains(m.Groups[1].Value) || !Regex.IsMatch(m.Groups[1].Value, @"^\w+$")
+                part = Regex.Replace(part, @"\[([^\]]+)\]", m => RESERVED.Contains(m.Groups[1].Value) || !Regex.IsMatch(m.Groups[1].Value, @"^[A-Za-z_]\w*$")
                     ? "\"" + m.Groups[1].Value.ToLowerInvariant() + "\"" : m.Groups[1].Value);
                 part = Regex.Replace(part, @"\bN(?=')", "");
                 part = Regex.Replace(part, @"\bCOLLATE\s+\w+", "", RegexOptions.IgnoreCase);

@@ -82,6 +82,9 @@ namespace JaldeZo.Tests
                 .Rows.Cast<DataRow>().Single(r => r["Type"].ToString() == "Heifers");
             Assert.Equal(1, (int)heifers["Number"]);
             Assert.Equal(598.78, (double)heifers["Weight"], 6);
+            // the next day's stock-take: each side weighed on the kill line, bound for dispatch, and the carcass's weight so far
+            Assert.Equal(new[] { "SideOne Dispatch 310.5", "SideTwo Dispatch 611" }, scales.RunStockTake(new DateTime(2025, 9, 3), false).Rows.Cast<DataRow>()
+                .Select(r => r["CutText"] + " " + r["DestinationText"] + " " + r["Remaining"]));
 
             // the cattle bill of the batch, as a PDF under C:/Pdf of the working folder
             string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "jaldezo-bill-" + Guid.NewGuid().ToString("N"));

@@ -104,6 +104,13 @@ namespace JaldeZo.Tests
             slurry.Decrement(slurry.ApplicationStockID, 20, 0, f.InternalFieldID);
             DataRow stock = new FieldCollection(enterpriseID).ListLiveApplicationStock(eApplicationType.Slurry).Rows.Cast<DataRow>().Single();
             Assert.Equal(300.0, Convert.ToDouble(stock["QuantityRemaining"]));
+            // dry fertiliser is held in tonnes: 0.25 tonnes a hectare over the 10 hectares
+            ApplicationStock fertiliser = new ApplicationStock(enterpriseID, eApplicationType.Fertiliser);
+            fertiliser.SetValues("CAN", "", 6, 6, eApplicationStockUnitType.Tonnes, "", new DateTime(2025, 2, 1), 0, 27, 0, 0, "", 0, 0, 0, 0, "", 0, 0);
+            fertiliser.AddToDatabase();
+            fertiliser.Decrement(fertiliser.ApplicationStockID, 0.25, 0, f.InternalFieldID);
+            stock = new FieldCollection(enterpriseID).ListLiveApplicationStock(eApplicationType.Fertiliser).Rows.Cast<DataRow>().Single();
+            Assert.Equal(3.5, Convert.ToDouble(stock["QuantityRemaining"]));
             Assert.Equal(2.47, FieldRecordingConstants.GetConversionRate(eFertiliserUnitType.KgPerHectare, eFertiliserUnitType.UnitsPerAcre), 6);
         }
 
@@ -138,7 +145,7 @@ namespace JaldeZo.Tests
         public void TheLivestockNitrogenReportSetsExportsAgainstTheFarmsArea()
         {
             long enterpriseID;
-            field(out enterpriseID);
+            Field f = field(out enterpriseID);
             long herdID = HerdStockTests.herd(enterpriseID, "Dairy");
             NutrientMovement export = new NutrientMovement(enterpriseID, eNutrientMovementType.Export);
             export.SetValues(100, eApplicationStockUnitType.Tonnes, 1, "haulier", "Neighbour", new DateTime(2025, 4, 1));
@@ -149,6 +156,19 @@ namespace JaldeZo.Tests
             Assert.Equal(300, total("N Exported"));
             Assert.Equal(-300, total("Total"));
             Assert.Equal(-30, total("Total Per Ha (10.00)"));
+
+            // the chemical report: 100 kg a hectare of a 27% nitrogen fertiliser on the grazed field, set against the dairy grazing limit
+            ApplicationStock fertiliser = new ApplicationStock(enterpriseID, eApplicationType.Fertiliser);
+            fertiliser.SetValues("CAN", "", 6, 6, eApplicationStockUnitType.Tonnes, "", new DateTime(2025, 2, 1), 0, 27, 0, 0, "", 0, 0, 0, 0, "", 0, 0);
+            fertiliser.AddToDatabase();
+            new DataAccess().InsertRow(string.Format("INSERT INTO [FieldHistory] ([FieldEventID], [InternalFieldID], [ApplicationStockID], [Type], [ActivityType], " +
+                "[CropType], [ManureType], [Incorporation], [DateActivityStarted], [DateActivityEnded], [QuantityApplied], [UnitsApplied], [N]) VALUES " +
+                "(2, {0}, {1}, 3, 0, 2, 0, 0, '2025-05-01', '2025-05-01', 100, 2, 27)", f.InternalFieldID, fertiliser.ApplicationStockID), false);
+            string warnings;
+            DataTable chemical = new ComplianceReport(enterpriseID, new DateTime(2025, 1, 1), new DateTime(2025, 12, 31), eComplianceClassification.Dairy).BuildChemicalNitrogenReport(out warnings);
+            Assert.Equal(new object[] { "Grazing", 289, "CAN", 270.0 }, new object[] { chemical.Rows[0]["Crop"], Convert.ToInt32(chemical.Rows[0]["CropRequirement"]),
+                chemical.Rows[0]["ChemicalType"].ToString().Trim(), Convert.ToDouble(chemical.Rows[0]["TotalFertiliserN"]) });
+            Assert.Equal(27.0, Convert.ToDouble(chemical.Rows[1]["TotalNPerHa"]));
         }
 
         [Fact]

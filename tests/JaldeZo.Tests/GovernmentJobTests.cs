@@ -263,7 +263,7 @@ namespace JaldeZo.Tests
             foreach (string c in cows)
                 farmCow(sellerID, c);
             Directory.CreateDirectory("C:\\pdf");
-            File.WriteAllBytes("C:\\pdf\\pdfLogo.jpg", Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACwAAAAAAQABAAACAkQBADs="));
+            File.Copy(Path.Combine(Programs.Root, "images", "pdfLogo.jpg"), "C:\\pdf\\pdfLogo.jpg", true);
             using (Process aphis = startAphis("YOUR_GATEWAY_ID", aphisFarm(seller, "4401", "", string.Join(", ", cows.Select(c => aphisCow(c, "01/01/2019")))),
                 aphisFarm(buyer, "4402", "", ""), abattoir))
             {

@@ -186,7 +186,7 @@ namespace JaldeZo.Tests
             long herdID = HerdStockTests.herd("Dairy");
             Animal cow = LifecycleJobTests.cow(herdID, "B7");
             // the site's logo, where the page's folder keeps it
-            File.WriteAllBytes("C:\\pdf\\NewLogo2.gif", Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACwAAAAAAQABAAACAkQBADs="));
+            File.Copy(Path.Combine(Programs.Root, "images", "NewLogo2.gif"), "C:\\pdf\\NewLogo2.gif", true);
             ResponseCapture request = new ResponseCapture();
             HttpContext.Current = new HttpContext(request);
             try

@@ -183,6 +183,17 @@ namespace JaldeZo.Tests
                 Assert.True(Programs.WaitFor(() => mail.ToString().Contains("Ready for Service:"), 10000), mail.ToString());
                 // the weekly plan has gone: not again until next week
                 Assert.DoesNotContain(address, administration.RunBreedNotifications());
+
+                // the batch thread's mail test, run on its schedule until the administrator stops it
+                DataAccess batch = new DataAccess();
+                batch.ClearDatabaseTable("Type", (int)eBatchProcess.EmailTest, "BatchProcess");
+                batch.InsertRow("INSERT INTO [BatchProcess] ([Type], [State], [ConfigState], [WaitPeriod], [RunTimes]) VALUES (1, 2, 1, 500, 0)", false);
+                administration.StartBatchThread(eBatchProcess.EmailTest);
+                Assert.True(Programs.WaitFor(() => mail.ToString().Contains("Subject: Batch Test"), 10000), mail.ToString());
+                batch.UpdateTable("UPDATE [BatchProcess] SET ConfigState = 2 WHERE Type = 1", false, true);
+                Func<string, int> schedule = column => { DataAccess d = new DataAccess(); d.LoadDatabaseTable("Type", 1, "BatchProcess"); return Convert.ToInt32(d.ds.Tables[0].Rows[0][column]); };
+                Assert.True(Programs.WaitFor(() => schedule("State") == (int)eBatchState.eBatchStop, 10000));
+                Assert.True(schedule("RunTimes") >= 1);
             }
             finally
             {
@@ -277,7 +288,7 @@ namespace JaldeZo.Tests
             long consultantID = HerdStockTests.business("Herd Consultancy").EnterpriseID;
             Enterprise first = HerdStockTests.business("Client One"), second = HerdStockTests.business("Client Two");
             long firstHerd = HerdStockTests.herd(first.EnterpriseID, "Dairy"), secondHerd = HerdStockTests.herd(second.EnterpriseID, "Dairy");
-            LifecycleJobTests.cow(firstHerd, "1");
+            Animal calf = LifecycleJobTests.cow(firstHerd, "1");
             LifecycleJobTests.cow(firstHerd, "2");
             LifecycleJobTests.cow(secondHerd, "3");
             Consultant consultant = new Consultant(consultantID);
@@ -293,6 +304,13 @@ namespace JaldeZo.Tests
             Assert.Equal(2, consultant.ListAllHerds().Tables[0].Rows.Count);
             DataRow summary = consultant.BuildLiveHerdSummaryTable().Rows.Cast<DataRow>().Single();
             Assert.Equal(new[] { firstHerd, 2L }, new[] { (long)summary["InternalHerdID"], Convert.ToInt64(summary["Total"]) });
+
+            // GaldaTor calf prices: the breed's category pays a heifer calf of 45-50 kg half the average carcass weight, one of 55 kg
+            // 10 more, one over 65 kg 20 more; a weight the scheme does not price pays nothing
+            DataAccess prices = new DataAccess();
+            prices.InsertRow("INSERT INTO [CalfPaymentBreedCategory] ([BreedCategory], [BreedName]) VALUES (9, 'Unknown')", false);
+            prices.InsertRow("INSERT INTO [CalfPayment] ([BreedCategory], [Sex], [45_50_Percentage], [55_Deviation], [65_Deviation]) VALUES (9, 'F', 0.5, 10, 20)", false);
+            Assert.Equal(new[] { 150.0, 160.0, 170.0, 0.0 }, new[] { 48.0, 55, 70, 52 }.Select(w => consultant.SetGaldaTorPrice(calf.InternalAnimalID, w, 300)));
 
             // the Cogent herds, as SyncWithCogentNavision lists them: those of businesses with the Cogent plug-in
             DataAccess da = new DataAccess();

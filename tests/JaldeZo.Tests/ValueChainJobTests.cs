@@ -32,6 +32,8 @@ namespace JaldeZo.Tests
             DataRow listed = new Lot().ListLotsWithItemBatch(processorID).Rows.Cast<DataRow>().Single();
             Assert.Equal(new[] { "10", "320", "Grass Beef Farm" }, new[] { "ExpectedNumber", "ExpectedAveWeight", "SupplierText" }.Select(c => listed[c].ToString()));
             Assert.Equal(lot.InternalLotID, new Lot().ListSupplierLotsWithItemBatch(farmerID).Rows.Cast<DataRow>().Single()["InternalLotID"]);
+            // planned, before its animals arrive: none listed
+            Assert.Empty(lot.ListLotAnimals().Rows);
             // the goods planned for the lot, as the planning page fills them
             FinishedGood planned = new FinishedGood(lot.InternalLotID, 1, new DateTime(2025, 9, 10));
             planned.ProcessorEnterpriseID = processorID;
