@@ -60,6 +60,9 @@ CREATE TABLE [ListTable] (
     [AvailableNitrogen] float NULL,
     [AvailableP] float NULL,
     [Value] float NULL,
+    -- who added an item a page adds (ListManager.AddItem)
+    [UserID] bigint NULL,
+    [EnterpriseID] bigint NULL,
     PRIMARY KEY ([ListType], [TypeID])
 )
 GO

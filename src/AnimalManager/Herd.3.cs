@@ -110,8 +110,8 @@ namespace AnimalManager
 						// Check the gender, colour, breed, dob, joindate and dam
 						// if the dam in either is empty, it matches by default
 						// no idea why the dam field is empty for some animals....
-						if((tempAni.DamNationalID != "") && 
-							(otherTempAni.DamNationalID != "") &&
+						if(!string.IsNullOrEmpty(tempAni.DamNationalID) && 
+							!string.IsNullOrEmpty(otherTempAni.DamNationalID) &&
 							(tempAni.DamNationalID  != 
 							Animal.ConvertToBeforeRetagFormat(otherTempAni.DamNationalID))
 							&& (tempAni.DamNationalID  != "UK " + 
@@ -216,8 +216,8 @@ namespace AnimalManager
 						// Adjust the bull calves to be the same again
 						int firstSex = (tempAni.Sex == 1)? 2 : tempAni.Sex;
 						int secondSex = (otherTempAni.Sex == 1)? 2 : otherTempAni.Sex;
-						if((tempAni.DamNationalID != "") &&
-							(otherTempAni.DamNationalID != "") &&
+						if(!string.IsNullOrEmpty(tempAni.DamNationalID) &&
+							!string.IsNullOrEmpty(otherTempAni.DamNationalID) &&
 							(tempAni.DamNationalID.Replace(" ","").ToUpper() != 
 							otherTempAni.DamNationalID.Replace(" ","").ToUpper()))
 						{
@@ -1050,7 +1050,7 @@ namespace AnimalManager
 				if(listMan.GetName(dv[i]["SheepCategory"].ToString().Trim()) == "Ewe")
 				{
 					DataRow row = pEweMortalityTable.Rows.Find(
-					((DateTime) dv[i]["DateOfMovement"]).Month) ;
+					((DateTime) dv[i]["DateOfMovement"]).Month - pDateFrom.Month + 12 * (((DateTime) dv[i]["DateOfMovement"]).Year - pDateFrom.Year) + 1) ;
 
 					row["Ewe Deaths"] = (int) row["Ewe Deaths"] + 1;
 

@@ -779,7 +779,8 @@ namespace AnimalManager
             Document document = new Document(PageSize.A4, 5, 5, 50, 5);
             // Step 2: we create a writer that listens to the document
             //      and directs a written stream to a file
-            PdfWriter.GetInstance(document, new FileStream(fileName, FileMode.Create));
+            FileStream stream = new FileStream(fileName, FileMode.Create);
+            PdfWriter.GetInstance(document, stream);
 
             // Step 3: Open the document
             document.Open();
@@ -787,6 +788,7 @@ namespace AnimalManager
             document.Add(tab);
             // Step 5: Close the document
             document.Close();
+            stream.Close();
             return fileName;
 
         }
@@ -811,7 +813,8 @@ namespace AnimalManager
             Document document = new Document(PageSize.A4, 5, 5, 50, 5);
             // Step 2: we create a writer that listens to the document
             //      and directs a written stream to a file
-            PdfWriter.GetInstance(document, new FileStream(fileName, FileMode.Create));
+            FileStream stream = new FileStream(fileName, FileMode.Create);
+            PdfWriter.GetInstance(document, stream);
 
             // Step 3: Open the document
             document.Open();
@@ -824,6 +827,7 @@ namespace AnimalManager
             }
             // Step 5: Close the document
             document.Close();
+            stream.Close();
             return fileName;
         }
         public string PrintAllAssembly(long pHerdID, long pEnterpriseID, DateTime pFromDate, DateTime pToDate)
@@ -843,7 +847,8 @@ namespace AnimalManager
             Document document = new Document(PageSize.A4, 5, 5, 50, 5);
             // Step 2: we create a writer that listens to the document
             //      and directs a written stream to a file
-            PdfWriter.GetInstance(document, new FileStream(fileName, FileMode.Create));
+            FileStream stream = new FileStream(fileName, FileMode.Create);
+            PdfWriter.GetInstance(document, stream);
 
             // Step 3: Open the document
             document.Open();
@@ -936,6 +941,7 @@ namespace AnimalManager
             }
             // Step 5: Close the document
             document.Close();
+            stream.Close();
             return fileName;
         }
 

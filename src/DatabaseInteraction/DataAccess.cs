@@ -264,7 +264,7 @@ namespace DatabaseInteraction
 			sqlCommand.Parameters.AddWithValue("@userId", userId);
 			sqlCommand.Parameters.AddWithValue("@fieldId", fieldSize);
 			sqlCommand.Parameters.AddWithValue("@noOfAnimals ", noOfAnimals);
-			sqlCommand.Parameters.AddWithValue("@TypeOfScore ", "empty");
+			sqlCommand.Parameters.AddWithValue("@TypeOfScore ", typeOfScore ?? "empty");
 			sqlCommand.Parameters.AddWithValue("@pastureType ", pastureType);
 			sqlCommand.Parameters.AddWithValue("@pastureLength ", pastureLength);
 			sqlCommand.Parameters.AddWithValue("@animalId ", animalId);

@@ -175,6 +175,36 @@ namespace EnterpriseManager
             get { return semenText; }
             set { this.semenText = value; }
         }
+
+        public string BatchNo
+        {
+            get { return this.batchNo; }
+            set { this.batchNo = value; }
+        }
+
+        public string AiCode
+        {
+            get { return this.aiCode; }
+            set { this.aiCode = value; }
+        }
+
+        public int LocationCode
+        {
+            get { return this.locationCode; }
+            set { this.locationCode = value; }
+        }
+
+        public int BinCode
+        {
+            get { return this.binCode; }
+            set { this.binCode = value; }
+        }
+
+        public int Classification
+        {
+            get { return this.classification; }
+            set { this.classification = value; }
+        }
         /// <summary>
         /// Constructor #1, no parameters.  When this constructor is used, the object should
         /// have its member variables and properties set into place.

@@ -226,6 +226,7 @@ namespace ExternalInterfaceManager
                     WReq.Timeout = 10000;
 
                     HttpWebResponse WResp = (HttpWebResponse)WReq.GetResponse();
+                    WResp.Close();
                     resolved = 1;
                 
 
@@ -249,6 +250,7 @@ namespace ExternalInterfaceManager
                         WReq.Timeout = 10000;
 
                         HttpWebResponse WResp = (HttpWebResponse)WReq.GetResponse();
+                        WResp.Close();
                         resolved = 1;
 
                     }

@@ -327,18 +327,17 @@ namespace IDManagement
 			int typeID = 0;
 			int rows = 0;
 			DatabaseInteraction.SqlStringBuilder ss = new DatabaseInteraction.SqlStringBuilder(DatabaseInteraction.eSqlStringType.Insert);
-			ss.AddNameValue("ListType", (object)this.listType);
-			ss.AddNameValue("TypeID", (object)typeID);
 			DatabaseInteraction.DataAccess da = new DatabaseInteraction.DataAccess();
 			da.LoadDatabaseTable("ListType",(int)this.listType ,"ListTable");
 			rows = da.ds.Tables[0].Rows.Count;
-			typeID = (int)da.ds.Tables[0].Rows[rows-1]["TypeID"];
+			if (rows > 0)
+				typeID = (int)da.ds.Tables[0].Rows[rows-1]["TypeID"];
 			typeID++;
-			ss.AddNameValue("ListType", (object)this.listType);
+			ss.AddNameValue("ListType", (object)(int)this.listType);
 			ss.AddNameValue("TypeID", (object)typeID);
 			ss.AddNameValue("TypeName", (object)pTypeName);
 			ss.AddNameValue("UserID", (object)pUserID);
-			ss.AddNameValue("EnterpriseID", (object)pEnterpriseID);
+			ss.LastNameValue("EnterpriseID", (object)pEnterpriseID);
 			string strCommand;
 			strCommand = string.Format("INSERT INTO [ListTable] ({0}) VALUES ({1})",
 				ss.Columns,ss.Values);

@@ -565,6 +565,7 @@ namespace LifecycleManager
                 DateTime latestTest = milkTest.GetLatestTestDate();
 
                 HerdBreedingInfo herdBreedInfo = new HerdBreedingInfo(pHerdID);
+                herdBreedInfo.LoadFromDatabase();
                 int vwp = herdBreedInfo.VoluntaryWaitingPeriod;
 
                 string s = string.Format("AND Animal.Superceded = '0' AND Animal.UsedForBreeding = '1' AND Animal.State = '{0}' ",

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using AnimalManager;
 using DatabaseInteraction;
 using IDManagement;
@@ -48,6 +49,10 @@ namespace JaldeZo.Tests
             Assert.Equal("LIM", breeds.GetAphisName(id.ToString()));
             Assert.Equal(id, breeds.GetItemIDFromAphis("LIM"));
             Assert.Contains("Holstein", breeds.GetNames().ToArray());
+            // items a page adds: the first of an empty list is 1, the next follows the last
+            ListManager pigs = new ListManager("PigBreeds");
+            Assert.Equal(new[] { 1, 2 }, new[] { "Large White", "Landrace" }.Select(n => pigs.AddItem(n, 0, 0)));
+            Assert.Equal("Landrace", pigs.GetName("2"));
         }
 
         [Fact]

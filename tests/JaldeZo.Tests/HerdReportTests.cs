@@ -93,7 +93,8 @@ namespace JaldeZo.Tests
             Herd ours = new Herd(herdID);
             ours.LoadHerdAnimalsFromDatabase();
             Herd theirs = new Herd(herdID);
-            theirs.AddToHerd(cow("UK 1 00041", new DateTime(2020, 1, 1)));
+            // their record of 00041 names a dam ours lacks: it matches by default
+            theirs.AddToHerd(new Animal("UK 1 00009", "UK 1 00041", (int)eAnimalSex.Female, 1, holstein, herdID, new DateTime(2020, 1, 1), new DateTime(2020, 1, 1), ""));
             theirs.AddToHerd(cow("UK 1 00043", new DateTime(2020, 3, 9)));
             theirs.AddToHerd(cow("UK 1 00044", new DateTime(2020, 4, 1)));
 
@@ -103,6 +104,8 @@ namespace JaldeZo.Tests
             Assert.Equal(new[] { "UK 1 00042" }, oursOnly.Cast<Animal>().Select(a => a.NationalID));
             Assert.Equal(new[] { "UK 1 00043" }, ourDiffs.Cast<Animal>().Select(a => a.NationalID));
             Assert.Equal(new DateTime(2020, 3, 9), theirDiffs.Cast<Animal>().Single().DateOfBirth);
+            ours.BcmsQACompare(theirs, out theirsOnly, out oursOnly, out theirDiffs, out ourDiffs);
+            Assert.Equal(new[] { "UK 1 00043" }, ourDiffs.Cast<Animal>().Select(a => a.NationalID));
         }
 
         [Fact]
@@ -192,6 +195,9 @@ namespace JaldeZo.Tests
             Assert.Equal(0, (int)eweDeaths.Rows.Find("7")["Ewe Deaths"]);
             Assert.Equal(1, lambs);
             Assert.Equal(0, lambsUnderAMonth);
+            // a period from April: the June death is in its third month
+            h.BuildAnimalMortalityReport(new DateTime(2024, 4, 1), new DateTime(2024, 6, 30), out lambsUnderAMonth, out lambsOverAMonth, out eweDeaths, out lambs);
+            Assert.Equal(new[] { "1 0", "2 0", "3 1", "Total 1" }, eweDeaths.Rows.Cast<DataRow>().Select(r => r["Month"] + " " + r["Ewe Deaths"]));
         }
 
         [Fact]

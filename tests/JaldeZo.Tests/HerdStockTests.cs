@@ -81,6 +81,9 @@ namespace JaldeZo.Tests
             new HerdEvent(herdID, 7, 12, new DateTime(2024, 5, 3), 40, 1, 2, 0, 10, 20, 5, 3, 1, 1, "mobility");
             DataTable scores = new HerdEvent(herdID).ListScores(new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), herdID, "empty");
             Assert.Equal(20, (int)scores.Rows.Cast<DataRow>().Single()["ScoreOne"]);
+            // a score recorded as mobility is listed as one
+            new HerdEvent(herdID, 7, 12, new DateTime(2024, 5, 10), 40, 1, 2, 0, 12, 18, 5, 3, 1, 1, "", "mobility");
+            Assert.Equal(18, (int)new HerdEvent(herdID).ListScores(new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), herdID, "mobility").Rows.Cast<DataRow>().Single()["ScoreOne"]);
         }
 
         [Fact]
@@ -164,6 +167,9 @@ namespace JaldeZo.Tests
             string file = new SheepMovement().PrintCPRDocument(enterpriseID, moveIn.MovementID, herdID);
             string text = AnimalJobTests.PageText(file, 1);
             Assert.Contains("Moor Farm", text);
+            Assert.Contains(flock.MinistryHerdNumber, text);
+            // printed again, into the same file: every lot of the month
+            text = AnimalJobTests.PageText(new SheepMovement().PrintAllCPRDocuments(herdID, enterpriseID, new DateTime(2024, 9, 1), new DateTime(2024, 9, 30)), 1);
             Assert.Contains(flock.MinistryHerdNumber, text);
         }
 

@@ -280,6 +280,10 @@ namespace JaldeZo.Tests
             Assert.Empty(sixty);
             Assert.Empty(inVwp);
 
+            // a cow calved 30 days ago is still in the herd's 42-day waiting period: not one to scan
+            BreedingEvent recent = new BreedingEvent(eBreedingEventType.Birth);
+            recent.AddHistoricBirthEvent(cow(herdID, "204").InternalAnimalID, day(-30), "herdsman", "", false, "Yes", "NoAssistance");
+            recent.AddToDatabase();
             ArrayList preBreeding, fertility, sixty2, fortyTwo2, more2, scannable2, addScannable, cellCounts;
             new BreedingEventList().BuildVetMgmtLists(herdID, out preBreeding, out fertility, out sixty2, out fortyTwo2, out more2,
                 out scannable2, out addScannable, out cellCounts, 7, DateTime.Today, 200);
@@ -347,6 +351,10 @@ namespace JaldeZo.Tests
                     Assert.Contains(Tuple.Create("Heat", DateTime.Today.ToString("dd/MM/yyyy")), FileJobTests.history(bulling));
                     // both kept: the text sent, and the one received with its keyword
                     Assert.Equal(new[] { "2|1|Cow 311 due|", "1|1|311|heat" }, kept().Select(r => r["Direction"] + "|" + r["Resolved"] + "|" + r["Message"].ToString().Trim() + "|" + r["Keyword"].ToString().Trim()));
+                    // a second and a third text of the same run go out too
+                    Assert.True(new SMSMessage(mobile, "Cow 312 due", enterpriseID).Send());
+                    Assert.True(new SMSMessage(mobile, "Cow 313 due", enterpriseID).Send());
+                    Assert.Equal(new[] { "Cow 311 due", "Cow 312 due", "Cow 313 due" }, sent().Select(t => t[2]));
                 }
                 finally
                 {
@@ -388,8 +396,6 @@ namespace JaldeZo.Tests
                 StringBuilder mail = new StringBuilder();
                 Process smtp = Programs.StartSmtp(w.Dir, mail);
                 Process gateway = Programs.StartStandIn("sms-gateway/gateway.py", "--port 18082 --username YOUR_SMS_USERNAME --password YOUR_SMS_PASSWORD");
-                // the code leaves its gateway responses open: as under ASP.NET, more than 2 connections to a host are allowed
-                ServicePointManager.DefaultConnectionLimit = 12;
                 try
                 {
                     DateTime due = DateTime.Today.AddDays(1);

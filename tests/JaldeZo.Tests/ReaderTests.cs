@@ -156,13 +156,30 @@ namespace JaldeZo.Tests
         [Fact]
         public void ExportWritesTheDaysNavisionFile()
         {
+            // a Cogent farm's cow served today with a straw of the Cogent stores' semen, kept at a location and bin of their lists
+            EnterpriseManager.Enterprise farm = HerdStockTests.business("Cogent Farm");
+            farm.ThirdPartyAccountNo = "COG" + farm.EnterpriseID;
+            farm.UpdateDatabase();
+            long herdID = HerdStockTests.herd(farm.EnterpriseID, "Dairy");
+            DatabaseInteraction.DataAccess da = new DatabaseInteraction.DataAccess();
+            da.StartTransaction();
+            new UserManager.UserPlugIn(farm.EnterpriseID, (int)UserManager.ePlugIns.Cogent, "01/01/2025", "01/01/2030").AddToDatabaseTransaction(da);
+            da.CommitTransaction();
+            EnterpriseManager.SireStock semen = new EnterpriseManager.SireStock(farm.EnterpriseID, "UK", "1", "UK123", "HB1", "20", "", "01/01/2025", "", "Big Bull", "01/01/2028", 20);
+            semen.SetCogentValues("AI77", "B12", new IDManagement.ListManager("CogentLocationList").AddItem("Depot North", 0, 0),
+                new IDManagement.ListManager("CogentBinCodeList").AddItem("Bin 4", 0, 0), 2);
+            semen.AddToDatabase();
+            LifecycleManager.BreedingEvent ai = new LifecycleManager.BreedingEvent(LifecycleManager.eBreedingEventType.AIService);
+            ai.AddAIServiceEvent(LifecycleJobTests.cow(herdID, "41").InternalAnimalID, LifecycleJobTests.day(0), "", "", semen.SireStockID.ToString(), "AI tech", true, "1", farm.EnterpriseID);
+            ai.AddToDatabase();
             using (Workspace w = new Workspace())
             {
                 Directory.CreateDirectory(w.At("C:/inetpub/navision"));
                 string output;
                 int code = w.Run("SyncWithCogentNavision", "JaldeZoNavision 2", out output, w.Environment("MONO_IOMAP", "all"));
                 Assert.True(code == 0, output);
-                Assert.True(File.Exists(w.At("C:/inetpub/navision/" + System.DateTime.Now.ToString("ddMMyy") + "Navision.txt")));
+                string[] lines = File.ReadAllLines(w.At("C:/inetpub/navision/" + System.DateTime.Now.ToString("ddMMyy") + "Navision.txt"));
+                Assert.Contains(",COG" + farm.EnterpriseID + ",1,AI77,B12,Depot North,2,Bin 4,41,", lines.Single(l => l.Contains("COG" + farm.EnterpriseID)));
             }
         }
 
