@@ -39,6 +39,7 @@ class AphisReg
                 {
                     Console.WriteLine("Batch APHIS reg call timeout " + ex.ToString());
                 }
+                System.Threading.Thread.Sleep(HOUR_WAIT);
         }
     }
 }

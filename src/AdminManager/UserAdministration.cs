@@ -222,7 +222,7 @@ namespace AdminManager
             dt.Columns.Add("HerdNumber", typeof(string));
             dt.Columns.Add("HerdID", typeof(string));
 
-            int count = 0;
+            int count = herd.CountHerd();
 
             dt.Rows[0]["HerdCount"] = count;
             dt.Rows[0]["HerdNumber"] = MinistryHerdNumber;

@@ -132,7 +132,7 @@ namespace AuditManager
 				    // The farm factor is average over the groups
 				    double calcNew = 0;
 				    int countNew = 0;
-				    for (int lGroupCount = 2; lGroupCount < lResultsTable.Columns.Count; lGroupCount++)
+				    for (int lGroupCount = 1; lGroupCount < lResultsTable.Columns.Count; lGroupCount++)
 				    {
 				        double groupTotalSum = 0;
 				        if(Double.TryParse(lNewRow[lGroupCount].ToString(), out groupTotalSum))
@@ -228,7 +228,7 @@ namespace AuditManager
 						// The farm factor is average over the groups
 						double calc = 0;
 						int count = 0;
-						for (int lGroupCount = 2; lGroupCount < lResultsTable.Columns.Count; lGroupCount++)
+						for (int lGroupCount = 1; lGroupCount < lResultsTable.Columns.Count; lGroupCount++)
 						{
 						    double groupTotalSum = 0;
 						    if(Double.TryParse(lNewRow[lGroupCount].ToString(), out groupTotalSum))
@@ -300,7 +300,7 @@ namespace AuditManager
 						// The farm factor is average over the groups
 						double calc = 0;
 						int count = 0;
-						for (int lGroupCount = 2; lGroupCount < lResultsTable.Columns.Count; lGroupCount++)
+						for (int lGroupCount = 1; lGroupCount < lResultsTable.Columns.Count; lGroupCount++)
 						{
 						    double groupTotalSum = 0;
 						    if(Double.TryParse(lNewRow[lGroupCount].ToString(), out groupTotalSum))

@@ -31,7 +31,7 @@ namespace ExternalInterfaceManager
         public FaxMessage(string pMessage, long pEnterpriseID)
         {
             DataRow dr = EnterpriseManager.Enterprise.ViewEnterpriseContactDetails(pEnterpriseID);
-            this.number = dr["MobileNumber"].ToString().Trim();
+            this.number = dr["FaxNo"].ToString().Trim();
             this.message = pMessage;
             this.enterpriseID = pEnterpriseID;
         }

@@ -75,10 +75,9 @@ namespace UICommon
                     cell.AddElement(pg);
                     t.AddCell(cell);
                     t.CompleteRow();
-
-                    mydoc.Add(t);
                 }
             }
+            mydoc.Add(t);
             mydoc.Close();
 
             return mydoc;

@@ -96,7 +96,7 @@ namespace UserInteraction
 			{
 				long val = (long)dt.Rows[i]["MessageID"];
 				int ia = (int)dt.Rows[i]["InterestArea"];
-				Message m1 = new Message(val);
+				Message m1 = new Message(val, groupSpecific);
 				DataTable dt2 = m1.GetChildMessages();
 				IDManagement.ListManager lm = new IDManagement.ListManager("MessageInterestAreas"); 
 				dt.Rows[i]["InterestAreaText"] = lm.GetName(ia.ToString().Trim());

@@ -105,11 +105,12 @@ namespace UserManager
 			DataAccess da = new DataAccess();
 			da.LoadDatabaseTable("InternalUserID", pInternalUserID, "UserToInterestArea");
 			DataTable dt = da.ds.Tables[0];
-
-			DataAccess da2 = new DataAccess();
-			da2.LoadDatabaseTable("MemberNews");
-			
-			return da2.ds;
+			int[] areas = new int[dt.Rows.Count];
+			for (int i = 0; i < dt.Rows.Count; i++)
+			{
+				areas[i] = (int)dt.Rows[i]["InterestArea"];
+			}
+			return ListNewsItems(areas);
 		}
 
 		public DataSet ListNewsItems()

@@ -159,6 +159,54 @@ namespace UserManager
             }
         }
 
+        public string Occupation
+        {
+            get
+            {
+                return occupation;
+            }
+            set
+            {
+                occupation = value;
+            }
+        }
+
+        public string MothersMaiden
+        {
+            get
+            {
+                return mothersMaiden;
+            }
+            set
+            {
+                mothersMaiden = value;
+            }
+        }
+
+        public Int32 NotificationMethod
+        {
+            get
+            {
+                return notifyMeBy;
+            }
+            set
+            {
+                notifyMeBy = value;
+            }
+        }
+
+        public Int32 NotificationAdvance
+        {
+            get
+            {
+                return notifyMeAdvance;
+            }
+            set
+            {
+                notifyMeAdvance = value;
+            }
+        }
+
         /// <summary>
         /// Contructor used to populate class with User info from ID can be also used while in creation mode.
         /// </summary>

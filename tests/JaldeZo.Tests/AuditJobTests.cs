@@ -41,10 +41,10 @@ namespace JaldeZo.Tests
                 da.CommitTransaction();
             }
             Assert.True(new AuditEvent(eAuditType.DairyWalkThrough, eAuditEntityType.Herd, walked, herdID, 1).Exists);
-            // each group's weighted mean: housing (4 + 2) / 2, nutrition 5 at a weighting of 2
+            // each group's weighted mean: housing (4 + 2) / 2, nutrition 5 at a weighting of 2; the farm factor their mean
             DataRow result = new AuditCollection(herdID, eAuditEntityType.Herd).BuildAuditResultTable(walked, walked.AddDays(1), eAuditType.DairyWalkThrough, auditorID)
                 .Rows.Cast<DataRow>().Single();
-            Assert.Equal(new object[] { "01/05/2025", 3.0, 10.0 }, new[] { "Date", "Housing", "Nutrition" }.Select(c => result[c]));
+            Assert.Equal(new object[] { "01/05/2025", 3.0, 10.0, 6.5 }, new[] { "Date", "Housing", "Nutrition", "FarmFactor" }.Select(c => result[c]));
             Assert.Empty(new AuditCollection(herdID, eAuditEntityType.Herd).BuildAuditResultTable(walked.AddDays(1), walked.AddDays(2), eAuditType.DairyWalkThrough, auditorID).Rows);
         }
     }

@@ -389,7 +389,7 @@ namespace JaldeZo.Tests
             settings.LoadFromDatabase();
             settings.SetValues("Spread", "Weekly", "1", "1", "1", "1", "1", "1", "1", "1", "1", "1", "1", "42", "01/01/2004", "SMS", "01/01/2011");
             settings.UpdateDatabase();
-            long lowOnCreditID = notifiedBusiness("Texting Farm", 1, 0);
+            long lowOnCreditID = notifiedBusiness("Texting Farm", 1, 1);
 
             using (Workspace w = new Workspace())
             {
@@ -418,6 +418,10 @@ namespace JaldeZo.Tests
                     texts.SendSingleMessage("Check cow 6");
                     Assert.Equal(new[] { "You have one notification credit remaining", "Check cow 5" },
                         sent().Skip(1).Select(t => t[2]).Select(m => m.Length > 42 ? m.Substring(0, 42) : m));
+                    // the last fax credit's notice goes to the fax number, not the mobile's
+                    new BreedingNotification(lowOnCreditID, eNotificationMethod.Fax).SendSingleMessage("Check cow 7");
+                    Assert.True(Programs.WaitFor(() => mail.ToString().Contains("Check cow 7"), 10000), mail.ToString());
+                    Assert.DoesNotContain("07700900123@efaxsend.com", mail.ToString());
                 }
                 finally
                 {

@@ -21,6 +21,9 @@ namespace JaldeZo.Tests
                 try
                 {
                     Assert.True(Programs.WaitFor(() => w.Requests.Count >= 1, 60000), Programs.Text(output));
+                    // then it sleeps out the hour: one call in the run
+                    System.Threading.Thread.Sleep(2000);
+                    Assert.Single(w.Requests);
                 }
                 finally
                 {

@@ -184,14 +184,14 @@ namespace JaldeZo.Tests
         public void LabelListIsAPdfWrittenToTheResponse()
         {
             long herdID = HerdStockTests.herd("Dairy");
-            Animal cow = LifecycleJobTests.cow(herdID, "B7");
+            Animal cow = LifecycleJobTests.cow(herdID, "B7"), second = LifecycleJobTests.cow(herdID, "B8");
             // the site's logo, where the page's folder keeps it
             File.Copy(Path.Combine(Programs.Root, "images", "NewLogo2.gif"), "C:\\pdf\\NewLogo2.gif", true);
             ResponseCapture request = new ResponseCapture();
             HttpContext.Current = new HttpContext(request);
             try
             {
-                new LabelPrinter().PrintLabelList(new ArrayList { cow.InternalAnimalID }, 1);
+                new LabelPrinter().PrintLabelList(new ArrayList { cow.InternalAnimalID, second.InternalAnimalID }, 1);
                 // the page then sends what the response holds
                 HttpContext.Current.Response.Flush();
             }
@@ -204,6 +204,11 @@ namespace JaldeZo.Tests
             string text = AnimalJobTests.PageText(file, 1);
             Assert.Contains("2nd Tag: B7", text);
             Assert.Contains("Sex: Female", text);
+            // a label a page, each animal's once
+            iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(file);
+            Assert.Equal(2, reader.NumberOfPages);
+            reader.Close();
+            Assert.Contains("2nd Tag: B8", AnimalJobTests.PageText(file, 2));
         }
     }
 }

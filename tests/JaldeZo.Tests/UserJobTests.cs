@@ -98,6 +98,13 @@ namespace JaldeZo.Tests
             new UserInteraction.Message(postID, u.InternalUserID, "Re: " + subject, "Foot bath", "Dairy", 0).AddToDatabase();
             DataRowView found = new UserInteraction.Message(0).SearchMessages("Subject", subject, "Text", "nothing").Cast<DataRowView>().Single(r => r["Subject"].ToString().Trim() == subject);
             Assert.Equal(new[] { subject, "Pat Farmer", "1", "Dairy" }, new[] { "Subject", "FullNameText", "ReplyCountText", "InterestAreaText" }.Select(c => found[c].ToString().Trim()));
+            // on a group's board, its reply counted there
+            string groupSubject = "Group " + subject;
+            new UserInteraction.Message(0, u.InternalUserID, groupSubject, "Any advice?", "Dairy", 1).AddToDatabase();
+            long groupPostID = long.Parse(UserInteraction.Message.DefaultDisplay(0, 1).Rows.Cast<DataRow>().Single(r => r["Title"].ToString().Trim() == groupSubject)["ID"].ToString());
+            new UserInteraction.Message(groupPostID, u.InternalUserID, "Re: " + groupSubject, "Foot bath", "Dairy", 1).AddToDatabase();
+            Assert.Equal("1", new UserInteraction.Message(1).SearchMessages("Subject", groupSubject, "Text", "nothing").Cast<DataRowView>()
+                .Single(r => r["Subject"].ToString().Trim() == groupSubject)["ReplyCountText"]);
             Assert.Equal(new[] { "0 " + subject, "1 Re: " + subject }, UserInteraction.Message.DefaultDisplay(0, 0).Rows.Cast<DataRow>()
                 .Where(r => r["Title"].ToString().Contains(subject)).Select(r => r["Indents"] + " " + r["Title"].ToString().Trim()));
 
@@ -138,6 +145,8 @@ namespace JaldeZo.Tests
             administration.UpdateEnterprisePackage(business.EnterpriseID, ePackages.DairyHerdManager);
             Assert.Equal((int)ePackages.DairyHerdManager, new Enterprise(business.EnterpriseID).Package);
             Assert.Equal("Admin Farm", administration.ViewEnterprise(business.EnterpriseID)["CompanyName"].ToString().Trim());
+            LifecycleJobTests.cow(herdID, "1");
+            Assert.Equal(1, administration.ViewHerdDetails(herdID)["HerdCount"]);
 
             // news only an administrator may post, listed by interest area
             Assert.Throws<Exception>(() => new MemberNews(farmer.InternalUserID));
@@ -145,6 +154,13 @@ namespace JaldeZo.Tests
             Assert.Equal(new[] { "Bluetongue" }, new MemberNews().ListNewsItems(new[] { new IDManagement.ListManager("InterestAreas").GetItemID("Sheep") })
                 .Tables[0].Rows.Cast<DataRow>().Select(r => r["Headline"].ToString().Trim()).Distinct());
             Assert.Empty(new MemberNews().ListNewsItems(new[] { new IDManagement.ListManager("InterestAreas").GetItemID("Dairy") }).Tables[0].Rows);
+            // a user's own news: none for a dairy-only user, the sheep item once sheep is theirs too
+            Action<string> interest = area => new DataAccess().InsertRow(string.Format("INSERT INTO [UserToInterestArea] ([InternalUserID], [InterestArea]) VALUES ({0}, {1})",
+                farmer.InternalUserID, new IDManagement.ListManager("InterestAreas").GetItemID(area)), false);
+            interest("Dairy");
+            Assert.Empty(new MemberNews().ListUsersNewsItems(farmer.InternalUserID).Tables[0].Rows);
+            interest("Sheep");
+            Assert.Equal(new[] { "Bluetongue" }, new MemberNews().ListUsersNewsItems(farmer.InternalUserID).Tables[0].Rows.Cast<DataRow>().Select(r => r["Headline"].ToString().Trim()));
 
             Organiser organiser = new Organiser(farmer.InternalUserID);
             organiser.AddAppointment("Vet visit", "Yard", "10/06/2025", "09:00", "10:00", "PD scans");
@@ -278,6 +294,9 @@ namespace JaldeZo.Tests
             DataAccess da = new DataAccess();
             da.LoadDatabaseTable("InternalUserID", u.InternalUserID, "User");
             Assert.Equal(new[] { 1, 0 }, new[] { "AcceptedConditions", "ReceiveEmail" }.Select(c => Convert.ToInt32(da.ds.Tables[0].Rows[0][c])));
+            // what the sign-up page gave is kept by the save
+            Assert.Equal(new object[] { "Farmer", "Smith", (int)LifecycleManager.eNotificationMethod.Email, 1 }, new[] { "Occupation", "MothersMaiden", "NotificationMethod", "NotificationAdvance" }
+                .Select(c => c.StartsWith("Notification") ? (object)Convert.ToInt32(da.ds.Tables[0].Rows[0][c]) : da.ds.Tables[0].Rows[0][c].ToString().Trim()));
             Assert.False(User.CheckUniqueUsername("terms" + business.EnterpriseID));
             Assert.True(User.CheckUniqueUsername("nobody" + business.EnterpriseID));
         }
