@@ -293,10 +293,10 @@ namespace JaldeZo.Tests
             Assert.Equal("Mr Pat Farmer", contact["FullNameText"]);
             DataAccess da = new DataAccess();
             da.LoadDatabaseTable("InternalUserID", u.InternalUserID, "User");
-            Assert.Equal(new[] { 1, 0 }, new[] { "AcceptedConditions", "ReceiveEmail" }.Select(c => Convert.ToInt32(da.ds.Tables[0].Rows[0][c])));
-            // what the sign-up page gave is kept by the save
-            Assert.Equal(new object[] { "Farmer", "Smith", (int)LifecycleManager.eNotificationMethod.Email, 1 }, new[] { "Occupation", "MothersMaiden", "NotificationMethod", "NotificationAdvance" }
-                .Select(c => c.StartsWith("Notification") ? (object)Convert.ToInt32(da.ds.Tables[0].Rows[0][c]) : da.ds.Tables[0].Rows[0][c].ToString().Trim()));
+            // with what the sign-up page gave kept by the save
+            Assert.Equal(new[] { 1, 0, (int)LifecycleManager.eNotificationMethod.Email, 1 }, new[] { "AcceptedConditions", "ReceiveEmail", "NotificationMethod", "NotificationAdvance" }
+                .Select(c => Convert.ToInt32(da.ds.Tables[0].Rows[0][c])));
+            Assert.Equal(new[] { "Farmer", "Smith" }, new[] { "Occupation", "MothersMaiden" }.Select(c => da.ds.Tables[0].Rows[0][c].ToString().Trim()));
             Assert.False(User.CheckUniqueUsername("terms" + business.EnterpriseID));
             Assert.True(User.CheckUniqueUsername("nobody" + business.EnterpriseID));
         }
