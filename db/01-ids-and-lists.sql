@@ -85,6 +85,7 @@ INSERT INTO [ListTable] ([ListType], [TypeID], [TypeName], [AphisTypeName], [Bcm
     (12, 196, 'United Kingdom', NULL, NULL), (12, 94, 'Ireland', NULL, NULL), (12, 197, 'USA', NULL, NULL),
     (10, 1, 'Antibiotic', NULL, NULL), (10, 2, 'Anti-inflammatory', NULL, NULL), (10, 3, 'Wormer', NULL, NULL),
     (13, 0, 'None', NULL, NULL), (13, 1, 'Antrim', NULL, NULL), (13, 2, 'Fermanagh', NULL, NULL), (13, 3, 'Tyrone', NULL, NULL),
+    (59, 0, 'None', NULL, NULL),
     (9, 1, 'Dairy', NULL, NULL), (9, 2, 'Beef', NULL, NULL), (9, 3, 'Sheep', NULL, NULL),
     (15, 1, 'Dairy', NULL, NULL), (15, 2, 'Beef', NULL, NULL), (15, 3, 'Sheep', NULL, NULL),
     (20, 0, 'None', NULL, NULL), (20, 1, 'Review', NULL, NULL), (20, 2, 'Anoestrus', NULL, NULL),

@@ -100,7 +100,7 @@ namespace AdminManager
             {
                 string txtCountry = lmCountries.GetName(dt.Rows[i]["Country"].ToString());
                 string txtCounty = dt.Rows[i]["CountyString"].ToString();
-                string txtState = lmCounties.GetName(dt.Rows[i]["StateID"].ToString());
+                string txtState = lmState.GetName(dt.Rows[i]["StateID"].ToString());
                 eRegistrationStatus status = (eRegistrationStatus)dt.Rows[i]["RegistrationStatus"];
                 dt.Rows[i]["StatusText"] = status.ToString();
 
