@@ -19,7 +19,7 @@ namespace AlreTia
         {
             DatabaseInteraction.DataAccess da = new DatabaseInteraction.DataAccess();
             //possible enhancement will need to be Superceded
-            string lCondition = String.Format("AND Superceded = '0'");
+            string lCondition = String.Format("AND EnterpriseID = {0} AND Superceded = '0'", enterpriseID);
             da.LoadJoinDatabaseTable("InternalHerdID", "InternalAnimalID", pAnimalID, "Animal", "herd", lCondition);
             string lMessage = String.Format("Problem with check of animal {0} ent {1} rows {2}", pAnimalID, enterpriseID, da.ds.Tables[0].Rows.Count);
             da.CheckSingleRow(lMessage);

@@ -121,6 +121,7 @@ namespace JaldeZo.Tests
             Animal cow = LifecycleJobTests.cow(herdID, "991");
             new AlreTia.EnterpriseSecurity(business.EnterpriseID).CheckAnimal(cow.InternalAnimalID);
             Assert.Throws<Exception>(() => new AlreTia.EnterpriseSecurity(business.EnterpriseID).CheckAnimal(cow.InternalAnimalID + 100000));
+            Assert.Throws<Exception>(() => new AlreTia.EnterpriseSecurity(buyerID).CheckAnimal(cow.InternalAnimalID));
             Assert.True(Conversion.IsGBOnEnt(business.EnterpriseID));
             Assert.False(Conversion.IsUSAOnEnt(business.EnterpriseID));
             Assert.False(Conversion.IsUSA(herdID));
