@@ -3354,7 +3354,7 @@ namespace AnimalManager
 
 				if (items.Length == 5 || items.Length == 6)
 				{
-					myNewTag = "UK 9 " + myCountry + " " + myCountyParish + " " + myAnimalNumber;
+					myNewTag = "UK " + myCountry + " " + myCountyParish + " " + myAnimalNumber;
 				}
 				else if (items.Length == 4)
 				{
@@ -3553,7 +3553,7 @@ namespace AnimalManager
 				}
 			}
 
-			if (deadCalves > 0)
+			if (deadCalves > 0 && allCalves > 0)
 			{
 				mr = deadCalves * 100 / allCalves;
 			}
