@@ -214,8 +214,8 @@ namespace AnimalManager
 			else 
 			{		
 				sql = string.Format(
-					"UPDATE [AnimalCut] SET {0} WHERE InternalAnimalID = '{1}' and CutType = '{2}'", 
-					ssb.SetString, internalAnimalID, cutType);
+					"UPDATE [AnimalCut] SET {0} WHERE InternalAnimalID = '{1}' and CutType = '{2}' and DoneDateTime = '{3}'", 
+					ssb.SetString, internalAnimalID, cutType, doneDateTime.ToString(SystemConstants.CULTURE));
 				pDa.UpdateTable(sql, pTransaction,true);
 			}
 		}
