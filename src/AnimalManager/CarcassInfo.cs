@@ -227,7 +227,10 @@ namespace AnimalManager
             }
 
 
-            killOutPercent = double.Parse(pKillOutPercent);
+            if (pKillOutPercent != "")
+            {
+                killOutPercent = double.Parse(pKillOutPercent);
+            }
 
         }
 
