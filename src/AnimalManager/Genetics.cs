@@ -404,6 +404,17 @@ namespace AnimalManager
 					}
 				}
 			}//end of for necessary even if we break out of loop
+			if(aRow == null && currBreed != "")
+			{
+				aRow = breedTable.Rows.Find(currBreed.Substring(0,1));
+				if(aRow == null)
+				{
+					newRow = true;
+					aRow = breedTable.NewRow();
+					aRow["Breed"] = currBreed.Substring(0,1);
+				}
+				aRow["Dam16ths"] = "16";
+			}
 			if(aRow != null && newRow)
 			{
 				breedTable.Rows.Add(aRow);
@@ -560,6 +571,7 @@ namespace AnimalManager
 				if(ABDataView.Count == 1)
 				{
 					DataRow workRow = retDT.NewRow();
+					workRow["Name"] = pSires[i].ToString();
 					for(int j = 0; j < pRequestedBv.Count; j++)
 					{
 						workRow[pRequestedBv[j].ToString()] = ABDataView[0][pRequestedBv[j].ToString()];
@@ -574,6 +586,7 @@ namespace AnimalManager
 					if(LICDataView.Count == 1)
 					{
 						DataRow workRow = retDT.NewRow();
+						workRow["Name"] = pSires[i].ToString();
 						for(int j = 0; j < pRequestedBv.Count; j++)
 						{
 							workRow[pRequestedBv[j].ToString()] = LICDataView[0][pRequestedBv[j].ToString()];
@@ -588,6 +601,23 @@ namespace AnimalManager
 
 			return retDT;
 
+		}
+
+		private DataTable alignSirePathwayRows(DataTable pFound, string[] pStuds)
+		{
+			DataTable aligned = pFound.Clone();
+			for(int i = 0; i < pStuds.Length; i++)
+			{
+				DataRow[] match = pFound.Select(string.Format("Name = '{0}'", pStuds[i]));
+				DataRow newRow = aligned.NewRow();
+				newRow["Name"] = pStuds[i];
+				for(int c = 1; c < aligned.Columns.Count; c++)
+				{
+					newRow[c] = (match.Length > 0) ? match[0][c] : "0";
+				}
+				aligned.Rows.Add(newRow);
+			}
+			return aligned;
 		}
 
 		public double CalculateBreedingWorth(	long pInternalAnimalID,
@@ -745,7 +775,7 @@ namespace AnimalManager
 						}
 						else if(thisAnimal.PtaEvalGroup == 5 || thisAnimal.PtaEvalGroup == 7)
 						{
-							milkBv = geu_milk_base + (geu_milk_fact * thisAnimal.PtaMilk/10);
+							milkBv = geu_milk_base + (geu_milk_fact * thisAnimal.PtaMilk);
 							protBv = geu_prot_base + (geu_prot_fact * thisAnimal.PtaProtein/10);
 							fatBv = geu_fat_base + (geu_fat_fact * thisAnimal.PtaFat/10);
 
@@ -903,7 +933,7 @@ namespace AnimalManager
 					returnABArr.Add(PROT_BV_REL_STR);
 				}
 
-				DataTable retDT = getSirePathWayBv(returnABArr,searchArr);
+				DataTable retDT = alignSirePathwayRows(getSirePathWayBv(returnABArr,searchArr), new string[]{damStud, damStud_2, damdamStud});
 
 				if(retDT.Rows.Count == 1)
 				{
