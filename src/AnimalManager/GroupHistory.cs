@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Globalization;
 
 using Utilities;
 
@@ -85,7 +86,7 @@ namespace AnimalManager
       ani.LoadFromDatabase();
 
       DataView dv = new DataView(History);
-      dv.RowFilter = String.Format("InDate <= '{0}'", pDate);
+      dv.RowFilter = String.Format("InDate <= #{0}#", pDate.ToString(CultureInfo.InvariantCulture));
       dv.Sort = "InDate desc";
       if (dv.Count == 0)
       {
@@ -179,7 +180,7 @@ namespace AnimalManager
 
       char[] comma = ",".ToCharArray();
 
-      string[] animalIDs = pAnimalIDList.Split(comma);
+      string[] animalIDs = pAnimalIDList.Split(comma, StringSplitOptions.RemoveEmptyEntries);
       for (int i = 0; i < animalIDs.Length; i++)
       {
         GroupHistory gh = new GroupHistory(groupID);
