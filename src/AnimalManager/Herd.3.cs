@@ -152,8 +152,8 @@ namespace AnimalManager
 				{
 					tempAni = (Animal) herdArray[k];
 
-					if(tempAni.ShowNewAphisTagFormat()  ==
-						otherTempAni.NationalID)
+					if(tempAni.ShowNewAphisTagFormat().Trim()  ==
+						otherTempAni.NationalID.Trim())
 					{
 						matchFound = true;
 					}
@@ -510,6 +510,10 @@ namespace AnimalManager
 					int ndays2 = 0;
 					if(j >= (pYearRoundTable.Rows.Count - 1) || DateTime.Parse(analysisPeriod["Period"].ToString().Trim()) >= aRefDate)
 					{
+						if(j == 0)
+						{
+							break;
+						}
 						analysisPeriod = pYearRoundTable.Rows[j-1];
 						ndays = (int) aRefDate.Subtract(DateTime.Parse(analysisPeriod["Period"].ToString().Trim())).TotalDays;
 
@@ -550,7 +554,7 @@ namespace AnimalManager
 				dt.Rows.Add(row);
 			}
 
-			if((DateTime) dt.Rows[0]["Date"] >= DateTime.Now.AddDays(-42))
+			if(dt.Rows.Count > 2 && (DateTime) dt.Rows[0]["Date"] >= DateTime.Now.AddDays(-42))
 			{
 				dt.Rows[0]["AvePregnanciesPerWeek"] = dt.Rows[2]["AvePregnanciesPerWeek"];
 				dt.Rows[0]["AvePregRate"] = dt.Rows[2]["AvePregRate"];
@@ -1052,7 +1056,10 @@ namespace AnimalManager
 					DataRow row = pEweMortalityTable.Rows.Find(
 					((DateTime) dv[i]["DateOfMovement"]).Month - pDateFrom.Month + 12 * (((DateTime) dv[i]["DateOfMovement"]).Year - pDateFrom.Year) + 1) ;
 
-					row["Ewe Deaths"] = (int) row["Ewe Deaths"] + 1;
+					if(row != null)
+					{
+						row["Ewe Deaths"] = (int) row["Ewe Deaths"] + 1;
+					}
 
 					row = pEweMortalityTable.Rows.Find("Total");
 					row["Ewe Deaths"] = (int) row["Ewe Deaths"] + 1;
