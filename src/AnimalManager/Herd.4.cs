@@ -343,7 +343,7 @@ namespace AnimalManager
                         pDeathTable.Rows.Add(tempRow);
                         pDeaths++;
                     }
-                    if (tempFirstID == tempDOB)
+                    if (tempFirstID == tempDOB && tempFirstID >= pStartDate)
                     {
                         pBirths++;
                     }
@@ -479,7 +479,7 @@ namespace AnimalManager
 
             DateTime startOfYear = DateTime.Parse("01/01/" + pCalendarYear);
 
-            DateTime endOfYear = DateTime.Parse("31/12/" + pCalendarYear);
+            DateTime endOfYear = new DateTime(startOfYear.Year, 12, 31);
             if (endOfYear > DateTime.Now)
             {
                 endOfYear = DateTime.Now.Date;
@@ -546,7 +546,7 @@ namespace AnimalManager
             int tempInclude = 0;
             DataRow tempRow;
             DataView liveStockView = new DataView(pageData);
-            liveStockView.RowFilter = string.Format("SheepCategory <> '0' and JoinDate > '{0}' and JoinDate < '{1}' and State <> {2}", startOfYear.ToShortDateString(), endOfYear.ToShortDateString(), (int)eAnimalState.Dead);
+            liveStockView.RowFilter = string.Format("SheepCategory <> '0' and JoinDate > '{0}' and JoinDate <= '{1}' and State <> {2}", startOfYear.ToShortDateString(), endOfYear.ToShortDateString(), (int)eAnimalState.Dead);
             liveStockView.Sort = "JoinDate,Sex,SheepCategory";
             for (int i = 0; i < liveStockView.Count; i++)
             {
@@ -782,7 +782,8 @@ namespace AnimalManager
                 }
                 if (i != (topUpStockView.Count - 1))
                 {
-                    if (tempDOB.Month == ((DateTime)topUpStockView[i + 1]["DateOfBirth"]).Month)
+                    if (tempDOB.Month == ((DateTime)topUpStockView[i + 1]["DateOfBirth"]).Month
+                        && tempDOB.Year == ((DateTime)topUpStockView[i + 1]["DateOfBirth"]).Year)
                     {
                         continue;
                     }
