@@ -102,7 +102,7 @@ namespace AnimalManager
                     }
                     else if (state == eEventState.Done)
                     {
-                        if (eventType == eBreedingEventType.Birth && !calfFound)
+                        if (eventType == eBreedingEventType.Birth)
                         {
                             calfFound = true;
                             calfDate = ((DateTime)animalsView[i]["DoneDate"]).ToShortDateString();
@@ -115,11 +115,8 @@ namespace AnimalManager
                         }
                         else if (eventType == eBreedingEventType.AIService || eventType == eBreedingEventType.BullService)
                         {
-                            if (!serveFound)
-                            {
-                                serveFound = true;
-                                serveDate = ((DateTime)animalsView[i]["DoneDate"]).ToShortDateString();
-                            }
+                            serveFound = true;
+                            serveDate = ((DateTime)animalsView[i]["DoneDate"]).ToShortDateString();
                         }
                     }
                 }
