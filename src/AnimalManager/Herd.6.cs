@@ -606,6 +606,14 @@ namespace AnimalManager
                         {
                             animal["RecentLactationBreedHistoryString"] = "Times Bred = " + timesBred + "&lt;br/&gt;" + animal["RecentLactationBreedHistoryString"].ToString();
                         }
+                    }
+                    catch (Exception ex)
+                    {
+                        ErrorLog r = new ErrorLog(ex, "Second "
+                                + events[lifeCycleEventIndex]["InternalAnimalID"].ToString());
+                    }
+                    finally
+                    {
                         breedingEvents.Rows.Clear();
                         latestBirthDate = new DateTime(0);
                         latestServeDate = new DateTime(0);
@@ -617,11 +625,6 @@ namespace AnimalManager
                         breedElementString = "";
                         timesBred = 0;
                         multiple = 0;
-                    }
-                    catch (Exception ex)
-                    {
-                        ErrorLog r = new ErrorLog(ex, "Second "
-                                + events[lifeCycleEventIndex]["InternalAnimalID"].ToString());
                     }
                 }
             }
