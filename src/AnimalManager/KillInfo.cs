@@ -36,7 +36,6 @@ namespace AnimalManager
             {
                 new ErrorLog(new Exception(), "Bad nos in array");
             }
-            updateBCMSList = pUpdateBCMS;
             for (int i = 0; i < pAnimalIDs.Count; i++)
             {
                 string toothString;
@@ -160,6 +159,7 @@ namespace AnimalManager
                             tempAnimal.MarketPersonBought = pMovedTo;
                             tempAnimal.DateOfMovement = killDate;
                             updateAnimalList.Add(tempAnimal); 
+                            updateBCMSList.Add(pUpdateBCMS[i]);
                         }
                     }
                     
@@ -181,7 +181,7 @@ namespace AnimalManager
                         double revenueDollars = 0;
                         if (price > 0)
                         {
-                            revenueDollars = (liveWeight * 100) / price;
+                            revenueDollars = (price * 100) / liveWeight;
                         }
                         CarcassInfo newCarcass = new CarcassInfo(animalInternalID);
                         newCarcass.LoadFromDatabase();

@@ -255,7 +255,7 @@ namespace ExternalInterfaceManager
                             double carcassDressPercent = 0;
                             if (salePrice > 0)
                             {
-                                carcassDressPercent = (priorWeight * 100) / salePrice;
+                                carcassDressPercent = (salePrice * 100) / priorWeight;
                             }
 
                             CarcassInfo carcassInfo = new CarcassInfo(animalID);

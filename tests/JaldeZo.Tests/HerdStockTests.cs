@@ -315,6 +315,8 @@ namespace JaldeZo.Tests
             carcass.LoadFromDatabase();
             Assert.Equal((int)eBeefGradeType.R, carcass.Grade);
             Assert.Equal((int)eBeefFatClassType.FourL, carcass.FatClass);
+            // the price over the live weight, in pence a kilo
+            Assert.Equal(400 * 100 / (350 * 1.82), carcass.PencePerKilo, 6);
             Animal sold = new Animal(steer.InternalAnimalID);
             Assert.Equal("Abattoir One", sold.MarketPersonBought.Trim());
             Assert.Equal(killDay, sold.DateOfMovement);
