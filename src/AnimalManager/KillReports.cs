@@ -146,7 +146,12 @@ namespace AnimalManager
             for (int i = 0; i < noMonths; i++)
             {
                 DateTime D = pStartDate.AddMonths(i);
-                DataColumn dc = new DataColumn(D.Month.ToString(), typeof(int));
+                string colName = D.Month.ToString();
+                if (dt.Columns.Contains(colName))
+                {
+                    colName += "_" + D.Year.ToString();
+                }
+                DataColumn dc = new DataColumn(colName, typeof(int));
                 dc.DefaultValue = 0;
                 dt.Columns.Add(dc);
             }
