@@ -825,6 +825,10 @@ namespace AnimalManager
                 document.Add(tab);
                 document.Add(Chunk.Nextpage);
             }
+            if (dv.Count == 0)
+            {
+                document.Add(new Paragraph("No movements found for the selected dates."));
+            }
             // Step 5: Close the document
             document.Close();
             stream.Close();
