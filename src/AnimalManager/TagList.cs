@@ -59,8 +59,9 @@ namespace AnimalManager
             }
             for (int herd = 0; herd < sisterHerdIDs.Count; herd++)
             {
-                internalHerdID = (long)sisterHerdIDs[herd];
-                ds = LoadTagList();
+                DatabaseInteraction.DataAccess sisterDa = new DatabaseInteraction.DataAccess();
+                sisterDa.LoadDatabaseTable("InternalHerdID", (long)sisterHerdIDs[herd], "FreeTagList");
+                ds = sisterDa.ds;
                 for (int row = 0; row < ds.Tables[0].Rows.Count; row++)
                 {
                     freeTags.Add(ds.Tables[0].Rows[row]["FreeTagNo"].ToString().Trim());
@@ -147,8 +148,7 @@ namespace AnimalManager
             {
                 for (int herd = 0; herd < sisterHerdIDs.Count; herd++)
                 {
-                    internalHerdID = (long)sisterHerdIDs[herd];
-                    da.LoadDatabaseTable("InternalHerdID", internalHerdID, wcl, "FreeTagList");
+                    da.LoadDatabaseTable("InternalHerdID", (long)sisterHerdIDs[herd], wcl, "FreeTagList");
                     if (da.ds.Tables[0].Rows.Count > 0)
                     {
                         if (da.ds.Tables[0].Rows[0]["ElectronicID"] != null && da.ds.Tables[0].Rows[0]["ElectronicID"].ToString().Trim() != "")
