@@ -179,6 +179,7 @@ namespace AnimalManager
                 if (i + 1 == animalView.Count || animalView[i + 1]["InternalHerdID"].ToString().Trim() != animalView[i]["InternalHerdID"].ToString().Trim())
                 {
                     newrow["Date"] = pRefDate;
+                    newrow["InternalHerdID"] = animalView[i]["InternalHerdID"];
                     Projections.Rows.Add(newrow);
                     if (i < animalView.Count - 1)
                     {
