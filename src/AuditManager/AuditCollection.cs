@@ -209,8 +209,9 @@ namespace AuditManager
 					newCount++;
 					groupTotal += (Double)lLoopTable[lCount]["Score"] * (Double)lLoopTable[lCount]["GroupWeighting"];
                     // if next is new heading or end of ifs
-                    if ((lCount + 1) == lLoopTable.Count || groupVal != lLoopTable[lCount + 1]["GroupID"].ToString().Trim() ||
-                        groupVal != lLoopTable[lCount + 1]["MasterID"].ToString().Trim())
+                    if ((lCount + 1) == lLoopTable.Count || groupVal != (lLoopTable[lCount + 1]["MasterID"].ToString().Trim() != "" ?
+                        lLoopTable[lCount + 1]["MasterID"].ToString().Trim() : lLoopTable[lCount + 1]["GroupID"].ToString().Trim()) ||
+                        (DateTime)lLoopTable[lCount + 1]["DoneDate"] != (DateTime)lLoopTable[lCount]["DoneDate"])
                     {
                         if (lLoopTable[lCount]["MasterID"].ToString().Trim() != "")
                             lNewRow[lLoopTable[lCount]["MasterID"].ToString().Trim()] = Math.Round(((Double)groupTotal/newCount),2);

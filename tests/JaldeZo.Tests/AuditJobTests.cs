@@ -46,6 +46,20 @@ namespace JaldeZo.Tests
                 .Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { "01/05/2025", 3.0, 10.0, 6.5 }, new[] { "Date", "Housing", "Nutrition", "FarmFactor" }.Select(c => result[c]));
             Assert.Empty(new AuditCollection(herdID, eAuditEntityType.Herd).BuildAuditResultTable(walked.AddDays(1), walked.AddDays(2), eAuditType.DairyWalkThrough, auditorID).Rows);
+
+            // the chart's columns: a group's scores of a day averaged, each day on its own row
+            foreach (var score in new[] { Tuple.Create(1L, 6.0, 1), Tuple.Create(2L, 2.0, 1), Tuple.Create(1L, 8.0, 2) })
+            {
+                AuditEvent audit = new AuditEvent(eAuditType.DairyWalkThrough, eAuditEntityType.Herd, walked.AddDays(score.Item3), herdID, score.Item1);
+                audit.SetScore(score.Item2, auditorID);
+                DataAccess da = new DataAccess();
+                da.StartTransaction();
+                audit.AddToDatabaseTransaction(da);
+                da.CommitTransaction();
+            }
+            Assert.Equal(new[] { "02/05/2025 4 4", "03/05/2025 8 8" }, new AuditCollection(herdID, eAuditEntityType.Herd)
+                .BuildAuditResultTable(walked.AddDays(1), walked.AddDays(2), eAuditType.DairyWalkThrough, auditorID, true).Rows.Cast<DataRow>()
+                .Select(r => r["Date"] + " " + r["Housing"] + " " + r["FarmFactor"]));
         }
     }
 }
