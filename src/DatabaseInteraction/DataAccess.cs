@@ -93,6 +93,14 @@ namespace DatabaseInteraction
 		}
 
 		/// <summary>
+		/// Double the single quotes of a text value placed inside a quoted SQL literal
+		/// </summary>
+		private static string escape(string pValue)
+		{
+			return pValue == null ? null : pValue.Replace("'", "''");
+		}
+
+		/// <summary>
 		/// A method to populate an object with the table rows
 		/// For a standard query retrieving one row, populate an object with the index variables
 		/// </summary>
@@ -362,10 +370,20 @@ namespace DatabaseInteraction
 
 			try
 			{
-				dbConnection = new SqlConnection(connectionString);
-				sqlAdapt = new SqlDataAdapter(debug, sqlConnect);
+				if (!pTransaction)
+				{
+					dbConnection = new SqlConnection(connectionString);
+				}
+				sqlAdapt = new SqlDataAdapter(debug, (SqlConnection)dbConnection);
+				if (pTransaction)
+				{
+					sqlAdapt.SelectCommand.Transaction = (SqlTransaction)daTransaction;
+				}
 				SqlCommandBuilder sqlcb = new SqlCommandBuilder(sqlAdapt);
-				dbConnection.Open();
+				if (!pTransaction)
+				{
+					dbConnection.Open();
+				}
 				DataSet ds = new DataSet();
 				sqlAdapt.Fill(ds, pTable);
 
@@ -539,7 +557,7 @@ namespace DatabaseInteraction
 		public void DeleteSingleRow(string pColumnName, string pColumnValue, string pDatabaseTable)
 		{
 			string updateString;
-			updateString = string.Format("DELETE FROM {0} WHERE ([{0}].[{1}] = '{2}')", pDatabaseTable, pColumnName, pColumnValue);
+			updateString = string.Format("DELETE FROM {0} WHERE ([{0}].[{1}] = '{2}')", pDatabaseTable, pColumnName, escape(pColumnValue));
 			UpdateTable(updateString, false, true);
 		}
 
@@ -552,7 +570,7 @@ namespace DatabaseInteraction
 		public void DeleteSingleRowTransaction(string pColumnName, string pColumnValue, string pDatabaseTable)
 		{
 			string updateString;
-			updateString = string.Format("DELETE FROM {0} WHERE ([{0}].[{1}] = '{2}')", pDatabaseTable, pColumnName, pColumnValue);
+			updateString = string.Format("DELETE FROM {0} WHERE ([{0}].[{1}] = '{2}')", pDatabaseTable, pColumnName, escape(pColumnValue));
 			UpdateTable(updateString, true, true);
 		}
 
@@ -578,7 +596,7 @@ namespace DatabaseInteraction
 		public void DeleteSingleRowTransaction(string pColumnName, string pColumnValue, string pDatabaseTable, string pWhereString)
 		{
 			string updateString;
-			updateString = string.Format("DELETE FROM {0} WHERE [{0}].[{1}] = '{2}' and {3}", pDatabaseTable, pColumnName, pColumnValue, pWhereString);
+			updateString = string.Format("DELETE FROM {0} WHERE [{0}].[{1}] = '{2}' and {3}", pDatabaseTable, pColumnName, escape(pColumnValue), pWhereString);
 			UpdateTable(updateString, true, true);
 		}
 
@@ -848,7 +866,7 @@ namespace DatabaseInteraction
 		public void LoadDatabaseTable(string pColumnName, string pColumnValue, string pDatabaseTable)
 		{
 			string queryString = string.Format("SELECT [{0}].* FROM  [{0}] where [{0}].{1} = N'{2}'",
-			pDatabaseTable, pColumnName, pColumnValue);
+			pDatabaseTable, pColumnName, escape(pColumnValue));
 			runQuery(queryString);
 		}
 
@@ -862,7 +880,7 @@ namespace DatabaseInteraction
 		public void LoadDatabaseTable(string pColumnName, string pColumnValue, string pDatabaseTable, string pWhereString)
 		{
 			string queryString = string.Format("SELECT [{0}].* FROM  [{0}] where [{0}].{1} = '{2}' and {3}",
-			pDatabaseTable, pColumnName, pColumnValue, pWhereString);
+			pDatabaseTable, pColumnName, escape(pColumnValue), pWhereString);
 			runQuery(queryString);
 		}
 
@@ -1507,7 +1525,7 @@ namespace DatabaseInteraction
 		{
 			string queryString = string.Format("SELECT {12},{13},{14},{15},{16} FROM "
 				+ "[{6}] INNER JOIN [{7}] INNER JOIN [{8}] ON [{7}].{0} = [{8}].{0} ON [{6}].{1} = [{8}].{1} "
-				+ "LEFT OUTER JOIN {9} ON {7}.{0} = {9}.{0} LEFT OUTER JOIN {10} ON {10}.{1} = {9}.{1} WHERE {4} = '{5}' {11}",
+				+ "LEFT OUTER JOIN {9} ON {7}.{2} = {9}.{2} LEFT OUTER JOIN {10} ON {10}.{3} = {9}.{3} WHERE {4} = '{5}' {11}",
 					pJoin1Column, pJoin2Column, pJoin3Column, pJoin4Column,
 					pQueryColumnName, pColumnNumericValue, pDatabaseTable1, pDatabaseTable2, pDatabaseTable3, pDatabaseTable4,
 					pDatabaseTable5, pAddWhereString, pData1, pData2, pData3, pData4, pData5);
@@ -1926,6 +1944,7 @@ namespace DatabaseInteraction
 				{
 					RollbackTransaction();
 				}
+				sqlConnect.Close();
 				string debug = string.Format("Failed on query {0}", queryString);
 				ErrorLog LogError = new ErrorLog(e, debug);
 			}

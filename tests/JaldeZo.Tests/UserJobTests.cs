@@ -300,6 +300,7 @@ namespace JaldeZo.Tests
             Assert.Equal(new[] { "Farmer", "Smith" }, new[] { "Occupation", "MothersMaiden" }.Select(c => da.ds.Tables[0].Rows[0][c].ToString().Trim()));
             Assert.False(User.CheckUniqueUsername("terms" + business.EnterpriseID));
             Assert.True(User.CheckUniqueUsername("nobody" + business.EnterpriseID));
+            Assert.True(User.CheckUniqueUsername("o'neill" + business.EnterpriseID));
         }
 
         [Fact]
