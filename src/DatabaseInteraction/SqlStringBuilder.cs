@@ -48,6 +48,28 @@ namespace DatabaseInteraction
 
                 this.LastNameValue(pColumnName, (object)valueStr);
             }
+            else if (!finished)
+            {
+                if (type == eSqlStringType.Insert)
+                {
+                    trimTrailingSeparator(Columns);
+                    trimTrailingSeparator(Values);
+                }
+                else if (type == eSqlStringType.Update)
+                {
+                    trimTrailingSeparator(SetString);
+                }
+
+                finished = true;
+            }
+        }
+
+        private static void trimTrailingSeparator(StringBuilder pBuilder)
+        {
+            while (pBuilder.Length > 0 && (pBuilder[pBuilder.Length - 1] == ',' || pBuilder[pBuilder.Length - 1] == ' '))
+            {
+                pBuilder.Length--;
+            }
         }
 
         public void AddNameValue(string pColumnName, DateTime pColumnValue)
