@@ -22,7 +22,7 @@ class DownloadReaderSoftware
     private static void writeFile(string pFileName, string pData)
     {
         FileInfo DestFile = new FileInfo(pFileName);
-        StreamWriter sw = DestFile.CreateText();
+        StreamWriter sw = new StreamWriter(DestFile.FullName, false, Encoding.GetEncoding(1252));
         sw.Write(pData);
         sw.Close();
     }
@@ -51,15 +51,15 @@ class DownloadReaderSoftware
 
         httpReq.ContentLength = bytes.Length;
 
-        Stream stream = httpReq.GetRequestStream();
-
-        stream.Write(bytes, 0, bytes.Length);
-
-        stream.Close();
-        
-        Console.WriteLine("Requesting software from JaldeZo");
         try
         {
+            Stream stream = httpReq.GetRequestStream();
+
+            stream.Write(bytes, 0, bytes.Length);
+
+            stream.Close();
+
+            Console.WriteLine("Requesting software from JaldeZo");
             httpRes = (HttpWebResponse) httpReq.GetResponse();
         }
         catch (Exception err)
