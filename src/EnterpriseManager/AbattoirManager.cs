@@ -1014,6 +1014,8 @@ namespace EnterpriseManager
         public string PrintCattleBill(DateTime pKillDate, string pBatchNo)
         {
             string filePath = "";
+            deductionTable = null;
+            totalDeductions = 0;
             DataView dv = new DataView(GetListOfCattle(pKillDate, pKillDate));
             ListManager breeds = new ListManager("AnimalBreeds");
             dv.RowFilter = string.Format("Batch = '{0}'", pBatchNo);
@@ -1055,7 +1057,7 @@ namespace EnterpriseManager
 
             Cell myTitleCell = new Cell(new Phrase("Remittance Detail Report\n\n", FontFactory.GetFont(FontFactory.HELVETICA, 12, Font.BOLD)));
             myTitleCell.HorizontalAlignment = Element.ALIGN_CENTER;
-            myTitleCell.Colspan = 11;
+            myTitleCell.Colspan = 10;
             myTitleCell.Border = 0;
             myTitleCell.BackgroundColor = new BaseColor(192, 192, 192);
             pageTable.AddCell(myTitleCell);
