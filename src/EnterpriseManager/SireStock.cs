@@ -240,7 +240,7 @@ namespace EnterpriseManager
         /// <param name="pBreed">Matches database field name</param>
         public SireStock(long pEnterpriseID, string pHerdBookNumber, int pBreed)
         {
-            string lWhere = string.Format("HerdBookNumber LIKE '%{0}%' AND Breed = '{1}'", escapeQuotes(pHerdBookNumber), pBreed);
+            string lWhere = string.Format("HerdBookNumber = '{0}' AND Breed = '{1}'", escapeQuotes(pHerdBookNumber), pBreed);
 
             DataAccess lDa = new DataAccess();
             lDa.LoadDatabaseTable("EnterpriseID", pEnterpriseID, lWhere, "SireStock");
