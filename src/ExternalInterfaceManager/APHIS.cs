@@ -349,6 +349,7 @@ namespace ExternalInterfaceManager
 				pCorrectedNationalID = Animal.ConvertToAphisRetagFormat(pNationalID);
 
 				GetCurrentStatus(pCorrectedNationalID, pHerdNo, out pCorrectedNationalID, out pFqas, out pStatuses);
+				statusRetries = 0;
 			}
 			else if(badNoIndex == -1)
 			{
@@ -1942,6 +1943,8 @@ namespace ExternalInterfaceManager
 					dr["OtherData"] = otherBits;
 					dr["HTML"] = aphisHtml;
 					residencyTable.Rows.Add(dr);
+					webResponse.Close();
+					readStream.Close();
 				}
 
 				loadStartIndex++;
@@ -2054,6 +2057,7 @@ namespace ExternalInterfaceManager
 			}
 
 			this.ministryHerdID = pMinistryHerdID;
+			aphisHerdDs.Tables["AphisImportTable"].Clear();
 			loadHerdDataSet(aphisHtml);
 			this.herdLoadedInCache = true;
 			return true;
