@@ -139,6 +139,7 @@ namespace ExternalInterfaceManager
                 this.statusRetries++;
                 pCorrectedNationalID = AnimalManager.Animal.ConvertToAphisRetagFormat(pNationalID);
                 GetCurrentStatus(pCorrectedNationalID, pHerdNo, out pCorrectedNationalID, out pFqas, out pStatuses);
+                this.statusRetries = 0;
             }
         }
 
@@ -657,6 +658,7 @@ namespace ExternalInterfaceManager
                 this.ErrorMessage = ha.error;
                 return false;
             }
+            this.aphisHerdDs.Tables["AphisImportTable"].Rows.Clear();
             for (int t = 0; t < ha.animals.Length; t++)
             {
                 DataRow nr = this.aphisHerdDs.Tables["AphisImportTable"].NewRow();
