@@ -150,7 +150,7 @@ namespace ExternalInterfaceManager
 					if (dt.Rows[i]["DamNationalID"].ToString().Trim().Length > 3)
 				
 				{
-					long animalID = AnimalManager.Animal.GetInternalIDEverInHerdExact(dt.Rows[i]["DamNationalID"].ToString().Trim(), this.internalHerdID);
+					long animalID = AnimalManager.Animal.GetInternalIDEverInHerdExact(dt.Rows[i]["DamNationalID"].ToString().Trim(), (long)dt.Rows[i]["InternalHerdID"]);
 					if(animalID > 0)
 					{
 						AnimalManager.Animal damAn = new AnimalManager.Animal(animalID);
