@@ -162,10 +162,7 @@ namespace ExternalInterfaceManager
                             AnimalManager.Animal animal = new AnimalManager.Animal(animalID);
 
 
-                            if (((AnimalManager.eAnimalType)new AnimalManager.Herd(animal.InternalHerdID).ViewHerd()["HerdType"]) == AnimalManager.eAnimalType.Sheep)
-                            {
-                                sheepFlag = true;
-                            }
+                            sheepFlag = ((AnimalManager.eAnimalType)new AnimalManager.Herd(animal.InternalHerdID).ViewHerd()["HerdType"]) == AnimalManager.eAnimalType.Sheep;
 
                             // check movement date
                             if (animal.State == (int)eAnimalState.Alive)
