@@ -82,7 +82,7 @@ namespace ExternalInterfaceManager
             {
                 String animalNatId = outHerdData.Rows[i]["NationalID"].ToString().Trim();
                 String exitDate = outHerdData.Rows[i]["ExitDate"].ToString().Trim();
-                if (AnimalManager.Animal.IsInHerdBeforeDate(animalNatId, this.internalHerdID, DateTime.Parse(exitDate)))
+                if (AnimalManager.Animal.IsInHerdBeforeDate(animalNatId, this.internalHerdID, Conversion.StringToDate(exitDate)))
                 {
                     String movedTo = outHerdData.Rows[i]["MovedTo"].ToString().Trim();
                     if (movedTo == "")
