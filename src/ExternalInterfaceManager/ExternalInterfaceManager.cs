@@ -535,7 +535,7 @@ namespace ExternalInterfaceManager
                 (HttpWebRequest)HttpWebRequest.Create(
                 string.Format(@"{0}/{1}?UPID={2}&Society={3}&Prefix={4}&PIN={5}&APPID={6}",
                 holsteinUKURL, loginURL,
-                UPID, pType.ToString(), pPrefix, pPin, APPID));
+                UPID, pType.ToString(), Uri.EscapeDataString(pPrefix ?? ""), Uri.EscapeDataString(pPin ?? ""), APPID));
 
             lReq.CookieContainer = new CookieContainer();
 
@@ -712,7 +712,14 @@ namespace ExternalInterfaceManager
                     return false;
                 }
                 breed = sire.TORROVELBreedCode;
-                hbn = System.Int64.Parse(sire.HerdBookNumber.Trim());
+                try
+                {
+                    hbn = System.Int64.Parse(sire.HerdBookNumber.Trim());
+                }
+                catch
+                {
+                    hbn12 = sire.HerdBookNumber.Trim();
+                }
                 srGrade = sire.SRGrade.ToString();
             }
             // Iinital version only pedigree no. Here comes a bit zurrrst for the dam
@@ -950,7 +957,7 @@ namespace ExternalInterfaceManager
         /// <returns></returns>
         private string appendXMLField(string pString, string pToken, string pValue)
         {
-            return pString + "<" + pToken + ">" + pValue + "</" + pToken + ">";
+            return pString + "<" + pToken + ">" + System.Security.SecurityElement.Escape(pValue) + "</" + pToken + ">";
         }
 
         /// <summary>
