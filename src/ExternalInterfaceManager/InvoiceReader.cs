@@ -555,6 +555,7 @@ namespace ExternalInterfaceManager
 						}
 						catch (Exception) 
 						{
+							ErrorMessage = "Badly formatted invoice line for animal info " + lines[lv1];
 							break; 
 						}
 						TranslatedData.Rows.Add(newInvoiceLine);
