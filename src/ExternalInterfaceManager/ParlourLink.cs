@@ -543,13 +543,11 @@ namespace ExternalInterfaceManager
 		{
 			DataTable cowEvents = getCowBreedingEvents(DateTime.Now.AddYears(-3), DateTime.Now);
 
-			if(cowEvents.Rows.Count == 0)
-				return cowEvents;
-
 			DataView dv = new DataView(cowEvents);
 
 			ArrayList addedCows = new ArrayList();
-			dv.Sort = "FreezeBrand, DoneDate desc";
+			if(cowEvents.Rows.Count > 0)
+				dv.Sort = "FreezeBrand, DoneDate desc";
 
 			DataRow row = CowEvents.NewRow();
 
@@ -2665,7 +2663,7 @@ namespace ExternalInterfaceManager
 						}
 						else
 						{
-							LifecycleRecord notes = new LifecycleRecord(internalAnimalID, DateTime.Parse(strDate), eLifeCycleEventType.Note, "" , note);
+							LifecycleRecord notes = new LifecycleRecord(internalAnimalID, thisDate, eLifeCycleEventType.Note, "" , note);
 							activeAnimals.Add(notes);
 						}
 						continue;
