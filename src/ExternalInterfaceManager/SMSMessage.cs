@@ -706,7 +706,7 @@ namespace ExternalInterfaceManager
                                 }
 
 
-                                if (resolved == 1)
+                                if (resolved == 1 && bet != eBreedingEventType.Birth)
                                 {
                                     try
                                     {
