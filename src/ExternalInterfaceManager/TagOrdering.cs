@@ -196,7 +196,7 @@ namespace ExternalInterfaceManager
 			for (int i=0; i<messages.Count; i++)
 			{
 				result += ((DateTime)messages[i]["DateTimeStamp"]).ToShortDateString() + ":"
-					+ messages[i]["LogMessage"].ToString().Trim() + "</br>";
+					+ System.Web.HttpUtility.HtmlEncode(messages[i]["LogMessage"].ToString().Trim()) + "</br>";
 			}
 			return result;
 		}
