@@ -285,6 +285,10 @@ namespace ExternalInterfaceManager
 
 						dtLambing.Rows.Add(dr);
 					}
+					else
+					{
+						numBornDead = 0;
+					}
 				}
 			}
 
