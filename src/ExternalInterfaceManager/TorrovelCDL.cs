@@ -198,7 +198,7 @@ namespace ExternalInterfaceManager
                 {
                     pFileTORROVELNumber = dataArray[1].Trim();
                     herdLinkageID = dataArray[17].Trim();
-                    result = true;
+                    result = (pFileTORROVELNumber == pTorrovelHerdNumber);
                     break;
                 }
             }
