@@ -917,7 +917,7 @@ namespace ExternalInterfaceManager
 									string calfInfo = pSex + "," + pRemarks + "," +  pDystoInd;
 									if (param2[12].Trim() == TorrovelDataStream.LIVE)
 									{
-										calfInfo = calfInfo + pLiveInd + "," + pBwCalfInd + "," +  pBodyWeight;
+										calfInfo = calfInfo + "," + pLiveInd + "," + pBwCalfInd + "," +  pBodyWeight;
 									}
 									//added temp_lact_no - check for incomplete lactation sheets int
 									BreedingEvent be = new BreedingEvent(eBreedingEventType.Birth); 
