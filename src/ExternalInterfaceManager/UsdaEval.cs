@@ -48,7 +48,7 @@ namespace ExternalInterfaceManager
 					hbn = dr["HerdBookNumber"].ToString().Trim(),
 					fb = dr["FreezeBrand"].ToString().Trim() ;
 				DateTime
-					dob = DateTime.Parse(dr["DateOfBirth"].ToString().Trim());
+					dob = dr["DateOfBirth"].ToString().Trim() == "" ? DateTime.MinValue : DateTime.Parse(dr["DateOfBirth"].ToString().Trim());
 				if(hbn != "")
 				{
 					string
@@ -161,6 +161,11 @@ namespace ExternalInterfaceManager
 			{
 				ErrorLog
 					erl = new ErrorLog(err, string.Format("Failed a111 : {0}:{1}",pName,pHtml));
+			}
+
+			if(start < 0)
+			{
+				return val ;
 			}
 
 			end = start+pColLength;
