@@ -356,6 +356,11 @@ namespace ExternalInterfaceManager
             ArrayList dList = new ArrayList();
             environment = "LIVE";
                 aphisSheepWSURL = DatabaseInteraction.DataAccess.Setting("AphisSheepURL", "https://ws-www2.dardni.gov.uk") + "/AphisSheepEIDServices/services/";
+            if (isTest)
+            {
+                environment = "TEST";
+                aphisSheepWSURL = "http://xnet02t.dardni.gov.uk/AphisSheepEIDServicesTest/services/";
+            }
 
 
             // Webservice URL and name
@@ -376,7 +381,7 @@ namespace ExternalInterfaceManager
             httpWRqst.Method = "POST";
             httpWRqst.ContentType = "text/xml; charset=utf-8";
 
-            Byte[] bytes = Encoding.GetEncoding(1252).GetBytes(request);
+            Byte[] bytes = Encoding.UTF8.GetBytes(request);
 
             httpWRqst.ContentLength = bytes.Length;
             Stream requestStream = httpWRqst.GetRequestStream();
@@ -513,7 +518,7 @@ namespace ExternalInterfaceManager
             httpWRqst.Method = "POST";
             httpWRqst.ContentType = "text/xml; charset=utf-8";
 
-            Byte[] bytes = Encoding.GetEncoding(1252).GetBytes(request);
+            Byte[] bytes = Encoding.UTF8.GetBytes(request);
 
             httpWRqst.ContentLength = bytes.Length;
             Stream requestStream = httpWRqst.GetRequestStream();
@@ -630,7 +635,7 @@ namespace ExternalInterfaceManager
             httpWRqst.Method = "POST";
             httpWRqst.ContentType = "text/xml; charset=utf-8";
 
-            Byte[] bytes = Encoding.GetEncoding(1252).GetBytes(request);
+            Byte[] bytes = Encoding.UTF8.GetBytes(request);
 
             httpWRqst.ContentLength = bytes.Length;
             Stream requestStream = httpWRqst.GetRequestStream();
@@ -649,6 +654,28 @@ namespace ExternalInterfaceManager
                 ArrayList causes = getFields2(buffer,"causeInferredMove");
                 ArrayList eids = getFields2(buffer,"eid");
                 ArrayList statuses = getFields2(buffer,"status");
+                String successFlag = "";
+                String errorText = "";
+                try
+                {
+                    successFlag = getValue(buffer, "success");
+                }
+                catch
+                {
+                }
+                try
+                {
+                    errorText = getValue(buffer, "error");
+                }
+                catch
+                {
+                }
+                if (eids.Count == 0 && ((successFlag != "" && successFlag != "1") || errorText.Trim() != ""))
+                {
+                    Confirmation = successFlag;
+                    ErrorMessage = errorText;
+                    return "Error: " + errorText;
+                }
                 if (eids.Count > 0)
                     errors = "";
                 for (int i = 0; i < eids.Count; i++)
@@ -879,7 +906,7 @@ namespace ExternalInterfaceManager
             httpWRqst.Method = "POST";
             httpWRqst.ContentType = "text/xml; charset=utf-8";
 
-            Byte[] bytes = Encoding.GetEncoding(1252).GetBytes(request);
+            Byte[] bytes = Encoding.UTF8.GetBytes(request);
 
             httpWRqst.ContentLength = bytes.Length;
             Stream requestStream = httpWRqst.GetRequestStream();
@@ -960,7 +987,7 @@ namespace ExternalInterfaceManager
             httpWRqst.Method = "POST";
             httpWRqst.ContentType = "text/xml; charset=utf-8";
 
-            Byte[] bytes = Encoding.GetEncoding(1252).GetBytes(request);
+            Byte[] bytes = Encoding.UTF8.GetBytes(request);
 
             httpWRqst.ContentLength = bytes.Length;
             Stream requestStream = httpWRqst.GetRequestStream();
@@ -1030,7 +1057,7 @@ namespace ExternalInterfaceManager
                 IDManagement.ListManager lm = new IDManagement.ListManager("NIExportCountries");
                 String countryMeat = lm.GetItemNameFromMart(country);
                 String meatTrade = "Direct Slaughter";
-                String actualC = countryMeat.Substring(0, countryMeat.IndexOf("DIRECT SLAUGHTER"));
+                String actualC = countryMeat.IndexOf("DIRECT SLAUGHTER") >= 0 ? countryMeat.Substring(0, countryMeat.IndexOf("DIRECT SLAUGHTER")) : countryMeat;
                 if (countryMeat.IndexOf("BREEDING") >= 0)
                 {
                     meatTrade = "Breeding";
@@ -1121,7 +1148,7 @@ namespace ExternalInterfaceManager
             httpWRqst.Method = "POST";
             httpWRqst.ContentType = "text/xml; charset=utf-8";
 
-            Byte[] bytes = Encoding.GetEncoding(1252).GetBytes(request);
+            Byte[] bytes = Encoding.UTF8.GetBytes(request);
 
             httpWRqst.ContentLength = bytes.Length;
             Stream requestStream = httpWRqst.GetRequestStream();
@@ -1250,7 +1277,7 @@ namespace ExternalInterfaceManager
             httpWRqst.Method = "POST";
             httpWRqst.ContentType = "text/xml; charset=utf-8";
 
-            Byte[] bytes = Encoding.GetEncoding(1252).GetBytes(request);
+            Byte[] bytes = Encoding.UTF8.GetBytes(request);
 
             httpWRqst.ContentLength = bytes.Length;
             Stream requestStream = httpWRqst.GetRequestStream();
@@ -1459,7 +1486,7 @@ namespace ExternalInterfaceManager
                 IDManagement.ListManager lm = new IDManagement.ListManager("NIExportCountries");
                 String countryMeat = lm.GetItemNameFromMart(country);
                 String meatTrade = "Direct Slaughter";
-                String actualC = countryMeat.Substring(0, countryMeat.IndexOf("DIRECT SLAUGHTER"));
+                String actualC = countryMeat.IndexOf("DIRECT SLAUGHTER") >= 0 ? countryMeat.Substring(0, countryMeat.IndexOf("DIRECT SLAUGHTER")) : countryMeat;
                 if (countryMeat.IndexOf("BREEDING") >= 0)
                 {
                     meatTrade = "Breeding";
@@ -1551,7 +1578,7 @@ namespace ExternalInterfaceManager
             httpWRqst.Timeout = 300000;
             httpWRqst.ContentType = "text/xml; charset=utf-8";
 
-            Byte[] bytes = Encoding.GetEncoding(1252).GetBytes(request);
+            Byte[] bytes = Encoding.UTF8.GetBytes(request);
 
             httpWRqst.ContentLength = bytes.Length;
             Stream requestStream = httpWRqst.GetRequestStream();
@@ -1663,7 +1690,7 @@ namespace ExternalInterfaceManager
 
         private String appendXMLField(String pString, String pToken, String pValue)
         {
-            return pString + "<" + pToken + ">" + pValue + "</" + pToken + ">\n";
+            return pString + "<" + pToken + ">" + System.Security.SecurityElement.Escape(pValue) + "</" + pToken + ">\n";
         }
  
         private String getFields(String pBuffer, String pToken)
