@@ -252,7 +252,7 @@ namespace FeedManager
             }
             DataAccess da = new DataAccess();
 
-            string strWhere = string.Format("((StartDate <= '{0}' AND EndDate >= '{0}') OR (StartDate <= '{1}' AND EndDate >= '{1}'))", startDate.ToString(Utilities.SystemConstants.CULTURE), endDate.ToString(Utilities.SystemConstants.CULTURE));
+            string strWhere = string.Format("(StartDate <= '{1}' AND EndDate >= '{0}')", startDate.ToString(Utilities.SystemConstants.CULTURE), endDate.ToString(Utilities.SystemConstants.CULTURE));
 
 
             if (internalAnimalID > 0)
