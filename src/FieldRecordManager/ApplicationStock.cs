@@ -269,7 +269,10 @@ namespace FieldRecordManager
                 if (pUnitsApplied == (int)eApplicationRateUnitType.FLUIDGALLONSPERACRE)
                 {
                     double totalAcres = field.GetSize(pInternalFieldID, eSizeUnitType.Acres);
-                    quantityRemaining = quantityRemaining - (totalAcres * (pQuantityApplied / N / 20));
+                    if (N != 0)
+                    {
+                        quantityRemaining = quantityRemaining - (totalAcres * (pQuantityApplied / N / 20));
+                    }
                 }
                 else if (pUnitsApplied == (int)eApplicationRateUnitType.KGPERACRE)
                 {
