@@ -122,9 +122,9 @@ namespace FieldRecordManager
                         conversionRate = FieldRecordingConstants.GallonsToM3Conversion / FieldRecordingConstants.HectareToAcreConversion;
                     //in data, conversion is in m3/ha for manure - will cause problems if contine in gallons!!!
                     double quantApplied = (double)dv[i]["QuantityApplied"] * conversionRate;
-                    totalFert += conversionRate * quantApplied * currArea;
+                    totalFert += quantApplied * currArea;
                     double n = lm1.GetExtendableColumnValue(manID, "AvailableNitrogen");
-                    totalNOnActivity += n * totalFert;
+                    totalNOnActivity += n * quantApplied * currArea;
                     if ((i + 1 == dv.Count) || ((int)dv[i + 1]["ManureType"] != manID) || ((int)dv[i + 1]["CropType"] != cropID))
                     {
                         if (!crpRowVirgin)
@@ -220,13 +220,13 @@ namespace FieldRecordManager
                         {
                             totalMan += conversionRate * quantApplied * currArea * (50.0 / (double)dv[i]["N"]);
                             totalAn += conversionRate * quantApplied * currArea;
-                            totalAp += totalAn * ((double)dv[i]["P"] / (double)dv[i]["N"]);
+                            totalAp += conversionRate * quantApplied * currArea * ((double)dv[i]["P"] / (double)dv[i]["N"]);
                         }
                         else
                         {
                             totalMan += conversionRate * quantApplied * currArea;
-                            totalAn += ((double)dv[i]["N"] / 100) * totalMan;
-                            totalAp += ((double)dv[i]["P"] / 100) * totalMan;
+                            totalAn += ((double)dv[i]["N"] / 100) * (conversionRate * quantApplied * currArea);
+                            totalAp += ((double)dv[i]["P"] / 100) * (conversionRate * quantApplied * currArea);
                         }
                         //add the row
                         //has to be start date - will come up in another field though
@@ -265,11 +265,11 @@ namespace FieldRecordManager
                             conversionRate = FieldRecordingConstants.GallonsToM3Conversion / FieldRecordingConstants.HectareToAcreConversion;
                         //in data, conversion is in m3/ha for manure - will cause problems if contine in gallons!!!
                         double quantApplied = (double)dv[i]["QuantityApplied"] * conversionRate;
-                        totalMan += conversionRate * quantApplied * currArea;
+                        totalMan += quantApplied * currArea;
                         double n = lm1.GetExtendableColumnValue(manID, "AvailableNitrogen");
                         double p = lm1.GetExtendableColumnValue(manID, "AvailableP");
-                        totalAn += n * totalMan * currArea;
-                        totalAp += p * totalMan * currArea;
+                        totalAn += n * quantApplied * currArea;
+                        totalAp += p * quantApplied * currArea;
                         if ((i + 1 == dv.Count) || ((int)dv[i + 1]["ManureType"] != manID) || ((long)dv[i + 1]["InternalFieldID"] != fieldID))
                         {
                             //add the row
@@ -525,7 +525,7 @@ namespace FieldRecordManager
             for (; i1 < retVal.Rows.Count; i1++)
             {
                 DataRow row = retVal.Rows[i1];
-                row["AvePerYear"] = (((int)row["Feb"] + (int)row["Apr"] + (int)row["Jun"] + (int)row["Aug"] + (int)row["Oct"] + (int)row["Dec"]) / 6);
+                row["AvePerYear"] = (((int)row["Feb"] + (int)row["Apr"] + (int)row["Jun"] + (int)row["Aug"] + (int)row["Oct"] + (int)row["Dec"]) / 6.0);
                 row["TotalNProduced"] = (double)row["AvePerYear"] * (double)row["NProduced"];
                 totN += (double)row["TotalNProduced"];
             }
