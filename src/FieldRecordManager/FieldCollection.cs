@@ -32,7 +32,7 @@ namespace FieldRecordManager
 
             char[] delimiter = { ':' };
             string[] splitgroup = pFieldGroup.Split(delimiter);
-            fieldGroupSQLWhere = "AND";
+            fieldGroupSQLWhere = "AND (";
             string separator = "";
             for(int i = 0; i < splitgroup.Length; i++)
             {
@@ -43,6 +43,7 @@ namespace FieldRecordManager
                     separator = " OR";
                 }
             }
+            fieldGroupSQLWhere += ")";
         }
 
         #region manage events
@@ -216,7 +217,7 @@ namespace FieldRecordManager
             sulphur = 0;
             mg = 0;
 
-            string SQLWhere = string.Format("AND CropType = '{0}' and HarvestYear = '{3}' and (Type = '{1}' or Type = '{2}')", pCrop, (int)eApplicationType.Fertiliser, (int)eApplicationType.Spray, pHarvestYear);
+            string SQLWhere = string.Format("AND CropType = '{0}' and HarvestYear = '{3}' and (Type = '{1}' or Type = '{2}' or Type = '{4}')", pCrop, (int)eApplicationType.Fertiliser, (int)eApplicationType.Spray, pHarvestYear, (int)eApplicationType.Lime);
 
             DataAccess objData = new DataAccess();
             objData.LoadJoinDatabaseTable("ApplicationStockID", "InternalFieldID", internalFieldID, "FieldHistory", "ApplicationStock", SQLWhere);
@@ -233,7 +234,7 @@ namespace FieldRecordManager
                 p += (double)dt.Rows[i]["P"] * conversion * amountApplied;
                 k += (double)dt.Rows[i]["K"] * conversion * amountApplied;
                 sulphur += (double)dt.Rows[i]["S"] * conversion * amountApplied;
-                mg += (double)dt.Rows[i]["M"];
+                mg += (double)dt.Rows[i]["M"] * conversion * amountApplied;
                 if ((eApplicationType)dt.Rows[i]["Type"] == eApplicationType.Lime)
                     lime += (double)dt.Rows[i]["QuantityApplied"];//all lime units should be pH
 
