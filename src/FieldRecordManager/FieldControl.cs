@@ -109,7 +109,7 @@ namespace FieldRecordManager
 
     public void DeleteFromDatabaseTransaction(DataAccess pDa)
     {
-      pDa.ClearDatabaseTableTransaction("InternalFieldID", internalFieldID, "Field");
+      pDa.ClearDatabaseTableTransaction("InternalFieldID", internalFieldID, "FieldControl");
     }
     
 

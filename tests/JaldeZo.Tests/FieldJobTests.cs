@@ -133,6 +133,13 @@ namespace JaldeZo.Tests
             new FieldControl(f.InternalFieldID, "2025").SetControl(0);
             DataRowView control = new FieldControl(f.InternalFieldID).ShowControlHistory().Cast<DataRowView>().Single();
             Assert.Equal(0, Convert.ToInt32(control["InUse"]));
+            // deleting the field's control entries leaves the field
+            DataAccess controls = new DataAccess();
+            controls.StartTransaction();
+            new FieldControl(f.InternalFieldID).DeleteFromDatabaseTransaction(controls);
+            controls.CommitTransaction();
+            Assert.Empty(new FieldControl(f.InternalFieldID).ShowControlHistory());
+            Assert.Equal(f.InternalFieldID, Field.GetCheckFieldID("Long Meadow", enterpriseID));
 
             PastureStockNumbers numbers = new PastureStockNumbers(enterpriseID, new DateTime(2025, 5, 1));
             numbers.SetValues(80, 20, 15, 10, 5, 16, 10, 8, 6, 3);
