@@ -517,7 +517,7 @@ namespace LifecycleManager
         public DataTable ListAnimalBeefEvents(long pAnimalID, DateTime pDate)
         {
             string lSql = string.Format("and LifeCycleRecord.State = '{0}' " +
-                "AND Animal.Superceded = '0' and LifeCycleRecord.Type = '{1}' AND LifeCycleRecord.DoneDate = '{2}'", (int)eLifecycleRecordState.Completed, (int)eLifecycleRecordType.Beef, pDate);
+                "AND Animal.Superceded = '0' and LifeCycleRecord.Type = '{1}' AND LifeCycleRecord.DoneDate = '{2}'", (int)eLifecycleRecordState.Completed, (int)eLifecycleRecordType.Beef, pDate.ToString(Utilities.SystemConstants.CULTURE));
             DatabaseInteraction.DataAccess lDa = new DatabaseInteraction.DataAccess();
             lDa.LoadDoubleJoinDatabaseTable("InternalAnimalID", "LifecycleEventID", "Animal.InternalAnimalID", pAnimalID, "Animal", "LifeCycleRecord", "BeefEvent", lSql);
             DataTable lReturn = lDa.ds.Tables[0];
