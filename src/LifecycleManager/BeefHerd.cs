@@ -209,7 +209,8 @@ namespace LifecycleManager
 			else
 			{
 				//get the first join date to avoid days before this
-				DateTime firstJoinDate = (DateTime)new DataView(da.ds.Tables[0]) { Sort = "JoinDate" }[0]["JoinDate"];
+				object minJoinDate = da.ds.Tables[0].Compute("MIN(JoinDate)", "");
+				DateTime firstJoinDate = minJoinDate is DateTime ? (DateTime)minJoinDate : pRefDate;
 
 				DataView dv = new DataView(da.ds.Tables[0]);
 				dv.Sort = "InternalAnimalID, DoneDate";
@@ -417,6 +418,8 @@ namespace LifecycleManager
 									newDR["OtherCost"] = (double)newDR["OtherCost"] - (knownFeedCosts + knownMedicineCosts);
 									newDR["FeedCost"] = (double)newDR["FeedCost"] + knownFeedCosts;
 									newDR["MedicineCost"] = (double)newDR["MedicineCost"] + knownMedicineCosts;
+									newDR["TotalCost"] = (double)newDR["FeedCost"] + (double)newDR["OtherCost"] + (double)newDR["MedicineCost"];
+									newDR["BreakEven"] = boughtPrice + (double)newDR["TotalCost"];
 								}
 								else
 								{
