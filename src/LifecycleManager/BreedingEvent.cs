@@ -2781,7 +2781,7 @@ namespace LifecycleManager
 				bool isDOT = false;
 				if(lastType == eBreedingEventType.DryOff) 
 				{
-					drv = dv[dv.Count-2];
+					if(dv.Count > 1) drv = dv[dv.Count-2];
 					if((eBreedingEventType) drv["EventType"] == eBreedingEventType.AIService  
 						|| (eBreedingEventType) drv["EventType"] == eBreedingEventType.BullService) 
 					{
