@@ -599,14 +599,20 @@ namespace LifecycleManager
                 dv.RowFilter = "CurrentBreedingStage = BreedingStage";
 
                 int row = 0;
+                HashSet<long> doneAnimals = new HashSet<long>();
                 while (row < dv.Count)
                 {
+                    long animalKey = (long)dv[row]["InternalAnimalID"];
+                    ++row;
+                    if (!doneAnimals.Add(animalKey))
+                    {
+                        continue;
+                    }
                     int countOfRecentInsem = 0;
                     bool add = true;
                     DataView dvTmp = new DataView(dt);
-                    dvTmp.RowFilter = string.Format("(FreezeBrand = '{0}')", dv[row]["FreezeBrand"].ToString().Trim());
+                    dvTmp.RowFilter = string.Format("(InternalAnimalID = {0})", animalKey);
                     dvTmp.Sort = "DoneDate ASC";
-                    row += dvTmp.Count;
                     eAnimalBreedingState status = (eAnimalBreedingState)dvTmp[0]["BreedingState"];
                     string nextID = dvTmp[0]["FreezeBrand"].ToString().Trim();
 
@@ -763,14 +769,14 @@ namespace LifecycleManager
 
             DataTable dt = da1.ds.Tables[0];
             DataView dv = new DataView(dt);
-            dv.Sort = "FreezeBrand,DoneDate ASC";
+            dv.Sort = "FreezeBrand,InternalAnimalID,DoneDate ASC";
             int row = 0;
             while (row < dv.Count)
             {
 
                 int recentServedCount = 0;
                 DataView dvTmp = new DataView(dt);
-                dvTmp.RowFilter = string.Format("(FreezeBrand = '{0}') ", dv[row]["FreezeBrand"].ToString().Trim());
+                dvTmp.RowFilter = string.Format("(InternalAnimalID = {0}) ", dv[row]["InternalAnimalID"]);
                 dvTmp.Sort = "DoneDate ASC";
                 if (dvTmp.Count == 0)
                 {
@@ -1835,6 +1841,7 @@ namespace LifecycleManager
                         birthDueText = "";
                         serveCount = 0;
                         lastNegPD = 0;
+                        isMilking = 0;
                         birthDif = 0;
                         birthAfter = 0;
                         gotBirthData = false;
@@ -1968,6 +1975,10 @@ namespace LifecycleManager
         {
             AnimalManager.Herd herd = new AnimalManager.Herd(pHerdID);
             string s;
+            if (ReferenceDate == new DateTime(0))
+            {
+                ReferenceDate = System.DateTime.Now;
+            }
             DataTable dtRet = herd.ListCowsOnBcm(DateTime.Today);
 
             dtRet.Columns.Add("BreedingStageText", typeof(string));
