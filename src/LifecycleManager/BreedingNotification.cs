@@ -245,7 +245,10 @@ namespace LifecycleManager
                     if (messageBuilt)
                     {
                         // Send an email of the work plan
-                        this.sendMessage(workPlanText, enterpriseID, eNotificationMethod.Email);
+                        if (emailAddress != "" || herd.NotificationType == (int)eNotificationMethod.Email)
+                        {
+                            this.sendMessage(workPlanText, enterpriseID, eNotificationMethod.Email);
+                        }
 
                         if (herd.NotificationType == (int)eNotificationMethod.SMS)
                         {
