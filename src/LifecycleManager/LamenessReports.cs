@@ -190,6 +190,14 @@ namespace LifecycleManager
 				{
 					for(int i = 1; i <= 2; i++)
 					{
+						if(i == 2)
+						{
+							if(pEndDate == pStartDate)
+							{
+								break;
+							}
+							date	= pEndDate;
+						}
 						if((int)row[date.ToShortDateString() + " (%)"] > 0)
 						{
 							row[date.ToShortDateString() + " (%)"]	= 100 * (int)row[date.ToShortDateString()] / (int)row[date.ToShortDateString() + " (%)"];
