@@ -76,7 +76,7 @@ namespace LifecycleManager
             {
                 if (x == 0) groupFilter = "(";
                 groupFilter += string.Format("(ReportGroupMembership like '%:{0}:%')", pGroups[x].ToString());
-                if (x > 0 && x < pGroups.Count - 1) groupFilter += " OR ";
+                if (x < pGroups.Count - 1) groupFilter += " OR ";
                 if (x == pGroups.Count - 1) groupFilter += ")";
             }
         }
@@ -856,6 +856,17 @@ namespace LifecycleManager
             return -1;
         }
 
+        private bool containsAnimalInPeriod(ArrayList pList, long pInternalAnimalID, int pPeriod)
+        {
+            for (int i = 0; i < pList.Count; i++)
+            {
+                SUB_INFO si = (SUB_INFO)pList[i];
+                if (si.InternalAnimalID == pInternalAnimalID && si.Period == pPeriod)
+                    return true;
+            }
+            return false;
+        }
+
         public DataTable ThreeWeekAnalysis(DateTime pStartDate, DateTime pEndDate)
         {
             int p45NRR, eligibleMatings, eligibleReturns;
@@ -1457,9 +1468,9 @@ namespace LifecycleManager
                     {
                         eligibleCows.Add(si.InternalAnimalID);
                         numEligible++;
-                        if (submissionLookUp.Contains(si))
+                        if (containsAnimalInPeriod(submissionLookUp, si.InternalAnimalID, x))
                             numSubmitted++;
-                        if (heats.Contains(si))
+                        if (containsAnimalInPeriod(heats, si.InternalAnimalID, x))
                             numHeats++;
                     }
                 }
@@ -1599,7 +1610,7 @@ namespace LifecycleManager
                             dr["Pregnant"] = (int) dr["Pregnant"] + 1;
                             pregnant++;
                         }
-                        else if (dv[x]["Notes"].ToString().IndexOf("(Recheck Required)") < 0)
+                        else if (dv[x]["Notes"].ToString().IndexOf("(Recheck Required)") >= 0)
                         {
                             recheck++;
                             dr["Recheck"] = (int) dr["Recheck"] + 1;
@@ -1686,17 +1697,18 @@ namespace LifecycleManager
             for (int x = 1; x <= 7; x++) dr1[x] = 0;
             dt.Rows.Add(dr1);
 
+            string rowFilter = groupFilter;
             if (groupFilter != "")
             {
                 setGroupMembership(ref events);
-                groupFilter += " AND ";
+                rowFilter += " AND ";
             }
-            groupFilter += String.Format("EventType <> {0} AND EventType <> {1} AND DoneDate >= JoinDate AND Type = {2}", 9, 11, 2);
-            if (pMode == ePregRateMode.HeifersOnly) groupFilter += " AND CurrentBreedingStage = 1";
-            else if (pMode == ePregRateMode.CowsOnly) groupFilter += " AND CurrentBreedingStage > 1";
+            rowFilter += String.Format("EventType <> {0} AND EventType <> {1} AND DoneDate >= JoinDate AND Type = {2}", 9, 11, 2);
+            if (pMode == ePregRateMode.HeifersOnly) rowFilter += " AND CurrentBreedingStage = 1";
+            else if (pMode == ePregRateMode.CowsOnly) rowFilter += " AND CurrentBreedingStage > 1";
 
             DataView dv = new DataView(events);
-            dv.RowFilter = groupFilter;
+            dv.RowFilter = rowFilter;
             dv.Sort = "InternalAnimalID,DoneDate";
 
             int scanNoDaysMax = 10;
@@ -2464,7 +2476,13 @@ namespace LifecycleManager
                 rowFilter += " AND " + groupFilter;
             }
             dv.RowFilter = rowFilter;
-            if (totalCowsIncluded == 0)
+            firstCalversIncluded = 0;
+            heifersIncluded = 0;
+            secondCalversIncluded = 0;
+            ninePlusCalversIncluded = 0;
+            maCalversIncluded = 0;
+            bool countTotal = totalCowsIncluded == 0;
+            if (countTotal)
                 totalCowsIncluded = dv.Count;
             for (int x = 0; x < dv.Count; x++)
             {
@@ -2474,7 +2492,8 @@ namespace LifecycleManager
                 {
                     if (pIncHeifers)
                         heifersIncluded++;
-                    totalCowsIncluded--;
+                    if (countTotal)
+                        totalCowsIncluded--;
                 }
                 else if ((int)dv[x]["CurrentBreedingStage"] == 3)
                     secondCalversIncluded++;
@@ -2673,8 +2692,9 @@ namespace LifecycleManager
             if (groupFilter != "")
             {
                 if (!pHeifersOnly)
-                    groupFilter += " AND CurrentBreedingStage > 1";
-                dv.RowFilter = groupFilter;
+                    dv.RowFilter = groupFilter + " AND CurrentBreedingStage > 1";
+                else
+                    dv.RowFilter = groupFilter;
             }
             else if (!pHeifersOnly)
                 dv.RowFilter = "CurrentBreedingStage > 1";
@@ -2683,7 +2703,7 @@ namespace LifecycleManager
             dv.Sort = "DoneDate";
             for (int x = 0; x < dv.Count; x++)
             {
-                if ((DateTime)dv[x]["DoneDate"] < pPlannedCalvingStart)
+                if ((DateTime)dv[x]["DoneDate"] < pPlannedCalvingStart || (DateTime)dv[x]["DoneDate"] >= pPlannedMatingStart)
                     continue;
                 eBreedingEventType eventType = (eBreedingEventType)dv[x]["EventType"];
                 if (eventType == eBreedingEventType.Heat || eventType == eBreedingEventType.EarlyHeat)
@@ -3549,7 +3569,7 @@ namespace LifecycleManager
                 else if (pAnalyseBy == "StandardSireName")
                 {
                     SireStock ss = new SireStock();
-                    if ((long)animals.Rows[x]["SireStockID"] > 0)
+                    if (animals.Rows[x]["SireStockID"].ToString().Trim() != "" && (long)animals.Rows[x]["SireStockID"] > 0)
                     {
                         DataRow sire = ss.View((long)animals.Rows[x]["SireStockID"]);
                         animals.Rows[x]["StandardSireName"] = sire["Name"].ToString().Trim().ToUpper().Replace("-", "").Replace("/", "");

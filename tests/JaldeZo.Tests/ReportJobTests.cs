@@ -75,6 +75,9 @@ namespace JaldeZo.Tests
             Assert.Equal(6m, total["Served"]);
             Assert.Equal(3m, total["Pregnant"]);
             Assert.Equal(50m, total["ConceptionRate"]);
+            // limited to the cows of either of two report groups: none here
+            DataTable grouped = new VetAnalysisReports(herdID, new System.Collections.ArrayList { 1, 2 }).PeriodYearRoundFertilityAnalysis(calving, end, 21, out exceptions);
+            Assert.Equal(0m, grouped.Rows.Cast<DataRow>().Single(r => r["Period"].ToString() == "Total")["Served"]);
         }
 
         [Fact]
