@@ -352,7 +352,7 @@ namespace LifecycleManager
                 {
                     pNoOfCases++;
 
-                    dv[i]["Notes"] = " NEW CASE " + pNoOfCases + ":<br>" + dv[i]["Notes"];
+                    dv[i]["Notes"] = " NEW CASE " + pNoOfCases + ":<br>" + WebUtility.HtmlEncode(dv[i]["Notes"].ToString());
 
                     string calvingDate = BreedingEvent.GetMostRecentCalf((long)dv[i]["InternalAnimalID"],
                         (DateTime)dv[i]["DoneDate"]);
