@@ -174,6 +174,8 @@ namespace LifecycleManager
 
             er.LoadFromDatabase();
             name = er.Name;
+
+            costList = new ArrayList();
         }
 
         public VetinaryTreatment(long pVetinaryEventID)
@@ -476,11 +478,13 @@ namespace LifecycleManager
             DataTable dt = da.ds.Tables[0];
             if (dt.Rows.Count > 0)
             {
-                DataRow dr = dt.Rows[0];
-                if ((DateTime)dr["DateWithdrawalMilk"] >= pRefDate)
-                    pMilkWithdrawal = (DateTime)dr["DateWithdrawalMilk"];
-                if ((DateTime)dr["DateWithdrawalMeat"] >= pRefDate)
-                    pMeatWithdrawal = (DateTime)dr["DateWithdrawalMeat"];
+                foreach (DataRow dr in dt.Rows)
+                {
+                    if ((DateTime)dr["DateWithdrawalMilk"] >= pRefDate && (DateTime)dr["DateWithdrawalMilk"] > pMilkWithdrawal)
+                        pMilkWithdrawal = (DateTime)dr["DateWithdrawalMilk"];
+                    if ((DateTime)dr["DateWithdrawalMeat"] >= pRefDate && (DateTime)dr["DateWithdrawalMeat"] > pMeatWithdrawal)
+                        pMeatWithdrawal = (DateTime)dr["DateWithdrawalMeat"];
+                }
                 ret = false;
             }
             return ret;
@@ -552,6 +556,16 @@ namespace LifecycleManager
                         newMed.DecrementQuantity(dblQuantityOfMedicineUsed - quantityOfMedicine);
                     else
                         new ErrorLog(new Exception(), "Unreachable code reached");
+                }
+
+                if ((medicalStockID != 0) && (dtDateTreatmentFinished != dateTreatmentFinished))
+                {
+                    MedicalStock med = new MedicalStock(medicalStockID);
+                    med.LoadFromDatabase();
+                    dateWithdrawalMeat = dtDateTreatmentFinished.AddDays(med.MeatWithdrawalPeriod);
+                    dateWithdrawalMilk = dtDateTreatmentFinished.AddHours(med.MilkWithdrawalPeriod);
+                    dateWithdrawalOther = dtDateTreatmentFinished.AddDays(med.OtherWithdrawalPeriod);
+                    dateWithdrawalOrganic = dtDateTreatmentFinished.AddDays(med.OrganicWithdrawalPeriod);
                 }
             }
 
