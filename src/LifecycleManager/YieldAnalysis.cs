@@ -328,6 +328,40 @@ namespace LifecycleManager
                     dr[freezeBrand + " Yield"] = double.Parse(dr[freezeBrand + " Yield"].ToString()) + cowTotal;
                 }
 
+                if (x == dv.Count - 1 || ((DateTime)dv[x + 1]["DoneDate"] - doneDate).TotalSeconds >= TIME_BETWEEN_MILKINGS)
+                {
+                    if (Milking_1 == 0)
+                    {
+                        Milking_1 = numMilkings;
+                        StartTimeMilkingOne = lastTime;
+                        EndTimeMilkingOne = doneDate;
+                    }
+                    else if (Milking_2 == 0)
+                    {
+                        Milking_2 = numMilkings;
+                        StartTimeMilkingTwo = lastTime;
+                        EndTimeMilkingTwo = doneDate;
+                    }
+                    else if (Milking_3 == 0)
+                    {
+                        Milking_3 = numMilkings;
+                        StartTimeMilkingThree = lastTime;
+                        EndTimeMilkingThree = doneDate;
+                    }
+                    else if (Milking_4 == 0)
+                    {
+                        Milking_4 = numMilkings;
+                        StartTimeMilkingFour = lastTime;
+                        EndTimeMilkingFour = doneDate;
+                    }
+                    else
+                    {
+                        ErrorLog err = new ErrorLog(new Exception(), "Dont support more that 4 milkings per day, animal " + internalAnimalID +
+                            " FB " + dv[x]["FreezeBrand"] + " Date " + doneDate + " " + dv[x - 1]["InternalAnimalID"]);
+                    }
+                    numMilkings = 0;
+                    lastTime = new DateTime(0);
+                }
 
                 if (!(x == dv.Count - 1 || doneDate.Date != ((DateTime)dv[x + 1]["DoneDate"]).Date))
                 {
@@ -377,40 +411,6 @@ namespace LifecycleManager
                     StartTimeMilkingFour = new DateTime(0);
                     EndTimeMilkingFour = new DateTime(0);
                     Milking_4 = 0;
-                }
-                if (x == dv.Count - 1 || ((DateTime)dv[x + 1]["DoneDate"] - doneDate).TotalSeconds >= TIME_BETWEEN_MILKINGS)
-                {
-                    if (Milking_1 == 0)
-                    {
-                        Milking_1 = numMilkings;
-                        StartTimeMilkingOne = lastTime;
-                        EndTimeMilkingOne = doneDate;
-                    }
-                    else if (Milking_2 == 0)
-                    {
-                        Milking_2 = numMilkings;
-                        StartTimeMilkingTwo = lastTime;
-                        EndTimeMilkingTwo = doneDate;
-                    }
-                    else if (Milking_3 == 0)
-                    {
-                        Milking_3 = numMilkings;
-                        StartTimeMilkingThree = lastTime;
-                        EndTimeMilkingThree = doneDate;
-                    }
-                    else if (Milking_4 == 0)
-                    {
-                        Milking_4 = numMilkings;
-                        StartTimeMilkingFour = lastTime;
-                        EndTimeMilkingFour = doneDate;
-                    }
-                    else
-                    {
-                        ErrorLog err = new ErrorLog(new Exception(), "Dont support more that 4 milkings per day, animal " + internalAnimalID +
-                            " FB " + dv[x]["FreezeBrand"] + " Date " + doneDate + " " + dv[x - 1]["InternalAnimalID"]);
-                    }
-                    numMilkings = 0;
-                    lastTime = new DateTime(0);
                 }
             }
             return new DataView(dtSum);

@@ -229,6 +229,8 @@ namespace JaldeZo.Tests
             DataView summary = new YieldAnalysis(herdID).BuildSummaryTable(milked.AddDays(-1), DateTime.Today);
             Assert.Equal(new object[] { 28.0, 27.0 }, summary.Cast<DataRowView>().Select(r => (object)Convert.ToDouble(r["AveYield"])));
             Assert.Equal(new object[] { 2, 1 }, summary.Cast<DataRowView>().Select(r => (object)Convert.ToInt32(r["CowsRecorded"])));
+            // each day's milking in its own row, the last one too
+            Assert.Equal(new object[] { 2, 1 }, summary.Cast<DataRowView>().Select(r => (object)Convert.ToInt32(r["CowsMilkingOne"])));
         }
 
         [Fact]
