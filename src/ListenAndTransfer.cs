@@ -48,6 +48,7 @@ class ListenAndTransfer
         catch (Exception err)
         {
             Console.WriteLine("Cant open Bluetooth connection " + err.ToString());
+            return;
         }
 
 
@@ -85,6 +86,11 @@ class ListenAndTransfer
                 {
                     started = true;
                     IDs = line.Replace(((char)2).ToString(), "");
+                    if ((indexOfSpecial = IDs.IndexOf((char)3)) >= 0)
+                    {
+                        IDs = IDs.Substring(0, indexOfSpecial);
+                        break;
+                    }
                 }
             }
         }      
@@ -102,14 +108,14 @@ class ListenAndTransfer
 
         httpReq.ContentLength = bytes.Length;
 
-        Stream stream = httpReq.GetRequestStream();
-
-        stream.Write(bytes, 0, bytes.Length);
-
-        stream.Close();
-
         try
         {
+            Stream stream = httpReq.GetRequestStream();
+
+            stream.Write(bytes, 0, bytes.Length);
+
+            stream.Close();
+
             httpRes = (HttpWebResponse) httpReq.GetResponse();
         }
         catch (Exception err)
