@@ -130,7 +130,7 @@ namespace MilkRecordManager
         public static bool IsDateRangeUnique(DateTime pStartDate, DateTime pEndDate, Int64 pHerdID)
         {
             DataAccess da = new DataAccess();
-            string strWhere = string.Format("((StartDate <= '{0}' AND EndDate >= '{0}') OR (StartDate <= '{1}' AND EndDate >= '{1}'))", pStartDate.ToString(SystemConstants.CULTURE), pEndDate.ToString(SystemConstants.CULTURE));
+            string strWhere = string.Format("(StartDate <= '{1}' AND EndDate >= '{0}')", pStartDate.ToString(SystemConstants.CULTURE), pEndDate.ToString(SystemConstants.CULTURE));
             da.LoadWhereDatabaseTable("InternalHerdID", pHerdID, strWhere, "MilkChequePayoutSettings");
 
             if (da.ds.Tables[0].Rows.Count == 0)
@@ -142,7 +142,10 @@ namespace MilkRecordManager
         public void SetCellCountThresholdValues(ArrayList pThresholds, ArrayList pBonusPenalties)
         {
             this.cellCountThresholdNumber = pThresholds.Count;
-            cellCountBonusPenaltyMax = double.Parse(pBonusPenalties[pThresholds.Count - 1].ToString());
+            if (pThresholds.Count > 0)
+            {
+                cellCountBonusPenaltyMax = double.Parse(pBonusPenalties[pThresholds.Count - 1].ToString());
+            }
             if (cellCountThresholdNumber > 10)
             {
                 // Should never happen.
@@ -273,7 +276,7 @@ namespace MilkRecordManager
             dtLatestMilkRec.Columns.Add(myDataColumn);
 
             int nMonthNo = 0;
-            for (DateTime dDate = pStartDate; dDate <= pEndDate; dDate = dDate.AddMonths(1))
+            for (DateTime dDate = pStartDate; dDate.Year * 12 + dDate.Month <= pEndDate.Year * 12 + pEndDate.Month; dDate = dDate.AddMonths(1))
             {
 
                 DataRow dr = dtValue.NewRow();
@@ -350,7 +353,7 @@ namespace MilkRecordManager
                                 dCurrentGreenRecDate = (DateTime)dtLatestMilkRec.Rows[x]["RecordingDate"];
 
                                 fbDebug += ((double)dtLatestMilkRec.Rows[x]["Value"] + " on " + dCurrentGreenRecDate.ToShortDateString() + " : ");
-                                for (; dCurrentGreenRecDate >= dLastGreenRecDate; dLastGreenRecDate = dLastGreenRecDate.AddDays(1))
+                                for (; dCurrentGreenRecDate > dLastGreenRecDate; dLastGreenRecDate = dLastGreenRecDate.AddDays(1))
                                 {
                                     DataRow drDailyAverage = dtValue.Rows.Find(dLastGreenRecDate.ToString(strMonthFormat));
                                     if (drDailyAverage != null)

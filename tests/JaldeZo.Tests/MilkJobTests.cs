@@ -124,6 +124,7 @@ namespace JaldeZo.Tests
             Assert.Equal("3", kept["ContractType"].ToString());
             Assert.Equal(3.5, (double)kept["ProteinPrice"]);
             Assert.False(MilkChequePayoutSettings.IsDateRangeUnique(calved.AddDays(30), calved.AddDays(60), herdID));
+            Assert.False(MilkChequePayoutSettings.IsDateRangeUnique(calved.AddDays(-1), calved.AddYears(2), herdID));
             Assert.Throws<Exception>(() => new MilkChequePayoutSettings(herdID, calved.AddDays(30), calved.AddDays(60), eMilkContractType.Solids, 305));
 
             DataTable value = new MilkChequePayoutSettings(herdID, calved).BuildHerdValueTable(calved, calved.AddDays(100));
