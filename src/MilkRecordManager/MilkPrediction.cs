@@ -129,6 +129,7 @@ namespace MilkRecordManager
                 // problem if DaysInMilk = 0 and Birthdue is in the past
                 calvingDate = pBirthDue;
                 pDaysInMilk = (DateTime.Now - pBirthDue).Days;
+                daysInMilkToUse = pDaysInMilk;
                 pBirthDue = new DateTime(0);
                 pDryDate = new DateTime(0);
             }
@@ -308,7 +309,7 @@ namespace MilkRecordManager
                     }
                     DateTime dryOffDate = new DateTime(0);
                     if (d[i]["DueDryDate"] != null && d[i]["DueDryDate"].ToString().Trim() != "" &&
-                        (DateTime)d[i]["DueDryDate"] < dryOffDate)
+                        (DateTime)d[i]["DueDryDate"] > dryOffDate)
                     {
                         dryOffDate = (DateTime)d[i]["DueDryDate"];
                         if (dryOffDate < pStartDate)
