@@ -406,7 +406,7 @@ namespace PrecisionManager
         ArrayList incidentList = new ArrayList();
 
         //  Get the live animals measurements that live in this herd after the lower limit of analysis
-        String whereClause = String.Format(" and A.Superceded = 0 and B.Type = {0} and B.TimeStamp >= '{1}'", 1,DateTime.Now.AddDays(-PrecisionAlert.DAYS_BACK_TO_ANALYSE).ToString(SystemConstants.CULTURE));
+        String whereClause = String.Format(" and A.Superceded = 0 and A.State = {2} and B.Type = {0} and B.TimeStamp >= '{1}'", 1,DateTime.Now.AddDays(-PrecisionAlert.DAYS_BACK_TO_ANALYSE).ToString(SystemConstants.CULTURE), (int)AnimalManager.eAnimalState.ALIVE);
         da.LoadJoinDatabaseTable("InternalAnimalID", "A.InternalHerdID", (long)internalHerdID, "Animal", "PrecisionMeasurement", whereClause);
 
         // Build the 24 hour of day median table 
