@@ -155,7 +155,7 @@ namespace PrecisionManager
                                 pm.UpdateDatabase();
                             }
                         }
-                        for (int j = measValues.Count - 1; j >= 0; j--)
+                        for (int j = measValues.Count - 1; j >= 0 && avgMinutes > 0; j--)
                         {
                             int offset = measValues.Count - j;
                             pm = new PrecisionMeasurement(eMeasurementType.Temperature, double.Parse(measValues[j].ToString().Trim()), ts.AddMinutes(-offset * avgMinutes), animalID, Device);
