@@ -21,7 +21,7 @@ class ReadAndStoreTempPM
        static void Main(string[] args)
        {
               Console.WriteLine("Starting Read and Store Temperature Measurements Version 1.0");
-              string serialPortNo = args[0];
+              string serialPortNo = args.Length > 0 ? args[0] : "";
               if (serialPortNo == "")
               {
                      Console.WriteLine("Error, Please enter the serial port that the transmittor is connected to...");
