@@ -108,6 +108,12 @@ class SyncWithCogentNavision
 
                   for (int i = 0; i < files.Length; i++)
                   {
+                         // Files written by the JaldeZoNavision task are not bull data
+                         if (files[i].Name.EndsWith("Navision.txt", StringComparison.OrdinalIgnoreCase))
+                         {
+                                continue;
+                         }
+
                          Console.WriteLine("Loading Cogent bulls onto JaldeZo");
 
                          // Read data from file

@@ -180,6 +180,10 @@ namespace JaldeZo.Tests
                 Assert.True(code == 0, output);
                 string[] lines = File.ReadAllLines(w.At("C:/inetpub/navision/" + System.DateTime.Now.ToString("ddMMyy") + "Navision.txt"));
                 Assert.Contains(",COG" + farm.EnterpriseID + ",1,AI77,B12,Depot North,2,Bin 4,41,", lines.Single(l => l.Contains("COG" + farm.EnterpriseID)));
+                // the import beside it leaves the export alone
+                code = w.Run("SyncWithCogentNavision", "NavisionJaldeZo", out output, w.Environment("MONO_IOMAP", "all"));
+                Assert.True(code == 0, output);
+                Assert.True(File.Exists(w.At("C:/inetpub/navision/" + System.DateTime.Now.ToString("ddMMyy") + "Navision.txt")));
             }
         }
 
