@@ -103,7 +103,7 @@ using System.Threading;
 
         static void createAlproFile(string pBaseDirectory)
         {
-            FileInfo configFile = new FileInfo(pBaseDirectory + FW_AL_IN);
+            FileInfo configFile = new FileInfo(Path.Combine(pBaseDirectory, FW_AL_IN));
             StreamWriter sw = configFile.CreateText();
             sw.WriteLine("CN------------------");
             sw.WriteLine("CN Header informatie off the sender");
@@ -124,7 +124,7 @@ using System.Threading;
         static void createWestfaliaFile(string pBaseDirectory)
         {
             int days = 14;
-            FileInfo configFile = new FileInfo(pBaseDirectory + FW_WF_IN);
+            FileInfo configFile = new FileInfo(Path.Combine(pBaseDirectory, FW_WF_IN));
             StreamWriter sw = configFile.CreateText();
             sw.WriteLine("CN  This header was created by JaldeZo");
             sw.WriteLine("CN Get calving dates");
@@ -346,10 +346,10 @@ using System.Threading;
             {
                 createAlproFile(parlourDirectory);
                 protocol = eInterfaceProtocolType.Alpro;
-                exeToCall = parlourDirectory + FW_AL_EXE;
-                exeToCallUp = parlourDirectory + FW_AL_EXE;
-                fileToSend = parlourDirectory + FW_AL_OUT;
-                fileToRecieve = parlourDirectory + FW_AL_IN;
+                exeToCall = Path.Combine(parlourDirectory, FW_AL_EXE);
+                exeToCallUp = Path.Combine(parlourDirectory, FW_AL_EXE);
+                fileToSend = Path.Combine(parlourDirectory, FW_AL_OUT);
+                fileToRecieve = Path.Combine(parlourDirectory, FW_AL_IN);
                 argumentsEXE = String.Format("-f {2}\\{0} -o {2}\\IsoOut.txt -l {2}\\isoLog.txt", FW_AL_IN, fileToSend, parlourDirectory);
                 newdllsAreNeeded = false;
             }
@@ -357,10 +357,10 @@ using System.Threading;
             {
                 createWestfaliaFile(parlourDirectory);
                 protocol = eInterfaceProtocolType.ADAS;
-                exeToCall = parlourDirectory + FW_WF_EXE;
-                exeToCallUp = parlourDirectory + FW_WF_EXE;
-                fileToSend = parlourDirectory + FW_WF_OUT;
-                fileToRecieve = parlourDirectory + FW_WF_IN;
+                exeToCall = Path.Combine(parlourDirectory, FW_WF_EXE);
+                exeToCallUp = Path.Combine(parlourDirectory, FW_WF_EXE);
+                fileToSend = Path.Combine(parlourDirectory, FW_WF_OUT);
+                fileToRecieve = Path.Combine(parlourDirectory, FW_WF_IN);
                 argumentsEXE = String.Format(" {0} {1} -A-E -T", FW_WF_IN, FW_WF_OUT);
             }
             else if (parlourType.ToUpper() == "FULLWOOD")
@@ -369,9 +369,9 @@ using System.Threading;
                 protocol = eInterfaceProtocolType.Crystal;
                 exeToCall = parlourDirectory + FW_T2_EXE;
                 exeToCallUp = parlourDirectory + FW_T2_EXE;
-                fileToSend = parlourDirectory + FW_CY_OUT;
-                activityFile = parlourDirectory + FW_CY_YLD;
-                fileToTransfer = parlourDirectory + FW_CY_ACT;
+                fileToSend = Path.Combine(parlourDirectory, FW_CY_OUT);
+                activityFile = Path.Combine(parlourDirectory, FW_CY_YLD);
+                fileToTransfer = Path.Combine(parlourDirectory, FW_CY_ACT);
                 fileToRecieve = parlourDirectory + FW_T2_MS;
                 newdllsAreNeeded = true;
             }
@@ -420,6 +420,10 @@ using System.Threading;
                         {
                             proc.Arguments = argumentsEXE;
                         }
+                        if (protocol == eInterfaceProtocolType.DairyMaster)
+                        {
+                            proc.Arguments = String.Format("CSVEXPORT \"{0}\" Exit\n", parlourDirectory);
+                        }
                         Process.Start(proc);
                         Thread.Sleep(WAIT_FOR_PARLOUR);
                         Console.WriteLine("Your parlour has produced the breeding info we need");
@@ -457,8 +461,8 @@ using System.Threading;
                     if (parlourType.ToUpper() == "DAIRYMASTER")
                     {
                         // Upload profile file to FW
-                        request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&Profile=1", FW_URL, PARLOUR_URL, username,
-                            password, protocol, parlourType));
+                        request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&Profile=1", FW_URL, PARLOUR_URL, Uri.EscapeDataString(username),
+                            Uri.EscapeDataString(password), protocol, parlourType));
                         request.Method = "POST";
                         request.ContentType = "application/x-www-form-urlencoded";
                         if (File.Exists(activityFile))
@@ -491,8 +495,8 @@ using System.Threading;
 
                         if (File.Exists(fileToTransfer))
                         {
-                            request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&IncludeBirths={6}&IncludeHeats={7}&Up={8}&Down={9}&IncludeServices={10}&IncludeDryOffs={11}&IncludeScans={12}", FW_URL, PARLOUR_URL, username,
-                                password, protocol, parlourType, births, heats, needsYieldFile, needsActivityFile, services, dryoffs, scans));
+                            request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&IncludeBirths={6}&IncludeHeats={7}&Up={8}&Down={9}&IncludeServices={10}&IncludeDryOffs={11}&IncludeScans={12}", FW_URL, PARLOUR_URL, Uri.EscapeDataString(username),
+                                Uri.EscapeDataString(password), protocol, parlourType, births, heats, needsYieldFile, needsActivityFile, services, dryoffs, scans));
                             request.Method = "POST";
                             request.ContentType = "application/x-www-form-urlencoded";
 
@@ -509,8 +513,8 @@ using System.Threading;
                         // Upload Moo file to FW
                         if (File.Exists(fileToTransferActivity))
                         {
-                            request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&Up={6}&Down={7}&IsActivity=1", FW_URL, PARLOUR_URL, username,
-                                password, protocol, parlourType, needsYieldFile, needsActivityFile));
+                            request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&Up={6}&Down={7}&IsActivity=1", FW_URL, PARLOUR_URL, Uri.EscapeDataString(username),
+                                Uri.EscapeDataString(password), protocol, parlourType, needsYieldFile, needsActivityFile));
                             request.Method = "POST";
                             request.ContentType = "application/x-www-form-urlencoded";
 
@@ -542,8 +546,8 @@ using System.Threading;
                         // Upload yield file to FW
                         if (File.Exists(activityFile))
                         {
-                            request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&IsYield=1", FW_URL, PARLOUR_URL, username,
-                                password, protocol, parlourType));
+                            request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&IsYield=1", FW_URL, PARLOUR_URL, Uri.EscapeDataString(username),
+                                Uri.EscapeDataString(password), protocol, parlourType));
                             request.Method = "POST";
                             request.ContentType = "application/x-www-form-urlencoded";
                             fileContent = readFile(activityFile);
@@ -571,8 +575,8 @@ using System.Threading;
 
                         if (File.Exists(fileToTransfer))
                         {
-                            request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&IsActivity=1", FW_URL, PARLOUR_URL, username,
-                                password, protocol, parlourType));
+                            request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&IsActivity=1", FW_URL, PARLOUR_URL, Uri.EscapeDataString(username),
+                                Uri.EscapeDataString(password), protocol, parlourType));
                             request.Method = "POST";
                             request.ContentType = "application/x-www-form-urlencoded";
 
@@ -609,18 +613,23 @@ using System.Threading;
                             return;
                         }
 
-                        request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&IncludeBirths={6}&IncludeHeats={7}&Up={8}&Down={9}&IncludeServices={10}&IncludeDryOffs={11}&IncludeScans={12}&GroupName={13}", FW_URL, PARLOUR_URL, username,
-                            password, protocol, parlourType, births, false, needsYieldFile, needsActivityFile, false, false, false, groupName));
+                        request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&IncludeBirths={6}&IncludeHeats={7}&Up={8}&Down={9}&IncludeServices={10}&IncludeDryOffs={11}&IncludeScans={12}&GroupName={13}", FW_URL, PARLOUR_URL, Uri.EscapeDataString(username),
+                            Uri.EscapeDataString(password), protocol, parlourType, births, false, needsYieldFile, needsActivityFile, false, false, false, Uri.EscapeDataString(groupName)));
                         request.Method = "POST";
                         request.ContentType = "application/x-www-form-urlencoded";
+                    }
+                    if (!File.Exists(fileToSend))
+                    {
+                        Console.WriteLine("No file found " + fileToSend);
+                        return;
                     }
                     fileContent = readFile(fileToSend);
                 }
 
                 fileContent = fileContent.Replace("PD (+)", "PD (Pos)");
                 fileContent = fileContent.Replace("Pregnancy Check,+", "Pregnancy Check,Pregnant");
-                request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&IncludeBirths={6}&IncludeHeats={7}&Up={8}&Down={9}&IncludeServices={10}&IncludeDryOffs={11}&IncludeScans={12}&DownloadDraftingList={13}&IncludeActivity={14}&IncludeAnimalUpdates={15}&OverwriteAnimal={16}&IncludeMovesOff={17}&GroupName={18}&IncludeFeed={19}", FW_URL, PARLOUR_URL, username,
-                    password, protocol, parlourType, births, heats, needsYieldFile, needsActivityFile, services, dryoffs, scans, drafts, activity, animal, overwriteAnimal, moresOff, groupName, feed));
+                request = (HttpWebRequest)WebRequest.Create(String.Format("{0}/{1}?Username={2}&Password={3}&Protocol={4}&Manufacturer={5}&IncludeBirths={6}&IncludeHeats={7}&Up={8}&Down={9}&IncludeServices={10}&IncludeDryOffs={11}&IncludeScans={12}&DownloadDraftingList={13}&IncludeActivity={14}&IncludeAnimalUpdates={15}&OverwriteAnimal={16}&IncludeMovesOff={17}&GroupName={18}&IncludeFeed={19}", FW_URL, PARLOUR_URL, Uri.EscapeDataString(username),
+                    Uri.EscapeDataString(password), protocol, parlourType, births, heats, needsYieldFile, needsActivityFile, services, dryoffs, scans, drafts, activity, animal, overwriteAnimal, moresOff, Uri.EscapeDataString(groupName), feed));
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.Timeout = 600000;

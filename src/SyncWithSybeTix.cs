@@ -49,7 +49,7 @@ class SyncWithSybeTix
 
                          // Open connection to JaldeZo
                          ServicePointManager.Expect100Continue = true;
-                         objRequest = (HttpWebRequest)WebRequest.Create(string.Format("{0}/{1}&Username={2}&Password={3}", FW_URL, ABB_LOAD_URL, username, password));
+                         objRequest = (HttpWebRequest)WebRequest.Create(string.Format("{0}/{1}&Username={2}&Password={3}", FW_URL, ABB_LOAD_URL, Uri.EscapeDataString(username), Uri.EscapeDataString(password)));
                          objRequest.ProtocolVersion = System.Net.HttpVersion.Version10;
 
                          objRequest.Method = "POST";
