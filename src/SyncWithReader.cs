@@ -160,7 +160,12 @@ class SyncWithReader
                              FileInfo fiCheck = new FileInfo(bcInputFile);
                              if (fiCheck.Exists)
                              {
-                                    break;
+                                    try
+                                    {
+                                           using (FileStream fsCheck = fiCheck.Open(FileMode.Open, FileAccess.Read, FileShare.None)) { }
+                                           break;
+                                    }
+                                    catch (IOException) { }
 
                              }
 
@@ -205,10 +210,10 @@ class SyncWithReader
      
 
               // Send data 
-              string sendData = "dbFile=" + upData + "&logFile=" + logData;
+              string sendData = "dbFile=" + WebUtility.UrlEncode(upData) + "&logFile=" + WebUtility.UrlEncode(logData);
                // Open connection to JaldeZo
                 ServicePointManager.Expect100Continue = true;
-                objRequest = (HttpWebRequest)WebRequest.Create(string.Format("{0}/{1}?Username={2}&Password={3}&Up={4}&Down={5}&Group={6}&Type={7}&UpdateAnimal={8}", FW_URL, READER_UL_URL, username, password, up, down, group,readerType,updateAnimal));
+                objRequest = (HttpWebRequest)WebRequest.Create(string.Format("{0}/{1}?Username={2}&Password={3}&Up={4}&Down={5}&Group={6}&Type={7}&UpdateAnimal={8}", FW_URL, READER_UL_URL, Uri.EscapeDataString(username), Uri.EscapeDataString(password), up, down, Uri.EscapeDataString(group), Uri.EscapeDataString(readerType), updateAnimal));
                 objRequest.ProtocolVersion = System.Net.HttpVersion.Version10;
 
                 objRequest.Method = "POST";
@@ -220,13 +225,21 @@ class SyncWithReader
 
                 objRequest.ContentLength = bytesToSend.Length;
 
-                // Get request Stream
-                Stream stream = objRequest.GetRequestStream();
-                // Write post data
-                stream.Write(bytesToSend, 0, bytesToSend.Length);
+                try
+                {
+                       // Get request Stream
+                       Stream stream = objRequest.GetRequestStream();
+                       // Write post data
+                       stream.Write(bytesToSend, 0, bytesToSend.Length);
 
-                // Close Request Stream
-                stream.Close();
+                       // Close Request Stream
+                       stream.Close();
+                }
+                catch (Exception e)
+                {
+                       Console.WriteLine("Error, Cannot connect via Internet to JaldeZo please check Connection\n" + e.ToString());
+                       return;
+                }
 
 
              // Wait 7 Mins to get response from JaldeZo
@@ -289,6 +302,7 @@ class SyncWithReader
                 if (up && downData == "Error")
                 {
                        Console.WriteLine("Error, upload has failed please contact JaldeZo customer support. Do not update your reader with new data");
+                       return;
 
                 }
                 

@@ -27,7 +27,7 @@ namespace JaldeZo.Tests
                 Assert.True(code == 0, output);
                 var request = w.Requests.Single();
                 Assert.Equal("POST /public/UploadFromReader.aspx?Username=farmer&Password=secret&Up=True&Down=False&Group=Heifers&Type=EID&UpdateAnimal=False", request.Key);
-                Assert.Equal("dbFile=UK9123456700031,Weight,512\n&logFile=read 1\n", request.Value);
+                Assert.Equal("dbFile=UK9123456700031%2CWeight%2C512%0A&logFile=read+1%0A", request.Value);
             }
         }
 
@@ -41,7 +41,7 @@ namespace JaldeZo.Tests
                 string output;
                 int code = w.Run("SyncWithReader", "UP farmer secret \"" + dir + "\" TAGIE TAGIE", out output);
                 Assert.True(code == 0, output);
-                Assert.Equal("dbFile=982000123456789\n&logFile=", w.Requests.Single().Value);
+                Assert.Equal("dbFile=982000123456789%0A&logFile=", w.Requests.Single().Value);
             }
         }
 
