@@ -78,7 +78,7 @@ class SyncWithSybeTix
                         catch(Exception e)
                         {
                                Console.WriteLine("Error, Cannot connect via Internet to JaldeZo please check Connection\n" + e.ToString());
-                               return;
+                               continue;
                         }
                         StreamReader objResStream = new StreamReader(objResponse.GetResponseStream(), System.Text.Encoding.GetEncoding(1252));
 
@@ -93,7 +93,7 @@ class SyncWithSybeTix
                                 // Move SybeTix to archive folder
 
                                 Console.WriteLine("File successfully uploaded\n");
-                                files[i].CopyTo(ABB_CARC_DIR + files[i].Name + ".bup");
+                                files[i].CopyTo(ABB_CARC_DIR + files[i].Name + ".bup", true);
                                 files[i].Delete();
 
 
