@@ -84,7 +84,7 @@ class SyncWithWeighScale
                         catch(Exception e)
                         {
                                Console.WriteLine("Error, Cannot connect via Internet to JaldeZo please check Connection\n" + e.ToString());
-                               return;
+                               continue;
                         }
                         StreamReader objResStream = new StreamReader(objResponse.GetResponseStream(), System.Text.Encoding.GetEncoding(1252));
 
@@ -99,7 +99,7 @@ class SyncWithWeighScale
                              {
                                   
                                     // Move to Backup directory
-                                    files[i].CopyTo(ABB_WEIGHT_DIR + files[i].Name + ".bup");
+                                    files[i].CopyTo(ABB_WEIGHT_DIR + files[i].Name + ".bup", true);
                                     files[i].Delete();
                                    
 
