@@ -55,7 +55,7 @@ class TransferPrecisionMeasurements
                                    
                              // Open connection to JaldeZo
                             ServicePointManager.Expect100Continue = true;
-                            HttpWebRequest objRequest = (HttpWebRequest)WebRequest.Create(string.Format("{0}/{1}?Username={2}&Password={3}&MeasurementType={4}&SupplierID={5}",FW_URL, LOAD_URL, username, password, measType, supplierID));
+                            HttpWebRequest objRequest = (HttpWebRequest)WebRequest.Create(string.Format("{0}/{1}?Username={2}&Password={3}&MeasurementType={4}&SupplierID={5}",FW_URL, LOAD_URL, Uri.EscapeDataString(username), Uri.EscapeDataString(password), Uri.EscapeDataString(measType), Uri.EscapeDataString(supplierID)));
                             objRequest.ProtocolVersion = System.Net.HttpVersion.Version10;
 
                             objRequest.Method = "POST";
@@ -87,18 +87,29 @@ class TransferPrecisionMeasurements
                                // Set to restart main loop
                                break;
                         }
+                        try
+                        {
                         StreamReader objResStream = new StreamReader(objResponse.GetResponseStream(), System.Text.Encoding.GetEncoding(1252));
 
                              line = objResStream.ReadToEnd();
 
                              objResponse.Close();
                              objResStream.Close();
+                        }
+                        catch(Exception e)
+                        {
+                               Console.WriteLine("Error, Cannot connect via Internet to JaldeZo please check Connection\n" + e.ToString());
+                               Console.WriteLine("Retrying......");
+                               objResponse.Close();
+                               // Set to restart main loop
+                               break;
+                        }
 
                              // Move to old file
                              Console.WriteLine("File successfully uploaded\n");
                              try
                              {
-                                    files[i].CopyTo(READ_DIR + files[i].Name + ".bup");
+                                    files[i].CopyTo(READ_DIR + files[i].Name + ".bup", true);
                                     files[i].Delete();
 
                              }
