@@ -163,11 +163,11 @@ namespace UIControls
                     string friendlyName = theRow["FriendlyName"].ToString().Trim();
                     if (friendlyName == "")
                     {
-                        herdNo = ministryNumber;
+                        herdNo = HttpUtility.HtmlEncode(ministryNumber);
                     }
                     else
                     {
-                        herdNo = friendlyName;
+                        herdNo = HttpUtility.HtmlEncode(friendlyName);
                     }
                 }
             }
@@ -306,7 +306,7 @@ namespace UIControls
                                 "<td width=\"16\" bgcolor=\"#464646\" height=\"6\">" +
                                     "<img height=\"2\" alt=\"\" src=\"../images/blank.gif\" width=\"1\" border=\"0\" />" +
                                 "</td>" +
-                                "<td class=\"paddedMenu\" bgcolor=\"#ffffff\" colspan=\"2\">Welcome:</br><b>" + fullName +"</b></td> " +
+                                "<td class=\"paddedMenu\" bgcolor=\"#ffffff\" colspan=\"2\">Welcome:</br><b>" + HttpUtility.HtmlEncode(fullName) +"</b></td> " +
                             "</tr>" +
                             "<tr>" +
                                 "<td width=\"16\" bgcolor=\"#464646\"> &nbsp;</td>" +

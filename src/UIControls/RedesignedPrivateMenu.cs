@@ -179,11 +179,11 @@ namespace UIControls
                     string friendlyName = dr["FriendlyName"].ToString().Trim();
                     if (friendlyName == "")
                     {
-                        herdNo = herdNumber;
+                        herdNo = HttpUtility.HtmlEncode(herdNumber);
                     }
                     else
                     {
-                        herdNo = friendlyName;
+                        herdNo = HttpUtility.HtmlEncode(friendlyName);
                     }
                 }
             }
@@ -570,7 +570,7 @@ namespace UIControls
                 }
             }
 
-            outputtable +="<div id=\"modal\"><a class=\"black-top\" title=\"Close\"></a></div><div class=\"breadheader\"><div class=\"container\"><div class=\"row\"><div class=\"span8\"><h1>" + NewLookBreadcrumb + "</h1></div><div class=\"span2\"><h3>" + fullName + "</h3></div><div class=\"span2\"><h3>" + herdNo +"</h3></div></div><!-- /row --></div><!-- /container --></div><!-- /breadheader --></div><!-- /masthead -->";
+            outputtable +="<div id=\"modal\"><a class=\"black-top\" title=\"Close\"></a></div><div class=\"breadheader\"><div class=\"container\"><div class=\"row\"><div class=\"span8\"><h1>" + NewLookBreadcrumb + "</h1></div><div class=\"span2\"><h3>" + HttpUtility.HtmlEncode(fullName) + "</h3></div><div class=\"span2\"><h3>" + herdNo +"</h3></div></div><!-- /row --></div><!-- /container --></div><!-- /breadheader --></div><!-- /masthead -->";
             return outputtable;
         }
         protected override void Render(HtmlTextWriter output)
@@ -604,7 +604,7 @@ namespace UIControls
             {
                 line1bgcolor = "white";
             }
-            string outputtable = "<div bgcolor=\"" + line1bgcolor + "\" class=\"container\">" + showHeader() + "<div class=\"leftCol\"><div class=\"sideNav\"><div class=\"sideNav-link\"><a href=\"quickHomePage.aspx\" class=\"home\">" + fullName + "</a></div>";
+            string outputtable = "<div bgcolor=\"" + line1bgcolor + "\" class=\"container\">" + showHeader() + "<div class=\"leftCol\"><div class=\"sideNav\"><div class=\"sideNav-link\"><a href=\"quickHomePage.aspx\" class=\"home\">" + HttpUtility.HtmlEncode(fullName) + "</a></div>";
             if (UserManager.UserPlugIn.CheckForPlugIn(enterpriseID, ePlugIns.LicBranding) && package != EnterpriseManager.ePackages.AITechnician && package != EnterpriseManager.ePackages.DairyContract
                 || package == EnterpriseManager.ePackages.NIDairyHerdManager || package == EnterpriseManager.ePackages.GBDairyHerdManager
                 || package == EnterpriseManager.ePackages.DairyHerdManager)
