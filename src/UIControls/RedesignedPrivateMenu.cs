@@ -193,7 +193,7 @@ namespace UIControls
             }
             if (chosenPackage == EnterpriseManager.ePackages.NIHerdManager || chosenPackage == EnterpriseManager.ePackages.NIDairyHerdManager)
             {
-                if (hrd.ViewHerd()["ClientRefNo"].ToString().Trim() != "") //check if hard coded to web services
+                if (hrd != null && hrd.ViewHerd()["ClientRefNo"].ToString().Trim() != "") //check if hard coded to web services
                 {
                     useNIWebServices = true;
                 }
