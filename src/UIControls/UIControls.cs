@@ -182,14 +182,13 @@ namespace UIControls
 
         protected override void Render(HtmlTextWriter output)
         {
-            if (Picture.Length != 0)
+            if (Picture != null && Picture.Length != 0)
             {
-                for (int i = 0; i < Picture.Length; i++)
                 { 
                     // Render to page
 
                 
-                    output.Write(Picture[i].ToString());
+                    output.Write("<img src=\"data:" + HttpUtility.HtmlAttributeEncode(ContentType) + ";base64," + Convert.ToBase64String(Picture) + "\" />");
                 }
 
             }

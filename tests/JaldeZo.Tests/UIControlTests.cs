@@ -145,7 +145,8 @@ namespace JaldeZo.Tests
 
             PictureDisplay picture = new PictureDisplay();
             picture.Picture = new byte[] { 71, 73, 70 };
-            Assert.Equal("717370", render(picture));
+            picture.ContentType = "image/gif";
+            Assert.Equal("<img src=\"data:image/gif;base64,R0lG\" />", render(picture));
         }
 
         [Fact]
