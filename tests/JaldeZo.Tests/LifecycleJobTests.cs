@@ -401,15 +401,15 @@ namespace JaldeZo.Tests
                     DateTime due = DateTime.Today.AddDays(1);
                     string ready = "301(" + due.Day + "/" + due.Month + "),";
                     Assert.True(new BreedingNotification(enterpriseID, settings).BuildSendWorkPlan(DateTime.Today));
-                    Assert.True(Programs.WaitFor(() => mail.ToString().Contains("Ready for Service:"), 10000), mail.ToString());
-                    Assert.Contains("farmer@farm.example", mail.ToString());
-                    Assert.Contains(ready, mail.ToString());
+                    Assert.True(Programs.WaitFor(() => Programs.Text(mail).Contains("Ready for Service:"), 10000), Programs.Text(mail));
+                    Assert.Contains("farmer@farm.example", Programs.Text(mail));
+                    Assert.Contains(ready, Programs.Text(mail));
                     Assert.Equal(new[] { "07700900123", "jaldezo", "\nReady:" + ready + " " }, sent().Single());
                     Assert.Equal(4, new AdminManager.BillingControl(enterpriseID).SMSRemaining);
 
                     // the herd's due events by fax: a mail to the fax gateway's address for the number
                     Assert.True(new BreedingNotification(enterpriseID, eNotificationMethod.Fax).SendAllDue("02890123456", herdID, enterpriseID, DateTime.Today, 7));
-                    Assert.True(Programs.WaitFor(() => mail.ToString().Contains("02890123456@efaxsend.com"), 10000), mail.ToString());
+                    Assert.True(Programs.WaitFor(() => Programs.Text(mail).Contains("02890123456@efaxsend.com"), 10000), Programs.Text(mail));
                     Assert.Equal(4, new AdminManager.BillingControl(enterpriseID).FaxRemaining);
 
                     // the last credit sends its own notice first; with none left nothing goes out
@@ -420,8 +420,8 @@ namespace JaldeZo.Tests
                         sent().Skip(1).Select(t => t[2]).Select(m => m.Length > 42 ? m.Substring(0, 42) : m));
                     // the last fax credit's notice goes to the fax number, not the mobile's
                     new BreedingNotification(lowOnCreditID, eNotificationMethod.Fax).SendSingleMessage("Check cow 7");
-                    Assert.True(Programs.WaitFor(() => mail.ToString().Contains("Check cow 7"), 10000), mail.ToString());
-                    Assert.DoesNotContain("07700900123@efaxsend.com", mail.ToString());
+                    Assert.True(Programs.WaitFor(() => Programs.Text(mail).Contains("Check cow 7"), 10000), Programs.Text(mail));
+                    Assert.DoesNotContain("07700900123@efaxsend.com", Programs.Text(mail));
                 }
                 finally
                 {
@@ -472,10 +472,10 @@ namespace JaldeZo.Tests
             try
             {
                 new TaskEventManager(practiceID).SendConsultantNotifications(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1));
-                Assert.True(Programs.WaitFor(() => mail.ToString().Contains("calves@herdclient.example"), 10000), mail.ToString());
-                Assert.Contains("Listed belows are your due events", mail.ToString());
-                Assert.Contains(DateTime.Today.ToShortDateString() + " 401, Insert PRID", mail.ToString());
-                Assert.Contains("2 added to herd", mail.ToString());
+                Assert.True(Programs.WaitFor(() => Programs.Text(mail).Contains("calves@herdclient.example"), 10000), Programs.Text(mail));
+                Assert.Contains("Listed belows are your due events", Programs.Text(mail));
+                Assert.Contains(DateTime.Today.ToShortDateString() + " 401, Insert PRID", Programs.Text(mail));
+                Assert.Contains("2 added to herd", Programs.Text(mail));
             }
             finally
             {
