@@ -185,7 +185,7 @@ namespace AnimalManager
 
             string statement = String.Format("The following " + pAnimalList.Count + " animals were sold on {0}:", pDate);
 
-            //Issue 2404 we need a footer on the invoice and we cant use the doc.Add methodology, its no good
+            //we need a footer on the invoice and we cant use the doc.Add methodology, its no good
             iTextSharp.text.Cell c1;
 
             c1 = new iTextSharp.text.Cell(new iTextSharp.text.Phrase(String.Format("Invoice Detail Report Printed:" + DateTime.Now.ToString("d", pDateFormat) + "\nPO Number {0}\n", poNumber), iTextSharp.text.FontFactory.GetFont("Helvetica", 12f, 1)));
@@ -337,7 +337,7 @@ namespace AnimalManager
             string statement = String.Format("The following " + pDv.Count + " animals were " + 
                                                 transactionVerb + " on {0}:", dateStr);
 
-            //Get the address details -- issue 2404
+            //Get the address details
             DataRow farmDetailsRow = EnterpriseManager.Enterprise.ViewEnterpriseContactDetails(enterpriseID);
             string farmName = farmDetailsRow["CompanyName"].ToString().Trim();
             string farmAddress = String.Format("{0}\n{1}\n{2}\n{3}\nVAT REG {4}",
@@ -357,7 +357,7 @@ namespace AnimalManager
 
             iTextSharp.text.Cell c1 = new iTextSharp.text.Cell();
 
-            //Issue 2898 PayCalf reports for this enterprise need a 'Calf Payment Report' title and removing header/footer
+            //PayCalf reports for this enterprise need a 'Calf Payment Report' title and removing header/footer
             if (enterpriseID == 8162)
             {
                 c1 = new iTextSharp.text.Cell(new iTextSharp.text.Phrase("Calf Payment Report", iTextSharp.text.FontFactory.GetFont("Helvetica", 13f, 1)));
