@@ -66,8 +66,6 @@ namespace AnimalManager
             resultData.Columns.Add("ReportGroupMembership", typeof(string));
 
             //do data reading flags
-            bool calfFound = false;
-            bool serveFound = false;
             bool scanFound = false;
             bool expectingBirth = false;
             string expectedCalfDate = "";
@@ -104,7 +102,6 @@ namespace AnimalManager
                     {
                         if (eventType == eBreedingEventType.Birth)
                         {
-                            calfFound = true;
                             calfDate = ((DateTime)animalsView[i]["DoneDate"]).ToShortDateString();
                         }
                         else if (eventType == eBreedingEventType.Scan)     //Last Scan = Confirmed Scan
@@ -115,7 +112,6 @@ namespace AnimalManager
                         }
                         else if (eventType == eBreedingEventType.AIService || eventType == eBreedingEventType.BullService)
                         {
-                            serveFound = true;
                             serveDate = ((DateTime)animalsView[i]["DoneDate"]).ToShortDateString();
                         }
                     }
@@ -161,8 +157,6 @@ namespace AnimalManager
                     resultData.Rows.Add(newRow);
 
                     //end of this animal's information, so need to reset flags and move to the next animal
-                    calfFound = false;
-                    serveFound = false;
                     scanFound = false;
                     expectingBirth = false;
                     expectedCalfDate = "";
