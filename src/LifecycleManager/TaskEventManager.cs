@@ -233,7 +233,7 @@ using System.Web.Mail;
 
       }
       /// <summary>
-      /// List all events for the given user or group
+      /// List all events of the given user in the herd
       /// </summary>
       /// <param name="pFromDate"></param>
       /// <param name="pToDate"></param>
@@ -244,7 +244,7 @@ using System.Web.Mail;
          ListEvents(pFromDate,pToDate,pHerdID);
          // View off generic table, list only the users of database
          DataView dv = new DataView(genericTaskTable);
-         dv.RowFilter = "UserID = " + pUserID + " OR HerdID = " + pHerdID;
+         dv.RowFilter = "UserID = " + pUserID + " AND HerdID = " + pHerdID;
          return dv;
       }
       /// <summary>

@@ -589,6 +589,7 @@ namespace LifecycleManager
                 vetinaryEventID = IDManager.CurrentID;
                 eventID = vetinaryEventID;
 
+                da.StartTransaction();
                 base.writeToDatabase(true, da, true);
                 writeToDatabase(true, da, true);
             }

@@ -454,6 +454,14 @@ namespace JaldeZo.Tests
             task.LiveDays = 5;
             task.Notes = "Insert PRID";
             task.AddToDatabase();
+            // another user's task in the same herd is not listed among this user's events
+            new DataAccess().InsertRow(string.Format("INSERT INTO [StoredReport] ([EnterpriseID], [Name], [Query]) VALUES ({0}, 'Cow 402', 'NationalID = ''402''')", farmID), false);
+            Task others = new Task(farmID, herdID, 7);
+            others.TaskName = "Another user's PRID";
+            others.ReportName = "Cow 402";
+            others.FertilityTreatment = 2;
+            others.LiveDays = 5;
+            others.AddToDatabase();
 
             TaskEventManager tasks = new TaskEventManager(farmID);
             tasks.GenerateEvents(DateTime.Today);
