@@ -16,11 +16,16 @@ namespace JaldeZo.Tests
 {
     /// <summary>
     /// LifecycleManager's breeding jobs (events, calvings, history, status, lists) on data made through the library,
-    /// through the SQL Server stand-in.
+    /// through the SQL Server stand-in, in the British culture the pages run in.
     /// </summary>
     [Collection("database")]
     public class LifecycleJobTests
     {
+        public LifecycleJobTests()
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+        }
+
         /// <summary>A cow known by her freeze brand, as the herd's tag or visual-id lists add one (second stage, used for breeding).</summary>
         internal static Animal cow(long pHerdID, string pFreezeBrand)
         {
